@@ -1,0 +1,6 @@
+namespace EVVETIA.Win.Classes
+{
+    public static partial class ExportChart
+    {
+    }
+}

@@ -1,0 +1,264 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using Telerik.Windows.Controls;
+using EVVETIA.Win.BusinessLogic.Interfaces;
+using EVVETIA.Objects.Models;
+using EVVETIA.Win.Classes;
+using EVVETIA.Objects.Models.Patient;
+using EVVETIA.Win.Helpers;
+using EVVETIA.Objects;
+using EVVETIA.Win.BusinessLogic.Services;
+using EVVETIA.Win.ViewModels.Base.Interface;
+using EVVETIA.Win.Views.Attribute;
+using EVVETIA.Win.Views.Base;
+using EVVETIA.Win.ViewModels.Partial.Patient;
+using EVVETIA.Objects.Models.Admin;
+
+
+namespace EVVETIA.Win.Views.Partial.Patient
+{
+    public partial class _NewPatient : UserControl, IGenericView
+    {
+        private UserSetting currentUser = AppHelper.GetCurrentUserSetting();
+        private List<CommonModel> lstClient = new List<CommonModel>();
+        public string currentWidth;
+        public string currentHeight;
+        private bool ResearchDateExist;
+
+        public _NewPatient()
+        {
+            InitializeComponent();
+            InitView();
+
+            string format = (Application.Current.Properties["UserSetting"] as UserSetting).DateFormat;
+            txtDOB.Culture = new CultureInfo("en-US");
+            // Changing ShortDatePattern on a fresh CultureInfo only affects this picker; the
+            // user's DateFormat replaces the fallback pattern when it is set.
+            txtDOB.Culture.DateTimeFormat.ShortDatePattern = format == null ? "MM-dd-yyyy" : format;
+            // Capping the display end at now keeps future birth dates off the calendar.
+            txtDOB.DisplayDateEnd = DateTime.Now;
+
+            txtDate.Culture = new CultureInfo("en-US");
+            txtDate.Culture.DateTimeFormat.ShortDatePattern = format == null ? "MM-dd-yyy" : format;
+            txtDate.DisplayDateEnd = DateTime.Now;
+
+            // Find returns null when the user has no entry for this screen name, and reading
+            // AddRecord then throws.
+            AddButton.Visibility = CommonMethod.IsShow(currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_ListOwners").AddRecord);
+            // Bit 32 of the role value hides the add-owner button even when the owners screen
+            // permission would show it, so this check must come after the permission-based
+            // assignment.
+            if ((currentUser.CurrentUser.RoleBitValue & 32) == 32)
+            {
+                AddButton.Visibility = Visibility.Collapsed;
+            }
+            AddReferral.Visibility = CommonMethod.IsShow(currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_ListReferrringVet").AddRecord);
+            if ((currentUser.CurrentUser.RoleBitValue & 32) == 32)
+            {
+                // A role with bit 32 and an AddRecord value of 2 on the owners screen cannot pick
+                // a client at all.
+                if (currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_ListOwners").AddRecord == 2)
+                {
+                    rcbClient.IsEnabled = false;
+                }
+            }
+            // A role with bit 16 and an AddRecord value of 2 on the referring vet screen cannot
+            // pick a referral.
+            if ((currentUser.CurrentUser.RoleBitValue & 16) == 16)
+            {
+                if (currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_ListReferrringVet").AddRecord == 2)
+                {
+                    rcbReferral.IsEnabled = false;
+                }
+            }
+            txtAlert.HideToolBar();
+
+            // DateTime.MinValue is treated as no research date having been set.
+            if (currentUser.CurrentUser.ResearchDate != DateTime.MinValue)
+            {
+                ResearchDateExist = true;
+            }
+            DataObject.AddPastingHandler(rcbClient, OnPaste);
+        }
+        public _NewPatient(object context)
+        {
+            InitializeComponent();
+            InitView();
+        }
+
+        /// <summary>
+        /// When the client dropdown closes with no valid client chosen, the typed text and
+        /// suggestions are wiped so free text is never left looking like a selection.
+        /// </summary>
+        void DropDownClosed(object sender, EventArgs e)
+        {
+            // A null SelectedValue counts as no client; a non-null value must parse as a Guid or
+            // the constructor throws.
+            Guid clientID = rcbClient.SelectedValue == null ? Guid.Empty : new Guid(rcbClient.SelectedValue.ToString());
+            if (clientID != Guid.Empty)
+            {
+                dummyTB.Focus();
+            }
+            if (clientID == Guid.Empty)
+            {
+                // PART_EditableTextBox is looked up in the control template, so it is null until
+                // the template is applied; the reset is then skipped entirely.
+                var textBox = rcbClient.Template.FindName("PART_EditableTextBox", rcbClient) as TextBox;
+
+                if (textBox != null)
+                {
+                    textBox.Text = "";
+                    // Clearing the search text, items and cached client list together means the
+                    // next typed text starts a fresh lookup instead of filtering stale results.
+                    this.searchtext = null;
+                    this.rcbClient.ItemsSource = null;
+                    rcbClient.SelectedValue = Guid.Empty;
+                    lstClient = new List<CommonModel>();
+                    // Focus moves away only when the pointer is not over the client box, so a
+                    // close caused by clicking back into it keeps the caret there.
+                    if (((RadComboBox)sender).Name == "rcbClient" && !this.rcbClient.IsHighlighted)
+                    {
+                        dummyTB.Focus();
+                    }
+                }
+            }
+        }
+
+        private void RadComboBox_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            Guid clientID = rcbClient.SelectedValue == null ? Guid.Empty : new Guid(rcbClient.SelectedValue.ToString());
+
+            //handle click on focused radcombobox
+            var cBox = (RadComboBox)sender;
+            var textBox = cBox.Template.FindName("PART_EditableTextBox", cBox) as TextBox;
+            // The caret moves to the end of the text only while no client is selected, so clicking
+            // keeps editing the search text rather than replacing it.
+            if (textBox != null && cBox.Name == "rcbClient" && clientID == Guid.Empty)
+            {
+                textBox.Focus();
+                textBox.SelectionStart = textBox.Text.Length;
+            }
+        }
+
+        protected void OnWindowSizeChanged(object sender, SizeChangedEventArgs e)
+        {
+
+        }
+
+        private void btnMr_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void btnMrs_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void btnMs_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void btnDr_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void btnExisting_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void btnNew_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void OnClientTypeChange()
+        {
+        }
+
+        /// <summary>
+        /// IsDefault marks the chosen button, and only one species stays marked.
+        /// </summary>
+        private void btnCanine_Click(object sender, RoutedEventArgs e)
+        {
+            btnCanine.IsDefault = true;
+            btnFeline.IsDefault = false;
+        }
+
+        private void btnFeline_Click(object sender, RoutedEventArgs e)
+        {
+            btnCanine.IsDefault = false;
+            btnFeline.IsDefault = true;
+        }
+        /// <summary>
+        /// The four sex buttons act as a group: each click marks itself and unmarks the other
+        /// three.
+        /// </summary>
+        private void btnMale_Click(object sender, RoutedEventArgs e)
+        {
+            btnMale.IsDefault = true;
+            btnFemale.IsDefault = false;
+            btnMaleNeutered.IsDefault = false;
+            btnFemaleSpayed.IsDefault = false;
+        }
+
+        private void btnMaleNeutered_Click(object sender, RoutedEventArgs e)
+        {
+            btnMale.IsDefault = false;
+            btnFemale.IsDefault = false;
+            btnMaleNeutered.IsDefault = true;
+            btnFemaleSpayed.IsDefault = false;
+        }
+
+        private void btnFemale_Click(object sender, RoutedEventArgs e)
+        {
+            btnMale.IsDefault = false;
+            btnFemale.IsDefault = true;
+            btnMaleNeutered.IsDefault = false;
+            btnFemaleSpayed.IsDefault = false;
+        }
+
+        private void btnFemaleSpayed_Click(object sender, RoutedEventArgs e)
+        {
+            btnMale.IsDefault = false;
+            btnFemale.IsDefault = false;
+            btnMaleNeutered.IsDefault = false;
+            btnFemaleSpayed.IsDefault = true;
+        }
+
+        private void btnRVMr_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void btnRVMrs_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void btnRVMs_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void btnRVDr_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void btnRVCanada_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void btnRVUS_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+    }
+}
