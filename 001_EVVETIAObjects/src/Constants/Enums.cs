@@ -552,7 +552,15 @@ namespace EVVETIA.Objects.Constants
         /// <summary>
         /// Impromed
         /// </summary>
-        Impromed = 3
+        Impromed = 3,
+        /// <summary>
+        /// Excel sheet
+        /// </summary>
+        Excel = 4,
+        /// <summary>
+        /// QuickBooks
+        /// </summary>
+        QuickBooks = 5
     }
 
     /// <summary>
@@ -806,7 +814,13 @@ namespace EVVETIA.Objects.Constants
         /// <summary>
         /// Extension value 4.
         /// </summary>
-        Pdf=4
+        Pdf=4,
+        /// <summary>
+        /// Lower-case names, so a file extension read with a case-sensitive parse ("xls", "xlsx")
+        /// finds the same values as Xls and Xlsx.
+        /// </summary>
+        xls=Xls,
+        xlsx=Xlsx
     }
 
     /// <summary>

@@ -72,7 +72,12 @@ namespace EVVETIA.Objects.Constants
         Portal = 0,
         App,
         Public,
-        None
+        None,
+        win,
+        Local,
+        NOVAX,
+        API,
+        ORGANIZATION_WEB
     }
 
     /// <summary>
@@ -138,7 +143,8 @@ namespace EVVETIA.Objects.Constants
         ImportDBReadFailure = 29,
         ImportSourceDataEmpty = 30,
         ExcelImportNotAllowed = 31,
-        RemoteExecutionNotAllowed = 32
+        RemoteExecutionNotAllowed = 32,
+        Error = 33
     }
 
     /// <summary>

@@ -6,8 +6,6 @@ using EVVETIA.Objects.Proxies.Import;
 using System.Data;
 using EVVETIA.Objects.Infrastructure.Iterator;
 using EVVETIA.Objects.Infrastructure.Iterator.Base;
-using EVVETIA.Objects.Infrastructure.Iterator.Interface;
-using EVVETIA.Objects.Models.Helpers;
 using Ionic.Zip;
 using EVVETIA.Objects.Extensions;
 using System.Configuration;

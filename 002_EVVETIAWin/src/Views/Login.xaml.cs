@@ -844,7 +844,7 @@ namespace EVVETIA.Win.Views
                 Application.Current.Properties.Remove("Theme");
                 Application.Current.Properties.Add("Theme", string.IsNullOrEmpty(user.Theme) ? "Windows8Touch" : user.Theme);
                 Application.Current.Properties.Add("PracticeName", user.PracticeName);
-                Application.Current.Properties.Add("PracticeSubDomain ", user.PracticeSubDomain);
+                Application.Current.Properties.Add("PracticeSubDomain", user.PracticeSubDomain);
                 #region Practice Logo
                 Guid LogoFileID = objAppSettingProxy.PracticeSetting.PracticeDetails.LogoFileID;
                 if (LogoFileID != Guid.Empty)

@@ -1,7 +1,6 @@
 using System;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Proxies;
-using EVVETIA.Win.BusinessLogic.Helpers;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Win.BusinessLogic.Controller;

@@ -1,4 +1,3 @@
-using EVVETIA.Objects.ExtensionMethods.DropdownTypeEnum.ModelMethods;
 using EVVETIA.Objects.Proxies.Common;
 using System;
 using System.Collections.Generic;

@@ -407,7 +407,11 @@ namespace EVVETIA.Objects.Models.Chart
             return result;
         }
 
-        
+        /// <summary>
+        /// When the chart locks (UTC); null while no lock is set.
+        /// </summary>
+        public DateTime? LockDate { get; set; }
+
         /// <summary>
         /// True when no lock date is set or it is MinValue, and while the lock date is still ahead
         /// of the current UTC time; false once it has passed. LockDate is compared against UtcNow,

@@ -42,6 +42,11 @@ namespace EVVETIA.Objects.Models.Chart
         public bool IsDTCbyR { get; set; }
 
         /// <summary>
+        /// When the chart locks (UTC); null while no lock is set.
+        /// </summary>
+        public DateTime? LockDate { get; set; }
+
+        /// <summary>
         /// Returns false only when a lock date is set (anything other than DateTime.MinValue) and
         /// it is already earlier than UtcNow. LockDate must therefore hold UTC; a local time would
         /// shift the cutoff by the UTC offset.

@@ -77,10 +77,10 @@ namespace EVVETIA.Objects.Proxies.Patient
             }
             else
             {
-                // Every other note type maps to a chart type, and ChartType.none means the note
+                // Every other note type maps to a chart type, and ChartType.None means the note
                 // has no report.
                 ChartType chartType = EVVETIAHelper.GetChartType(medicalHistory.NoteTypeEnum);
-                ret = chartType != ChartType.none;
+                ret = chartType != ChartType.None;
                 if (ret)
                 {
                     retParams = new List<string>();

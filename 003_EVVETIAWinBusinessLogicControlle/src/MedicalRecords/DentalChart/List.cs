@@ -3,7 +3,6 @@ using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.AuditLog;
 using EVVETIA.Objects.Models.Chart;
 using EVVETIA.Objects.Proxies;
-using CurrentUser;
 using System;
 using System.Collections.Generic;
 
