@@ -1,0 +1,4 @@
+// Stand-in for Telerik UI for WPF (Telerik.Windows.Controls.Navigation): maps the Telerik XAML namespace to the stand-in's namespaces.
+using System.Windows.Markup;
+
+[assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Controls")]

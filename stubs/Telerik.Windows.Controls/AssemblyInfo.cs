@@ -1,0 +1,6 @@
+// Stand-in for Telerik UI for WPF (Telerik.Windows.Controls): maps the Telerik XAML namespace to the stand-in's namespaces.
+using System.Windows.Markup;
+
+[assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows")]
+[assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Controls")]
+[assembly: XmlnsPrefix("http://schemas.telerik.com/2008/xaml/presentation", "telerik")]

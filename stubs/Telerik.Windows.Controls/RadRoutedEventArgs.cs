@@ -1,0 +1,20 @@
+// Stand-in for Telerik UI for WPF: Telerik.Windows.RadRoutedEventArgs, the routed event data Telerik's own events carry.
+using System.Windows;
+
+namespace Telerik.Windows
+{
+    public class RadRoutedEventArgs : RoutedEventArgs
+    {
+        public RadRoutedEventArgs()
+        {
+        }
+
+        public RadRoutedEventArgs(RoutedEvent routedEvent) : base(routedEvent)
+        {
+        }
+
+        public RadRoutedEventArgs(RoutedEvent routedEvent, object source) : base(routedEvent, source)
+        {
+        }
+    }
+}
