@@ -182,7 +182,11 @@ namespace EVVETIA.Objects.Constants
         /// <summary>
         /// Installation ID
         /// </summary>
-        InstallationID = 1
+        InstallationID = 1,
+        /// <summary>
+        /// Remote server key: file addresses carry this key in place of the installation ID
+        /// </summary>
+        RemoteServerKey = 2
     }
 
     /// <summary>

@@ -77,7 +77,17 @@ namespace EVVETIA.Objects.Constants
         Local,
         NOVAX,
         API,
-        ORGANIZATION_WEB
+        ORGANIZATION_WEB,
+        SErpApp,
+        SErpPublic,
+        internalApi,
+        WIN,
+        WINFORM,
+        EVVETIA_WIN,
+        EVVETIA_Win_App,
+        APP,
+        Application,
+        APIServices
     }
 
     /// <summary>

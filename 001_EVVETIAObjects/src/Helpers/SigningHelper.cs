@@ -4,7 +4,6 @@ namespace EVVETIA.Objects.Helpers
 #pragma warning disable CA1303 
 
     using iTextSharp.text.pdf;
-    using iTextSharp.text.pdf.collection;
     using iTextSharp.text.pdf.security;
 
     using iTextSharp.text;

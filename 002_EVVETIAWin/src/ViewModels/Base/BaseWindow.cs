@@ -8,11 +8,8 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using EVVETIA.Win.BusinessLogic.Controller.Common;
 using EVVETIA.Win.Helpers;
-using log4net;
 using EVVETIA.Win.ViewModels.Common;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Navigation;
-using Telerik.Windows.Controls.TreeListView;
 
 namespace EVVETIA.Win.ViewModels.Base
 {

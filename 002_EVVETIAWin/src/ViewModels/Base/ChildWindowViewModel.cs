@@ -1,7 +1,4 @@
 using EVVETIA.Win.Commands;
-using EVVETIA.Win.Config;
-using EVVETIA.Win.Resources;
-using EVVETIA.Win.ViewModels.Login;
 using System;
 using System.Windows;
 using System.Windows.Input;

@@ -5,7 +5,6 @@ using EVVETIA.Objects.Models.Client;
 using EVVETIA.Objects.Models.Doctor;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Win.Helpers;
-using BusinessObjects.Imaging;
 using BusinessObjects.Model.Chart;
 using Ionic.Zip;
 using System;

@@ -5,10 +5,6 @@ using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Master;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Proxies;
-using EVVETIA.Win.BusinessLogic.Admin;
-using EVVETIA.Win.BusinessLogic.Master;
-using EVVETIA.Win.BusinessLogic.Patient;
-using EVVETIA.Win.BusinessLogic.References;
 using EVVETIA.Win.Helpers;
 using System.Windows;
 

@@ -1,6 +1,5 @@
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
-using EVVETIA.Objects.Misc;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Win.Helpers;

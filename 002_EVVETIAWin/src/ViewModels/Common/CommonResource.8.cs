@@ -9,14 +9,8 @@ using EVVETIA.Objects.Proxies;
 
 namespace EVVETIA.Win.ViewModels.Common
 {
-    public static class CommonResource
+    public static partial class CommonResource
     {
-        /// <summary>
-        /// Cached on first use and never refreshed, so a later change of signed-in user keeps the
-        /// old setting.
-        /// </summary>
-        private static UserSetting currentUser;
-
         /// <summary>
         /// Returns true for admins; otherwise asks the service whether this user may open the
         /// patient record.

@@ -12,19 +12,11 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Objects.Models.Common;
-using EVVETIA.Objects.Models.Constant;
-using EVVETIA.Objects.Models.DentalChart;
 using EVVETIA.Objects.Proxies;
-using EVVETIA.Objects.Proxies.Admin.Setting;
-using EVVETIA.Objects.Proxies.Admin.User_Permission;
 using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Objects.Proxies.Common.Files;
-using EVVETIA.Objects.Proxies.Patient.BasicInfo;
-using EVVETIA.Objects.Proxies.Patient.Chart.DentalChart;
 using EVVETIA.Win.Classes;
 using EVVETIA.Win.Helpers;
-using EVVETIA.Win.Interfaces;
 using EVVETIA.Win.Views.Partial;
 using BusinessObjects;
 using Ionic.Zip;
@@ -32,16 +24,9 @@ using QuickZip.IO.PIDL;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Data;
-using SautinSoft.HtmlToRtf;
 using Newtonsoft.Json;
-using EVVETIA.Win.Controls;
-using Telerik.Windows.Controls.ImageEditor;
-using EVVETIA.Win.Views.ChangePassword;
-using EVVETIA.Win.Views.Login;
-using EVVETIA.Win.Views.UserPermission;
 using System.Windows.Forms;
 using WpfAppControl;
-using EVVETIA.Win.EmailServiceReference;
 
 namespace EVVETIA.Win.ViewModels.Common
 {
@@ -613,7 +598,7 @@ namespace EVVETIA.Win.ViewModels.Common
             return alert.ShowDialog();
         }
 
-        public async static Task<System.Windows.Forms.DialogResult> ShowConfirm(string message, bool showCancelButton = false, string title = null)
+        public async static System.Threading.Tasks.Task<System.Windows.Forms.DialogResult> ShowConfirm(string message, bool showCancelButton = false, string title = null)
         {
             if (string.IsNullOrWhiteSpace(title))
             {
@@ -621,7 +606,7 @@ namespace EVVETIA.Win.ViewModels.Common
             }
             var AllertConfirm = new frmAutosaveAllertConfirm(title, message, showCancelButton);
             AllertConfirm.TopMost = false;
-            return await Task.Run(() =>
+            return await System.Threading.Tasks.Task.Run(() =>
             {
                 var result = System.Windows.Forms.DialogResult.None;
                 System.Windows.Application.Current.Dispatcher.Invoke(() =>

@@ -1,23 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EVVETIA.Win.BusinessLogic.Common;
 using System.Windows;
 using EVVETIA.Objects;
-using EVVETIA.Objects.Constants.ServiceRouteData.App;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Models;
-using EVVETIA.Objects.Models.Image;
 using EVVETIA.Objects.Helpers;
-using EVVETIA.Win.ViewModels.App.Common;
 using EVVETIA.Objects.Models.Patient;
-using EVVETIA.Objects.Models.Practice;
 using EVVETIA.Win.ViewModels.Patient;
-using EVVETIA.Objects.Models.Common;
-using EVVETIA.Objects.Models.Admin.Settings;
-using BusinessObjects.Model;
 using System.Dynamic;
-using log4net;
 using EVVETIA.Objects.Models.Admin;
 
 namespace EVVETIA.Win.ViewModels.Common
@@ -160,10 +151,9 @@ namespace EVVETIA.Win.ViewModels.Common
             // at compile time.
             dynamic ExpdObj = new ExpandoObject();
             ExpdObj.type = (int)_mastertype;
-            // Blocks on the asynchronous call with .Result; on the WPF UI thread this stalls the
-            // window until the service answers, and a failed request surfaces as an
-            // AggregateException rather than the inner error.
-            list = APIHelper<ListCommonIdModel>.GetJsonAsync(ServiceRouteData.App.Common.Master.GET_MASTERITMS_DDL, SourceIdenfifier.APIServices, ExpdObj).Result;
+            // GetJsonAsync waits for the service's answer and returns it; on the WPF UI thread this
+            // stalls the window until the service answers.
+            list = APIHelper<ListCommonIdModel>.GetJsonAsync(ServiceRouteData.App.Common.Master.GET_MASTERITMS_DDL, SourceIdenfifier.APIServices, ExpdObj);
            
             return list;
         }
@@ -195,9 +185,9 @@ namespace EVVETIA.Win.ViewModels.Common
             ListCommonModel list = new ListCommonModel();
             dynamic patientExpdObj = new ExpandoObject();
             patientExpdObj.clientId = clientId;
-            // Blocks on the service call with .Result, so the caller waits on the request; the
-            // member name "clientId" must match the service parameter exactly.
-            var _patientList = APIHelper<List<PatientModel>>.GetJsonAsync(ServiceRouteData.App.Patient.GET_PATIENT_BY_CLIENTID, SourceIdenfifier.APIServices, patientExpdObj).Result;
+            // The caller waits on the service call; the member name "clientId" must match the
+            // service parameter exactly.
+            List<PatientModel> _patientList = APIHelper<List<PatientModel>>.GetJsonAsync(ServiceRouteData.App.Patient.GET_PATIENT_BY_CLIENTID, SourceIdenfifier.APIServices, patientExpdObj);
             // A null result from the service is passed back unchanged, so callers must handle null
             // as well as an empty list.
             if (_patientList != null)
@@ -214,9 +204,9 @@ namespace EVVETIA.Win.ViewModels.Common
             ListCommonModel list = new ListCommonModel();
             dynamic patientExpdObj = new ExpandoObject();
             patientExpdObj.templateTypeID = templateTypeID;
-            // Blocks on the service call with .Result; the member name "templateTypeID" must match
+            // The caller waits on the service call; the member name "templateTypeID" must match
             // the service parameter exactly.
-            var _templateTitleList = APIHelper<List<NoteTemplatesModel>>.GetJsonAsync(ServiceRouteData.App.Common.Settings.GET_NOTETEMPLATESTITLE_BY_NOTETEMPLATESTYPEID, SourceIdenfifier.APIServices, patientExpdObj).Result;
+            List<NoteTemplatesModel> _templateTitleList = APIHelper<List<NoteTemplatesModel>>.GetJsonAsync(ServiceRouteData.App.Common.Settings.GET_NOTETEMPLATESTITLE_BY_NOTETEMPLATESTYPEID, SourceIdenfifier.APIServices, patientExpdObj);
             // A null result is returned as is, so callers must check for null before binding.
             if (_templateTitleList != null)
             {

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using EVVETIA.Win.Common;
 using EVVETIA.Win.Helpers;
-using EVVETIA.Win.Services;
 
 namespace EVVETIA.Win.Views.Partial
 {
