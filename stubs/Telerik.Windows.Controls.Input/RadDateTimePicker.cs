@@ -47,8 +47,34 @@ namespace Telerik.Windows.Controls
             set => SelectedDate = value;
         }
 
-        /// <summary>The text currently in the picker's box.</summary>
-        public string DateTimeText => textBox?.Text ?? Text;
+        /// <summary>
+        /// The text currently in the picker's box. Setting null or blank text clears the box and the
+        /// picked date; other text is read as a date in Culture (or the current culture) and picked
+        /// when it is one, otherwise only shown.
+        /// </summary>
+        public string DateTimeText
+        {
+            get => textBox?.Text ?? Text;
+            set
+            {
+                if (string.IsNullOrWhiteSpace(value))
+                {
+                    SelectedDate = null;
+                    if (textBox != null) textBox.Text = string.Empty;
+                    return;
+                }
+                var culture = Culture ?? CultureInfo.CurrentCulture;
+                if (DateTime.TryParseExact(value.Trim(), culture.DateTimeFormat.ShortDatePattern, culture, DateTimeStyles.AllowWhiteSpaces, out DateTime date)
+                    || DateTime.TryParse(value.Trim(), culture, DateTimeStyles.AllowWhiteSpaces, out date))
+                {
+                    SelectedDate = date.Date;
+                }
+                else if (textBox != null)
+                {
+                    textBox.Text = value;
+                }
+            }
+        }
 
         public override void OnApplyTemplate()
         {

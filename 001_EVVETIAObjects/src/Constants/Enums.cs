@@ -28,7 +28,21 @@ namespace EVVETIA.Objects.Constants
         /// <summary>
         /// Newer Version Available.
         /// </summary>
-        NewerVersionAvailable = 5
+        NewerVersionAvailable = 5,
+        /// <summary>
+        /// The names sign-in and the main window read the web API's answer under; each has the
+        /// value of the status it stands for (the stand-in's seed.json "authStatus").
+        /// </summary>
+        Success = Active,
+        Authenticated = Active,
+        Suspended = PracticeSuspended,
+        Expired = SubscriptionExpired,
+        NotAllowed = UnauthorizedAppAccess,
+        InvalidAppVersion = NewerVersionAvailable,
+        /// <summary>
+        /// No user has this e-mail address and password.
+        /// </summary>
+        DoesNotExist = 6
     }
 
     /// <summary>
@@ -186,7 +200,12 @@ namespace EVVETIA.Objects.Constants
         /// <summary>
         /// Remote server key: file addresses carry this key in place of the installation ID
         /// </summary>
-        RemoteServerKey = 2
+        RemoteServerKey = 2,
+        /// <summary>
+        /// The names the sign-in window sets the key type under.
+        /// </summary>
+        Practice = PracticeID,
+        Installation = InstallationID
     }
 
     /// <summary>
@@ -373,7 +392,48 @@ namespace EVVETIA.Objects.Constants
         /// <summary>
         /// Medical History
         /// </summary>
-        MedicalHistory = 99
+        MedicalHistory = 99,
+        AdmissionConsentformReport = 100,
+        AnestheticMonitoringChart,
+        AnnotatedClientEducationChart,
+        AuditLogChart,
+        BonAndSoftTissueGraph,
+        BonAndSoftTissueSummaryGraph,
+        Dental,
+        DentalChartAudit,
+        DentalCharts,
+        DentalSummaryChart,
+        Generic,
+        MediProcessReport,
+        MedicalRecord,
+        OccusalDentalChart,
+        PatientCharts,
+        Teeth,
+        Occlusal,
+        PatientDentalChart,
+        PerioDental,
+        dentalChart,
+        Dental_Chart,
+        /// <summary>
+        /// Report and file kinds the medical history and medical record screens name (each its own number, as the name is sent as text).
+        /// </summary>
+        Note,
+        Tooth,
+        DentalSummary,
+        ClientEducation,
+        Surgical,
+        BSTSummary,
+        OcclusalTooth,
+        Anesthetic,
+        CaseSummaryReport,
+        ToothChart,
+        ToothChartSummary,
+        PlanOfCareForm,
+        BoneTissueChart,
+        BoneandSoftTissueChartSummary,
+        ChartHistory,
+        CASE_SUMMARY,
+        DischargeSummary
     }
 
     /// <summary>
@@ -494,7 +554,37 @@ namespace EVVETIA.Objects.Constants
         /// <summary>
         /// Highest value in this enum.
         /// </summary>
-        DischargeSummary = 1004
+        DischargeSummary = 1004,
+        AnnotatedClientEducationChart = 1005,
+        AnnotatedMedicalCharts,
+        BoneSoftTissue,
+        BoneSoftTissueChartSummary,
+        DischargeNotes,
+        HospitalFlowsheet,
+        NotesFile,
+        Occlusal,
+        /// <summary>
+        /// Notes imported with the clients and patients of another practice system.
+        /// </summary>
+        Notes,
+        TreatmentNote,
+        Chart,
+        /// <summary>
+        /// Record kinds the medical history and medical record screens name (each its own number, as some are shown by name).
+        /// </summary>
+        SOAP,
+        Diagnostics,
+        ConsentForm,
+        BoneandSoftTissueChart,
+        Admission_Form,
+        Consent_Form,
+        ToothDentalChart,
+        Discharge_Summary,
+        Hospital_Flowsheet_and_Notes,
+        Master_Problem_List,
+        Bone_Soft_Tissue_Chart,
+        Anesthetic_Monitoring_Chart,
+        CaseSummaryVeterinarian
     }
 
     /// <summary>
@@ -534,6 +624,8 @@ namespace EVVETIA.Objects.Constants
         /// AttachmentLoss
         /// </summary>
         AttachmentLoss = 7,
+        diagnosis = Diagnosis,
+        procedure = Procedure
     }
 
     /// <summary>
@@ -579,7 +671,9 @@ namespace EVVETIA.Objects.Constants
         /// <summary>
         /// Procedure
         /// </summary>
-        Procedure = 1
+        Procedure = 1,
+        DIAGNOSIS = Diagnosis,
+        PROCEDURE = Procedure
     }
 
     /// <summary>
@@ -610,7 +704,10 @@ namespace EVVETIA.Objects.Constants
         /// <summary>
         /// Broots
         /// </summary>
-        Broots = 5
+        Broots = 5,
+        NORMAL,
+        Caries,
+        CVP
     }
 
     /// <summary>
@@ -888,7 +985,8 @@ namespace EVVETIA.Objects.Constants
         /// <summary>
         /// Value 419.
         /// </summary>
-        Deciduous =419
+        Deciduous =419,
+        All
     }
 
     /// <summary>
@@ -912,7 +1010,17 @@ namespace EVVETIA.Objects.Constants
         /// <summary>
         /// Gets 3.
         /// </summary>
-        Deleted
+        Deleted,
+        Add = Added,
+        Create = Added,
+        Created = Added,
+        Insert = Added,
+        New = Added,
+        Update = Changed,
+        /// <summary>
+        /// The name the medical history's delete audit entry uses.
+        /// </summary>
+        Removed = Deleted
     }
 
     /// <summary>

@@ -9,11 +9,11 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.AuditLog;
 using EVVETIA.Objects.Models.Patient;
+using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.Charts;
 using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Messages;
 using Microsoft.Reporting.WinForms;
 using EVVETIA.Objects.Models.Admin;
 
@@ -21,17 +21,6 @@ namespace EVVETIA.Win.Classes
 {
     public static partial class ExportChart
     {
-        #region "Properties"
-        public static string FileUploadedPath
-        {
-            get
-            {
-                return Objects.ConfigurationHelper.AppSettings.FileUploadedPath;
-            }
-        }
-
-        #endregion
-
         #region Charts
 
         #region PdfExportAnnotatedClientEducationChart
@@ -244,7 +233,7 @@ namespace EVVETIA.Win.Classes
             };
             var responseUploadAPIProxy = APIHelper<FileResultProxy>.PostFilesAsync(
                ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT,
-                 patientReportProxy);
+                 patientReportProxy, SourceIdenfifier.Desktop);
             // The audit entry is written only when the report upload returns at least one result.
             if (responseUploadAPIProxy != null && responseUploadAPIProxy.Count() > 0)
             {
@@ -255,7 +244,7 @@ namespace EVVETIA.Win.Classes
                     ClientID = new Guid(ds.Tables["Annotated_Client_Education_Chart"].Rows[0]["ClientID"].ToString()),
                     PatientID = pID,
                     EVVETIAUserID = currentUser.CurrentUser.ID,
-                    RecordType = Convert.ToInt32(RecordType.Notes),
+                    RecordType = Convert.ToInt32(NoteType.AnnotatedClientEducation),
                     ActionType = Convert.ToInt32(pActionType),
                      MedicalRecordDate = chartDate,
                     IsFile = false,
@@ -291,7 +280,7 @@ namespace EVVETIA.Win.Classes
                     };
                     var responseUploadAPIProxyAudit = APIHelper<FileResultProxy>.PostFilesAsync(
                        ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT,
-                         patientReportProxyAudit);
+                         patientReportProxyAudit, SourceIdenfifier.Desktop);
 
 
                 }

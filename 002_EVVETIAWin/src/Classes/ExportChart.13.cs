@@ -612,7 +612,7 @@ namespace EVVETIA.Win.Classes
 
             IEnumerable<FileResultProxy> result = EVVETIA.Objects.Helpers.APIHelper<FileResultProxy>.PostFilesAsync(
                                                                     ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT,
-                                                                    ChartSetting);
+                                                                    ChartSetting, SourceIdenfifier.Desktop);
 
             // AD-1844
             if (result != null && result.Count() > 0)
@@ -658,7 +658,7 @@ namespace EVVETIA.Win.Classes
                         };
                         var AdmissiondischageResult = EVVETIA.Objects.Helpers.APIHelper<FileResultProxy>.PostFilesAsync(
                                                                 ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT,
-                                                                ChartSetting1);
+                                                                ChartSetting1, SourceIdenfifier.Desktop);
                     }
                 }
             }

@@ -13,12 +13,7 @@ using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.Charts;
 using EVVETIA.Objects.Proxies.Common;
-using EVVETIA.Objects.Proxies.Common.Common;
 using EVVETIA.Objects.Proxies.Common.Files;
-using EVVETIA.Objects.Proxies.ViewModel;
-using EVVETIA.Win.BusinessLogic.Admin;
-using EVVETIA.Win.BusinessLogic.Common;
-using EVVETIA.Win.Views.Pages.Common;
 using EVVETIA.Win.ViewModels.Common;
 using BusinessObjects;
 using Microsoft.Reporting.WinForms;
@@ -342,7 +337,7 @@ namespace EVVETIA.Win.Classes
             };
             // The upload is started without waiting for it. The PDF stays in the Temp folder under
             // fileFullName.
-            APIHelper<FileResultProxy>.PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, MercuyReportmodel);
+            APIHelper<FileResultProxy>.PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, MercuyReportmodel, SourceIdenfifier.Desktop);
         }
     }
 }

@@ -178,7 +178,7 @@ namespace EVVETIA.Win.Classes
                         }
                         baseFileModel.CreatedDate =
                             lstNotes[0].ImagesShownOnReportDetails[i].ModifiedDate;
-                        baseFileModel.Size = lstNotes[0].ImagesShownOnReportDetails[i].Size;
+                        baseFileModel.Size = lstNotes[0].ImagesShownOnReportDetails[i].Size.ToString();
                         baseFileModel.ImageTitle = lstNotes[0].ImagesShownOnReportDetails[i].ImageTitle;
                         baseFileModel.ImageTitle2 = lstNotes[0].ImagesShownOnReportDetails[i].ImageTitle2;
                         baseFileModel.DisplayPriority =

@@ -1186,7 +1186,7 @@ namespace EVVETIA.Win.Classes
                 var chartReq = new PatientReportProxy { PatientID = obj.PatientID, Type = Objects.Constants.ChartType.DentalChart, Files = fileSource, ChartID = chartId, PdfSignedDate = pCreationDate, PdfSignatureBy = reportPathIs };
 
 
-                var responseModel = APIHelper<FileResultProxy>.PostFilesAsync(Objects.Constants.ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, chartReq);
+                var responseModel = APIHelper<FileResultProxy>.PostFilesAsync(Objects.Constants.ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, chartReq, SourceIdenfifier.Desktop);
                 #region Audit log entry for the added dental chart
                 // An audit entry is written only when the upload returned at least one result and
                 // the caller asked for auditing.
@@ -1200,7 +1200,7 @@ namespace EVVETIA.Win.Classes
                         rec.ClientID = new Guid(obj.ClientID);
                         rec.PatientID = obj.PatientID;
                         rec.EVVETIAUserID = obj.VetID;
-                        rec.RecordType = (int)Objects.Constants.MandatoryRecords.DentalChart;
+                        rec.RecordType = (int)Objects.Constants.NoteType.DentalChart;
                         rec.ActionType = (int)pActionType;
                         rec.MedicalRecordDate = chartDate;
                         // A null pCreationDate also passes this check, because
@@ -1224,7 +1224,7 @@ namespace EVVETIA.Win.Classes
                         if (auditlogStatus != ResponseProxyStatus.Unknown && auditlogStatus == ResponseProxyStatus.Created)
                         {
                             var reqIds = new PatientReportProxy { PatientID = obj.PatientID, Type = Objects.Constants.ChartType.AuditLog, Files = fileSource, ChartID = new Guid(response.Data.ToString()), PdfSignatureBy = reportPathIs };
-                            APIHelper<FileResultProxy>.PostFilesAsync(Objects.Constants.ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, reqIds);
+                            APIHelper<FileResultProxy>.PostFilesAsync(Objects.Constants.ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, reqIds, SourceIdenfifier.Desktop);
                         }
 
                     }
@@ -1309,7 +1309,7 @@ namespace EVVETIA.Win.Classes
                             rec.ClientID = new Guid(obj.ClientID);
                             rec.PatientID = obj.PatientID;
                             rec.EVVETIAUserID = obj.VetID;
-                            rec.RecordType = (int)Objects.Constants.MandatoryRecords.DentalSummaryChart;
+                            rec.RecordType = (int)Objects.Constants.NoteType.DentalSummaryChart;
                             rec.ActionType = (int)pActionType;
                             rec.MedicalRecordDate = chartDate;
                             rec.Filename = chartId.ToString() + ".pdf";
@@ -1340,7 +1340,7 @@ namespace EVVETIA.Win.Classes
                     fileSourceDental.Add(new FileProxy { Path = sourcePathDental, FileName = vetChartName });
                     // The Word upload is linked to the summary audit record through AuditLogID.
                     var chartReqDental = new PatientReportProxy { PatientID = obj.PatientID, Type = Objects.Constants.ChartType.DentalSummaryChart, Files = fileSourceDental, ChartID = chartId, AuditLogID = pAuditLogID, PdfSignedDate = pCreationDate, PdfSignatureBy = reportPathIs };
-                    var responseModelDental = APIHelper<FileResultProxy>.PostFilesAsync(Objects.Constants.ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT_WORD, chartReqDental);
+                    var responseModelDental = APIHelper<FileResultProxy>.PostFilesAsync(Objects.Constants.ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT_WORD, chartReqDental, SourceIdenfifier.Desktop);
                     if (responseModelDental != null && responseModelDental.Count() > 0)
                     {
 
@@ -1369,7 +1369,7 @@ namespace EVVETIA.Win.Classes
 
                     fileSource_IS.Add(new FileProxy { Path = sourcePath_IS, FileName = vetChartName });
                     var chartReqDental_IS = new PatientReportProxy { PatientID = obj.PatientID, Type = Objects.Constants.ChartType.DentalSummaryChart, Files = fileSource_IS, ChartID = chartId, PdfSignedDate = pCreationDate, PdfSignatureBy = reportPathIs };
-                    var responseModelDental_IS = APIHelper<FileResultProxy>.PostFilesAsync(Objects.Constants.ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, chartReqDental_IS);
+                    var responseModelDental_IS = APIHelper<FileResultProxy>.PostFilesAsync(Objects.Constants.ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, chartReqDental_IS, SourceIdenfifier.Desktop);
                     // The summary audit entry depends on the summary upload returning results.
                     if (responseModelDental_IS != null && responseModelDental_IS.Count() > 0)
                     {
@@ -1382,7 +1382,7 @@ namespace EVVETIA.Win.Classes
                             rec.ClientID = new Guid(obj.ClientID);
                             rec.PatientID = obj.PatientID;
                             rec.EVVETIAUserID = obj.VetID;
-                            rec.RecordType = (int)Objects.Constants.MandatoryRecords.DentalSummaryChart;
+                            rec.RecordType = (int)Objects.Constants.NoteType.DentalSummaryChart;
                             rec.ActionType = (int)pActionType;
                             rec.MedicalRecordDate = chartDate;
                             rec.IsFile = false;
@@ -1400,7 +1400,7 @@ namespace EVVETIA.Win.Classes
                             if (auditlogStatus != ResponseProxyStatus.Unknown && auditlogStatus == ResponseProxyStatus.Created)
                             {
                                 var reqIds = new PatientReportProxy { PatientID = obj.PatientID, Type = Objects.Constants.ChartType.AuditLog, Files = fileSource_IS, ChartID = new Guid(response.Data.ToString()), PdfSignedDate = pCreationDate, PdfSignatureBy = reportPathIs };
-                                var responseIs = APIHelper<FileResultProxy>.PostFilesAsync(Objects.Constants.ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, reqIds);
+                                var responseIs = APIHelper<FileResultProxy>.PostFilesAsync(Objects.Constants.ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, reqIds, SourceIdenfifier.Desktop);
                             }
 
                         }

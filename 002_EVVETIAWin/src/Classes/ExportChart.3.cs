@@ -2,7 +2,6 @@ using System;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Proxies.Charts;
-using EVVETIA.Objects.DataAccess;
 using EVVETIA.Objects.Models.Chart;
 using EVVETIA.Objects.Models;
 using System.Data;
@@ -28,7 +27,7 @@ namespace EVVETIA.Win.Classes
 
                 // Convert Dental Chart Master
                 Objects.Models.Chart.DentalChart chartModel = new Objects.Models.Chart.DentalChart();
-                DataTable dtDentalChart = ToDataTable(response.Result.Dental);
+                DataTable dtDentalChart = ToDataTable(response.Dental);
                 dtDentalChart.TableName = "Dental_Chart";
                 ds.Tables.Add(dtDentalChart);
 
@@ -40,28 +39,28 @@ namespace EVVETIA.Win.Classes
                 ds.Tables["Dental_Chart"].Rows[0]["PatientID"].ToString();
 
                 // Convert Dental Chart Detail
-                DataTable dtPALPPDDetail = GetPALPPDDataTable(chartId, chartModel, response.Result.PALPPD);
+                DataTable dtPALPPDDetail = GetPALPPDDataTable(chartId, chartModel, response.PALPPD);
                 dtPALPPDDetail.TableName = "Dental_Chart_PALPPD_Detail";
                 ds.Tables.Add(dtPALPPDDetail);
 
                 // Set other chart both master and detail
-                DataTable dtOtherDetail = GetOtherDetailDataTable(chartId, chartModel, response.Result.OtherDetailDiagnosis, response.Result.OtherDetailProcedure, response.Result.MasterOtherDetailDiagnosisProcedure);
+                DataTable dtOtherDetail = GetOtherDetailDataTable(chartId, chartModel, response.OtherDetailDiagnosis, response.OtherDetailProcedure, response.MasterOtherDetailDiagnosisProcedure);
                 dtOtherDetail.TableName = "Dental_Chart_Other_Detail";
                 ds.Tables.Add(dtOtherDetail);
 
                 // Procedure is passed here as well as to the procedure table below, so both tables
                 // receive it.
-                DataTable tblDiagnosisDesc = GetDiagnosisProcedureDataTable(chartId, response.Result.DentitionID, response.Result.Diagnosis, response.Result.Procedure);
+                DataTable tblDiagnosisDesc = GetDiagnosisProcedureDataTable(chartId, response.DentitionID, response.Diagnosis, response.Procedure);
                 tblDiagnosisDesc.TableName = "Dental_Chart_Diagnosis_Desc";
                 ds.Tables.Add(tblDiagnosisDesc);
 
-                DataTable dtProcedureDesc = GetProcedureDataTable(chartId, response.Result.DentitionID, response.Result.Procedure);
+                DataTable dtProcedureDesc = GetProcedureDataTable(chartId, response.DentitionID, response.Procedure);
                 dtProcedureDesc.TableName = "Dental_Chart_Procedure_Desc";
                 ds.Tables.Add(dtProcedureDesc);
 
                 // Takes the finished other-detail table as input, so it must be built after that
                 // table.
-                DataTable dtToothHeader = GetToothHeaderTable(dtOtherDetail, response.Result.DentitionID, response.Result.Diagnosis, response.Result.Procedure);
+                DataTable dtToothHeader = GetToothHeaderTable(dtOtherDetail, response.DentitionID, response.Diagnosis, response.Procedure);
                 dtToothHeader.TableName = "Dental_Chart_Tooth_Header";
                 ds.Tables.Add(dtToothHeader);
 

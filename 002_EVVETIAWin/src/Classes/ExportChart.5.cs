@@ -2,16 +2,12 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.AuditLog;
-using EVVETIA.Objects.Models.Charts;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.Charts;
 using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Common.Constants.UIMessages;
-using EVVETIA.Win.Views.Module.Charts.Source;
 using Microsoft.Reporting.WinForms;
-using SautinSoft;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -20,7 +16,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using TG = ClosedXML.Excel.XLWorkbook;
 
 namespace EVVETIA.Win.Classes
 {
@@ -275,7 +270,7 @@ namespace EVVETIA.Win.Classes
                             auditlog.ClientID = new Guid(ds.Tables["Dental_Chart"].Rows[0]["ClientID"].ToString());
                             auditlog.PatientID = new Guid(patientID);
                             auditlog.EVVETIAUserID = new Guid(ds.Tables["Dental_Chart"].Rows[0]["VetID"].ToString());
-                            auditlog.RecordType = AuditLogType.Dental.ID();
+                            auditlog.RecordType = (int)NoteType.OcclusalDentalChart;
                             auditlog.ActionType = (int)pActionType;
                             auditlog.MedicalRecordDate = (data);
                             auditlog.Filename = chartId.ToString() + ".Pdf";
@@ -330,7 +325,7 @@ namespace EVVETIA.Win.Classes
                     };
                     var result = APIHelper<FileResultProxy>
                       .PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT_WORD,
-                      request);
+                      request, SourceIdenfifier.Desktop);
                     #endregion
                 }
                 else
@@ -369,7 +364,7 @@ namespace EVVETIA.Win.Classes
                     };
                     var result = APIHelper<FileResultProxy>
                       .PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT,
-                      request);
+                      request, SourceIdenfifier.Desktop);
 
                     // In the PDF path the audit log is written only after the first upload returns
                     // at least one result.
@@ -382,7 +377,7 @@ namespace EVVETIA.Win.Classes
                             auditlog.ClientID = new Guid(ds.Tables["Dental_Chart"].Rows[0]["ClientID"].ToString());
                             auditlog.PatientID = new Guid(patientID);
                             auditlog.EVVETIAUserID = new Guid(ds.Tables["Dental_Chart"].Rows[0]["VetID"].ToString());
-                            auditlog.RecordType = AuditLogType.Dental.ID();
+                            auditlog.RecordType = (int)NoteType.OcclusalDentalChart;
                             auditlog.ActionType = (int)pActionType;
                             auditlog.MedicalRecordDate = (data);
                             auditlog.IsFile = false;
@@ -419,7 +414,7 @@ namespace EVVETIA.Win.Classes
                                 };
 
                                 APIHelper<FileResultProxy>
-                                    .PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, request1);
+                                    .PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, request1, SourceIdenfifier.Desktop);
                             }
                         }
                     }

@@ -1,12 +1,9 @@
-using EVVETIA.BusinessLogic;
-using EVVETIA.Win.MainApp.Classes;
 using EVVETIA.Objects;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.Charts;
 using BusinessObjects;
-using ClosedXML.Excel;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -19,16 +19,10 @@ using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.Charts;
 using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Objects.Proxies.Common.Files;
-using EVVETIA.Win.BusinessLogic.Views.Classes;
-using EVVETIA.Win.BusinessLogic.Views.Common;
-using EVVETIA.Win.BusinessLogic.Views.PatientSearch;
-using EVVETIA.Win.BusinessLogic.Views.PdfGenerator;
-using EVVETIA.Win.ViewModels.App;
 using EVVETIA.Win.ViewModels.Common;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Data;
 using Path = System.IO.Path;
-using EVVETIA.Win.ViewModels.App.PdfRecord;
 using Microsoft.Reporting.WinForms;
 
 namespace EVVETIA.Win.Classes
@@ -241,7 +235,7 @@ namespace EVVETIA.Win.Classes
                 // Dentition does not change the title.
                 if (speciesId == 1)
                 {
-                    if (chart.DentitionID == (int)DentitionID.Adult)
+                    if (chart.DentitionID == (int)DentitionType.Permanent)
                     {
                         reportParameters[0] = new ReportParameter("chartName", "Canine Dental Summary Chart");
                     }
@@ -252,7 +246,7 @@ namespace EVVETIA.Win.Classes
                 }
                 else
                 {
-                    if (chart.DentitionID == (int)DentitionID.Adult)
+                    if (chart.DentitionID == (int)DentitionType.Permanent)
                     {
                         reportParameters[0] = new ReportParameter("chartName", "Feline Dental Summary Chart");
                     }
@@ -343,7 +337,7 @@ namespace EVVETIA.Win.Classes
                                 ClientID = new Guid(chart.ClientID),
                                 PatientID = chart.PatientID,
                                 EVVETIAUserID = chart.VetID,
-                                RecordType = (int)RecordType.Chart,
+                                RecordType = (int)NoteType.DentalSummaryChart,
                                 ActionType = (int)pActionType,
                                 MedicalRecordDate = date,
                                 Filename = chartId + ".pdf",
@@ -451,7 +445,7 @@ namespace EVVETIA.Win.Classes
                                 ClientID = new Guid(chart.ClientID),
                                 PatientID = chart.PatientID,
                                 EVVETIAUserID = chart.VetID,
-                                RecordType = (int)RecordType.Chart,
+                                RecordType = (int)NoteType.DentalSummaryChart,
                                 ActionType = (int)pActionType,
                                 MedicalRecordDate = date,
                                 IsFile = false,

@@ -19,8 +19,6 @@ namespace EVVETIA.Win.Classes
 {
     public static partial class ExportChart
     {
-        public static string pValue;
-
         public static void PdfExportAnestheticChart(Guid ChartId, ActionType pActionType, bool IsAuditLogEntry, DateTime? pCreationDate = null)
         {
             // The shared dataset is emptied first because AnestheticChart adds named tables to it.
@@ -169,7 +167,7 @@ namespace EVVETIA.Win.Classes
                 ChartID = ChartId,
                 PdfSignatureBy = PdfUploadedBy
             };
-            var fileResult = APIHelper<FileResultProxy>.PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, patientReport);
+            var fileResult = APIHelper<FileResultProxy>.PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, patientReport, SourceIdenfifier.Desktop);
             // The audit entry is written only after the chart upload returns at least one file
             // result.
             if (fileResult != null && fileResult.Count() > 0)
@@ -182,7 +180,7 @@ namespace EVVETIA.Win.Classes
                         ClientID = new System.Guid(dsAnestheticChart.Tables[0].Rows[0]["ClientID"].ToString()),
                         PatientID = patientId,
                         EVVETIAUserID = new System.Guid(dsAnestheticChart.Tables[0].Rows[0]["VetID"].ToString()),
-                        RecordType = (int)RecordType.AnestheticMonitoringChart,
+                        RecordType = (int)NoteType.AnestheticMonitoringChart,
                         ActionType = (int)pActionType,
                         MedicalRecordDate = CommonResource.ParseRdrDateTime(dsAnestheticChart.Tables[0].Rows[0]["Date"].ToString()),
                         IsFile = false,
@@ -217,7 +215,7 @@ namespace EVVETIA.Win.Classes
                                 ChartID = new Guid(response.Data.ToString()),
                                 PdfSignatureBy = PdfUploadedBy
                             };
-                            var oFileResult = APIHelper<FileResultProxy>.PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, pdfProxy);
+                            var oFileResult = APIHelper<FileResultProxy>.PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, pdfProxy, SourceIdenfifier.Desktop);
                         }
                     }
 

@@ -12,6 +12,5 @@ namespace EVVETIA.Win.Classes
                 return ConfigurationManager.AppSettings.Get("FileUploadedPath").ToString();
             }
         }
-        public static string pValue = null;
     }
 }

@@ -20,7 +20,7 @@ namespace EVVETIA.Win.ViewModels
     /// View model for the system settings form. It validates only three fields through
     /// IDataErrorInfo and builds the saved settings from the view's controls.
     /// </summary>
-    public class AddSystemSettingViewModel : GenericFormViewModel, IGenericView, IDataErrorInfo
+    public partial class AddSystemSettingViewModel : GenericFormViewModel, IGenericView, IDataErrorInfo
     {
         private DelegateCommand _CancelCommand;
         private DelegateCommand _loadedCommand;

@@ -17,7 +17,7 @@ using Convert = System.Convert;
 
 namespace EVVETIA.Win.ViewModels
 {
-    public class ChangePasswordViewModel : GenericFormViewModel, IGenericView
+    public partial class ChangePasswordViewModel : GenericFormViewModel, IGenericView
     {
         private DelegateCommand _loadedCommand;
         private DelegateCommand _updateCommand;

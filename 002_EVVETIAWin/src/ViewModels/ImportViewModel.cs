@@ -8,7 +8,6 @@ using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Objects.Proxies.Import;
-using EVVETIA.Objects.Proxies.Reports;
 using EVVETIA.Win.Commands;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.Models;
@@ -271,7 +270,7 @@ namespace EVVETIA.Win.ViewModels
 
                         var ImportTypeSelection = ((_ImportClientPatient)View).rcbImportType.Text.Trim();
 
-                        ImportType type = ImportType.none;
+                        ImportType type = ImportType.None;
 
                         // ImproMed reads from SQL Server, so both file names are cleared and the
                         // labels are not read.
@@ -292,7 +291,7 @@ namespace EVVETIA.Win.ViewModels
                         }
                         else if (ImportTypeSelection.Contains("ImproMed"))
                         {
-                            type = ImportType.ImproMed;
+                            type = ImportType.Impromed;
                         }
                         else if (ImportTypeSelection.Contains("Avimark"))
                         {
@@ -300,7 +299,7 @@ namespace EVVETIA.Win.ViewModels
                         }
                         else
                         {
-                            type = ImportType.none;
+                            type = ImportType.None;
                         }
                         // Avimark and Cornerstone both upload a file through the generic import.
                         // Any type that matches none of the names does nothing, and the view is
@@ -342,7 +341,7 @@ namespace EVVETIA.Win.ViewModels
                             {
                                 // The weight unit sent is Pound only when the user setting equals
                                 // Pound. Every other stored value is sent as Kilogram.
-                                if (currentUser.WeightUOMID == (int)WeightUomType.Pound)
+                                if (currentUser.WeightUOMID == (int)WeightUOM.lbs)
                                 {
                                     paramProxy = new ImportParamProxy()
                                     {
@@ -355,10 +354,10 @@ namespace EVVETIA.Win.ViewModels
                                             Username = username
 
                                         },
-                                        ImportType = ImportType.ImproMed,
+                                        ImportType = ImportType.Impromed,
                                         PatientSpeciesType = SpeciesType.Feline,
                                         AdditionalParams = new List<AdditionalParam>(){
-                                            new AdditionalParam("WeightUOM", (int)WeightUomType.Pound),
+                                            new AdditionalParam("WeightUOM", (int)WeightUOM.lbs),
                                             new AdditionalParam("NoteType",(int)NoteType.Notes)
 
                                         }
@@ -377,10 +376,10 @@ namespace EVVETIA.Win.ViewModels
                                             Username = username
 
                                         },
-                                        ImportType = ImportType.ImproMed,
+                                        ImportType = ImportType.Impromed,
                                         PatientSpeciesType = SpeciesType.Feline,
                                         AdditionalParams = new List<AdditionalParam>(){
-                                            new AdditionalParam("WeightUOM", (int)WeightUomType.Kilogram),
+                                            new AdditionalParam("WeightUOM", (int)WeightUOM.kg),
                                             new AdditionalParam("NoteType",(int)NoteType.Notes)
 
                                         }
@@ -390,7 +389,7 @@ namespace EVVETIA.Win.ViewModels
 
                             else
                             {
-                                if (currentUser.WeightUOMID == (int)WeightUomType.Pound)
+                                if (currentUser.WeightUOMID == (int)WeightUOM.lbs)
                                 {
                                     paramProxy = new ImportParamProxy()
                                     {
@@ -403,9 +402,9 @@ namespace EVVETIA.Win.ViewModels
                                             Username = username
 
                                         },
-                                        ImportType = ImportType.ImproMed,
+                                        ImportType = ImportType.Impromed,
                                         AdditionalParams = new List<AdditionalParam>(){
-                                            new AdditionalParam("WeightUOM", (int)WeightUomType.Pound),
+                                            new AdditionalParam("WeightUOM", (int)WeightUOM.lbs),
                                             new AdditionalParam("NoteType",(int)NoteType.Notes)
 
                                         }
@@ -424,9 +423,9 @@ namespace EVVETIA.Win.ViewModels
                                             Username = username
 
                                         },
-                                        ImportType = ImportType.ImproMed,
+                                        ImportType = ImportType.Impromed,
                                         AdditionalParams = new List<AdditionalParam>(){
-                                            new AdditionalParam("WeightUOM", (int)WeightUomType.Kilogram),
+                                            new AdditionalParam("WeightUOM", (int)WeightUOM.kg),
                                             new AdditionalParam("NoteType",(int)NoteType.Notes)
 
                                         }
@@ -459,7 +458,7 @@ namespace EVVETIA.Win.ViewModels
                                     results = new ImportResults()
                                     {
                                         Status = ResponseProxyStatus.inValidDatabase,
-                                        ImportType = ImportType.ImproMed
+                                        ImportType = ImportType.Impromed
                                     };
                                 }
                             }
@@ -484,7 +483,7 @@ namespace EVVETIA.Win.ViewModels
                                     AlertConfirm("Data has been imported.\n  Click \"OK\" to view records that could not be imported.", "", false);
                                     ((_ImportClientPatient)View).rgvCornerstone.ItemsSource = null;
                                     ((_ImportClientPatient)View).rgvErrordata.ItemsSource = null;
-                                    ((_ImportClientPatient)View).rgvImpromedErrordata.ItemsSource = results.ErrorsToDataTable();
+                                    ((_ImportClientPatient)View).rgvImpromedErrordata.ItemsSource = results.ErrorsToDataTable().DefaultView;
                                     ((_ImportClientPatient)View).pRow10.Height = new GridLength(0);
                                     ((_ImportClientPatient)View).pRow11.Height = new GridLength(0);
                                     ((_ImportClientPatient)View).pRow12.Height = new GridLength(1, GridUnitType.Star);
@@ -510,7 +509,7 @@ namespace EVVETIA.Win.ViewModels
                                     AlertConfirm("Data has been imported.\n  Click \"OK\" to view records that could not be imported.", "", false);
                                     ((_ImportClientPatient)View).rgvCornerstone.ItemsSource = null;
                                     ((_ImportClientPatient)View).rgvErrordata.ItemsSource = null;
-                                    ((_ImportClientPatient)View).rgvImpromedErrordata.ItemsSource = results.ErrorsToDataTable();
+                                    ((_ImportClientPatient)View).rgvImpromedErrordata.ItemsSource = results.ErrorsToDataTable().DefaultView;
                                     ((_ImportClientPatient)View).pRow10.Height = new GridLength(0);
                                     ((_ImportClientPatient)View).pRow11.Height = new GridLength(0);
                                     ((_ImportClientPatient)View).pRow12.Height = new GridLength(1, GridUnitType.Star);
@@ -662,7 +661,7 @@ namespace EVVETIA.Win.ViewModels
                         {
                             ((_ImportClientPatient)View).rgvCornerstone.ItemsSource = null;
                             ((_ImportClientPatient)View).rgvImpromedErrordata.ItemsSource = null;
-                            ((_ImportClientPatient)View).rgvErrordata.ItemsSource = importResult.ErrorsToDataTable();
+                            ((_ImportClientPatient)View).rgvErrordata.ItemsSource = importResult.ErrorsToDataTable().DefaultView;
                             ((_ImportClientPatient)View).pRow10.Height = new GridLength(1, GridUnitType.Star);
                             ((_ImportClientPatient)View).pRow11.Height = new GridLength(0);
                             ((_ImportClientPatient)View).pRow12.Height = new GridLength(0);
@@ -672,7 +671,7 @@ namespace EVVETIA.Win.ViewModels
                         {
                             ((_ImportClientPatient)View).rgvErrordata.ItemsSource = null;
                             ((_ImportClientPatient)View).rgvImpromedErrordata.ItemsSource = null;
-                            ((_ImportClientPatient)View).rgvCornerstone.ItemsSource = importResult.ErrorsToDataTable();
+                            ((_ImportClientPatient)View).rgvCornerstone.ItemsSource = importResult.ErrorsToDataTable().DefaultView;
                             ((_ImportClientPatient)View).pRow10.Height = new GridLength(0);
                             ((_ImportClientPatient)View).pRow11.Height = new GridLength(1, GridUnitType.Star);
                             ((_ImportClientPatient)View).pRow12.Height = new GridLength(0);
@@ -718,7 +717,7 @@ namespace EVVETIA.Win.ViewModels
                         {
                             ((_ImportClientPatient)View).rgvCornerstone.ItemsSource = null;
                             ((_ImportClientPatient)View).rgvImpromedErrordata.ItemsSource = null;
-                            ((_ImportClientPatient)View).rgvErrordata.ItemsSource = importResult.ErrorsToDataTable();
+                            ((_ImportClientPatient)View).rgvErrordata.ItemsSource = importResult.ErrorsToDataTable().DefaultView;
                             ((_ImportClientPatient)View).pRow10.Height = new GridLength(1, GridUnitType.Star);
                             ((_ImportClientPatient)View).pRow11.Height = new GridLength(0);
                             ((_ImportClientPatient)View).pRow12.Height = new GridLength(0);
@@ -728,7 +727,7 @@ namespace EVVETIA.Win.ViewModels
                         {
                             ((_ImportClientPatient)View).rgvErrordata.ItemsSource = null;
                             ((_ImportClientPatient)View).rgvImpromedErrordata.ItemsSource = null;
-                            ((_ImportClientPatient)View).rgvCornerstone.ItemsSource = importResult.ErrorsToDataTable();
+                            ((_ImportClientPatient)View).rgvCornerstone.ItemsSource = importResult.ErrorsToDataTable().DefaultView;
                             ((_ImportClientPatient)View).pRow10.Height = new GridLength(0);
                             ((_ImportClientPatient)View).pRow11.Height = new GridLength(1, GridUnitType.Star);
                             ((_ImportClientPatient)View).pRow12.Height = new GridLength(0);

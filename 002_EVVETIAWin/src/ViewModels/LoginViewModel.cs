@@ -2,6 +2,7 @@ using EVVETIA.Win.Commands;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
+using System;
 using System.Collections.Generic;
 using System.Windows.Input;
 
@@ -14,6 +15,11 @@ namespace EVVETIA.Win.ViewModels
 		private DelegateCommand _forgotCommand;
 		private BusinessLogic.Controller.User.Login _controller;
 		public List<string> ActiveRemoteLicenses { get; set; }
+		/// <summary>
+		/// Raised when the view model asks the sign-in window to close; the splash screen, which
+		/// opens that window, subscribes.
+		/// </summary>
+		public event EventHandler RequestClose;
 		public LoginViewModel()
 		{
 			_controller = new BusinessLogic.Controller.User.Login();

@@ -1,5 +1,4 @@
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Objects.Models.I90OnLine;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Win.Commands;
 using EVVETIA.Win.Helpers;

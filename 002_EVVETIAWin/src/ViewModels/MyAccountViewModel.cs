@@ -12,8 +12,6 @@ using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.Views;
 using EVVETIA.Win.Views.Partial;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Input;
-using Telerik.Windows.Controls.Navigation;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -22,7 +20,7 @@ using DelegateCommand = EVVETIA.Win.Commands.DelegateCommand;
 
 namespace EVVETIA.Win.ViewModels
 {
-    public class MyAccountViewModel : GenericFormViewModel, IGenericView
+    public partial class MyAccountViewModel : GenericFormViewModel, IGenericView
     {
         private DelegateCommand _loadedCommand;
         private DelegateCommand _saveCommand;

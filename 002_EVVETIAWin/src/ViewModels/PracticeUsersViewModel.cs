@@ -3,7 +3,6 @@
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Objects.Models.Animal;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.Common;
@@ -556,7 +555,7 @@ namespace EVVETIA.Win.ViewModels
                         toList.Add(_user.Email);
                         Dictionary<ExplicitPlaceHolder, string> config = new Dictionary<ExplicitPlaceHolder, string>
                         {
-                            { ExplicitPlaceHolder.Practice, tempPracticeName }
+                            { ExplicitPlaceHolder.PracticeName, tempPracticeName }
                         };
                         EmailerProxy EmailerProxy = new EmailerProxy(EmailType.PracticeUserCreation, _user)
                         {

@@ -4,7 +4,6 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Objects.Models.Case;
 using EVVETIA.Objects.Models.Client;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Win.BusinessLogic;
@@ -13,11 +12,9 @@ using EVVETIA.Win.Helpers;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
-using EVVETIA.Win.ViewModels.Box;
 using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.Views;
 using EVVETIA.Win.Views.Partial;
-using log4net;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,15 +26,10 @@ using System.Windows.Input;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using System.Windows.Controls;
-using EVVETIA.Objects.Models.Blocks;
 using static EVVETIA.Win.Views.Partial._PreInstaller;
 using Microsoft.Win32;
 using System.IO;
-using EVVETIA.Objects.Models.Common;
 using EVVETIA.Objects.Proxies.Common;
-using EVVETIA.Objects.Models.Common.Document;
-using BusinessObjects.Log_Files;
-using EVVETIA.Win.ViewModels.Converter;
 using System.ComponentModel;
 using EVVETIA.Objects.Proxies;
 using DelegateCommand = EVVETIA.Win.Commands.DelegateCommand;
@@ -50,7 +42,7 @@ namespace EVVETIA.Win.ViewModels
     /// builds the practice settings from the view's controls, and handles lock-setting resets and
     /// the calculator spreadsheet actions.
     /// </summary>
-    public class PreInstallerViewModel : GenericFormViewModel, IGenericView, IDataErrorInfo
+    public partial class PreInstallerViewModel : GenericFormViewModel, IGenericView, IDataErrorInfo
     {
         private readonly PreInstaller currentPreInstaller;
         internal PreInstaller newPreInstaller { get; set; }
@@ -1284,7 +1276,7 @@ namespace EVVETIA.Win.ViewModels
                                 break;
                             case "Bone And Soft Tissue Chart":
                                 objSavedLockSetting.Name = "Bone_Soft_Tissue_Chart";
-                                objSavedLockSetting.NoteType = ((int)NoteType.BoneandSoftTissueChart).ToString();
+                                objSavedLockSetting.NoteType = ((int)NoteType.BoneSoftTissueChart).ToString();
                                 break;
                             case "Discharge Summary":
                                 objSavedLockSetting.Name = "Notes";

@@ -13,7 +13,6 @@ using EVVETIA.Objects.Models.User;
 using System.Windows.Input;
 using EVVETIA.Win.Views;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Objects.Constants.ServiceRouteData;
 using EVVETIA.Win.Classes;
 using EVVETIA.Objects.Proxies;
 
@@ -479,7 +478,7 @@ namespace EVVETIA.Win.ViewModels
         private void UserSetting()
         {
             LogonModel currentUserModel = new LogonModel();
-            int UserID = (System.Windows.Application.Current.Properties["UserSetting"] as UserSetting).CurrentUser.ID;
+            Guid UserID = (System.Windows.Application.Current.Properties["UserSetting"] as UserSetting).CurrentUser.ID;
             currentUserModel.Theme = String.IsNullOrEmpty(currentUserModel.Theme) ? "Windows8Touch" : currentUserModel.Theme;
             currentUser.CurrentUser = currentUserModel;
 

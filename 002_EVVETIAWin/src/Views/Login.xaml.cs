@@ -1,13 +1,9 @@
 using EVVETIA.Objects.Constants;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels;
-using EVVETIA.Win.ViewModels.Admin;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Pets;
-using EVVETIA.Win.Views.CustomControls.Helpers;
 using EVVETIA.Win.Views.Partial;
-using EVVETIA.Win.Views.Partial._PreInstaller;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -20,10 +16,8 @@ using System.Net;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Navigation;
-using EVVETIA.Win.ViewModels.Diagnosis;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.Classes;
-using EVVETIA.Win.Views.Pet;
 using EVVETIA.Win.Properties;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Win.ViewModels.Patient;
@@ -31,7 +25,6 @@ using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using System.Windows.Markup;
 using EVVETIA.Objects.Proxies.Common;
-using EVVETIA.Objects.Models.Common;
 using EVVETIA.Objects.Models.Master;
 using System.Dynamic;
 using System.Windows.Controls;
@@ -43,13 +36,9 @@ using System.Net.NetworkInformation;
 using Newtonsoft.Json;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Proxies.Admin;
-using EVVETIA.Win.Services;
-using EVVETIA.Win.Controllers.Portal;
-using EVVETIA.Win.Views.Patient;
 using Newtonsoft.Json.Linq;
 using System.Text.RegularExpressions;
 using Telerik.Windows.Controls;
-using EVVETIA.Objects.Constants.Practice.Setting.Common.MailSettings;
 namespace EVVETIA.Win.Views
 {
     /// <summary>

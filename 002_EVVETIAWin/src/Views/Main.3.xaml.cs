@@ -1,7 +1,6 @@
 namespace EVVETIA.Win.Views
 {
     using Partial;
-    using Partial.Administration.Security;
     using System;
     using System.Configuration;
     using System.Timers;

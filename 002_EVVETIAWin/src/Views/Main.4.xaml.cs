@@ -1,23 +1,11 @@
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Objects.Models.BoneandSoftTissueChart;
-using EVVETIA.Objects.Models.DentalChart;
 using EVVETIA.Objects.Models.Patient;
-using EVVETIA.Objects.ViewModels.Base.Classes;
 using EVVETIA.Win.ViewModels;
-using EVVETIA.Win.ViewModels.Admin;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Controller;
-using EVVETIA.Win.Views.Admin;
-using EVVETIA.Win.Views.FeedBack;
-using EVVETIA.Win.Views.Image;
 using EVVETIA.Win.Views.Partial;
-using EVVETIA.Win.Views.Patient;
-using BusinessLogic.Common;
-using BusinessObjects.Enums.ADM;
-using log4net;
 using Microsoft.Xaml.Behaviors;
 using System;
 using System.Collections.Generic;
@@ -32,8 +20,6 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Telerik.Windows.Controls;
 using static EVVETIA.Win.ViewModels.Common.CommonResource;
-using EVVETIA.Win.ViewModels.Common.Helper;
-using log4net.Config;
 
 namespace EVVETIA.Win.Views
 {

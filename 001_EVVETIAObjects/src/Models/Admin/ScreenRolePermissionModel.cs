@@ -32,5 +32,12 @@ namespace EVVETIA.Objects.Models.Admin
         /// WPF visibility, so the permission can be bound straight to a control.
         /// </summary>
         public System.Windows.Visibility IsVisibility { get; set; }
+        /// <summary>
+        /// Whether the role permission grid shows the row's add, edit and delete actions (from the
+        /// signed-in user's own rights on that screen).
+        /// </summary>
+        public System.Windows.Visibility IsAdd { get; set; }
+        public System.Windows.Visibility IsEdit { get; set; }
+        public System.Windows.Visibility IsDelete { get; set; }
     }
 }

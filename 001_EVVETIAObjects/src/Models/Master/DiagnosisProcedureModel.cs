@@ -34,6 +34,11 @@ namespace EVVETIA.Objects.Models.Master
 
         public int Priority { get; set; }
 
+        /// <summary>
+        /// When the entry was last changed.
+        /// </summary>
+        public DateTime ModifiedDate { get; set; }
+
         #region View state
 
         public bool IsChecked { get; set; }

@@ -11,6 +11,9 @@ namespace EVVETIA.Objects.Models.Patient
         public Guid ID { get; set; }
         public string PatientName { get; set; }
         public string PatientCode { get; set; }
+        // Read by the audit log report's patient header.
+        public string ClientSurName { get; set; }
+        public string VetName { get; set; }
         public string Title { get; set; }
         public int SpeciesID { get; set; }
         public int SpeciesCode { get; set; }

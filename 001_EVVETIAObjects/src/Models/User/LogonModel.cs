@@ -102,5 +102,18 @@ namespace EVVETIA.Objects.Models.User
         public Visibility IsShowDeActive { get; set; }
         public bool IsViewOnly { get; set; }
         #endregion
+
+        #region Set by the practice user screens when saving or deleting a user
+        public Guid CreatedBy { get; set; }
+        public Guid ModifiedBy { get; set; }
+        /// <summary>
+        /// Whether the new user is sent a welcome e-mail with the password.
+        /// </summary>
+        public bool IsChecked { get; set; }
+        /// <summary>
+        /// Whether the user is the practice's default veterinarian.
+        /// </summary>
+        public bool IsDefaultPracticeVet { get; set; }
+        #endregion
     }
 }

@@ -22,7 +22,7 @@ namespace EVVETIA.Win.ViewModels.Base
     /// busy cursor, background work with the same error handling as BaseWindow, the shared
     /// application properties, alerts and confirmations, and the role check.
     /// </summary>
-    public class GenericFormViewModel : ViewModelBase
+    public partial class GenericFormViewModel : ViewModelBase
     {
         /// <summary>
         /// Start times of the stages timed by InitExecutionLogger, by stage name.

@@ -1,29 +1,14 @@
 using EVVETIA.Objects.Constants;
-using EVVETIA.Objects.Contexts;
-using EVVETIA.Objects.EntityModels;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Chart;
-using EVVETIA.Objects.Models.Chart.LocalDesignDentalChart;
-using EVVETIA.Objects.Models.Coding;
 using EVVETIA.Objects.Models.Master;
 using EVVETIA.Objects.Models.Patient;
-using EVVETIA.Objects.Models.Treatment.Proposed;
 using EVVETIA.Objects.Proxies.Charts;
-using EVVETIA.Objects.Proxies.Treatments;
 using EVVETIA.Win.BusinessLogic;
-using EVVETIA.Win.BusinessLogic.Chart;
-using EVVETIA.Win.BusinessLogic.Coding;
-using EVVETIA.Win.Engine.Common;
-using EVVETIA.Win.Engine.Model.Search;
 using EVVETIA.Win.Helpers;
-using EVVETIA.Win.ViewModels.Admin;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.ViewModels.Patient;
-using EVVETIA.Win.ViewModels.Search;
-using EVVETIA.Win.ViewModels.SideBar;
-using EVVETIA.Win.ViewModels.StandardReport;
-using EVVETIA.Win.ViewModels.Treatment;
 using EVVETIA.Win.Views.Partial.Chart;
 using Ionic.Zip;
 using System;
@@ -37,11 +22,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using Telerik.Windows.Controls;
-using Image = EVVETIA.Objects.Models.Chart.LocalDesignDentalChart.Image;
-using View = EVVETIA.Win.ViewModels.Base.View;
 
 namespace EVVETIA.Win.ViewModels.Chart
 {
+    // EVVETIA.Win.Constants would otherwise hide the constants namespace of EVVETIA.Objects.
+    using Constants = EVVETIA.Objects.Constants;
+
     public partial class AddDentalChartViewModel : GenericFormViewModel
     {
         private void SendDataToServer(DentalChart dentalChart, ActionType pActionType, int saveTabIndex, int radTabControlSelectedIndex, string txtNotes, _AddDentalChart pPageValue, bool IsDuplicateRecordCreated = false)
@@ -359,7 +345,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                         // "*" are skipped; every other procedure is either
                                         // switched to its starred form or flagged as a duplicate
                                         // of it.
-                                        foreach (DentalChartDiagProcDetail details in chartDetails.ProcedureDetails.Where(x => x.DiagProcAbbreviation != Constants.X && x.DiagProcAbbreviation != Constants.XS && x.DiagProcAbbreviation != Constants.XSS && x.DiagProcAbbreviation != "B/E" && !x.DiagProcAbbreviation.ToString().EndsWith("*")))
+                                        foreach (DentalChartDiagProcDetail details in chartDetails.ProcedureDetails.Where(x => x.DiagProcAbbreviation != "X" && x.DiagProcAbbreviation != "XS" && x.DiagProcAbbreviation != "XSS" && x.DiagProcAbbreviation != "B/E" && !x.DiagProcAbbreviation.ToString().EndsWith("*")))
                                         {
                                             int pToothNumber = 0;
                                             pToothNumber = (int)details.ToothNumber;
@@ -422,7 +408,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                             pDentitionType = GetProperty(APIRouterProps.DentitionType).ToString();
                             string check = pDentitionType;
                             // The tooth-pair cleanup applies only to permanent dentition.
-                            if (check == Convert.ToString(Constants.DentitionType.Perm))
+                            if (check == Convert.ToString(Constants.DentitionType.Permanent))
                             {
                                 // String Replace like Chart Copy purpose BE, T/SN, DT/P
                                 if (ListDentalChartDetails != null && ListDentalChartDetails.Count > 0)
@@ -438,7 +424,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                         {
                                             // Distinct keeps the join from multiplying matches
                                             // when one tooth carries several qualifying entries.
-                                            List<int> lstprocTooth = chartDetails.ProcedureDetails.Where(x => x.DiagProcAbbreviation == Constants.X || x.DiagProcAbbreviation == Constants.XS || x.DiagProcAbbreviation == Constants.XSS || x.DiagProcAbbreviation == "B/E").Select(x => x.ToothNumber).Distinct().ToList();
+                                            List<int> lstprocTooth = chartDetails.ProcedureDetails.Where(x => x.DiagProcAbbreviation == "X" || x.DiagProcAbbreviation == "XS" || x.DiagProcAbbreviation == "XSS" || x.DiagProcAbbreviation == "B/E").Select(x => x.ToothNumber).Distinct().ToList();
                                             List<int> lstDiagTooth = chartDetails.DiagnosisDetails.Where(x => x.DiagProcAbbreviation == "T/SN" || x.DiagProcAbbreviation == "DT/P").Select(x => x.ToothNumber).Distinct().ToList();
                                             var resutl = lstprocTooth.Join(lstDiagTooth, p => p, d => d, (p, d) => p);
                                             removeDicandProcTooths.AddRange(resutl);
@@ -506,7 +492,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                                         if (Source != null && Destination != null)
                                         {
-                                            List<DentalChartDiagProcDetail> m = Source.Where(a => a.DiagProcAbbreviation == Constants.X || a.DiagProcAbbreviation == Constants.XS || a.DiagProcAbbreviation == Constants.XSS || a.DiagProcAbbreviation == "B/E").ToList();
+                                            List<DentalChartDiagProcDetail> m = Source.Where(a => a.DiagProcAbbreviation == "X" || a.DiagProcAbbreviation == "XS" || a.DiagProcAbbreviation == "XSS" || a.DiagProcAbbreviation == "B/E").ToList();
                                             List<DentalChartDiagProcDetail> d = Destination.Where(a => a.DiagProcAbbreviation == "T/SN" || a.DiagProcAbbreviation == "DT/P").ToList();
 
                                             // The same tooth-pair rule is applied at grid level: a
@@ -518,8 +504,8 @@ namespace EVVETIA.Win.ViewModels.Chart
                                                 // RemoveAll with no arguments is not
                                                 // List<T>.RemoveAll, which requires a predicate. It
                                                 // resolves to a helper visible here.
-                                                Source.RemoveAll();
-                                                Destination.RemoveAll();
+                                                Source.Clear();
+                                                Destination.Clear();
 
                                                 if (ListUpperGrid != null && ListUpperGrid.Count > 0)
                                                 {
@@ -582,7 +568,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                             // gets one T/M diagnosis. All its procedures are then
                                             // dropped and its diagnoses kept only if they contain
                                             // T/M.
-                                            if (itemProcedure.DiagProcAbbreviation == Constants.X || itemProcedure.DiagProcAbbreviation == Constants.XS || itemProcedure.DiagProcAbbreviation == Constants.XSS || itemProcedure.DiagProcAbbreviation == "B/E")
+                                            if (itemProcedure.DiagProcAbbreviation == "X" || itemProcedure.DiagProcAbbreviation == "XS" || itemProcedure.DiagProcAbbreviation == "XSS" || itemProcedure.DiagProcAbbreviation == "B/E")
                                             {
                                                 var checkTooth = removeProcedureTooths.Where(x => x == itemProcedure.ToothNumber);
                                                 // Where never returns null. The count check alone
@@ -718,7 +704,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                                     if (Source != null)
                                     {
-                                        List<DentalChartDiagProcDetail> m = Source.Where(a => a.DiagProcAbbreviation == Constants.X || a.DiagProcAbbreviation == Constants.XS || a.DiagProcAbbreviation == Constants.XSS || a.DiagProcAbbreviation == "B/E").ToList();
+                                        List<DentalChartDiagProcDetail> m = Source.Where(a => a.DiagProcAbbreviation == "X" || a.DiagProcAbbreviation == "XS" || a.DiagProcAbbreviation == "XSS" || a.DiagProcAbbreviation == "B/E").ToList();
                                         if (m != null && m.Count > 0)
                                         {
                                             // The T/M entry takes the date of the first matching
@@ -741,7 +727,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                                 Destination.Add(new DentalChartDiagProcDetail { ToothNumber = i, DiagProcAbbreviation = "T/M", DiagProcType = (int)Constants.DiagnosisProcedureType.Diagnosis, DiagProcID = DiagProcID, ModifiedDate = time, Abbreviation = "T/M", CategoryName = "Tooth Type or Pathology", Type = Constants.DiagnosisProcedureType.Diagnosis });
                                             }
 
-                                            Source.RemoveAll();
+                                            Source.Clear();
 
                                             // Everything other than T/M is then removed, so this
                                             // tooth's history holds exactly one T/M entry.
@@ -820,7 +806,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                                 Destination.Add(new DentalChartDiagProcDetail { ToothNumber = i, DiagProcAbbreviation = "TR5", DiagProcType = (int)Constants.DiagnosisProcedureType.Diagnosis, DiagProcID = DiagRPID, ModifiedDate = time, Abbreviation = "TR5", CategoryName = "Tooth Type or Pathology", Type = Constants.DiagnosisProcedureType.Diagnosis });
                                             }
 
-                                            Source.RemoveAll();
+                                            Source.Clear();
 
                                             List<DentalChartDiagProcDetail> d = Destination.Where(a => a.DiagProcAbbreviation != "TR5").ToList();
                                             if (d != null && d.Count > 0)

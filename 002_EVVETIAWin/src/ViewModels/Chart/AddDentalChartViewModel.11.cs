@@ -1,34 +1,20 @@
-using EVVETIA.Objects.CommonWCF;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Chart;
-using EVVETIA.Win.Utilities.Common;
 using EVVETIA.Win.Views.Partial.Chart;
-using EVVETIA.Win.Views.Interfaces.Chart;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.Resources.Controls.ImageEditor.ViewModels;
-using EVVETIA.Win.Resources.Controls.ImageEditor.Views.UserControls;
 using EVVETIA.Win.ViewModels.Base;
-using EVVETIA.Win.ViewModels.Thumbnail;
-using EVVETIA.Win.Views.Common;
-using SautinSoft;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Win.BusinessLogic.Common.Interface;
-using EVVETIA.Win.ViewModels.Interface;
-using EVVETIA.Win.Views.Interfaces.PatientPopup;
 using EVVETIA.Win.Views.Partial;
 using ImageMagick;
 using System.Xml;
-using EVVETIA.Win.Utilities;
 using Newtonsoft.Json;
-using EVVETIA.Win.ViewModels.Admin;
 using System.Windows;
-using EVVETIA.Win.ViewModels.TreatmentPlanWorkerFile.Implement.TreatmentPlanFileManagement;
 
 namespace EVVETIA.Win.ViewModels.Chart
 {

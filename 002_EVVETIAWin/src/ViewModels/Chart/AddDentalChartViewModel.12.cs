@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Ink;
-using SautinSoft;
 using System.Xml;
 using Svg;
 using System.Drawing.Imaging;

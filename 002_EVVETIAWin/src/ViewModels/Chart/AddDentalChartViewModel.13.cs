@@ -601,7 +601,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                     }
                 }
                 var ntoothId = "";
-                if (Convert.ToInt32(((_AddDentalChart)View).rcbDentitionType.SelectedValue) == (int)DentalChart.Permanent)
+                if (Convert.ToInt32(((_AddDentalChart)View).rcbDentitionType.SelectedValue) == (int)EVVETIA.Objects.Constants.DentitionType.Permanent)
                 {
                     // In permanent dentition, tooth IDs under 500 are shifted up by 400 to find
                     // the outline element, so 108 looks up Outline_508 while 508 stays

@@ -6,33 +6,18 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using EVVETIA.BusinessObjects;
 using EVVETIA.Objects;
-using EVVETIA.Win.BusinessLogic.Chart;
-using EVVETIA.Win.BusinessLogic.Common;
 using EVVETIA.Win.Commands;
-using EVVETIA.Win.Common;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.Models.Chart;
-using EVVETIA.Win.Models.Chart.Detail;
-using EVVETIA.Win.Models.Common;
 using EVVETIA.Win.Properties;
-using EVVETIA.Win.Services;
 using EVVETIA.Win.ViewModels.Base;
-using EVVETIA.Win.ViewModels.Change;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Lookup;
-using EVVETIA.Win.ViewModels.Override;
 using EVVETIA.Win.ViewModels.Patient;
 using EVVETIA.Win.Views;
 using EVVETIA.Win.Views.Partial.Chart;
-using EVVETIA.Win.Views.Partial.Common;
-using EVVETIA.Win.Views.Partial.Lookup;
-using EVVETIA.Win.Views.Partial.Override;
-using RTFEditor.Models.Option;
 using Telerik.Windows.Controls;
 using QuickZip.IO;
-using EVVETIA.Win.Views.Partial.Common.ToothChart;
 
 namespace EVVETIA.Win.ViewModels.Chart
 {

@@ -1,19 +1,9 @@
 using EVVETIA.Objects.Models.Chart;
-using EVVETIA.Win.BusinessLogic.Chart;
-using EVVETIA.Win.Model;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.RefBook;
-using EVVETIA.Win.ViewModels.Sales;
-using EVVETIA.Win.Views.Chart;
 using EVVETIA.Win.Views.Partial.Chart;
-using EVVETIA.Win.Views.RefBook;
-using EVVETIA.Win.Views.Sales;
 
-using EVVETIA.Win.Views.Settings;
-using EVVETIA.Win.Views.System;
 using BusinessObjects;
-using ClosedXML.Excel;
 using System;
 using System.Data;
 using System.Linq;

@@ -1,33 +1,20 @@
-using EVVETIA.BusinessLogic.Common;
 using EVVETIA.Objects;
-using EVVETIA.Objects.Common;
-using EVVETIA.Objects.Enums;
 using EVVETIA.Objects.Models.Chart;
 using EVVETIA.Objects.Models.Master;
 using EVVETIA.Win.BusinessLogic;
-using EVVETIA.Win.BusinessLogic.Common;
-using EVVETIA.Win.ViewModels.Address;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Master;
-using EVVETIA.Win.ViewModels.WordDocument;
 using EVVETIA.Win.Views;
-using EVVETIA.Win.Views.Base;
 using EVVETIA.Win.Views.Partial.Chart;
-using EVVETIA.Win.Views.Perio;
 using BusinessObjects;
-using log4net;
 using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EVVETIA.BusinessLogic.Entity;
 using Telerik.Windows.Data;
 using Telerik.Windows.Controls.GridView;
-using EVVETIA.Win.ViewModels.Perio;
-using EVVETIA.Objects.Models.Perio;
 
 namespace EVVETIA.Win.ViewModels.Chart
 {

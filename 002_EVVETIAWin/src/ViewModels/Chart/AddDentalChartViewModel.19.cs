@@ -24,7 +24,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                 var appPath = currentUser.BasePath;
                 var quadrantToModified = new List<int>();
 
-                if (Convert.ToInt32(currentView.rcbDentitionType.SelectedValue) == Convert.ToInt32(EVVETIA.Win.DentalChart.Dentition.Permanent))
+                if (Convert.ToInt32(currentView.rcbDentitionType.SelectedValue) == Convert.ToInt32(EVVETIA.Objects.Constants.DentitionType.Permanent))
                 {
                     diagProc.ForEach(x =>
                     {
@@ -103,7 +103,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                     // The file name is built from a species letter, a dentition letter and a
                     // quadrant part. For example, a dog with adult teeth and quadrant 1 or 5 loads
                     // CDMaxR.svg.
-                    if (dentitionId == (int)EVVETIA.Win.DentalChart.Dentition.Temporary) //Pedo
+                    if (dentitionId == (int)EVVETIA.Objects.Constants.DentitionType.Deciduous) //Pedo
                     {
                         Dentition = "P";
                     }
@@ -165,7 +165,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                         // This repeats the shift done before the loop. Ids already at 500 or above
                         // are unchanged, so three-digit ids are not shifted twice.
-                        if (Convert.ToInt32(currentView.rcbDentitionType.SelectedValue) == Convert.ToInt32(EVVETIA.Win.DentalChart.Dentition.Permanent))
+                        if (Convert.ToInt32(currentView.rcbDentitionType.SelectedValue) == Convert.ToInt32(EVVETIA.Objects.Constants.DentitionType.Permanent))
                         {
                             diagProc.ForEach(x =>
                             {
@@ -215,7 +215,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                 string Dentition = "";
                 string TemporaryChartImagePath = @"System\Image\DentalChart\";
 
-                if (dentitionId == (int)EVVETIA.Win.DentalChart.Dentition.Temporary) //Pedo
+                if (dentitionId == (int)EVVETIA.Objects.Constants.DentitionType.Deciduous) //Pedo
                 {
                     Dentition = "P";
                 }
@@ -325,7 +325,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                         // This uses the same shift rule as the all-quadrant branch, so filtering
                         // by first digit finds the adult records.
-                        if (Convert.ToInt32(((_AddDentalChart)View).rcbDentitionType.SelectedValue) == Convert.ToInt32(EVVETIA.Win.DentalChart.Dentition.Permanent))
+                        if (Convert.ToInt32(((_AddDentalChart)View).rcbDentitionType.SelectedValue) == Convert.ToInt32(EVVETIA.Objects.Constants.DentitionType.Permanent))
                         {
                             diagProc.ForEach(x =>
                             {

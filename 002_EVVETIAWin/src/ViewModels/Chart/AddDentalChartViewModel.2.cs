@@ -86,7 +86,7 @@ namespace EVVETIA.Win.ViewModels.Chart
             ListGBI = GBIDropdownList();
             ListPD = PDDropdownList();
             ListPDScore = PDScoreDropdownList();
-            ListDigProc = new List<BusinessObjects.DiagnosisProcedure>();
+            ListDigProc = new List<DiagnosisProcedure>();
             DentitionTypeList = DentitionTypeDropdownList();
 
             #endregion
@@ -285,8 +285,8 @@ namespace EVVETIA.Win.ViewModels.Chart
                                     // every grid row.
                                     if (pResult != null && pResult.Count > 0)
                                     {
-                                        pLowerTooth.RemoveAll();
-                                        pUpperTooth.RemoveAll();
+                                        pLowerTooth.Clear();
+                                        pUpperTooth.Clear();
 
                                         if (ListUpperGrid != null && ListUpperGrid.Count > 0)
                                         {
@@ -374,7 +374,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                         Guid pT_M_ID = new Guid("d9788f69-3aa5-441c-a999-a62a2c1e9ecf");
                                         if (lstDiag == null || (lstDiag != null && lstDiag.Count() == 0))
                                         {
-                                            item.DiagnosisDetails.Add(new DentalChartDiagProcDetail { ToothNumber = itemProcedure.ToothNumber, DiagProcAbbreviation = "T/M", DiagProcType = DiagnosisProcedureType.Diagnosis, DiagProcID = pT_M_ID, ModifiedDate = itemProcedure.ModifiedDate });
+                                            item.DiagnosisDetails.Add(new DentalChartDiagProcDetail { ToothNumber = itemProcedure.ToothNumber, DiagProcAbbreviation = "T/M", DiagProcType = (int)DiagnosisProcedureType.Diagnosis, DiagProcID = pT_M_ID, ModifiedDate = itemProcedure.ModifiedDate });
                                         }
                                     }
                                 }
@@ -437,7 +437,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                         Guid pT_M_ID = new Guid("ec96f3f6-0123-4ecc-b20f-7e6dab493083");
                                         if (lstDiag == null || (lstDiag != null && lstDiag.Count() == 0))
                                         {
-                                            item.DiagnosisDetails.Add(new DentalChartDiagProcDetail { ToothNumber = itemProcedure.ToothNumber, DiagProcAbbreviation = "TR5", DiagProcType = DiagnosisProcedureType.Diagnosis, DiagProcID = pT_M_ID, ModifiedDate = itemProcedure.ModifiedDate });
+                                            item.DiagnosisDetails.Add(new DentalChartDiagProcDetail { ToothNumber = itemProcedure.ToothNumber, DiagProcAbbreviation = "TR5", DiagProcType = (int)DiagnosisProcedureType.Diagnosis, DiagProcID = pT_M_ID, ModifiedDate = itemProcedure.ModifiedDate });
                                         }
                                     }
                                 }
@@ -515,12 +515,12 @@ namespace EVVETIA.Win.ViewModels.Chart
                                                 // tooth's property.
                                                 if (!pUpperTooth.Exists(x => x.DiagProcAbbreviation == "T/M"))
                                                 {
-                                                    pUpperTooth.Add(new DentalChartDiagProcDetail { ToothNumber = val, DiagProcAbbreviation = "T/M", DiagProcType = DiagnosisProcedureType.Diagnosis, DiagProcID = pT_M_ID, ModifiedDate = pDate, Abbreviation = "T/M", CategoryName = "Tooth Type or Pathology", Type = DiagnosisProcedureType.Diagnosis });
+                                                    pUpperTooth.Add(new DentalChartDiagProcDetail { ToothNumber = val, DiagProcAbbreviation = "T/M", DiagProcType = (int)DiagnosisProcedureType.Diagnosis, DiagProcID = pT_M_ID, ModifiedDate = pDate, Abbreviation = "T/M", CategoryName = "Tooth Type or Pathology", Type = DiagnosisProcedureType.Diagnosis });
                                                 }
                                                 // Row 6 is emptied for this tooth. Row 5 is then cut
                                                 // down to T/M alone, so all other diagnoses for the
                                                 // tooth are lost.
-                                                pLowerTooth.RemoveAll();
+                                                pLowerTooth.Clear();
 
                                                 var pUpperToothBlankResult = pUpperTooth.Where(x => x.DiagProcAbbreviation != "T/M");
                                                 if (pUpperToothBlankResult != null && pUpperToothBlankResult.Count() > 0)
@@ -619,10 +619,10 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                                     if (!pUpperTooth.Exists(x => x.DiagProcAbbreviation == "TR5"))
                                     {
-                                        pUpperTooth.Add(new DentalChartDiagProcDetail { ToothNumber = val, DiagProcAbbreviation = "TR5", DiagProcType = DiagnosisProcedureType.Diagnosis, DiagProcID = pTR5_ID, ModifiedDate = pDate, Abbreviation = "TR5", CategoryName = "Tooth Type or Pathology", Type = DiagnosisProcedureType.Diagnosis });
+                                        pUpperTooth.Add(new DentalChartDiagProcDetail { ToothNumber = val, DiagProcAbbreviation = "TR5", DiagProcType = (int)DiagnosisProcedureType.Diagnosis, DiagProcID = pTR5_ID, ModifiedDate = pDate, Abbreviation = "TR5", CategoryName = "Tooth Type or Pathology", Type = DiagnosisProcedureType.Diagnosis });
                                     }
                                     // Row 6 is emptied and row 5 keeps only TR5 for this tooth.
-                                    pLowerTooth.RemoveAll();
+                                    pLowerTooth.Clear();
 
                                     var pOtherDiagResult = pUpperTooth.Where(x => x.DiagProcAbbreviation != "TR5").ToList();
                                     if (pOtherDiagResult != null && pOtherDiagResult.Count > 0)

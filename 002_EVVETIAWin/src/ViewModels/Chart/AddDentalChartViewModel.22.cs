@@ -9,26 +9,17 @@ using EVVETIA.Objects.Helpers;
 using System.Xml.Serialization;
 using System.Xml;
 using EVVETIA.Objects.Models.Master;
-using EVVETIA.Objects.PaginationStateModels;
 using EVVETIA.Objects.Constants;
-using EVVETIA.Objects.ResponseState;
 using EVVETIA.Win.ViewModels.Base;
-using EVVETIA.Win.Views.Partial.Dashboard;
 using EVVETIA.Win.Views.Partial.Chart;
-using BusinessObjects.Charting;
-using BusinessObjects.Wound;
-using EVVETIA.Objects.ModelView;
 using System.Xml.Xsl;
 using EVVETIA.Win.Views;
-using EVVETIA.Win.Views.Dialogs;
-using EVVETIA.Win.ViewModels.Wound;
 using EVVETIA.Win.Commands;
 
 namespace EVVETIA.Win.ViewModels.Chart
 {
     public partial class AddDentalChartViewModel : GenericFormViewModel
     {
-        public List<DiagnosisProcedureModel> DiagnosisCategorylist { get; set; }
         
         /// <summary>
         /// Colours one tooth of the chart document in place and returns the same document. Crown
@@ -300,8 +291,6 @@ namespace EVVETIA.Win.ViewModels.Chart
         }
 
         #region Close Popup Command
-        DelegateCommand _ClosePopupCommand;
-
         public DelegateCommand ClosePopupCommand
         {
             get
@@ -341,8 +330,6 @@ namespace EVVETIA.Win.ViewModels.Chart
         }
         #endregion
         #region Save
-        DelegateCommand _PopupSaveCommand;
-
         public DelegateCommand PopupSaveCommand
         {
             get
@@ -356,7 +343,6 @@ namespace EVVETIA.Win.ViewModels.Chart
         }
         #endregion
         #region CheckBox Change Command
-        DelegateCommand<object> _DiagProcChange;
         public DelegateCommand<object> DiagProcChange
         {
             get
@@ -369,12 +355,6 @@ namespace EVVETIA.Win.ViewModels.Chart
             }
         }
         #endregion
-        /// <summary>
-        /// Holds "Diagnosis" or "Procedure"; it selects which category type is requested from the
-        /// service.
-        /// </summary>
-        string pListType;
-        List<DiagnosisProcedureColorDetail> lstProcColors;
         /// <summary>
         /// Loads the categories for chart type 2 from the back-end service. It blocks on the
         /// result, so the calling thread waits for the HTTP call to finish.

@@ -1,9 +1,6 @@
-using EVVETIA.Common;
 using EVVETIA.Objects;
 using EVVETIA.Objects.Constants;
-using EVVETIA.Objects.DataTransferObjects;
 using EVVETIA.Objects.Models.Master;
-using EVVETIA.Win.Controls;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.Views.Partial.Chart;
@@ -13,7 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.Input;
 
 namespace EVVETIA.Win.ViewModels.Chart
 {

@@ -7,20 +7,13 @@ namespace EVVETIA.Win.ViewModels.Chart
     using EVVETIA.Win.ViewModels.Base;
     using EVVETIA.Win.Views;
     using EVVETIA.Objects;
-    using EVVETIA.Win.UI.CustomControl.TanDeskNumber;
-    using EVVETIA.Win.BusinessLogic.Common;
     using Telerik.Windows.Controls;
     using EVVETIA.Objects.Constants;
-    using EVVETIA.Win.Views.UserControls;
     using EVVETIA.Objects.Models.Master;
-    using EVVETIA.Win.Views.Chart;
-    using EVVETIA.Objects.Models.LabPartners;
     using System.Windows;
-    using EVVETIA.Objects.Models.ChiefComplaint;
     using System.Windows.Controls;
     using System.Runtime.CompilerServices;
     using Microsoft.CSharp.RuntimeBinder;
-    using EVVETIA.Win.Views.Opd;
     using EVVETIA.Objects.Models.Chart;
 
     public partial class AddDentalChartViewModel : GenericFormViewModel

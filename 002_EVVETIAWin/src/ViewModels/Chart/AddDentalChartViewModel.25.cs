@@ -1,22 +1,14 @@
 using System;
 using Microsoft.Win32;
-using EVVETIA.Win.Services.Base;
-using EVVETIA.ViewModels;
 using Newtonsoft.Json;
 using EVVETIA.Win.ViewModels.Base;
-using EVVETIA.Win.BusinessLogic.EVVETIASqlLite;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Constants;
 using System.Xml.Serialization;
-using EVVETIA.Objects.ReportModels;
-using EVVETIA.Objects.DataRequestModels;
 using EVVETIA.Win.BusinessLogic;
 using System.Windows.Forms;
-using EVVETIA.Win.UserControls.Controls;
 using System.Windows.Controls;
-using SVGImage.SVG;
 using System.Runtime.InteropServices;
-using EVVETIA.Win.ViewModels.Settings;
 
 namespace EVVETIA.Win.ViewModels.Chart
 {

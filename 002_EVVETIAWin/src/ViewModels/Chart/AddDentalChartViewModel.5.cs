@@ -5,36 +5,21 @@ using System.Collections.Generic;
 using System.Linq;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Admin;
 using EVVETIA.Win.Helpers;
-using EVVETIA.Win.ViewModels.Master;
 using System.Windows;
 using Microsoft.Reporting.WinForms;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Win.Helpers.Constants;
 using System.Windows.Threading;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using EVVETIA.Objects.Models;
-using EVVETIA.Objects.Models.Lookup;
 using EVVETIA.Objects.Models.Master;
-using EVVETIA.Objects.DataContracts;
-using EVVETIA.Win.Views.Login;
 using EVVETIA.Objects;
-using EVVETIA.Logger;
-using log4net.Util;
-using EVVETIA.Objects.Models.ClientSpecific;
-using EVVETIA.Win.ViewModels.ClientSpecific;
-using EVVETIA.Objects.Models.Lookup.ImageLabel;
-using EVVETIA.Objects.Models.Common;
 using EVVETIA.Objects.Models.Chart;
 using EVVETIA.Win.Views.Partial.Chart;
-using EVVETIA.Win.ViewModels.Uploader;
 using EVVETIA.Win.Views.Partial;
-using EVVETIA.Win.Helpers.Billing;
 using Newtonsoft.Json;
-using EVVETIA.Win.ImageEditor;
 
 namespace EVVETIA.Win.ViewModels.Chart
 {

@@ -4,7 +4,6 @@ using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.Views.Partial.Chart;
-using BusinessObjects.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -11,17 +11,11 @@ using Newtonsoft.Json;
 using Telerik.Windows.Controls;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
-using EVVETIA.Objects.Models.Accounting;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Chart;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Reports;
-using EVVETIA.Win.Views.Authentication;
-using EVVETIA.Win.Views.MainWindow.Dashboard;
-using EVVETIA.Win.Views.MainWindow.Partial;
-using Patient = EVVETIA.Objects.Models.Patient.Patient;
 using EVVETIA.Win.Views.Partial.Chart;
 using EVVETIA.Win.Views.Partial;
 

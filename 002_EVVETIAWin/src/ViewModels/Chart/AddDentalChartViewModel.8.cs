@@ -11,13 +11,11 @@ using System.Data;
 using System.IO;
 using Telerik.Windows.Controls;
 using System.Collections.Generic;
-using EVVETIA.Objects.Common;
 using Telerik.Windows.Controls.GridView;
 using System.Windows;
 using System.Windows.Controls;
 using System.Linq;
 using System.Windows.Media;
-using EVVETIA.Win.Common;
 using System.Windows.Input;
 using System.Xml;
 using System.Collections.Concurrent;
@@ -25,9 +23,7 @@ using EVVETIA.Win.Views.Partial;
 using EVVETIA.Objects;
 
 
-using EVVETIA.Win.Dialog;
 
-using EVVETIA.Win.Configuration;
 using EVVETIA.Objects.Models.Master;
 using System.Security.Cryptography;
 
@@ -1862,10 +1858,10 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                 // Shwo Notes what is Done
 
-                p = false;
+                bool p = false;
                 // The flag is true if any procedure abbreviation ends with "*", which marks a
                 // procedure done previously.
-                r = string.Empty;
+                string r = string.Empty;
                 r = "* DONE PREVIOUSLY";
                 if (_DentalChart.DentalChartDetails != null)
                 {

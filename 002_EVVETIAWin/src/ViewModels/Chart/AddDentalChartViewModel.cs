@@ -1,31 +1,15 @@
-using EVVETIA.BusinessLayer.BusinessObject;
 using EVVETIA.Objects;
-using EVVETIA.Objects.Enum;
-using EVVETIA.Objects.Global;
-using EVVETIA.Objects.Mapper;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Chart;
-using EVVETIA.Objects.Models.Common;
 using EVVETIA.Objects.Models.Master;
-using EVVETIA.Objects.Models.StaffScheduler;
 using EVVETIA.Win.Commands;
-using EVVETIA.Win.Managers;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Imaging;
 using EVVETIA.Win.Views;
-using EVVETIA.Win.Views.Chart.Diagnosis;
-using EVVETIA.Win.Views.ClientManagement;
-using EVVETIA.Win.Views.Scheduler;
-using FlyoutClosingMode = Telerik.Windows.Controls.FlyoutClosingMode;
-using Microsoft.Xaml.Behaviors.Layout;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading;
-using WpfAppControl.Umc;
-using EVVETIA.Objects.Models.Scenarios;
-using EVVETIA.Objects.Models.Link;
 
 namespace EVVETIA.Win.ViewModels.Chart
 {
@@ -320,6 +304,10 @@ namespace EVVETIA.Win.ViewModels.Chart
         string pDentitionType;
         string pDiagnosisToothname;
 
+        /// <summary>
+        /// Holds "Diagnosis" or "Procedure"; it selects which category type is requested from the
+        /// service.
+        /// </summary>
         string pListType;
         string pTitle;
         bool IsAutoSaveRecord = false;

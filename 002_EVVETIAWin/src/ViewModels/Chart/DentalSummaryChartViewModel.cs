@@ -11,7 +11,6 @@ using EVVETIA.Win.Helpers;
 using EVVETIA.Win.Models.Chart;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.PatientInfo;
 using EVVETIA.Win.ViewModels.Reports;
 using EVVETIA.Win.Views.Partial.Reports;
 using RTFEditor;
@@ -24,7 +23,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Navigation;
 
 namespace EVVETIA.Win.ViewModels.Chart
 {

@@ -3,7 +3,6 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Objects.Models.Common;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Win.BusinessLogic;

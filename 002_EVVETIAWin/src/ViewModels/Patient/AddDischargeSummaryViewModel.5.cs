@@ -3,33 +3,23 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
-using EVVETIA.Win.Views.Patient;
-using EVVETIA.Objects.Models.XMLModel.Patient;
-using EVVETIA.Win.ViewModels.Lookup;
 using EVVETIA.Objects.Constants;
 using System.Windows.Documents;
 using System.Windows.Documents.Serialization;
-using EVVETIA.Objects.Models.Lookup;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Win.Helpers;
 using System.Windows.Controls;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Objects.ViewModelInterfaces;
-using log4net;
 using EVVETIA.Objects.Models.Patient;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Controls;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Win.Views.Partial.Patient;
-using static Telerik.Windows.Controls.GridView.GridViewHeaderCell;
 using System.Linq;
-using EVVETIA.Win.BusinessLogic.APICallHelper.Common;
-using EVVETIA.Win.BusinessLogic.APIHelper;
 using System.Dynamic;
 using Newtonsoft.Json;
 using System.Security.Policy;
-using static EVVETIA.Objects.Constants.Lookup;
 
 namespace EVVETIA.Win.ViewModels.Patient
 {

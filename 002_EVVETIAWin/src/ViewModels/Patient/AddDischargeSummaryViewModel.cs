@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 
-using log4net;
 using Microsoft.Win32;
 using Microsoft.Xaml.Behaviors;
 using Telerik.Windows.Controls;
@@ -19,10 +18,7 @@ using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Common.Notifications;
 using EVVETIA.Win.Views;
-using EVVETIA.Win.Views.Common;
-using EVVETIA.Win.Views.Partial.Common;
 using EVVETIA.Win.Views.Partial.Patient;
 using Telerik.Windows.Controls.GridView;
 using System.Windows.Media.Imaging;
@@ -479,7 +475,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                 if (image.Width > 255 || image.Height > 254)
                 {
                     image.Quality = 100;
-                    image.Resize(new MagickGeometry(new System.Drawing.Rectangle(0, 0, 255, 254)));
+                    image.Resize(new MagickGeometry(0, 0, 255, 254));
                     image.Write(resizedFile);
                     return resizedFile;
                 }

@@ -11,7 +11,6 @@ using Microsoft.Win32;
 using BO = BusinessObjects;
 using EVVETIA.Win.Classes;
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Objects.Models.Admin.Security;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Proxies;

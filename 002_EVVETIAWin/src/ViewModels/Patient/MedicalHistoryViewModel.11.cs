@@ -1,22 +1,12 @@
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Objects.Models.Base;
-using EVVETIA.Objects.Models.BusinessLogic;
 using EVVETIA.Objects.Proxies;
-using EVVETIA.Win.Commands.Global;
 using EVVETIA.Win.Helpers;
-using EVVETIA.Win.Helpers.Base;
-using EVVETIA.Win.Helpers.Enums;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Popup.Patient;
-using EVVETIA.Win.Views.Popup.Patient;
-using RTFEditor.CustomControl.Base;
-using RTFEditor.CustomControl.Toolbar;
-using RTFEditor.Properties;
 using System;
 
 namespace EVVETIA.Win.ViewModels.Patient

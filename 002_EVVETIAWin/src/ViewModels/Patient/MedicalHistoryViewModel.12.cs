@@ -8,7 +8,6 @@ using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.Views;
 using EVVETIA.Win.Views.Partial;
-using log4net;
 using System;
 using System.Collections.Generic;
 using System.Dynamic;

@@ -2,7 +2,6 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Win.Classes;
 using EVVETIA.Win.Commands;
-using EVVETIA.Win.Common;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Base;
@@ -198,7 +197,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                        EVVETIA.Win.ViewModels.Common.CommonResource.RemoveCursor();
                        return;
                    }
-                   int NoteType = context.NoteType; 
+                   string NoteType = context.NoteType; 
                    Application.Current.Properties.Remove(StaticMessageResource.HistoryRecordID);
                    // The history record ID stored here is the client Guid taken from the combo
                    // box.
@@ -294,7 +293,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                        return;
                    }
                    Guid RecordId = new Guid(((_MedicalHistory)View).rcbClient.SelectedValue.ToString());
-                   int NoteType = context.NoteType;
+                   string NoteType = context.NoteType;
                    Application.Current.Properties.Remove(StaticMessageResource.HistoryRecordID);
                    // For a patient, the history record ID is the patient Guid.
                    Application.Current.Properties.Add(StaticMessageResource.HistoryRecordID, PetUid);
@@ -360,7 +359,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                        EVVETIA.Win.ViewModels.Common.CommonResource.RemoveCursor();
                        return;
                    }
-                   int NoteType = context.NoteType;
+                   string NoteType = context.NoteType;
                    Application.Current.Properties.Remove(StaticMessageResource.HistoryRecordID);
                    Application.Current.Properties.Add(StaticMessageResource.HistoryRecordID, context.referringVet);
                    AppHelper.SetPatientSelected(true,"");

@@ -9,20 +9,10 @@ using System.Collections.Generic;
 using System.Dynamic;
 using System.Linq;
 using System.Windows;
-using EVVETIA.BusinessLogic.Business.Note;
-using EVVETIA.BusinessLogic.Business.Patient;
-using EVVETIA.Objects.Model.Client;
-using EVVETIA.Objects.Model.Note;
-using EVVETIA.Objects.Model.Patient;
-using EVVETIA.Objects.Model.System;
 using EVVETIA.Win.Models;
-using EVVETIA.Win.Models.Notes;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Patient;
-using EVVETIA.Objects.Models.PatientMedicalHistory;
-using EVVETIA.Objects.Models.FileHandlingModel;
 using EVVETIA.Win.Views.Partial.Patient;
-using EVVETIA.Win.ViewModels.Note;
 
 namespace EVVETIA.Win.ViewModels.Patient
 {

@@ -1,18 +1,12 @@
-using EVVETIA.Objects.Common.Constants;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
-using EVVETIA.Objects.Interface;
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Objects.Models.Inventory;
-using EVVETIA.Objects.Models.InventoryTransfer;
-using EVVETIA.Objects.Models.Misc;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Win.Classes;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.Views.Common;
 using EVVETIA.Win.Views.Partial;
 using EVVETIA.Win.Views.Partial.Patient;
 using System;
@@ -23,7 +17,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using AppConstants = EVVETIA.Win.Classes.Constants;
 
 namespace EVVETIA.Win.ViewModels.Patient
 {

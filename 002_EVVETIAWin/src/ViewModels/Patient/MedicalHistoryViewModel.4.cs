@@ -1,31 +1,18 @@
 namespace EVVETIA.Win.ViewModels.Patient
 {
     using EVVETIA.Objects.Constants;
-    using EVVETIA.Objects.Enums;
     using EVVETIA.Objects.Helpers;
     using EVVETIA.Objects.Models.Admin;
     using EVVETIA.Objects.Models.AuditLog;
-    using EVVETIA.Objects.Models.Common;
-    using EVVETIA.Objects.Models.Common.ImportData;
-    using EVVETIA.Objects.Models.HealthForms;
     using EVVETIA.Objects.Models.Patient;
-    using EVVETIA.Objects.Models.Printing;
     using EVVETIA.Objects.Proxies.Common.Files;
-    using EVVETIA.Objects.Proxies.Common.Forms;
-    using EVVETIA.Objects.Proxies.Printing.Reports;
-    using EVVETIA.Objects.Resources.Patient;
     using EVVETIA.Win.Commands;
     using EVVETIA.Win.Helpers;
     using EVVETIA.Win.Models;
-    using EVVETIA.Win.Resources.Dialog;
     using EVVETIA.Win.ViewModels.Base;
     using EVVETIA.Win.ViewModels.Base.Interface;
-    using EVVETIA.Win.ViewModels.Base.Partial;
     using EVVETIA.Win.ViewModels.Common;
-    using EVVETIA.Win.ViewModels.Model.Common;
-    using EVVETIA.Win.Views.Base;
     using EVVETIA.Win.Views.Partial;
-    using EVVETIA.Win.Views.Patient;
     using Ionic.Zip;
     using Newtonsoft.Json;
     using System;
@@ -42,9 +29,6 @@ namespace EVVETIA.Win.ViewModels.Patient
     {
         #region Properties
 
-        private UserSetting currentUser;
-        public List<Models.Patient> listPatientHistory { get; set; }
-        public List<Models.Patient> listExportPatientHistory { get; set; }
 
         #endregion
 

@@ -2,20 +2,15 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Chart;
 using EVVETIA.Objects.Models.Patient;
-using EVVETIA.Win.BusinessLogic.Patient;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Chart;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Communication;
-using EVVETIA.Win.ViewModels.Partial.Common;
-using EVVETIA.Win.ViewModels.Partial.Patient;
 using EVVETIA.Win.ViewModels.Reports;
 using EVVETIA.Win.Views.Partial;
 using EVVETIA.Win.Views.Partial.Chart;
-using EVVETIA.Win.Views.Partial.Common;
 using EVVETIA.Win.Views.Partial.Patient;
 using EVVETIA.Win.Views.Partial.Reports;
 using System;
@@ -273,7 +268,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                             Window objAnestheticMonitoringChart = new Window
                             {
                                 Title = "Anesthetic Monitoring Chart",
-                                Content = new _AddAnestheticMonitoringChart(),
+                                Content = new _AddAnesthesiaMonitoringChart(),
                                 Uid = context.RecordID.ToString(),
                                 WindowState = WindowState.Maximized
                             };

@@ -1,7 +1,6 @@
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Win.Commands;
 using EVVETIA.Win.Helpers;
-using EVVETIA.Win.Helpers.Services;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.Properties;
 using EVVETIA.Win.ViewModels.Base;

@@ -1,12 +1,9 @@
-using EVVETIA.Objects.EFModel;
 using EVVETIA.Win.Models;
 using System;
 using System.Windows.Input;
-using WPFHelper.Helpers;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Objects.Utilities;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Proxies;

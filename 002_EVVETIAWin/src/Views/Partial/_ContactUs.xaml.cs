@@ -17,10 +17,8 @@ using System.Linq.Expressions;
 using Microsoft.Win32;
 using System.IO;
 using System.Diagnostics;
-using QuickZip.Main;
 using EVVETIA.Win.BusinessLogic;
 using System.Windows.Threading;
-using EVVETIA.Win.Common;
 
 namespace EVVETIA.Win.Views.Partial
 {

@@ -4,16 +4,11 @@ using System;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using EVVETIA.Win.Helpers;
-using EVVETIA.Objects.Models.Partial;
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Win.ViewModels.Admin;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.Classes;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.Views.Partial._Callback;
-using EditContext = EVVETIA.Win.ViewModels.Admin.EditContext;
-using ViewContext = EVVETIA.Win.ViewModels.Admin.ViewContext;
-using ListContext = EVVETIA.Win.ViewModels.Admin.ListContext;
+using EVVETIA.Win.DataInterfaces;
 
 namespace EVVETIA.Win.Views.Partial
 {
@@ -34,11 +29,11 @@ namespace EVVETIA.Win.Views.Partial
             // reading AddRecord then throws. The screen name has to match this string exactly.
             AddButton.Visibility = CommonMethod.IsShow((currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_ListPracticeUsers")).AddRecord);
 
-            // Only Administrator, DormitoryAdministrator and Parents see the inactive filter. For
+            // Only the system administrator, practice director and practice manager see the inactive filter. For
             // everyone else its row collapses to height 0.
-            chkInActive.Visibility = currentUser.CurrentUser.RoleBitValue == (int)Roles.Administrator ||
-                    currentUser.CurrentUser.RoleBitValue == (int)Roles.DormitoryAdministrator ||
-                    currentUser.CurrentUser.RoleBitValue == (int)Roles.Parents
+            chkInActive.Visibility = currentUser.CurrentUser.RoleBitValue == UserRoles.SystemAdministrator ||
+                    currentUser.CurrentUser.RoleBitValue == UserRoles.PracticeDirector ||
+                    currentUser.CurrentUser.RoleBitValue == UserRoles.PracticeManager
                         ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
             
             if(chkInActive.Visibility== Visibility.Visible)

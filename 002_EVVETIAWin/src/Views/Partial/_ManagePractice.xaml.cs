@@ -89,7 +89,7 @@ namespace EVVETIA.Win.Views.Partial
                 EVVETIA.Win.Models.ManagePractice oParent = context as EVVETIA.Win.Models.ManagePractice;
                 // The state list is bound before rcState.SelectedValue is set, so the selection
                 // has items to match.
-                FillState(oParent.CountryID);
+                FillState(oParent.CountryID.GetValueOrDefault());
                 txtID.Text = oParent.ID.ToString();
                 txtContactID.Text = oParent.ContactID.ToString();
                 txtPracticeName.Text = oParent.Name;

@@ -5,12 +5,10 @@ using EVVETIA.Objects.Models.User;
 using EVVETIA.Win.ViewModels;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.Views.Main;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using Telerik.Windows.Controls.Navigation;
 
 namespace EVVETIA.Win.Views.Partial
 {
@@ -50,7 +48,7 @@ namespace EVVETIA.Win.Views.Partial
 
             // Only Agent and Client can be offered password reset, and only when their
             // IsVisualChangePassword flag is true. Every other role always has the button hidden.
-            if (roleValue == (int)Objects.Constants.User.UserRole.Agent || roleValue == (int)Objects.Constants.User.UserRole.Client)
+            if (roleValue == (int)Objects.Constants.UserRole.Agent || roleValue == (int)Objects.Constants.UserRole.Client)
             {
                 //Check IsVisualChangePassword flag, if true then visibled reset password
                 if (currentUser.CurrentUser.IsVisualChangePassword == true)
@@ -273,7 +271,7 @@ namespace EVVETIA.Win.Views.Partial
             }
             else
             {
-                Main.Main t = new Main.Main();
+                Main t = new Main();
                 MainViewModel mainModel = new MainViewModel();
                 t.DataContext = mainModel;
             }

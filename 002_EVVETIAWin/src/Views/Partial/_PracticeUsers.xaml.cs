@@ -3,7 +3,6 @@ using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base.Interface;
-using EVVETIA.Win.Views.UserControls;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,6 +29,9 @@ namespace EVVETIA.Win.Views.Partial
             LogonModel a = new LogonModel();
             DataContext = new ViewModels.PracticeUsersViewModel(a);
             (DataContext as ViewModels.PracticeUsersViewModel).View = this;
+            // Once shown, the view model's LoadedCommand displays the user handed over by the list
+            // (AppHelper.SetFormData), or a blank form for a new user.
+            Loaded += (s, e) => (DataContext as ViewModels.PracticeUsersViewModel).LoadedCommand.Execute(null);
         }
 
         /// <summary>

@@ -7,17 +7,13 @@ using System.Windows.Input;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels;
 using EVVETIA.Win.Helpers;
-using log4net;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
 using Telerik.Windows.Controls;
 using System.Text.RegularExpressions;
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Objects.Models.Traking;
-using log4net.Appender;
 using System.Windows.Media.Animation;
 using EVVETIA.Objects.Proxies.Common;
-using Telerik.Windows.Controls.Navigation;
 
 namespace EVVETIA.Win.Views.Partial
 {

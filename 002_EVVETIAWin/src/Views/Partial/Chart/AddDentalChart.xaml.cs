@@ -1,10 +1,4 @@
-using EVVETIA.BusinessLogic;
-using EVVETIA.BusinessLogic.Model;
 using EVVETIA.Win.Classes;
-using EVVETIA.Win.Utility;
-using EVVETIA.Win.ViewModels.UserDefinedControl;
-using BusinessLogic;
-using DataValidation;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -12,7 +6,6 @@ using System.Windows.Input;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using Telerik.Windows.Controls;
-using EVVETIA.Win.ViewModels.Partial.Chart;
 
 namespace EVVETIA.Win.Views.Partial.Chart
 {

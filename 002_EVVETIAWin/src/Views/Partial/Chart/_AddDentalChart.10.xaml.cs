@@ -1,6 +1,5 @@
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Models.Patient;
-using EVVETIA.Win.ViewModels.Partial.Chart;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -8,13 +7,8 @@ using Telerik.Windows.Controls;
 using EVVETIA.Objects.Extensions;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Data;
-using EVVETIA.Win.Controls.Partial.Selectors;
 using EVVETIA.Objects.Helpers;
-using EVVETIA.Objects.Enum;
-using EVVETIA.Win.Controls.Partial.Settings.Diagnosis;
 using System.Windows.Resources;
-using static EVVETIA.Extensions.ImageExtension;
-using EVVETIA.Objects.Response_Model;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Base;
 

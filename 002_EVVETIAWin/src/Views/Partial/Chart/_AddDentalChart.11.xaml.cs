@@ -1,15 +1,8 @@
-using EVVETIA.Objects.Enums;
-using EVVETIA.Objects.HelperObjects;
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Win.BusinessLogic.ServiceReferance;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Chart;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Partial;
-using EVVETIA.Win.Views.BaseWindow;
-using EVVETIA.Win.Views.Main;
-using EVVETIA.Win.Views.Modal;
 using Microsoft.Win32;
 using System;
 using System.Drawing;

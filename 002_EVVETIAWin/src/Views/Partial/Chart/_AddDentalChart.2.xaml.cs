@@ -2,14 +2,11 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Chart;
-using EVVETIA.Win.PopUp.Popups;
-using EVVETIA.Win.Popups;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Chart;
 using EVVETIA.Win.Views.Partial.Chart;
 using BusinessObjects;
-using BusinessObjects.Model.Patient;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -25,16 +22,12 @@ using IDataObject = System.Windows.Forms.IDataObject;
 using Size = System.Drawing.Size;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Win.Helpers;
-using EVVETIA.Win.LogActive;
 using System.IO.Packaging;
 using System.Windows.Threading;
 using AForge.Imaging;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls.Primitives;
 using System.Dynamic;
-using EVVETIA.Win.PopUp.Popups.HIPAA_Compliance;
-using EVVETIA.Win.FormPopups.Popups.HIPAA_Compliance;
-using EVVETIA.Win.Popups.Popups.Patient;
 
 namespace EVVETIA.Win.Views.Partial.Chart
 {
@@ -78,6 +71,8 @@ namespace EVVETIA.Win.Views.Partial.Chart
 
         public _AddDentalChart()
         {
+            // Builds the elements declared in the XAML. Named controls are null until this call
+            // returns, so any setup that touches them must come after it.
             InitializeComponent();
             var model = new DentalChart();
             // View is set after construction, so the view model has no view while its own

@@ -7,7 +7,6 @@ namespace EVVETIA.Win.Views.Partial.Chart
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
-    using EVVETIA.Objects.Masters;
     using EVVETIA.Win.BusinessLogic;
     using EVVETIA.Win.ViewModels;
     using EVVETIA.Win.ViewModels.Base;

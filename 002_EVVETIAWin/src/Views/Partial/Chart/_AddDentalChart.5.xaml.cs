@@ -1,13 +1,8 @@
 using EVVETIA.Objects;
 using EVVETIA.Win.BusinessLogic;
-using EVVETIA.Win.BusinessLogic.Helpers;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.Views.PraticeAppSetting;
-using EVVETIA.Win.Views.Window;
-using EVVETIA.Win.Views.Window.CaptureScanWIA;
-using EVVETIA.Win.Views.Window.CRM;
 using Ionic.Zip;
 using Microsoft.CSharp;
 using Svg;
@@ -26,16 +21,15 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media.Imaging;
-using Telerik.Applications.Converters.Themes;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.ImageEditor.Shapes;
-using Telerik.Windows.Controls.TimeBar;
 using Telerik.Windows.Data;
-using WIA;
 #pragma warning disable 1591
 
 namespace EVVETIA.Win.Views.Partial.Chart
 {
+    // EVVETIA.Win.Constants would otherwise hide the constants namespace of EVVETIA.Objects.
+    using Constants = EVVETIA.Objects.Constants;
+
     public partial class _AddDentalChart : BaseUserControl, IGenericView
     {
         /// <summary>

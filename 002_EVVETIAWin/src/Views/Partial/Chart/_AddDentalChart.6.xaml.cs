@@ -3,18 +3,12 @@ using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Patient;
-using EVVETIA.Win.Cache;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.Views.Partial.Patient;
 using EVVETIA.Win.ViewModels;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.Views.Custom.RTFEditor;
-using EVVETIA.Win.Views.General.History;
-using EVVETIA.Win.Views.General.History.Report;
-using EVVETIA.Win.Views.General.History.Report.AppointmentList.Report;
-using EVVETIA.Win.Views.General.Patient;
 using ImageMagick;
 using System;
 using System.Collections.Generic;
@@ -462,12 +456,6 @@ namespace EVVETIA.Win.Views.Partial.Chart
 
             }
         }
-        public string searchtext
-        {
-            get;
-            set;
-        }
-
         private void rcbPatient_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
 

@@ -9,15 +9,10 @@ using System.Windows.Input;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Win.Helpers;
-using EVVETIA.Win.Helpers.DataBase;
-using EVVETIA.Win.PortingHelpers;
-using EVVETIA.Win.Resources;
 using EVVETIA.Win.ViewModels;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Partial.Chart;
-using EVVETIA.Win.ViewModels.Partial.General;
 
 using Telerik.Windows.Controls;
 

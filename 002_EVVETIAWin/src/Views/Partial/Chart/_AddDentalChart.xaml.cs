@@ -1,20 +1,9 @@
-using EVVETIA.BusinessObjects;
-using EVVETIA.BusinessObjects.Entity;
-using EVVETIA.BusinessObjects.Utility;
 using EVVETIA.Objects;
-using EVVETIA.Objects.Classes;
-using EVVETIA.Objects.Classes.ImageEditor;
-using EVVETIA.Objects.Constructors.Metadata;
-using EVVETIA.Objects.Enums.Chart;
-using EVVETIA.Objects.Utility;
 using EVVETIA.Win.Classes;
-using EVVETIA.Win.Shell;
 using EVVETIA.Win.ViewModels;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using BusinessObjects;
-using BusinessObjects.Utility;
-using MadMilkman.Ini;
 using Newtonsoft.Json;
 using System;
 using System.Security.Cryptography;
@@ -24,21 +13,11 @@ using System.Windows.Media.Effects;
 using System.Windows.Resources;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.Map;
-using Telerik.Windows.Controls.Scheduler;
-using Telerik.Windows.Documents.Flow.Model.Lists;
-using Telerik.Windows.Documents.Fixed.Model.Resources;
 using Telerik.Windows.Media.Imaging;
 
 using System.Windows.Threading;
-using EVVETIA.Win.Views.ImageCategory;
-using EVO.IO.Common.Constant;
 using EVVETIA.Win.Views.Partial;
-using EVVETIA.Win.Views.Shell;
-using Telerik.Windows.Documents.Flow.Model.Editing.Tables;
 using System.Data.SqlClient;
-using BusinessObjects.Entity;
-using Telerik.Windows.Controls.ImageEditor;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 
@@ -64,12 +43,5 @@ namespace EVVETIA.Win.Views.Partial.Chart
         /// </summary>
         private static bool IsChange;
         private bool IsFisttime;
-
-        public _AddDentalChart()
-        {
-            // Builds the elements declared in the XAML. Named controls are null until this call
-            // returns, so any setup that touches them must come after it.
-            InitializeComponent();
-        }                       
     }
 }

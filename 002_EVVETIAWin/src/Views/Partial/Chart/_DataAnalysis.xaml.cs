@@ -4,21 +4,15 @@ using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Win.ViewModels;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Chart;
-using EVVETIA.Win.ViewModels.Helpers;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using System.Windows.Controls;
 using System.Windows;
 using Telerik.Windows.Controls;
 using System.Windows.Input;
 using System.Collections.Generic;
-using EVVETIA.Objects.Models.Charts;
-using EVVETIA.Objects.Models.Contacts;
 using EVVETIA.Win.Helpers;
-using EVVETIA.Objects.Enum;
 using Telerik.Windows.Controls.GridView;
-using ClosedXML.Excel;
 using System.Globalization;
-using Telerik.Windows.Controls.TreeView;
 using System.Windows.Interop;
 
 namespace EVVETIA.Win.Views.Partial.Chart

@@ -2,7 +2,6 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Chart;
-using EVVETIA.Objects.Response;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Common;

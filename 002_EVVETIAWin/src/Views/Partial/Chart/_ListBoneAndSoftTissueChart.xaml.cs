@@ -7,8 +7,6 @@ using System.Windows.Input;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Win.ViewModels.Chart;
 using System.Windows.Threading;
-using EVVETIA.Win.ViewModels.Procedure;
-using EVVETIA.Objects.Models.ImportPatient;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EVVETIA.Win.Classes;
@@ -88,7 +86,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
             // shown, and the popup stays closed.
             if (records != null && records.Count > 0)
             {
-                EVVETIA.Win.frmAllertConfirmFor_OK confirmationForOK = new frmAllertConfirmFor_OK("EVVETIA Notice", "This medical record is currently\n in use by " + records[0].UserName + ".", false);
+                EVVETIA.Win.Views.Partial.frmAllertConfirmFor_OK confirmationForOK = new EVVETIA.Win.Views.Partial.frmAllertConfirmFor_OK("EVVETIA Notice", "This medical record is currently\n in use by " + records[0].UserName + ".", false);
                 confirmationForOK.ShowDialog();
                 CommonResource.RemoveCursor();
                 return;

@@ -72,7 +72,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
             // and no lock is offered.
             if (records != null && records.Count > 0)
             {
-                EVVETIA.Win.frmAllertConfirmFor_OK confirmationForOK = new frmAllertConfirmFor_OK("EVVETIA Notice", "This medical record is currently\n in use by " + records[0].UserName + ".", false);
+                frmAllertConfirmFor_OK confirmationForOK = new frmAllertConfirmFor_OK("EVVETIA Notice", "This medical record is currently\n in use by " + records[0].UserName + ".", false);
                 confirmationForOK.ShowDialog();
                 CommonResource.RemoveCursor();
                 return;

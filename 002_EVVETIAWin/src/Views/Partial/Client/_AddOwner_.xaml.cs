@@ -4,7 +4,6 @@ using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Client;
 using EVVETIA.Objects.Models.Master;
-using EVVETIA.Objects.Models.Models;
 using EVVETIA.Win.Classes;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base.Interface;

@@ -1,17 +1,10 @@
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Client;
-using EVVETIA.Objects.Models.Common;
-using EVVETIA.Objects.Models.Rte;
-using EVVETIA.Win.BusinessLogic.Services.Admin;
-using EVVETIA.Win.BusinessLogic.Services.Client;
 using EVVETIA.Win.Classes;
-using EVVETIA.Win.Controls;
-using EVVETIA.Win.Controls.ExceptionManager;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Client;
-using EVVETIA.Win.Views.Partial.Rte.v2;
 using System;
 using System.Diagnostics;
 using System.Linq;

@@ -1,9 +1,7 @@
 using EVVETIA.Objects.Constants;
-using EVVETIA.Objects.Dto.ViewModel.ScheduleViewModels;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Objects.Models.Education;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Win.Classes;
 using EVVETIA.Win.Helpers;
@@ -12,7 +10,6 @@ using EVVETIA.Win.ViewModels;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Education.EducationForm;
 using EVVETIA.Win.ViewModels.Patient;
 using Newtonsoft.Json;
 using QuickZip.IO.PIDL;
@@ -385,6 +382,10 @@ namespace EVVETIA.Win.Views.Partial.Patient
             {
                 rgvRolePermission.Height = 358;
             }
+        }
+
+        public void Display(object context)
+        {
         }
 
         public void ShowMessage(string message)

@@ -1,9 +1,7 @@
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Objects.Models.Hospital;
 using EVVETIA.Objects.Models.Master;
 using EVVETIA.Objects.Models.Patient;
 
-using EVVETIA.Objects.Response;
 using EVVETIA.Win.Classes;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels;
@@ -21,8 +19,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using static EVVETIA.Objects.AppConstants.ServiceUrls;
-using ViewService = EVVETIA.Win.Classes.ViewService;
 
 namespace EVVETIA.Win.Views.Partial.Patient
 {
@@ -965,7 +961,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
         {
 
             ScreenRolePermissionModel permissionTg = currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_Abbreviation");
-            bool Graybar = permissionTg != null && Classes.CommonMethod.IsShow(permissionTg.EditRecord);
+            bool Graybar = permissionTg != null && Classes.CommonMethod.IsShow(permissionTg.EditRecord) == Visibility.Visible;
             ScreenRolePermissionModel permission = currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_Abbreviation");
             // Editing is allowed only when EditRecord is exactly 1. Any other value, and a missing
             // permission entry, takes the read-only branch.

@@ -6,18 +6,15 @@ using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Client;
 using EVVETIA.Objects.Models.Doctor;
 using EVVETIA.Objects.Models.Patient;
-using EVVETIA.Objects.Models.Report;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.ViewModels.Patient;
-using EVVETIA.Win.ViewModels.Report;
 using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using static EVVETIA.Win.ViewModels.Patient.MedicalHistoryViewModel;
 
 namespace EVVETIA.Win.Views.Partial.Patient
 {

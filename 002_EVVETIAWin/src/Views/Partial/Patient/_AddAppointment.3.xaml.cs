@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using EVVETIA.Win.ViewModels.Weno;
 using Telerik.Windows.Controls;
 using System.Windows;
 using System.Windows.Controls;
@@ -11,15 +10,11 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using Telerik.Windows.Data;
-using EVVETIA.Win.Common;
 using System.Windows.Input;
 using System.Dynamic;
 using b = System.Windows.Controls;
-using RTFEditor.RTFEditControl;
 using System.IO.Packaging;
 using System.Drawing.Imaging;
-using RTFEditor.Test;
-using SautinSoft;
 using EVVETIA.Objects.Models.Admin;
 using System.Runtime.InteropServices;
 using Ionic.Zip;
@@ -27,7 +22,6 @@ using Control = System.Windows.Controls.Control;
 using System.Windows.Documents;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels;
-using EVVETIA.Win.Adapters.UserApprovedSignatureService;
 
 namespace EVVETIA.Win.Views.Partial.Patient
 {

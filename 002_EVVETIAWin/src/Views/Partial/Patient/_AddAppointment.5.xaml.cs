@@ -21,7 +21,6 @@ using EVVETIA.Objects.Helpers;
 using CheckBox = System.Windows.Controls.CheckBox;
 using Image = System.Windows.Controls.Image;
 using RadioButton = System.Windows.Controls.RadioButton;
-using Telerik.Windows.Controls.Docking;
 using Card = System.Windows.Controls.Border;
 
 

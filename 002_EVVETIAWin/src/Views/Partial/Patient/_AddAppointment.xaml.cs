@@ -2,17 +2,11 @@ using EVVETIA.Objects;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Patient;
-using EVVETIA.Objects.Models.Practice;
-using EVVETIA.Win.BusinessLogic.API.Patient;
-using EVVETIA.Win.BusinessLogic.API.Practice;
 using EVVETIA.Win.Classes;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Patient;
 using EVVETIA.Win.ViewModels.Base.Interface;
-using EVVETIA.Win.Views.Partial.Admin;
-using EVVETIA.Win.Views.Partial.Practice;
-using EVVETIA.Win.Views.PopUp.Puppy;
 using BusinessObjects;
 using RTFEditor;
 using System.Collections.Generic;
@@ -20,7 +14,6 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using static EVVETIA.Win.Helpers.ValidationHelper;
 
 namespace EVVETIA.Win.Views.Partial.Patient
 {

@@ -5,28 +5,22 @@ using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using System.Windows.Media.Effects;
 using System.Windows.Input;
-using EVVETIA.Win.Views.UserControls;
 using System.Threading;
 using EVVETIA.Win.ViewModels;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.Classes;
 using EVVETIA.Win.Helpers;
-using EVVETIA.Win.Views.LoadingControl;
 using Telerik.Windows;
 using EVVETIA.Objects.Models.Admin;
 using System.Windows.Controls.Primitives;
 using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.Views;
-using Telerik.Windows.Controls.Navigation;
-using Telerik.Windows.Controls.TileView;
 using System.Runtime.CompilerServices;
-using EVVETIA.Objects.Models.Common;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using System.Globalization;
 using EVVETIA.Objects.Models.Master;
 using EVVETIA.Win.ViewModels.Patient;
-using EVVETIA.Objects.Models.Lookups;
 using EVVETIA.Objects.Models.Patient;
 
 namespace EVVETIA.Win.Views.Partial.Patient
@@ -56,7 +50,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
             // Add button visibility comes from the permission entry whose ScreenName equals this
             // class name; renaming the class changes which entry is matched.
-            this.AddButton.Visibility = currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == this.GetType().Name).AddRecord.IsShow();
+            this.AddButton.Visibility = CommonMethod.IsShow(currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == this.GetType().Name).AddRecord);
 
             #region Lock Panel
 

@@ -8,10 +8,8 @@ using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Crew;
 using EVVETIA.Win.ViewModels.Patient;
 using System.Collections.Generic;
-using EVVETIA.Win.ViewModels.Enums;
 
 namespace EVVETIA.Win.Views.Partial.Patient
 {

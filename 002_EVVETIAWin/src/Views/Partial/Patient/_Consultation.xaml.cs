@@ -1,7 +1,4 @@
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Objects.Models.Common;
-using EVVETIA.Objects.Models.Common.SOAP;
-using EVVETIA.Objects.Models.Lookups;
 using EVVETIA.Objects.Models.Master;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Win.Classes;
@@ -10,12 +7,7 @@ using EVVETIA.Win.ViewModels;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.ViewModels.Patient;
-using EVVETIA.Win.Views.LoadingControl;
-using EVVETIA.Win.Views.Partial.Common;
-using EVVETIA.Win.Views.SOAP;
-using EVVETIA.Win.Views.UserControls;
 using BusinessObjects;
-using Svg;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -29,34 +21,19 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.TileView;
 using QuickZip.IO.PIDL.UserControls;
 using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.Navigation;
 using QuickZip.IO;
-using Telerik.Windows.Controls.ImageEditor;
 using System.Runtime.InteropServices;
-using EVVETIA.Win.Views.Shared;
 using WpfAppControl;
 using EVVETIA.Win.BusinessLogic;
 using System.Windows.Media.Effects;
 using RTFEditor;
-using EVVETIA.Win.ViewModels.Note;
 using System.Diagnostics.Eventing.Reader;
-using Microsoft.Reporting.WinForms;
-using EVVETIA.Win.Views.Notes;
 using Telerik.Windows.Controls.ScheduleView;
-using EVVETIA.Win.BusinessLogic.Notes;
 
 using Telerik.Windows.Data;
-using EVVETIA.Win.Views.Windows;
-using EVVETIA.Objects.Models.Common.PrintMailFax;
 using Newtonsoft.Json;
-using EVVETIA.Win.ViewModels.Common.PrintMailFax;
-using EVVETIA.Win.ViewModels.Common.Map;
-using EVVETIA.Win.Views.Common;
-using EVVETIA.Win.ViewModels.Common.Messenger;
-using EVVETIA.Win.Services;
 
 namespace EVVETIA.Win.Views.Partial.Patient
 {
@@ -78,7 +55,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
             // Add button visibility comes from the permission entry whose ScreenName equals this
             // class name, "_Consultation"; renaming the class changes which entry is matched.
-            this.AddButton.Visibility = currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == this.GetType().Name).AddRecord.IsShow();
+            this.AddButton.Visibility = CommonMethod.IsShow(currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == this.GetType().Name).AddRecord);
 
             #region Lock Panel
 

@@ -1,4 +1,3 @@
-using EVVETIA.Win.Helper;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using System;
 using System.Collections.Generic;
@@ -16,12 +15,9 @@ using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Common;
-using EVVETIA.Win.ViewModels.Controls;
 using EVVETIA.Win.ViewModels.Patient;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.DragDrop;
-using static EVVETIA.Win.Helper.DXAProperties;
 
 namespace EVVETIA.Win.Views.Partial.Patient
 {

@@ -5,17 +5,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
-using EVVETIA.Win.BusinessLogic.Interfaces;
 using EVVETIA.Objects.Models;
 using EVVETIA.Win.Classes;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Objects;
-using EVVETIA.Win.BusinessLogic.Services;
 using EVVETIA.Win.ViewModels.Base.Interface;
-using EVVETIA.Win.Views.Attribute;
-using EVVETIA.Win.Views.Base;
-using EVVETIA.Win.ViewModels.Partial.Patient;
 using EVVETIA.Objects.Models.Admin;
 
 

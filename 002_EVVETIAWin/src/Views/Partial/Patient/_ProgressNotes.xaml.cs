@@ -12,7 +12,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
-using EVVETIA.Win.Views.Partial.Scheduling;
 using EVVETIA.Win.ViewModels.Base;
 using System.Windows.Documents;
 using System.Windows.Controls.Primitives;

@@ -1,6 +1,5 @@
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Master;
-using EVVETIA.Objects.Response;
 using EVVETIA.Win.BusinessLogic;
 using EVVETIA.Win.Classes;
 using EVVETIA.Win.Helpers;
@@ -8,7 +7,6 @@ using EVVETIA.Win.ViewModels;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.ViewModels.Patient;
-using log4net;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

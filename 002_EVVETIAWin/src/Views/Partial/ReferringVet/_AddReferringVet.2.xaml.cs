@@ -1,6 +1,6 @@
 using System;
 using System.Dynamic;
-using System.Collections.Generic;using System.Linq;using System.Text;using System.Threading.Tasks;using System.Windows;using System.Windows.Controls;using EVVETIA.Win.ViewModels.Common;using EVVETIA.Objects.Models.Doctor;using EVVETIA.Win.ViewModels.Base.Helper;using EVVETIA.Win.ViewModels.Base.Events;using EVVETIA.Win.ViewModels.Base;using EVVETIA.Win.ViewModels.Base.Interface;using EVVETIA.Win.Models;using System.Collections;using System.Net;using EVVETIA.Win.Views.Controls.Dialog;using EVVETIA.Win.Views.Partial.ReferringVet;using EVVETIA.Objects.Models.Admin;using EVVETIA.Win.ViewModels.Common.Constants;using Telerik.Windows.Controls;
+using System.Collections.Generic;using System.Linq;using System.Text;using System.Threading.Tasks;using System.Windows;using System.Windows.Controls;using EVVETIA.Win.ViewModels.Common;using EVVETIA.Objects.Models.Doctor;using EVVETIA.Win.ViewModels.Base;using EVVETIA.Win.ViewModels.Base.Interface;using EVVETIA.Win.Models;using System.Collections;using System.Net;using EVVETIA.Win.Views.Partial.ReferringVet;using EVVETIA.Objects.Models.Admin;using Telerik.Windows.Controls;
 
 namespace EVVETIA.Win.Views.Partial.ReferringVet
 {

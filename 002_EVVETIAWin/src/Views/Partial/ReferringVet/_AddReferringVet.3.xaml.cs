@@ -8,11 +8,9 @@ using System.Windows.Input;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Objects.Models;
 using Telerik.Windows.Controls;
-using EVVETIA.Objects.BaseClasses;
 using EVVETIA.Objects.Models.Doctor;
 using EVVETIA.Win.ViewModels.Common;
 using Microsoft.Xaml.Behaviors;
-using EVVETIA.Objects.Resources;
 
 namespace EVVETIA.Win.Views.Partial.ReferringVet
 {

@@ -1,9 +1,7 @@
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Proxies.Charts;
-using EVVETIA.Objects.Proxies.Forms;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels;
-using EVVETIA.Win.ViewModels.Admin;
 using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.ViewModels.Reports;
 using Microsoft.Reporting.WinForms;

@@ -324,7 +324,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
 
             contentItem.noteId = pNoteId;
 
-            lobj = APIHelper<List<NotesModel>>.GetJsonAsync(typeof(List<NotesModel>), ServiceRouteData.App.Notes.GET_ANNOTATED_CLIENT_EDUCATION_CHART_BY_ID, SourceIdenfifier.DESKTOP, contentItem);
+            lobj = APIHelper<List<NotesModel>>.GetJsonAsync(ServiceRouteData.App.Notes.GET_ANNOTATED_CLIENT_EDUCATION_CHART_BY_ID, SourceIdenfifier.DESKTOP, contentItem);
 
             // The attached image is downloaded here only in history mode. In the Animal path,
             // Display downloads it itself before building the file path.

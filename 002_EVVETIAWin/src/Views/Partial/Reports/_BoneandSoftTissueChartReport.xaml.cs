@@ -3,11 +3,8 @@ namespace EVVETIA.Win.Views.Partial.Reports {
     using EVVETIA.Objects.Helpers;
     using EVVETIA.Objects.Models.Admin;
     using EVVETIA.Objects.Models.Chart;
-    using EVVETIA.Objects.Proxies.Admin.Service;
     using EVVETIA.Objects.Proxies.Charts;
     using EVVETIA.Win.Helpers;
-    using EVVETIA.Win.Lib.Constant;
-    using EVVETIA.Win.Lib.Extensions;
     using EVVETIA.Win.ViewModels.Base.Interface;
     using EVVETIA.Win.ViewModels.Common;
     using EVVETIA.Win.ViewModels.Reports;
@@ -604,7 +601,7 @@ namespace EVVETIA.Win.Views.Partial.Reports {
             dynamic objIDs = new System.Dynamic.ExpandoObject();
             objIDs.id = recordId;
 
-            var tbl = ApiProcessor.GetJsonAsync(typeof(APIHelper<BoneSoftTissueChartProxy>), ServiceRouteData.App.Chart.GET_APP_BONE_SOFT_TISSUE_CHART, SourceIdenfifier.APP, objIDs);
+            var tbl = APIHelper<BoneSoftTissueChartProxy>.GetJsonAsync(ServiceRouteData.App.Chart.GET_APP_BONE_SOFT_TISSUE_CHART, SourceIdenfifier.APP, objIDs);
 
             // A missing diagnosis or procedure list leaves an empty table with no columns, so the
             // report still gets all three named sources.

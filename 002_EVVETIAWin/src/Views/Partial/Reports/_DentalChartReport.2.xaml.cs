@@ -2,7 +2,6 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Chart;
-using EVVETIA.Win.BusinessLogic.AID;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.ViewModels.Reports;

@@ -3,34 +3,17 @@ using System.Data;
 using System.Dynamic;
 using System.Windows;
 using System.Windows.Controls;
-using EVVETIA.Objects.Base.Interfaces;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Extensions;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Chart;
 using EVVETIA.Objects.Proxies.Charts;
-using EVVETIA.Win.Common;
 using EVVETIA.Win.ViewModels.Base.Interface;
-using EVVETIA.Win.ViewModels.Business.Patients.Timeline;
-using EVVETIA.Win.ViewModels.Business.Reports;
-using EVVETIA.Win.ViewModels.Commands;
-using EVVETIA.Win.ViewModels.Menu;
-using EVVETIA.Win.Views.Dialog;
 using BusinessObjects;
 using Microsoft.Reporting.WinForms;
-using SautinSoft;
 using Telerik.Windows;
 using Telerik.Windows.Media.Imaging;
-using EVVETIA.Objects.Events;
-using EVVETIA.Win.ViewModels.Business.Patients.ChartView.Vets;
-using EVVETIA.Win.ViewModels.Business.Patients.ChartView;
-using EVVETIA.Win.ViewModels.Business.Patients.ChartView.Human;
-using EVVETIA.Win.ViewModels.Business.Patients.ChartView.Dental;
-using EVVETIA.Win.ViewModels.Object.Chart.Dental;
-using EVVETIA.Win.ViewModels.Object.Chart.Human;
-using EVVETIA.Win.ViewModels.Object.Chart.Vet;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.ImageEditor.Commands;
 
 namespace EVVETIA.Win.Views.Partial.Reports
 {

@@ -1,5 +1,4 @@
 using Microsoft.Reporting.WinForms;
-using EVVETIA.Objects.Constants.Constant;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.Models.Chart;
 using EVVETIA.Win.ReportModels;

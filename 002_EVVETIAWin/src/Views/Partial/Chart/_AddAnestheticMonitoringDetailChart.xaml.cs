@@ -1,12 +1,8 @@
 using EVVETIA.Objects;
 using EVVETIA.Objects.Constants;
-using EVVETIA.Objects.Enumerations.Common;
-using EVVETIA.Wpf;
 using BusinessObjects.Model;
-using EVVETIA.Win.IValidations;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.Models.Chart;
-using EVVETIA.Win.Resources;
 using EVVETIA.Win.ViewModels;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
@@ -23,11 +19,8 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Markup;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.ItemRepeater;
 using Telerik.Windows.Data;
-using Telerik.Windows.Media.Effects;
 using Telerik.Windows.Controls.GridView;
-using EVVETIA.Objects.Services;
 using static EVVETIA.Objects.Constants.ServiceRouteData.App.Common;
 
 namespace EVVETIA.Win.Views.Partial.Chart

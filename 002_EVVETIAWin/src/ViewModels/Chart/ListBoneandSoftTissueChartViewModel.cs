@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using System.Dynamic;
+using System.Linq;
+using System.Windows.Input;
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models.Admin;
+using EVVETIA.Objects.Models.Chart;
+using EVVETIA.Win.Commands;
+using EVVETIA.Win.Helpers;
+using EVVETIA.Win.ViewModels.Base;
+using EVVETIA.Win.ViewModels.Common;
+using Telerik.Windows.Controls;
+
+namespace EVVETIA.Win.ViewModels.Chart
+{
+    /// <summary>
+    /// View model of the bone and soft tissue chart list (_ListBoneAndSoftTissueChart): the charts
+    /// the signed-in user may see, newest first, with search and refresh. The screen itself handles
+    /// the add, lock and date picker actions.
+    /// </summary>
+    public class ListBoneandSoftTissueChartViewModel : GenericFormViewModel
+    {
+        private const string ScreenName = "_ListBoneAndSoftTissueChart";
+
+        private DelegateCommand<object> _searchCommand;
+        private DelegateCommand<object> _refreshCommand;
+        private DelegateCommand _dataAnalysisCommand;
+        private List<BoneSoftTissueChart> _boneAndSoftTissueCharts = new List<BoneSoftTissueChart>();
+
+        public ListBoneandSoftTissueChartViewModel()
+        {
+        }
+
+        public ListBoneandSoftTissueChartViewModel(object context)
+        {
+            BoneAndSoftTissueCharts = GetCharts(currentUser, ScreenName, string.Empty);
+            SetCountLine(BoneAndSoftTissueCharts.Count);
+            SetTileViewFocussed(100);
+        }
+
+        /// <summary>
+        /// The charts shown as tiles.
+        /// </summary>
+        public List<BoneSoftTissueChart> BoneAndSoftTissueCharts
+        {
+            get { return _boneAndSoftTissueCharts; }
+            set
+            {
+                _boneAndSoftTissueCharts = value ?? new List<BoneSoftTissueChart>();
+                OnPropertyChanged("BoneAndSoftTissueCharts");
+            }
+        }
+
+        /// <summary>
+        /// Searches with the text of the search box given as parameter.
+        /// </summary>
+        public DelegateCommand<object> SearchCommand
+        {
+            get { return _searchCommand ?? (_searchCommand = new DelegateCommand<object>(Search, arg => true)); }
+        }
+
+        /// <summary>
+        /// Empties the search box given as parameter and lists every chart again.
+        /// </summary>
+        public DelegateCommand<object> RefreshCommand
+        {
+            get { return _refreshCommand ?? (_refreshCommand = new DelegateCommand<object>(Refresh, arg => true)); }
+        }
+
+        /// <summary>
+        /// Opens the data analysis screen in the content area.
+        /// </summary>
+        public DelegateCommand DataAnalysisCommand
+        {
+            get { return _dataAnalysisCommand ?? (_dataAnalysisCommand = new DelegateCommand(OpenDataAnalysis)); }
+        }
+
+        private void OpenDataAnalysis()
+        {
+            if (!AppNetworkListUser.IsInternetAvailable())
+            {
+                CommonResource.NoInternetConnection();
+                return;
+            }
+            AppHelper.LoadView(new Views.Partial.Chart._DataAnalysis());
+            AppHelper.SetPageHeader("Data Analysis");
+        }
+
+        private void Search(object searchBox)
+        {
+            if (!AppNetworkListUser.IsInternetAvailable())
+            {
+                CommonResource.NoInternetConnection();
+                return;
+            }
+            var box = searchBox as RadWatermarkTextBox;
+            Mouse.OverrideCursor = Cursors.Wait;
+            BoneAndSoftTissueCharts = GetCharts(currentUser, ScreenName, box != null ? box.Text : string.Empty);
+            SetCountLine(BoneAndSoftTissueCharts.Count);
+            SetTileViewFocussed(100);
+            CommonResource.RemoveCursor();
+        }
+
+        private void Refresh(object searchBox)
+        {
+            if (!AppNetworkListUser.IsInternetAvailable())
+            {
+                CommonResource.NoInternetConnection();
+                return;
+            }
+            var box = searchBox as RadWatermarkTextBox;
+            if (box != null)
+            {
+                box.Text = string.Empty;
+            }
+            Mouse.OverrideCursor = Cursors.Wait;
+            BoneAndSoftTissueCharts = GetCharts(currentUser, ScreenName, string.Empty);
+            SetCountLine(BoneAndSoftTissueCharts.Count);
+            SetTileViewFocussed(100);
+            CommonResource.RemoveCursor();
+        }
+
+        private void SetCountLine(int count)
+        {
+            TotalCount = count > 0 ? string.Empty : "No record was found.";
+            ShowandHide = count > 0;
+        }
+
+        /// <summary>
+        /// The bone and soft tissue charts the user may see: an empty search text lists them all,
+        /// any other text searches. A client user sees only the own client's charts unless the
+        /// role value is 32 with all records on the screen; a practice vet (role 4) or a referring
+        /// vet (role 16) with all records sees only the own charts. Dates are formatted with the
+        /// user's date format and the list is ordered newest first (date, then last change).
+        /// </summary>
+        internal static List<BoneSoftTissueChart> GetCharts(UserSetting user, string screenName, string searchText)
+        {
+            var login = user.CurrentUser;
+            var permission = login.Permissions != null ? login.Permissions.Find(x => x.ScreenName == screenName) : null;
+            bool allRecords = permission != null && permission.RoleAccessValue == (int)RolePermission.AllRecords;
+
+            dynamic parameter = new ExpandoObject();
+            parameter.clientId = login.ClientID != Guid.Empty && allRecords && login.RoleBitValue == 32 ? Guid.Empty : login.ClientID;
+            parameter.patientId = Guid.Empty;
+            parameter.pracVetId = login.RefVatId != Guid.Empty && allRecords && login.RoleBitValue == 4 ? login.RefVatId : Guid.Empty;
+            parameter.refVatId = login.RefVatId != Guid.Empty && allRecords && login.RoleBitValue == 16 ? login.RefVatId : Guid.Empty;
+            parameter.searchText = searchText ?? string.Empty;
+
+            string[] route = string.IsNullOrWhiteSpace(searchText)
+                ? ServiceRouteData.App.Chart.ALL_BONESOFTTISSUE_CHART
+                : ServiceRouteData.App.Chart.SEARCH_BONESOFTTISSUE_CHART;
+            List<BoneSoftTissueChart> charts = APIHelper<List<BoneSoftTissueChart>>.GetJsonAsync(route, SourceIdenfifier.App, parameter);
+            if (charts == null)
+            {
+                return new List<BoneSoftTissueChart>();
+            }
+
+            string dateFormat = string.IsNullOrEmpty(user.DateFormat) ? "MM-dd-yyyy" : user.DateFormat;
+            return charts
+                .Select(c => { c.FormattedDate = c.Date.ToString(dateFormat); return c; })
+                .OrderByDescending(c => c.Date)
+                .ThenByDescending(c => c.ModifiedDate)
+                .ToList();
+        }
+    }
+}

@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Input;
+using EVVETIA.Objects.Models.Chart;
+using EVVETIA.Win.Commands;
+using EVVETIA.Win.ViewModels.Base;
+using EVVETIA.Win.ViewModels.Common;
+using Telerik.Windows.Controls;
+using DentalChartList = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.DentalChart.List;
+
+namespace EVVETIA.Win.ViewModels.Chart
+{
+    /// <summary>
+    /// View model of the dental chart list (_ListDentalChart): the dental charts the signed-in user
+    /// may see (the role filters of the chart controller, DentalChart.List), newest first, with
+    /// search and refresh. The screen itself handles the add and lock actions.
+    /// </summary>
+    public class ListDentalChartViewModel : GenericFormViewModel
+    {
+        /// <summary>
+        /// The screen the list's permissions are kept under.
+        /// </summary>
+        public const string ScreenName = "_ListDentalChart";
+
+        private DelegateCommand<object> _searchCommand;
+        private DelegateCommand<object> _refreshCommand;
+        private List<DentalChartTiles> _dentalCharts = new List<DentalChartTiles>();
+
+        public ListDentalChartViewModel()
+        {
+        }
+
+        public ListDentalChartViewModel(object context)
+        {
+            DentalCharts = GetCharts(string.Empty);
+            SetTileViewFocussed(100);
+        }
+
+        /// <summary>
+        /// The charts shown as tiles.
+        /// </summary>
+        public List<DentalChartTiles> DentalCharts
+        {
+            get { return _dentalCharts; }
+            set
+            {
+                _dentalCharts = value ?? new List<DentalChartTiles>();
+                OnPropertyChanged("DentalCharts");
+            }
+        }
+
+        /// <summary>
+        /// Searches with the text of the search box given as parameter.
+        /// </summary>
+        public DelegateCommand<object> SearchCommand
+        {
+            get { return _searchCommand ?? (_searchCommand = new DelegateCommand<object>(Search, arg => true)); }
+        }
+
+        /// <summary>
+        /// Empties the search box given as parameter and lists every chart again.
+        /// </summary>
+        public DelegateCommand<object> RefreshCommand
+        {
+            get { return _refreshCommand ?? (_refreshCommand = new DelegateCommand<object>(Refresh, arg => true)); }
+        }
+
+        private void Search(object searchBox)
+        {
+            if (!AppNetworkListUser.IsInternetAvailable())
+            {
+                CommonResource.NoInternetConnection();
+                return;
+            }
+            var box = searchBox as RadWatermarkTextBox;
+            Mouse.OverrideCursor = Cursors.Wait;
+            DentalCharts = GetCharts(box != null ? box.Text : string.Empty);
+            SetTileViewFocussed(100);
+            CommonResource.RemoveCursor();
+        }
+
+        private void Refresh(object searchBox)
+        {
+            if (!AppNetworkListUser.IsInternetAvailable())
+            {
+                CommonResource.NoInternetConnection();
+                return;
+            }
+            var box = searchBox as RadWatermarkTextBox;
+            if (box != null)
+            {
+                box.Text = string.Empty;
+            }
+            Mouse.OverrideCursor = Cursors.Wait;
+            DentalCharts = GetCharts(string.Empty);
+            SetTileViewFocussed(100);
+            CommonResource.RemoveCursor();
+        }
+
+        /// <summary>
+        /// The saved charts (no autosaves) the user may see, newest first; a search text keeps the
+        /// charts whose patient, client or vet name or patient code contains it (any case).
+        /// </summary>
+        private List<DentalChartTiles> GetCharts(string searchText)
+        {
+            List<DentalChartTiles> tiles = new DentalChartList(ScreenName).GetList() ?? new List<DentalChartTiles>();
+            tiles = Filter(tiles, searchText);
+
+            TotalCount = tiles.Count > 0 ? string.Empty : "No record was found.";
+            ShowandHide = tiles.Count > 0;
+            if (string.IsNullOrWhiteSpace(searchText))
+            {
+                int recent = tiles.Count > 0 ? tiles[0].PracticeNoOfRecords : currentUser.NumberOFCount;
+                TotalDisplayingRecentRecords = "Displaying " + recent + " recent records.";
+                DisplayingRecentRecordsShowandHide = true;
+            }
+            else
+            {
+                TotalDisplayingRecentRecords = string.Empty;
+                DisplayingRecentRecordsShowandHide = false;
+            }
+            return tiles;
+        }
+
+        /// <summary>
+        /// Drops autosaved charts, keeps those matching the search text (an empty text keeps all)
+        /// and orders the rest newest first.
+        /// </summary>
+        public static List<DentalChartTiles> Filter(IEnumerable<DentalChartTiles> tiles, string searchText)
+        {
+            string text = (searchText ?? string.Empty).Trim();
+            return tiles
+                .Where(t => t != null && !t.IsAutoSave)
+                .Where(t => text.Length == 0
+                            || Contains(t.PatientName, text)
+                            || Contains(t.ClientName, text)
+                            || Contains(t.VetName, text)
+                            || Contains(t.PatientCode, text))
+                .OrderByDescending(t => t.ModifiedDate)
+                .ToList();
+        }
+
+        private static bool Contains(string value, string text)
+        {
+            return value != null && value.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+    }
+}

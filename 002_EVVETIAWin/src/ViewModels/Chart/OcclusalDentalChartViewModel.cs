@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.Dynamic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Input;
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models.Chart;
+using EVVETIA.Win.Commands;
+using EVVETIA.Win.ViewModels.Base;
+using EVVETIA.Win.ViewModels.Common;
+using Telerik.Windows.Controls;
+
+namespace EVVETIA.Win.ViewModels.Chart
+{
+    /// <summary>
+    /// View model of the occlusal dental chart list (_ListOcclusalDentalChart): the dental charts
+    /// (each carries its occlusal chart) the signed-in user may see, newest first, with search and
+    /// refresh. The screen itself handles the add, lock and date picker actions. The file viewer
+    /// also keeps one (made without a context) as the screen to go back to.
+    /// </summary>
+    public class OcclusalDentalChartViewModel : GenericFormViewModel
+    {
+        private const string ScreenName = "_ListOcclusalDentalChart";
+
+        private DelegateCommand<object> _searchCommand;
+        private DelegateCommand<object> _refreshCommand;
+        private List<DentalChartTiles> _occlusalDentalCharts = new List<DentalChartTiles>();
+
+        public OcclusalDentalChartViewModel()
+        {
+        }
+
+        public OcclusalDentalChartViewModel(object context)
+        {
+            OcclusalDentalCharts = GetCharts(string.Empty);
+            SetTileViewFocussed(100);
+        }
+
+        /// <summary>
+        /// The charts shown as tiles.
+        /// </summary>
+        public List<DentalChartTiles> OcclusalDentalCharts
+        {
+            get { return _occlusalDentalCharts; }
+            set
+            {
+                _occlusalDentalCharts = value ?? new List<DentalChartTiles>();
+                OnPropertyChanged("OcclusalDentalCharts");
+            }
+        }
+
+        /// <summary>
+        /// Searches with the text of the search box given as parameter.
+        /// </summary>
+        public DelegateCommand<object> SearchCommand
+        {
+            get { return _searchCommand ?? (_searchCommand = new DelegateCommand<object>(Search, arg => true)); }
+        }
+
+        /// <summary>
+        /// Empties the search box given as parameter and lists every chart again.
+        /// </summary>
+        public DelegateCommand<object> RefreshCommand
+        {
+            get { return _refreshCommand ?? (_refreshCommand = new DelegateCommand<object>(Refresh, arg => true)); }
+        }
+
+        private void Search(object searchBox)
+        {
+            if (!AppNetworkListUser.IsInternetAvailable())
+            {
+                CommonResource.NoInternetConnection();
+                return;
+            }
+            var box = searchBox as RadWatermarkTextBox;
+            Mouse.OverrideCursor = Cursors.Wait;
+            OcclusalDentalCharts = GetCharts(box != null ? box.Text : string.Empty);
+            SetTileViewFocussed(100);
+            CommonResource.RemoveCursor();
+        }
+
+        private void Refresh(object searchBox)
+        {
+            if (!AppNetworkListUser.IsInternetAvailable())
+            {
+                CommonResource.NoInternetConnection();
+                return;
+            }
+            var box = searchBox as RadWatermarkTextBox;
+            if (box != null)
+            {
+                box.Text = string.Empty;
+            }
+            Mouse.OverrideCursor = Cursors.Wait;
+            OcclusalDentalCharts = GetCharts(string.Empty);
+            SetTileViewFocussed(100);
+            CommonResource.RemoveCursor();
+        }
+
+        /// <summary>
+        /// The charts the user may see, with the same role filters as the dental chart lists: an
+        /// empty search text lists the saved charts (no autosaves) with the "Displaying N recent
+        /// records." line, any other text searches and drops autosaves from the answer.
+        /// </summary>
+        private List<DentalChartTiles> GetCharts(string searchText)
+        {
+            var login = currentUser.CurrentUser;
+            var permission = login.Permissions != null ? login.Permissions.Find(x => x.ScreenName == ScreenName) : null;
+            bool allRecords = IsAllRole(permission);
+            bool search = !string.IsNullOrWhiteSpace(searchText);
+
+            dynamic context = new ExpandoObject();
+            context.clientId = login.ClientID != Guid.Empty && allRecords && login.RoleBitValue == 32 ? Guid.Empty : login.ClientID;
+            context.refVetId = login.RefVatId != Guid.Empty && allRecords && login.RoleBitValue == 16 ? login.RefVatId : Guid.Empty;
+            context.pracVetId = login.RefVatId != Guid.Empty && allRecords && login.RoleBitValue == 4 ? login.RefVatId : Guid.Empty;
+            if (search)
+            {
+                context.searchText = searchText;
+            }
+            else
+            {
+                context.IsAutoSave = false;
+            }
+
+            object timeZone = Application.Current != null ? Application.Current.Properties["LocalTimeZone"] : null;
+            string[] route = search ? ServiceRouteData.App.Chart.SEARCH_DENTAL_CHART : ServiceRouteData.App.Chart.GET_ALL_DENTAL_CHART;
+            List<DentalChartTiles> tiles = APIHelper<List<DentalChartTiles>>.GetJsonAsync(route, SourceIdenfifier.App, (object)context, timeZone != null ? timeZone.ToString() : null)
+                ?? new List<DentalChartTiles>();
+            tiles = tiles.Where(t => !search || !t.IsAutoSave).OrderByDescending(t => t.ModifiedDate).ToList();
+
+            TotalCount = tiles.Count > 0 ? string.Empty : "No record was found.";
+            ShowandHide = tiles.Count > 0;
+            if (search)
+            {
+                TotalDisplayingRecentRecords = string.Empty;
+                DisplayingRecentRecordsShowandHide = false;
+            }
+            else
+            {
+                int recent = tiles.Count > 0 ? tiles[0].PracticeNoOfRecords : currentUser.NumberOFCount;
+                TotalDisplayingRecentRecords = "Displaying " + recent + " recent records.";
+                DisplayingRecentRecordsShowandHide = true;
+            }
+            return tiles;
+        }
+    }
+}

@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Media.Imaging;
+using EVVETIA.Objects.Models;
+using EVVETIA.Objects.Models.Admin;
+using EVVETIA.Win.Helpers;
+using EVVETIA.Win.ViewModels.Base.Interface;
+using EVVETIA.Win.ViewModels.Common;
+using EVVETIA.Win.Views.Partial.Patient;
+
+namespace EVVETIA.Win.ViewModels.Patient
+{
+    /// <summary>
+    /// The state and helpers the case summary pieces share: the lists the form binds (patients,
+    /// note templates, the attached files and the images shown on the report, with the ones to
+    /// remove), the validation flag, the image loader and the Cancel action.
+    /// </summary>
+    public partial class AddCaseSummaryViewModel
+    {
+        private EVVETIA.Win.Commands.DelegateCommand _CancelCommand;
+        private EVVETIA.Win.Commands.DelegateCommand _loadedCommand;
+        private EVVETIA.Win.Commands.DelegateCommand _unloadedCommand;
+        private EVVETIA.Win.Commands.DelegateCommand _printPreviewCommand;
+
+        public AddCaseSummaryViewModel(IGenericView view) : base(view)
+        {
+        }
+
+        public EVVETIA.Win.Commands.DelegateCommand LoadedCommand => _loadedCommand ?? (_loadedCommand = new EVVETIA.Win.Commands.DelegateCommand(ViewLoaded));
+
+        public EVVETIA.Win.Commands.DelegateCommand PrintPreviewCommand => _printPreviewCommand ?? (_printPreviewCommand = new EVVETIA.Win.Commands.DelegateCommand(PrintPreview_PDF));
+
+        public EVVETIA.Win.Commands.DelegateCommand UnloadedCommand => _unloadedCommand ?? (_unloadedCommand = new EVVETIA.Win.Commands.DelegateCommand(ViewUnLoaded));
+
+        private Guid _clientID;
+        private ListCommonModel _clientListItems;
+
+        /// <summary>
+        /// The clients the form offers (those with patients, narrowed to the user's own by role),
+        /// fetched the first time they are read.
+        /// </summary>
+        public ListCommonModel ClientListItems
+        {
+            get { return _clientListItems ?? (_clientListItems = ClientList()); }
+        }
+
+        /// <summary>
+        /// The chosen client; choosing one loads its patients into PatientList.
+        /// </summary>
+        public Guid ClientID
+        {
+            get { return _clientID; }
+            set
+            {
+                _clientID = value;
+                OnPropertyChanged(nameof(ClientID));
+                if (value != Guid.Empty)
+                {
+                    UpdatePatientListByClientID(value);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The patients of the chosen client.
+        /// </summary>
+        public List<CommonModel> PatientList { get; set; }
+
+        /// <summary>
+        /// The note templates the form offers; the template row shows only when there are some.
+        /// </summary>
+        public List<NoteTemplatesModel> lstTemplatesTitle { get; set; }
+
+        /// <summary>
+        /// Files attached to the summary (new ones carry their local path in Name).
+        /// </summary>
+        public List<BaseFileModel> FileList { get; set; }
+
+        /// <summary>
+        /// IDs of stored files to remove with the next save.
+        /// </summary>
+        public List<Guid> RemoveFileList { get; set; }
+
+        /// <summary>
+        /// The images shown on the report, two a row, in report order.
+        /// </summary>
+        public List<BaseFileModel> ImagesShownOnReportFileList { get; set; }
+
+        /// <summary>
+        /// IDs of stored report images to remove with the next save.
+        /// </summary>
+        public List<Guid> RemoveImagesShownOnReportFileList { get; set; }
+
+        /// <summary>
+        /// Set by IsChecked: true when no bound property has a validation error.
+        /// </summary>
+        public bool AllPropertiesValid { get; private set; }
+
+        #region IDataErrorInfo
+
+        /// <summary>
+        /// The form's fields are read from the view when saving, so no bound property carries a
+        /// validation error of its own: Error and every column's error are null.
+        /// </summary>
+        public string Error
+        {
+            get { return null; }
+        }
+
+        public string this[string columnName]
+        {
+            get { return null; }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Refreshes AllPropertiesValid from the validation errors.
+        /// </summary>
+        private void IsChecked()
+        {
+            AllPropertiesValid = string.IsNullOrEmpty(Error);
+        }
+
+        /// <summary>
+        /// The image at the path, read fully into memory so the file is not kept open; null when
+        /// the path is empty or no such file exists.
+        /// </summary>
+        private static BitmapImage CreateImage(string path)
+        {
+            if (string.IsNullOrEmpty(path) || !File.Exists(path))
+            {
+                return null;
+            }
+            var image = new BitmapImage();
+            image.BeginInit();
+            image.CacheOption = BitmapCacheOption.OnLoad;
+            image.CreateOptions = BitmapCreateOptions.IgnoreImageCache;
+            image.UriSource = new Uri(path, UriKind.Absolute);
+            image.EndInit();
+            image.Freeze();
+            return image;
+        }
+
+        /// <summary>
+        /// Leaves the form: after confirming when there are unsaved changes, goes back to the
+        /// case summary list, or to the medical history when a patient is being searched
+        /// ("SearchPatientID").
+        /// </summary>
+        private void CancelView()
+        {
+            var view = View as _AddCaseSummary;
+            if (!AppNetworkListUser.IsInternetAvailable())
+            {
+                CommonResource.NoInternetConnection();
+                return;
+            }
+            if (Convert.ToBoolean(Application.Current.Properties["IsSaveChanged"]) && !ConfirmSaveChanged(string.Empty, true))
+            {
+                Mouse.OverrideCursor = null;
+                return;
+            }
+            if (view != null)
+            {
+                view.btnCancel.IsEnabled = false;
+            }
+            object searchPatientID = Application.Current.Properties["SearchPatientID"];
+            if (searchPatientID == null || new Guid(searchPatientID.ToString()) == Guid.Empty)
+            {
+                Application.Current.Properties.Remove("QuickViewSearchDetail");
+                AppHelper.LoadView(new CaseSummaryViewModel());
+            }
+            else
+            {
+                AppHelper.LoadView(new MedicalHistoryViewModel());
+            }
+            Application.Current.Properties.Remove("IsSaveChanged");
+            Application.Current.Properties.Add("IsSaveChanged", false);
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System.Windows;
+using EVVETIA.Win.Models;
+using EVVETIA.Win.ViewModels.Base;
+using EVVETIA.Win.ViewModels.Base.Interface;
+using EVVETIA.Win.ViewModels.Patient;
+
+namespace EVVETIA.Win.Views.Partial.Patient
+{
+    /// <summary>
+    /// Adds or edits a discharge summary: client, patient, vet, date, title, the note (rich text)
+    /// with its referral placeholders, the attached files and the images shown on the report, in
+    /// rows of two that can be inserted and deleted.
+    /// </summary>
+    public partial class _AddDischargeSummary : BaseUserControl, IGenericView
+    {
+        public _AddDischargeSummary()
+        {
+            InitializeComponent();
+            var viewModel = new AddDischargeSummaryViewModel(this);
+            DataContext = viewModel;
+            this.Loaded += (sender, e) => viewModel.LoadedCommand.Execute(null);
+            this.Unloaded += (sender, e) => viewModel.UnloadedCommand.Execute(null);
+        }
+
+        /// <summary>
+        /// Fills the form from the record it was opened for (an Animal: its ID, date and note);
+        /// anything else leaves it blank for a new summary.
+        /// </summary>
+        public void Display(object context)
+        {
+            var record = context as Animal;
+            if (record == null)
+            {
+                return;
+            }
+            txtID.Text = record.ID.ToString();
+            txtDate.SelectedDate = record.Date;
+            txtNotes.SetRTF(record.Notes);
+        }
+
+        public void ShowMessage(string message)
+        {
+            MessageBox.Show(message, "EVVETIA Notice");
+        }
+    }
+}

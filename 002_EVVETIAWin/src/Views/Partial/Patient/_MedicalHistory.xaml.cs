@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using EVVETIA.Objects.Models;
+using EVVETIA.Win.ViewModels.Common;
+using System.Windows;
+using System.Windows.Controls;
+using EVVETIA.Win.ViewModels.Base;
+using EVVETIA.Win.ViewModels.Base.Interface;
+using EVVETIA.Win.ViewModels.Patient;
+
+namespace EVVETIA.Win.Views.Partial.Patient
+{
+    /// <summary>
+    /// The patient's medical history: pick a client and one of its patients, and the patient's
+    /// records are listed with their view, edit, delete, report and export buttons.
+    /// </summary>
+    public partial class _MedicalHistory : BaseUserControl, IGenericView
+    {
+        public _MedicalHistory()
+        {
+            InitializeComponent();
+            var viewModel = new MedicalHistoryViewModel();
+            viewModel.View = this;
+            DataContext = viewModel;
+            this.Loaded += (sender, e) => viewModel.LoadedCommand.Execute(null);
+            // A client chosen loads its patients (the view model's ClientID); a patient chosen
+            // loads that patient's history.
+            rcbClient.SelectionChanged += (sender, e) =>
+            {
+                Guid clientID;
+                if (rcbClient.SelectedValue != null && Guid.TryParse(rcbClient.SelectedValue.ToString(), out clientID))
+                {
+                    viewModel.ClientID = clientID;
+                }
+            };
+            // Typing two letters or more in the client box lists the matching clients that have
+            // patients (narrowed by the user's "_MedicalHistory" rights).
+            rcbClient.KeyUp += (sender, e) =>
+            {
+                string text = rcbClient.Text;
+                if (string.IsNullOrEmpty(text) || text.Length < 2 || rcbClient.SelectedValue != null)
+                {
+                    return;
+                }
+                if (!AppNetworkListUser.IsInternetAvailable())
+                {
+                    CommonResource.NoInternetConnection();
+                    return;
+                }
+                var clients = CommonResource.GetAllClientsHasPatient(text, new List<CommonModel>(), "_MedicalHistory", Guid.Empty);
+                if (clients != null && clients.Count > 0)
+                {
+                    rcbClient.ItemsSource = clients;
+                    rcbClient.IsDropDownOpen = true;
+                }
+            };
+            rcbPatient.SelectionChanged += (sender, e) =>
+            {
+                if (rcbPatient.SelectedValue != null)
+                {
+                    viewModel.FilterPatient(rcbPatient);
+                }
+            };
+        }
+
+        public void Display(object context)
+        {
+        }
+
+        public void ShowMessage(string message)
+        {
+            lblTotalCount.Content = message;
+        }
+    }
+}
