@@ -1,6 +1,8 @@
 using System;
+using System.Data;
 using System.IO;
 using EVVETIA.Objects.Helpers;
+using Microsoft.Reporting.WinForms;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Generators;
@@ -9,14 +11,15 @@ using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Pkcs;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.X509;
-using PdfSharp;
+using PageOrientation = PdfSharp.PageOrientation;
 using PdfSharp.Pdf;
 using Xunit;
 
 namespace EVVETIA.Tests.Objects
 {
     /// <summary>
-    /// SigningHelper on PDFs and a certificate that the test makes (App.config names both).
+    /// SigningHelper on PDFs and a certificate that the test makes (App.config names both), the
+    /// signed PDF rendered from a report definition that the program ships.
     /// </summary>
     public class SigningHelperTests
     {
@@ -28,6 +31,25 @@ namespace EVVETIA.Tests.Objects
                 document.AddPage().Orientation = orientation;
                 document.Save(path);
             }
+            return path;
+        }
+
+        private static string RenderBoneAndSoftTissueReport()
+        {
+            var report = new LocalReport { ReportPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "System", "Reports", "BoneandSoftTissueChartReport.rdlc") };
+            foreach (string name in new[] { "Bone_Soft_Tissue_Chart", "Bone_Soft_Tissue_Chart_Diagnosis", "Bone_Soft_Tissue_Chart_Procedures" })
+            {
+                var table = new DataTable(name);
+                table.Columns.Add("Name");
+                table.Rows.Add("Bella");
+                report.DataSources.Add(new ReportDataSource(name, table));
+            }
+            report.SetParameters(new[] { new ReportParameter("chartName", "Bone and Soft Tissue Chart") });
+
+            byte[] bytes = report.Render("PDF", null, out string mimeType, out string encoding, out string extension, out string[] streams, out Warning[] warnings);
+            Assert.Empty(warnings);
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+            File.WriteAllBytes(path, bytes);
             return path;
         }
 
@@ -55,10 +77,10 @@ namespace EVVETIA.Tests.Objects
         }
 
         [Fact]
-        public void SignedPdfIsDetectedAndUnsignedAgain()
+        public void RenderedReportIsSignedDetectedAndUnsignedAgain()
         {
             MakeCertificate();
-            string pdf = MakePdf(PageOrientation.Portrait);
+            string pdf = RenderBoneAndSoftTissueReport();
             Assert.False(SigningHelper.isDigitallySignedPdf(pdf));
 
             SigningHelper.AddDigtalSignature(pdf, "Created by Dr Vet");
