@@ -58,6 +58,14 @@ namespace EVVETIA.Win.Views.Partial.Patient
             {
                 if (rcbPatient.SelectedValue != null)
                 {
+                    // The view model reads the chosen client and patient from "searchdetail".
+                    Application.Current.Properties["searchdetail"] = new MedicalHistoryClient
+                    {
+                        ClientId = rcbClient.SelectedValue == null ? Guid.Empty.ToString() : rcbClient.SelectedValue.ToString(),
+                        PatientId = rcbPatient.SelectedValue.ToString(),
+                        ClientName = rcbClient.Text,
+                        PatientName = rcbPatient.Text
+                    };
                     viewModel.FilterPatient(rcbPatient);
                 }
             };
