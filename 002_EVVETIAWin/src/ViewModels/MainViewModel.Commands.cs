@@ -5,9 +5,7 @@ namespace EVVETIA.Win.ViewModels
 {
     /// <summary>
     /// The commands of the main window's buttons, menus and left navigation (_ScrollableLeftNav).
-    /// Each runs its Open... method, which shows the screen (MainViewModel.Screens.cs); a screen
-    /// whose class is not in the build yet has its Open... method in
-    /// MainViewModel.Screens.Held.cs, held out of the build with it.
+    /// Each runs its Open... method, which shows the screen (MainViewModel.Screens.cs).
     /// </summary>
     public partial class MainViewModel
     {

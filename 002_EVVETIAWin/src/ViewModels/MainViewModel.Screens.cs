@@ -68,6 +68,11 @@ namespace EVVETIA.Win.ViewModels
             Open(new Views.Partial.Chart._ListDentalChart(), "Dental Chart");
         }
 
+        partial void OpenDentalSummaryChart()
+        {
+            Open(new Views.Partial.Chart._ListDentalSummaryChart(), "Dental Summary Chart");
+        }
+
         partial void OpenDischargeSummary()
         {
             Open(new Views.Partial.Patient._DischargeSummary(), "Discharge Summary");
@@ -156,6 +161,11 @@ namespace EVVETIA.Win.ViewModels
         partial void OpenRolePermission()
         {
             Open(new Views.Partial._RolePermissions(), "Role Permissions");
+        }
+
+        partial void OpenShowMedicalHistory()
+        {
+            Open(new Views.Partial.Patient._MedicalHistory(), "Medical History");
         }
     }
 }
