@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.Dynamic;
 using System.Linq;
-using System.Windows;
 using System.Windows.Input;
-using EVVETIA.Objects.Constants;
-using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Chart;
 using EVVETIA.Win.Commands;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
+using DentalChartList = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.DentalChart.List;
 using Telerik.Windows.Controls;
 
 namespace EVVETIA.Win.ViewModels.Chart
@@ -100,34 +97,15 @@ namespace EVVETIA.Win.ViewModels.Chart
         }
 
         /// <summary>
-        /// The charts the user may see, with the same role filters as the dental chart lists: an
+        /// The charts the user may see, through the dental chart controller's role filters: an
         /// empty search text lists the saved charts (no autosaves) with the "Displaying N recent
         /// records." line, any other text searches and drops autosaves from the answer.
         /// </summary>
         private List<DentalChartTiles> GetCharts(string searchText)
         {
-            var login = currentUser.CurrentUser;
-            var permission = login.Permissions != null ? login.Permissions.Find(x => x.ScreenName == ScreenName) : null;
-            bool allRecords = IsAllRole(permission);
             bool search = !string.IsNullOrWhiteSpace(searchText);
-
-            dynamic context = new ExpandoObject();
-            context.clientId = login.ClientID != Guid.Empty && allRecords && login.RoleBitValue == 32 ? Guid.Empty : login.ClientID;
-            context.refVetId = login.RefVatId != Guid.Empty && allRecords && login.RoleBitValue == 16 ? login.RefVatId : Guid.Empty;
-            context.pracVetId = login.RefVatId != Guid.Empty && allRecords && login.RoleBitValue == 4 ? login.RefVatId : Guid.Empty;
-            if (search)
-            {
-                context.searchText = searchText;
-            }
-            else
-            {
-                context.IsAutoSave = false;
-            }
-
-            object timeZone = Application.Current != null ? Application.Current.Properties["LocalTimeZone"] : null;
-            string[] route = search ? ServiceRouteData.App.Chart.SEARCH_DENTAL_CHART : ServiceRouteData.App.Chart.GET_ALL_DENTAL_CHART;
-            List<DentalChartTiles> tiles = APIHelper<List<DentalChartTiles>>.GetJsonAsync(route, SourceIdenfifier.App, (object)context, timeZone != null ? timeZone.ToString() : null)
-                ?? new List<DentalChartTiles>();
+            var charts = new DentalChartList(ScreenName);
+            List<DentalChartTiles> tiles = (search ? charts.Search(searchText) : charts.GetList()) ?? new List<DentalChartTiles>();
             tiles = tiles.Where(t => !search || !t.IsAutoSave).OrderByDescending(t => t.ModifiedDate).ToList();
 
             TotalCount = tiles.Count > 0 ? string.Empty : "No record was found.";
