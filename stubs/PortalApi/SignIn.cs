@@ -15,6 +15,7 @@ public sealed class SignIn
     public const string Users = "User/User/user";
     public const string Practices = "Admin/Practice/practice";
     public const string Outbox = "Common/Email/emailer";
+    public const string Permissions = "ScreenRolePermission/ScreenRolePermission/screenrolepermission";
 
     private readonly DataStore _store;
 
@@ -50,6 +51,7 @@ public sealed class SignIn
             {
                 AddPractice(model, practice);
             }
+            Json.Set(model, "Permissions", PermissionsOf(store, user));
             Json.Set(model, "FullName", $"{Json.GetText(user, "FirstName")} {Json.GetText(user, "LastName")}".Trim());
             return Logon(Answers.Response(Code("Success", 0), 200, message: "Success", status: true), model);
         }, changes: true);
@@ -149,6 +151,16 @@ public sealed class SignIn
         var id = Json.GetText(user, "PracticeID");
         return (store.Collection(Practices, false) ?? new List<JsonObject>())
             .FirstOrDefault(p => Json.Same(Json.GetText(p, "ID"), id));
+    }
+
+    /// <summary>The screen permissions of the user's roles: each record holds one role bit of RoleBitValue.</summary>
+    private static JsonArray PermissionsOf(DataStore store, JsonObject user)
+    {
+        int roles = int.TryParse(Json.GetText(user, "RoleBitValue"), out var value) ? value : 0;
+        var granted = (store.Collection(Permissions, false) ?? new List<JsonObject>())
+            .Where(p => int.TryParse(Json.GetText(p, "RoleBitValue"), out var bit) && (bit & roles) != 0)
+            .Select(p => (JsonNode)p.DeepClone());
+        return new JsonArray(granted.ToArray());
     }
 
     private static JsonObject FindPractice(DataStore store, string subdomain)

@@ -489,5 +489,53 @@ namespace EVVETIA.Win.ViewModels
         }
 
         partial void OpenContactUs();
+
+        private DelegateCommand _changePasswordCommand;
+        /// <summary>
+        /// Opens the change-password form (settings menu).
+        /// </summary>
+        public ICommand ChangePasswordCommand
+        {
+            get
+            {
+                if (_changePasswordCommand == null)
+                    _changePasswordCommand = new DelegateCommand(() => OpenChangePassword());
+                return _changePasswordCommand;
+            }
+        }
+
+        partial void OpenChangePassword();
+
+        private DelegateCommand _systemSettingsCommand;
+        /// <summary>
+        /// Opens the system settings (settings menu).
+        /// </summary>
+        public ICommand SystemSettingsCommand
+        {
+            get
+            {
+                if (_systemSettingsCommand == null)
+                    _systemSettingsCommand = new DelegateCommand(() => OpenSystemSettings());
+                return _systemSettingsCommand;
+            }
+        }
+
+        partial void OpenSystemSettings();
+
+        private DelegateCommand _managePracticesCommand;
+        /// <summary>
+        /// Opens the list of practices (settings menu).
+        /// </summary>
+        public ICommand ManagePracticesCommand
+        {
+            get
+            {
+                if (_managePracticesCommand == null)
+                    _managePracticesCommand = new DelegateCommand(() => OpenManagePractices());
+                return _managePracticesCommand;
+            }
+        }
+
+        partial void OpenManagePractices();
     }
 }

@@ -167,5 +167,24 @@ namespace EVVETIA.Win.ViewModels
         {
             Open(new Views.Partial.Patient._MedicalHistory(), "Medical History");
         }
+
+        partial void OpenChangePassword()
+        {
+            Open(new Views.Partial._ChangePassword(), "Change Password");
+        }
+
+        partial void OpenSystemSettings()
+        {
+            // The screen reads its save rights from the permission named "AddSystemSettings".
+            if (new BusinessLogic.Controller.BaseController("AddSystemSettings").ScreenPermission != null)
+            {
+                Open(new Views.Partial.AddSystemSettings(), "System Settings");
+            }
+        }
+
+        partial void OpenManagePractices()
+        {
+            Open(new Views.Partial._ListManagePractice(), "Manage Practices");
+        }
     }
 }
