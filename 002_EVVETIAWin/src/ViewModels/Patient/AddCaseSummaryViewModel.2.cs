@@ -27,7 +27,7 @@ using System.Windows.Threading;
 
 namespace EVVETIA.Win.ViewModels.Patient
 {
-    public partial class AddCaseSummaryViewModel : GenericFormViewModel, IDataErrorInfo
+    public partial class AddCaseSummaryViewModel : SummaryFormViewModel, IDataErrorInfo
     {
         private void PrintPreview_PDF()
         {

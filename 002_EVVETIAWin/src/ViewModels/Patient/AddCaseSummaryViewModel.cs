@@ -14,7 +14,7 @@ using System.Windows;
 
 namespace EVVETIA.Win.ViewModels.Patient
 {
-    public partial class AddCaseSummaryViewModel : GenericFormViewModel, IDataErrorInfo
+    public partial class AddCaseSummaryViewModel : SummaryFormViewModel, IDataErrorInfo
     {
         /// <summary>
         /// Each filter stays Guid.Empty unless the user's role and screen permission narrow the

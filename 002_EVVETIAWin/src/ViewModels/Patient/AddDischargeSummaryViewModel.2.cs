@@ -25,7 +25,7 @@ using Telerik.Windows.Controls.GridView;
 
 namespace EVVETIA.Win.ViewModels.Patient
 {
-    public partial class AddDischargeSummaryViewModel : GenericFormViewModel, IDataErrorInfo
+    public partial class AddDischargeSummaryViewModel : SummaryFormViewModel, IDataErrorInfo
     {
         /// <summary>
         /// Opens the row popup in "Add" or any other value (delete) mode, and disables this view

@@ -13,7 +13,7 @@ using System.Windows;
 
 namespace EVVETIA.Win.ViewModels.Patient
 {
-    public partial class AddDischargeSummaryViewModel : GenericFormViewModel, System.ComponentModel.IDataErrorInfo
+    public partial class AddDischargeSummaryViewModel : SummaryFormViewModel, System.ComponentModel.IDataErrorInfo
     {
         private ListCommonModel ClientList()
         {

@@ -28,7 +28,7 @@ using Telerik.Windows.Controls;
 
 namespace EVVETIA.Win.ViewModels.Patient
 {
-    public partial class AddDischargeSummaryViewModel : GenericFormViewModel, IDataErrorInfo
+    public partial class AddDischargeSummaryViewModel : SummaryFormViewModel, IDataErrorInfo
     {
         /// <summary>
         /// Builds a discharge-summary note from the form, saves it as a print-preview note, then

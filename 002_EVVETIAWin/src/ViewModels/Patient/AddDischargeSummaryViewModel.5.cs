@@ -23,7 +23,7 @@ using System.Security.Policy;
 
 namespace EVVETIA.Win.ViewModels.Patient
 {
-    public partial class AddDischargeSummaryViewModel : GenericFormViewModel, IDataErrorInfo
+    public partial class AddDischargeSummaryViewModel : SummaryFormViewModel, IDataErrorInfo
     {
         private static int pRowindex = -1;
 

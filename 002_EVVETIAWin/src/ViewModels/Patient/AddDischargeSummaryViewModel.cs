@@ -31,7 +31,7 @@ using System.Drawing.Imaging;
 
 namespace EVVETIA.Win.ViewModels.Patient
 {
-    public partial class AddDischargeSummaryViewModel : GenericFormViewModel, IDataErrorInfo
+    public partial class AddDischargeSummaryViewModel : SummaryFormViewModel, IDataErrorInfo
     {
         /// <summary>
         /// Adds a picture to the row in pRowindex. The column comes from txtGridColumanNumber,
