@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Windows.Input;
-using EVVETIA.Win.Commands;
-using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
-using Telerik.Windows.Controls;
 using AnestheticChart = EVVETIA.Objects.Models.Chart.AnestheticMonitoringChart;
 using AnestheticChartListController = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.List;
 
@@ -17,13 +13,11 @@ namespace EVVETIA.Win.ViewModels.Chart
     /// itself handles the add, lock and date picker actions. The file viewer also keeps one (made
     /// without a context) as the screen to go back to.
     /// </summary>
-    public class AnestheticMonitoringChartViewModel : GenericFormViewModel
+    public class AnestheticMonitoringChartViewModel : ChartTilesViewModel
     {
         private const string ScreenName = "_AnestheticMonitoringChart";
 
         private readonly AnestheticChartListController _controller = new AnestheticChartListController(ScreenName);
-        private DelegateCommand<object> _searchCommand;
-        private DelegateCommand<object> _refreshCommand;
         private List<AnestheticChart> _anestheticCharts = new List<AnestheticChart>();
 
         /// <summary>
@@ -55,55 +49,10 @@ namespace EVVETIA.Win.ViewModels.Chart
             }
         }
 
-        /// <summary>
-        /// Searches with the text of the search box given as parameter; an empty text lists all.
-        /// </summary>
-        public DelegateCommand<object> SearchCommand
+        protected override void ShowCharts(string text)
         {
-            get { return _searchCommand ?? (_searchCommand = new DelegateCommand<object>(Search, arg => true)); }
-        }
-
-        /// <summary>
-        /// Empties the search box given as parameter and lists every chart again.
-        /// </summary>
-        public DelegateCommand<object> RefreshCommand
-        {
-            get { return _refreshCommand ?? (_refreshCommand = new DelegateCommand<object>(Refresh, arg => true)); }
-        }
-
-        private void Search(object searchBox)
-        {
-            if (!AppNetworkListUser.IsInternetAvailable())
-            {
-                CommonResource.NoInternetConnection();
-                return;
-            }
-            var box = searchBox as RadWatermarkTextBox;
-            string text = box != null ? box.Text : string.Empty;
-            Mouse.OverrideCursor = Cursors.Wait;
             AnestheticCharts = string.IsNullOrWhiteSpace(text) ? Read(_controller.GetList) : Read(() => _controller.Search(text));
             SetCountLine(AnestheticCharts.Count);
-            SetTileViewFocussed(100);
-            CommonResource.RemoveCursor();
-        }
-
-        private void Refresh(object searchBox)
-        {
-            if (!AppNetworkListUser.IsInternetAvailable())
-            {
-                CommonResource.NoInternetConnection();
-                return;
-            }
-            var box = searchBox as RadWatermarkTextBox;
-            if (box != null)
-            {
-                box.Text = string.Empty;
-            }
-            Mouse.OverrideCursor = Cursors.Wait;
-            AnestheticCharts = Read(_controller.GetList);
-            SetCountLine(AnestheticCharts.Count);
-            SetTileViewFocussed(100);
-            CommonResource.RemoveCursor();
         }
 
         /// <summary>

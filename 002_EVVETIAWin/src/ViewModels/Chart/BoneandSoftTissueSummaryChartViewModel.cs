@@ -1,10 +1,5 @@
 using System.Collections.Generic;
-using System.Windows.Input;
 using EVVETIA.Objects.Models.Chart;
-using EVVETIA.Win.Commands;
-using EVVETIA.Win.ViewModels.Base;
-using EVVETIA.Win.ViewModels.Common;
-using Telerik.Windows.Controls;
 
 namespace EVVETIA.Win.ViewModels.Chart
 {
@@ -14,12 +9,10 @@ namespace EVVETIA.Win.ViewModels.Chart
     /// screen's permission, with search and refresh. The file viewer also keeps one (made without
     /// a context) as the screen to go back to.
     /// </summary>
-    public class BoneandSoftTissueSummaryChartViewModel : GenericFormViewModel
+    public class BoneandSoftTissueSummaryChartViewModel : ChartTilesViewModel
     {
         private const string ScreenName = "_ListBoneandSoftTissueSummaryChart";
 
-        private DelegateCommand<object> _searchCommand;
-        private DelegateCommand<object> _refreshCommand;
         private List<BoneSoftTissueChart> _boneAndSoftTissueCharts = new List<BoneSoftTissueChart>();
 
         public BoneandSoftTissueSummaryChartViewModel()
@@ -46,54 +39,10 @@ namespace EVVETIA.Win.ViewModels.Chart
             }
         }
 
-        /// <summary>
-        /// Searches with the text of the search box given as parameter.
-        /// </summary>
-        public DelegateCommand<object> SearchCommand
+        protected override void ShowCharts(string text)
         {
-            get { return _searchCommand ?? (_searchCommand = new DelegateCommand<object>(Search, arg => true)); }
-        }
-
-        /// <summary>
-        /// Empties the search box given as parameter and lists every chart again.
-        /// </summary>
-        public DelegateCommand<object> RefreshCommand
-        {
-            get { return _refreshCommand ?? (_refreshCommand = new DelegateCommand<object>(Refresh, arg => true)); }
-        }
-
-        private void Search(object searchBox)
-        {
-            if (!AppNetworkListUser.IsInternetAvailable())
-            {
-                CommonResource.NoInternetConnection();
-                return;
-            }
-            var box = searchBox as RadWatermarkTextBox;
-            Mouse.OverrideCursor = Cursors.Wait;
-            BoneAndSoftTissueCharts = ListBoneandSoftTissueChartViewModel.GetCharts(currentUser, ScreenName, box != null ? box.Text : string.Empty);
+            BoneAndSoftTissueCharts = ListBoneandSoftTissueChartViewModel.GetCharts(currentUser, ScreenName, text);
             SetCountLine(BoneAndSoftTissueCharts.Count);
-            SetTileViewFocussed(100);
-            CommonResource.RemoveCursor();
-        }
-
-        private void Refresh(object searchBox)
-        {
-            if (!AppNetworkListUser.IsInternetAvailable())
-            {
-                CommonResource.NoInternetConnection();
-                return;
-            }
-            var box = searchBox as RadWatermarkTextBox;
-            if (box != null)
-            {
-                box.Text = string.Empty;
-            }
-            Mouse.OverrideCursor = Cursors.Wait;
-            BoneAndSoftTissueCharts = ListBoneandSoftTissueChartViewModel.GetCharts(currentUser, ScreenName, string.Empty);
-            SetCountLine(BoneAndSoftTissueCharts.Count);
-            SetTileViewFocussed(100);
-            CommonResource.RemoveCursor();
         }
 
         private void SetCountLine(int count)

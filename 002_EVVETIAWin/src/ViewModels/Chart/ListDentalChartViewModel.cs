@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Input;
 using EVVETIA.Objects.Models.Chart;
-using EVVETIA.Win.Commands;
-using EVVETIA.Win.ViewModels.Base;
-using EVVETIA.Win.ViewModels.Common;
-using Telerik.Windows.Controls;
 using DentalChartList = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.DentalChart.List;
 
 namespace EVVETIA.Win.ViewModels.Chart
@@ -16,15 +11,13 @@ namespace EVVETIA.Win.ViewModels.Chart
     /// may see (the role filters of the chart controller, DentalChart.List), newest first, with
     /// search and refresh. The screen itself handles the add and lock actions.
     /// </summary>
-    public class ListDentalChartViewModel : GenericFormViewModel
+    public class ListDentalChartViewModel : ChartTilesViewModel
     {
         /// <summary>
         /// The screen the list's permissions are kept under.
         /// </summary>
         public const string ScreenName = "_ListDentalChart";
 
-        private DelegateCommand<object> _searchCommand;
-        private DelegateCommand<object> _refreshCommand;
         private List<DentalChartTiles> _dentalCharts = new List<DentalChartTiles>();
 
         public ListDentalChartViewModel()
@@ -50,52 +43,9 @@ namespace EVVETIA.Win.ViewModels.Chart
             }
         }
 
-        /// <summary>
-        /// Searches with the text of the search box given as parameter.
-        /// </summary>
-        public DelegateCommand<object> SearchCommand
+        protected override void ShowCharts(string text)
         {
-            get { return _searchCommand ?? (_searchCommand = new DelegateCommand<object>(Search, arg => true)); }
-        }
-
-        /// <summary>
-        /// Empties the search box given as parameter and lists every chart again.
-        /// </summary>
-        public DelegateCommand<object> RefreshCommand
-        {
-            get { return _refreshCommand ?? (_refreshCommand = new DelegateCommand<object>(Refresh, arg => true)); }
-        }
-
-        private void Search(object searchBox)
-        {
-            if (!AppNetworkListUser.IsInternetAvailable())
-            {
-                CommonResource.NoInternetConnection();
-                return;
-            }
-            var box = searchBox as RadWatermarkTextBox;
-            Mouse.OverrideCursor = Cursors.Wait;
-            DentalCharts = GetCharts(box != null ? box.Text : string.Empty);
-            SetTileViewFocussed(100);
-            CommonResource.RemoveCursor();
-        }
-
-        private void Refresh(object searchBox)
-        {
-            if (!AppNetworkListUser.IsInternetAvailable())
-            {
-                CommonResource.NoInternetConnection();
-                return;
-            }
-            var box = searchBox as RadWatermarkTextBox;
-            if (box != null)
-            {
-                box.Text = string.Empty;
-            }
-            Mouse.OverrideCursor = Cursors.Wait;
-            DentalCharts = GetCharts(string.Empty);
-            SetTileViewFocussed(100);
-            CommonResource.RemoveCursor();
+            DentalCharts = GetCharts(text);
         }
 
         /// <summary>

@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Input;
 using EVVETIA.Objects.Models.Chart;
-using EVVETIA.Win.Commands;
-using EVVETIA.Win.ViewModels.Base;
-using EVVETIA.Win.ViewModels.Common;
 using DentalChartList = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.DentalChart.List;
-using Telerik.Windows.Controls;
 
 namespace EVVETIA.Win.ViewModels.Chart
 {
@@ -17,12 +12,10 @@ namespace EVVETIA.Win.ViewModels.Chart
     /// refresh. The screen itself handles the add, lock and date picker actions. The file viewer
     /// also keeps one (made without a context) as the screen to go back to.
     /// </summary>
-    public class OcclusalDentalChartViewModel : GenericFormViewModel
+    public class OcclusalDentalChartViewModel : ChartTilesViewModel
     {
         private const string ScreenName = "_ListOcclusalDentalChart";
 
-        private DelegateCommand<object> _searchCommand;
-        private DelegateCommand<object> _refreshCommand;
         private List<DentalChartTiles> _occlusalDentalCharts = new List<DentalChartTiles>();
 
         public OcclusalDentalChartViewModel()
@@ -48,52 +41,9 @@ namespace EVVETIA.Win.ViewModels.Chart
             }
         }
 
-        /// <summary>
-        /// Searches with the text of the search box given as parameter.
-        /// </summary>
-        public DelegateCommand<object> SearchCommand
+        protected override void ShowCharts(string text)
         {
-            get { return _searchCommand ?? (_searchCommand = new DelegateCommand<object>(Search, arg => true)); }
-        }
-
-        /// <summary>
-        /// Empties the search box given as parameter and lists every chart again.
-        /// </summary>
-        public DelegateCommand<object> RefreshCommand
-        {
-            get { return _refreshCommand ?? (_refreshCommand = new DelegateCommand<object>(Refresh, arg => true)); }
-        }
-
-        private void Search(object searchBox)
-        {
-            if (!AppNetworkListUser.IsInternetAvailable())
-            {
-                CommonResource.NoInternetConnection();
-                return;
-            }
-            var box = searchBox as RadWatermarkTextBox;
-            Mouse.OverrideCursor = Cursors.Wait;
-            OcclusalDentalCharts = GetCharts(box != null ? box.Text : string.Empty);
-            SetTileViewFocussed(100);
-            CommonResource.RemoveCursor();
-        }
-
-        private void Refresh(object searchBox)
-        {
-            if (!AppNetworkListUser.IsInternetAvailable())
-            {
-                CommonResource.NoInternetConnection();
-                return;
-            }
-            var box = searchBox as RadWatermarkTextBox;
-            if (box != null)
-            {
-                box.Text = string.Empty;
-            }
-            Mouse.OverrideCursor = Cursors.Wait;
-            OcclusalDentalCharts = GetCharts(string.Empty);
-            SetTileViewFocussed(100);
-            CommonResource.RemoveCursor();
+            OcclusalDentalCharts = GetCharts(text);
         }
 
         /// <summary>
