@@ -1,7 +1,8 @@
 // Stand-in for the practice's web API: answers every route. Sign-in, passwords, settings and files
 // have their own handling; licence, trial, subscription, coupon and billing calls are refused; every
 // other route is answered from the store by the naming rules of RouteRules: a save keeps what is
-// posted, a read by id or a list returns what was kept, a delete removes it.
+// posted, a read by id or a list returns what was kept, a delete removes it. A success answers
+// "Success", or the name its callers look for (SuccessNames).
 using System.Text.Json.Nodes;
 
 namespace PortalApi;
@@ -60,7 +61,7 @@ public sealed class ApiHandler
                 await Write(context, AppSettings());
                 return;
             case "common/settings/savepracticeconfiguration":
-                await Write(context, MergeSettings(PracticeSettings, request));
+                await Write(context, SuccessNames.Apply(request, MergeSettings(PracticeSettings, request)));
                 return;
             case "common/settings/savesystemsettings":
                 await Write(context, MergeSettings(SystemSettings, request));
@@ -110,7 +111,7 @@ public sealed class ApiHandler
             _ => null,
         };
         Console.WriteLine($"PortalApi:   -> {operation} {noun}");
-        await Write(context, answer);
+        await Write(context, SuccessNames.Apply(request, answer));
     }
 
     private static async Task Write(HttpContext context, JsonNode answer, int status = 200)
@@ -170,27 +171,30 @@ public sealed class ApiHandler
             case JsonArray array:
                 var kept = new JsonArray();
                 var keys = new JsonArray();
+                var allNew = true;
                 foreach (var item in array.OfType<JsonObject>())
                 {
-                    var record = StoreOne(store, request, noun, (JsonObject)item.DeepClone());
+                    var record = StoreOne(store, request, noun, (JsonObject)item.DeepClone(), out var added);
                     kept.Add(record.DeepClone());
                     keys.Add(DataStore.KeyOf(record, noun));
+                    allNew &= added;
                 }
-                return Answers.Ok(keys, kept);
+                return SuccessNames.Apply(request, Answers.Ok(keys, kept), allNew && kept.Count > 0);
             case JsonObject obj:
-                var one = StoreOne(store, request, noun, (JsonObject)obj.DeepClone());
-                return Answers.Ok(DataStore.KeyOf(one, noun), one.DeepClone());
+                var one = StoreOne(store, request, noun, (JsonObject)obj.DeepClone(), out var created);
+                return SuccessNames.Apply(request, Answers.Ok(DataStore.KeyOf(one, noun), one.DeepClone()), created);
             case JsonValue value:
-                var wrapped = StoreOne(store, request, noun, new JsonObject { ["Value"] = value.DeepClone() });
-                return Answers.Ok(DataStore.KeyOf(wrapped, noun), wrapped.DeepClone());
+                var wrapped = StoreOne(store, request, noun, new JsonObject { ["Value"] = value.DeepClone() }, out var isNew);
+                return SuccessNames.Apply(request, Answers.Ok(DataStore.KeyOf(wrapped, noun), wrapped.DeepClone()), isNew);
             default:
                 return Answers.Failed(400, "InvalidInput");
         }
     }
 
     /// <summary>Updates the kept record with the same key (or, for a body without its own key, the
-    /// record one of its ids names); otherwise keeps the body as a new record with a new key.</summary>
-    private static JsonObject StoreOne(DataStore store, ApiRequest request, string noun, JsonObject body)
+    /// record one of its ids names); otherwise keeps the body as a new record with a new key
+    /// (created tells which).</summary>
+    private static JsonObject StoreOne(DataStore store, ApiRequest request, string noun, JsonObject body, out bool created)
     {
         var candidates = store.Find(request, noun);
         var keyName = DataStore.KeyName(body, noun);
@@ -219,6 +223,7 @@ public sealed class ApiHandler
         // A password is kept only as the hash the client sends, never as plain text.
         body.Remove(Json.Name(body, "PlaneTextPassword") ?? "PlaneTextPassword");
         var now = Json.Now();
+        created = existing == null;
         if (existing != null)
         {
             Merge(existing, body, DataStore.KeyName(existing, noun));
