@@ -146,8 +146,6 @@ namespace EVVETIA.Tests.Win
         {
             UserSetting setting = SignIn(1, screen: "_ListReferrringVet");
             setting.NumberOFCount = 25;
-            // The practice's own vet from the stand-in's seed carries no contact; the service always sends one.
-            APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Doctor.SAVE_VET, new { ID = Guid.Parse("f88c6021-0abd-4f3b-9454-c6766c93f5ad"), Contact = new ContactModel() }, SourceIdenfifier.App);
             string tag = Guid.NewGuid().ToString("N");
             Guid own = Save(ServiceRouteData.App.Doctor.SAVE_VET, Vet("Bond" + tag, "Bob", setting.CurrentUser.ID, sent: new DateTime(2026, 12, 1)));
             Guid other = Save(ServiceRouteData.App.Doctor.SAVE_VET, Vet("Bond" + tag, "Alf"));
