@@ -72,10 +72,5 @@ namespace EVVETIA.Win.ViewModels.Chart
             }
         }
 
-        private void SetCountLine(int count)
-        {
-            TotalCount = count > 0 ? string.Empty : "No record was found.";
-            ShowandHide = count > 0;
-        }
     }
 }

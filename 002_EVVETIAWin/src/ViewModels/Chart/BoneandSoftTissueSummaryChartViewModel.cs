@@ -45,10 +45,5 @@ namespace EVVETIA.Win.ViewModels.Chart
             SetCountLine(BoneAndSoftTissueCharts.Count);
         }
 
-        private void SetCountLine(int count)
-        {
-            TotalCount = count > 0 ? string.Empty : "No record was found.";
-            ShowandHide = count > 0;
-        }
     }
 }

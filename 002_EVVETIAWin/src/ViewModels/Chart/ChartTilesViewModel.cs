@@ -1,6 +1,8 @@
+using EVVETIA.Objects.Models.Chart;
 using EVVETIA.Win.Commands;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
+using System.Collections.Generic;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
 
@@ -35,6 +37,35 @@ namespace EVVETIA.Win.ViewModels.Chart
         /// Lists the charts that match the text (all of them for an empty text).
         /// </summary>
         protected abstract void ShowCharts(string text);
+
+        /// <summary>
+        /// The "No record was found." line, shown when the list is empty.
+        /// </summary>
+        protected void SetCountLine(int count)
+        {
+            TotalCount = count > 0 ? string.Empty : "No record was found.";
+            ShowandHide = count > 0;
+        }
+
+        /// <summary>
+        /// The count line, and for a full list (no search) the "Displaying N recent records." line:
+        /// N is the practice's number the charts carry, or the user's when there are none.
+        /// </summary>
+        protected void SetCountLines(List<DentalChartTiles> tiles, bool search)
+        {
+            SetCountLine(tiles.Count);
+            if (!search)
+            {
+                int recent = tiles.Count > 0 ? tiles[0].PracticeNoOfRecords : currentUser.NumberOFCount;
+                TotalDisplayingRecentRecords = "Displaying " + recent + " recent records.";
+                DisplayingRecentRecordsShowandHide = true;
+            }
+            else
+            {
+                TotalDisplayingRecentRecords = string.Empty;
+                DisplayingRecentRecordsShowandHide = false;
+            }
+        }
 
         private void Show(object searchBox, bool refresh)
         {

@@ -57,19 +57,7 @@ namespace EVVETIA.Win.ViewModels.Chart
             List<DentalChartTiles> tiles = new DentalChartList(ScreenName).GetList() ?? new List<DentalChartTiles>();
             tiles = Filter(tiles, searchText);
 
-            TotalCount = tiles.Count > 0 ? string.Empty : "No record was found.";
-            ShowandHide = tiles.Count > 0;
-            if (string.IsNullOrWhiteSpace(searchText))
-            {
-                int recent = tiles.Count > 0 ? tiles[0].PracticeNoOfRecords : currentUser.NumberOFCount;
-                TotalDisplayingRecentRecords = "Displaying " + recent + " recent records.";
-                DisplayingRecentRecordsShowandHide = true;
-            }
-            else
-            {
-                TotalDisplayingRecentRecords = string.Empty;
-                DisplayingRecentRecordsShowandHide = false;
-            }
+            SetCountLines(tiles, !string.IsNullOrWhiteSpace(searchText));
             return tiles;
         }
 

@@ -58,19 +58,7 @@ namespace EVVETIA.Win.ViewModels.Chart
             List<DentalChartTiles> tiles = (search ? charts.Search(searchText) : charts.GetList()) ?? new List<DentalChartTiles>();
             tiles = tiles.Where(t => !search || !t.IsAutoSave).OrderByDescending(t => t.ModifiedDate).ToList();
 
-            TotalCount = tiles.Count > 0 ? string.Empty : "No record was found.";
-            ShowandHide = tiles.Count > 0;
-            if (search)
-            {
-                TotalDisplayingRecentRecords = string.Empty;
-                DisplayingRecentRecordsShowandHide = false;
-            }
-            else
-            {
-                int recent = tiles.Count > 0 ? tiles[0].PracticeNoOfRecords : currentUser.NumberOFCount;
-                TotalDisplayingRecentRecords = "Displaying " + recent + " recent records.";
-                DisplayingRecentRecordsShowandHide = true;
-            }
+            SetCountLines(tiles, search);
             return tiles;
         }
     }
