@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Windows;
 using System.Windows.Input;
-using System.Windows.Media.Imaging;
 using EVVETIA.Objects.Models;
-using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Common;
@@ -14,9 +11,8 @@ using EVVETIA.Win.Views.Partial.Patient;
 namespace EVVETIA.Win.ViewModels.Patient
 {
     /// <summary>
-    /// The state and helpers the discharge summary pieces share: the lists the form binds (patients,
-    /// note templates, the attached files and the images shown on the report, with the ones to
-    /// remove), the validation flag, the image loader and the Cancel action.
+    /// The discharge summary form's commands, its client and its image pickers (the lists, validation
+    /// and image loader it shares with the other summary form are in SummaryFormViewModel).
     /// </summary>
     public partial class AddDischargeSummaryViewModel
     {
