@@ -319,38 +319,41 @@ namespace EVVETIA.Win.Views
 
         private void chkMonthly_Click(object sender, RoutedEventArgs e)
         {
-            chkMonthly.IsChecked = true;
-            chkQuarterly.IsChecked = false;
-            chkAnnual.IsChecked = false;
-            grbAnualPaymentCalculation.Visibility = Visibility.Collapsed;
-            grbCouponCode.Visibility = Visibility.Collapsed;
-            grbMonthlyPaymentCalculation.Visibility = Visibility.Visible;
-            CalculateMonthlySubscriptionDetails();
-            txbterm.Text = "The EVVETIA monthly subscription includes EVVETIA application support and free upgrades.";
+            ShowTerm(chkMonthly, "monthly");
         }
 
         private void chkQuarterly_Click(object sender, RoutedEventArgs e)
         {
-            chkQuarterly.IsChecked = true;
-            chkMonthly.IsChecked = false;
-            chkAnnual.IsChecked = false;
-            grbAnualPaymentCalculation.Visibility = Visibility.Collapsed;
-            grbCouponCode.Visibility = Visibility.Collapsed;
-            grbMonthlyPaymentCalculation.Visibility = Visibility.Visible;
-            CalculateMonthlySubscriptionDetails();
-            txbterm.Text = "The EVVETIA quarterly subscription includes EVVETIA application support and free upgrades.";
+            ShowTerm(chkQuarterly, "quarterly");
         }
 
         private void chkAnnual_Click(object sender, RoutedEventArgs e)
         {
-            chkAnnual.IsChecked = true;
-            chkMonthly.IsChecked = false;
-            chkQuarterly.IsChecked = false;
-            grbAnualPaymentCalculation.Visibility = Visibility.Visible;
-            grbCouponCode.Visibility = Visibility.Visible;
-            grbMonthlyPaymentCalculation.Visibility = Visibility.Collapsed;
-            CalculateAnnualSubscriptionDetails(txtCouponCode.Text.Trim());
-            txbterm.Text = "The EVVETIA annual subscription includes EVVETIA application support and free upgrades.";
+            ShowTerm(chkAnnual, "annual");
+        }
+
+        /// <summary>
+        /// Checks the chosen term alone and shows its payment calculation: the annual one with the
+        /// coupon code, the monthly one for the monthly and quarterly terms.
+        /// </summary>
+        private void ShowTerm(System.Windows.Controls.RadioButton chosen, string term)
+        {
+            bool annual = chosen == chkAnnual;
+            chkMonthly.IsChecked = chosen == chkMonthly;
+            chkQuarterly.IsChecked = chosen == chkQuarterly;
+            chkAnnual.IsChecked = annual;
+            grbAnualPaymentCalculation.Visibility = annual ? Visibility.Visible : Visibility.Collapsed;
+            grbCouponCode.Visibility = annual ? Visibility.Visible : Visibility.Collapsed;
+            grbMonthlyPaymentCalculation.Visibility = annual ? Visibility.Collapsed : Visibility.Visible;
+            if (annual)
+            {
+                CalculateAnnualSubscriptionDetails(txtCouponCode.Text.Trim());
+            }
+            else
+            {
+                CalculateMonthlySubscriptionDetails();
+            }
+            txbterm.Text = "The EVVETIA " + term + " subscription includes EVVETIA application support and free upgrades.";
         }
 
         private void btnApply_Click(object sender, RoutedEventArgs e)
