@@ -21,6 +21,7 @@ public sealed class ApiHandler
     private readonly DataStore _store;
     private readonly FileStore _files;
     private readonly SignIn _signIn;
+    private readonly Dictionary<string, RouteAnswer> _routes = RouteSets.All();
 
     public ApiHandler(DataStore store, FileStore files, SignIn signIn)
     {
@@ -66,6 +67,12 @@ public sealed class ApiHandler
             case "common/settings/savesystemsettings":
                 await Write(context, MergeSettings(SystemSettings, request));
                 return;
+        }
+
+        if (_routes.TryGetValue(request.Route, out var special))
+        {
+            await Write(context, SuccessNames.Apply(request, special(request, _store, _files)));
+            return;
         }
 
         if (request.Files != null && request.Files.Count > 0

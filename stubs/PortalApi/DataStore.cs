@@ -27,6 +27,23 @@ public sealed class DataStore
         {
             throw new FileNotFoundException("PortalApi: no seed file", source);
         }
+        store.Add(source);
+        // Seed parts beside the seed (seed.charts.json ...) add their collections' records.
+        if (source == seedPath)
+        {
+            foreach (var part in Directory.GetFiles(Path.GetDirectoryName(Path.GetFullPath(seedPath))!, "seed.*.json").Order())
+            {
+                store.Add(part);
+            }
+        }
+        store.Save();
+        return store;
+    }
+
+    /// <summary>Adds the status codes and the collections' records of one seed (or data) file.</summary>
+    private void Add(string source)
+    {
+        var store = this;
         var root = JsonNode.Parse(File.ReadAllText(source)) as JsonObject
             ?? throw new InvalidDataException($"PortalApi: {source} is not a JSON object");
 
@@ -46,11 +63,9 @@ public sealed class DataStore
                 {
                     list.AddRange(array.OfType<JsonObject>().Select(o => (JsonObject)o.DeepClone()));
                 }
-                store._collections[pair.Key] = list;
+                store.Collection(pair.Key, true).AddRange(list);
             }
         }
-        store.Save();
-        return store;
     }
 
     public string[] CollectionNames()
