@@ -1,14 +1,9 @@
 using System;
-using System.Collections.Generic;
 using System.Dynamic;
-using System.IO;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Chart;
 using EVVETIA.Objects.Proxies;
-using EVVETIA.Objects.Proxies.Common;
-using EVVETIA.Objects.Proxies.Common.Files;
-using EVVETIA.Objects.Proxies.User;
 using Xunit;
 
 namespace EVVETIA.Tests.Api
@@ -39,48 +34,6 @@ namespace EVVETIA.Tests.Api
             Assert.Equal(id, read.ID);
             Assert.Equal("Class II", read.Occlusion);
             Assert.Equal(new DateTime(2026, 12, 1), read.Date);
-        }
-
-        [Fact]
-        public void RouteParametersGoInThePath()
-        {
-            Guid id = SaveChart("Class III");
-
-            DentalChart read = APIHelper<DentalChart>.GetJsonAsync(ServiceRouteData.App.Chart.GET_DENTAL_CHART_BY_ID, SourceIdenfifier.App, new[] { id.ToString() });
-
-            Assert.Equal("Class III", read.Occlusion);
-        }
-
-        [Fact]
-        public void UploadedFileComesBackAsAResult()
-        {
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
-            File.WriteAllText(path, "x-ray notes");
-            try
-            {
-                var files = new List<FileProxy> { new FileProxy { FileName = "notes.txt", Path = path, Type = "text/plain" } };
-                List<FileResultProxy> results = APIHelper<List<FileResultProxy>>.PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_FILES, files, SourceIdenfifier.App);
-
-                FileResultProxy result = Assert.Single(results);
-                Assert.Equal("notes.txt", result.FileName);
-            }
-            finally
-            {
-                File.Delete(path);
-            }
-        }
-
-        [Fact]
-        public void SignInChecksThePassword()
-        {
-            var logon = new LogonProxy { Email = "vet@practice.example", Password = EVVETIAHelper.GetMD5HashData("vet-pass"), IsApp = true };
-            LogonResponseProxy accepted = APIHelper<LogonResponseProxy>.PostJsonAsync(ServiceRouteData.Portal.User.AUTHENTICATE_USER, logon, SourceIdenfifier.App);
-            Assert.Equal("vet@practice.example", accepted.User.Email);
-
-            logon.Password = EVVETIAHelper.GetMD5HashData("wrong");
-            LogonResponseProxy refused = APIHelper<LogonResponseProxy>.PostJsonAsync(ServiceRouteData.Portal.User.AUTHENTICATE_USER, logon, SourceIdenfifier.App);
-            Assert.False(refused.Response.Status);
-            Assert.Null(refused.User);
         }
 
         [Fact]

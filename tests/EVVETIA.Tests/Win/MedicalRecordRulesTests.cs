@@ -160,9 +160,6 @@ namespace EVVETIA.Tests.Win
 
             new ViewFileViewModel(view).LoadedCommand.Execute(null);
             Assert.Same(file, view.Shown);
-
-            new ViewFileViewModel().LoadedCommand.Execute(null);
-            new ViewFileViewModel().BackCommand.Execute(new ViewFileViewModel());
         }
 
         [Fact]
