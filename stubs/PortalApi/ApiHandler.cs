@@ -1,7 +1,7 @@
 // Stand-in for the practice's web API: answers every route. Sign-in, passwords, settings and files
 // have their own handling; licence, trial, subscription, coupon and billing calls are refused; every
 // other route is answered from the store by the naming rules of RouteRules: a save keeps what is
-// posted, a read by id or a list returns what was kept, a delete removes it. A success answers
+// posted (merged into the record it updates), a read by id or a list returns what was kept, a delete removes it. A success answers
 // "Success", or the name its callers look for (SuccessNames).
 using System.Text.Json.Nodes;
 
@@ -410,11 +410,14 @@ public sealed class ApiHandler
         };
     }
 
+    /// <summary>Sets the posted values that are set: a null, the empty Guid or the empty date (what the
+    /// client's model holds for a field the screen left alone) never overwrites a stored value.</summary>
     private static void Merge(JsonObject target, JsonObject source, string keyName)
     {
         foreach (var pair in source)
         {
-            if (keyName != null && string.Equals(pair.Key, keyName, StringComparison.OrdinalIgnoreCase))
+            if (keyName != null && string.Equals(pair.Key, keyName, StringComparison.OrdinalIgnoreCase)
+                || pair.Value == null || Json.Text(pair.Value) is "00000000-0000-0000-0000-000000000000" or "0001-01-01T00:00:00")
             {
                 continue;
             }
