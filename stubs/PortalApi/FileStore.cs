@@ -65,6 +65,13 @@ public sealed class FileStore
         return results;
     }
 
+    /// <summary>Where the kept file of a stored name (FileResultProxy.Name) is, or null.</summary>
+    public string PathOf(string storedName)
+    {
+        var path = string.IsNullOrEmpty(storedName) ? null : Path.Combine(_folder, Path.GetFileName(storedName));
+        return path != null && File.Exists(path) ? path : null;
+    }
+
     /// <summary>The kept file that a download call names, or null.</summary>
     public (string Path, string FileName, string ContentType)? Find(ApiRequest request, DataStore store)
     {

@@ -95,8 +95,9 @@ namespace EVVETIA.Objects.Helpers
         #region Files
 
         /// <summary>
-        /// multipart/form-data POST: part "data" holds the file list as JSON, and each file whose
-        /// Path exists goes as a part "files" named by its FileName.
+        /// multipart/form-data POST: part "data" holds the file list as JSON, and each file that
+        /// exists goes as a part "files" named by its FileName. Path is the file itself, or (as
+        /// most callers give it) its folder, with the name in FileName.
         /// </summary>
         public Task<T> PostFilesAsync(string[] routeData, List<FileProxy> files, SourceIdenfifier identifier)
         {
@@ -171,9 +172,9 @@ namespace EVVETIA.Objects.Helpers
 
                     if (files != null)
                     {
-                        foreach (var file in files.Where(f => f != null && !string.IsNullOrEmpty(f.Path) && File.Exists(f.Path)))
+                        foreach (var file in files.Where(f => LocalPath(f) != null))
                         {
-                            var stream = File.OpenRead(file.Path);
+                            var stream = File.OpenRead(LocalPath(file));
                             openStreams.Add(stream);
                             var part = new StreamContent(stream);
                             part.Headers.ContentType = new MediaTypeHeaderValue(string.IsNullOrEmpty(file.Type) || !file.Type.Contains("/") ? "application/octet-stream" : file.Type);
@@ -193,6 +194,24 @@ namespace EVVETIA.Objects.Helpers
             {
                 openStreams.ForEach(s => s.Dispose());
             }
+        }
+
+        /// <summary>
+        /// Where a FileProxy's file is: Path itself, else FileName in the folder Path; null when
+        /// neither exists.
+        /// </summary>
+        private static string LocalPath(FileProxy file)
+        {
+            if (file == null || string.IsNullOrEmpty(file.Path))
+            {
+                return null;
+            }
+            if (File.Exists(file.Path))
+            {
+                return file.Path;
+            }
+            string inFolder = string.IsNullOrEmpty(file.FileName) ? null : Path.Combine(file.Path, file.FileName);
+            return inFolder != null && File.Exists(inFolder) ? inFolder : null;
         }
 
         private async Task<Stream> SendForStreamAsync(HttpMethod method, string url, object body, SourceIdenfifier source)

@@ -435,9 +435,9 @@ namespace EVVETIA.Win.ViewModels
                             List<ErrorRow> erroreneousRows = null;
                             ImportResults results = null;
                             ImproMedClient client = new ImproMedClient(paramProxy);
-                            // When the connection check does not succeed, results stays null and
-                            // the switch below throws; the outer catch then shows the exception
-                            // message.
+                            // When the connection check does not succeed, results carries the
+                            // service's status (a failed connection answers inValidDatabase), and
+                            // the switch below shows its message.
                             if (client.ResultStatus == ResponseProxyStatus.ConnectionSuccess)
                             {
                                 try
@@ -461,6 +461,10 @@ namespace EVVETIA.Win.ViewModels
                                         ImportType = ImportType.Impromed
                                     };
                                 }
+                            }
+                            else
+                            {
+                                results = new ImportResults() { Status = client.ResultStatus, ImportType = ImportType.Impromed };
                             }
 
 
