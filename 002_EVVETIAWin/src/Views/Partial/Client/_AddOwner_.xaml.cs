@@ -4,6 +4,7 @@ using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Client;
 using EVVETIA.Objects.Models.Master;
+using EVVETIA.Objects.Proxies;
 using EVVETIA.Win.Classes;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base.Interface;
@@ -1529,6 +1530,53 @@ namespace EVVETIA.Win.Views.Partial.Client
                     return;
                 }
             }
+        }
+
+        /// <summary>
+        /// Save: posts the form's owner (AddClientViewModel.SaveOwner) and goes back to the owner
+        /// list, which shows it.
+        /// </summary>
+        private void btnSave_Click(object sender, RoutedEventArgs e)
+        {
+            // The marked title button names the title; Other takes the typed one.
+            Button title = new[] { btnMr, btnMrs, btnMs, btnMiss, btnDr }.FirstOrDefault(b => b.IsDefault);
+            bool otherCountry = txtOtherCountry.Visibility == Visibility.Visible;
+            var owner = new Models.Owner
+            {
+                ID = string.IsNullOrEmpty(txtID.Text) ? Guid.Empty : new Guid(txtID.Text),
+                ContactID = string.IsNullOrEmpty(txtContactID.Text) ? Guid.Empty : new Guid(txtContactID.Text),
+                UserID = string.IsNullOrEmpty(txtUserID.Text) ? Guid.Empty : new Guid(txtUserID.Text),
+                Title = btnOther.IsDefault ? txtOtherTitle.Text : title?.Content.ToString(),
+                FirstName = txtFirstName.Text.Trim(),
+                LastName = txtLastName.Text.Trim(),
+                Address = txtAddress.Text,
+                City = txtCity.Text,
+                CountryID = rcCountry.SelectedValue == null ? (int?)null : Convert.ToInt32(rcCountry.SelectedValue),
+                Country = otherCountry ? txtOtherCountry.Text : rcCountry.Text,
+                StateID = rcState.Visibility == Visibility.Visible && rcState.SelectedValue != null ? Convert.ToInt32(rcState.SelectedValue) : (int?)null,
+                State = rcState.Visibility == Visibility.Visible ? rcState.Text : txtState.Text,
+                PostalCode = txtPostalCode.Text,
+                EmailAddress = txtEmail.Text,
+                PrimaryPhoneNumber = txtPrimaryPhone.Text,
+                AltPhoneNumber = txtAltPhone.Text,
+                IsClientDisplayAlert = chkDisplayAlert.IsChecked == true,
+                ClientAlert = txtAlert.GetRTF()
+            };
+            ResponseProxy result = AddClientViewModel.SaveOwner(owner);
+            if (result == null || !result.Status)
+            {
+                new frmAllertConfirmFor_OK("EVVETIA Notice", "An error occurred while processing your request. Please try again.", false).ShowDialog();
+                return;
+            }
+            AppHelper.LoadView(new _ListOwners());
+        }
+
+        /// <summary>
+        /// Cancel: back to the owner list, nothing saved.
+        /// </summary>
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            AppHelper.LoadView(new _ListOwners());
         }
 
         /// <summary>

@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Input;
+using EVVETIA.Objects.Models.Admin;
+using EVVETIA.Objects.Models.User;
+using EVVETIA.Objects.Proxies;
+using EVVETIA.Tests.Api;
+using EVVETIA.Win.Models;
+using EVVETIA.Win.ViewModels.Common;
+using Xunit;
+
+namespace EVVETIA.Tests.Win
+{
+    /// <summary>
+    /// The owner, patient, referring vet and appointment screens' saves and lists, through their view
+    /// models against the web API stand-in.
+    /// </summary>
+    [Collection("PortalApi")]
+    public class OwnerPatientScreensTests
+    {
+        private static readonly Assembly Win = typeof(CommonResource).Assembly;
+
+        private static void SignIn(string screen)
+        {
+            var user = new LogonModel
+            {
+                ID = Guid.NewGuid(),
+                PracticeID = Guid.NewGuid(),
+                RoleBitValue = 1,
+                Permissions = new List<ScreenRolePermissionModel> { new ScreenRolePermissionModel { ScreenName = screen, RoleAccessValue = 1, AddRecord = 1, EditRecord = 1, DeleteRecord = 1, ViewRecord = 1 } },
+            };
+            PortalApiFixture.SignIn(user);
+            Application.Current.Properties["PracticeID"] = user.PracticeID.ToString();
+        }
+
+        /// <summary>The screens' view models are internal: made, and their static saves called, as the screens do.</summary>
+        private static object Open(string viewModel, object context = null)
+        {
+            return Activator.CreateInstance(Win.GetType(viewModel, true), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { context }, null);
+        }
+
+        private static object Call(string type, string method, params object[] args)
+        {
+            return Win.GetType(type, true).GetMethod(method).Invoke(null, args);
+        }
+
+        private static T Get<T>(object model, string property)
+        {
+            return (T)model.GetType().GetProperty(property).GetValue(model);
+        }
+
+        [Fact]
+        public void AnOwnerSavedFromTheFormIsFoundByTheListsSearch()
+        {
+            SignIn("_ListOwners");
+            string last = "Owner" + Guid.NewGuid().ToString("N");
+            var form = new Owner { Title = "Ms.", FirstName = "Ada", LastName = last, Address = "3 Elm Rd", City = "Hull", EmailAddress = "ada@example.com", CountryID = 2 };
+
+            var saved = (ResponseProxy)Call("EVVETIA.Win.ViewModels.Client.AddClientViewModel", "SaveOwner", form);
+            object list = Open("EVVETIA.Win.ViewModels.Client.ListOwnersViewModel");
+            Get<ICommand>(list, "SearchOwnerCommand").Execute(last);
+
+            Owner shown = Assert.Single(Get<List<Owner>>(list, "Owners"));
+            Assert.Equal(Guid.Parse(saved.Data.ToString()), shown.ID);
+            Assert.Equal(new object[] { "Ms.", "3 Elm Rd", "Hull", "ada@example.com", 2 }, new object[] { shown.Title, shown.Address, shown.City, shown.EmailAddress, shown.CountryID });
+        }
+    }
+}
