@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Input;
 using EVVETIA.Objects.Models.Admin;
+using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Tests.Api;
@@ -65,6 +66,25 @@ namespace EVVETIA.Tests.Win
             Owner shown = Assert.Single(Get<List<Owner>>(list, "Owners"));
             Assert.Equal(Guid.Parse(saved.Data.ToString()), shown.ID);
             Assert.Equal(new object[] { "Ms.", "3 Elm Rd", "Hull", "ada@example.com", 2 }, new object[] { shown.Title, shown.Address, shown.City, shown.EmailAddress, shown.CountryID });
+        }
+
+        [Fact]
+        public void APatientSavedForAnOwnerShowsInTheListAndOnTheOwnersTab()
+        {
+            SignIn("_ListPatient");
+            string name = "Pet" + Guid.NewGuid().ToString("N");
+            var owner = (ResponseProxy)Call("EVVETIA.Win.ViewModels.Client.AddClientViewModel", "SaveOwner", new Owner { FirstName = "Al", LastName = "Young" });
+            Guid ownerId = Guid.Parse(owner.Data.ToString());
+            var form = new PatientModel { PatientName = name, SpeciesID = 2, Species = "Feline", Sex = "Female Spayed", ClientID = ownerId, ClientName = "Al", ClientLastName = "Young" };
+
+            var saved = (ResponseProxy)Call("EVVETIA.Win.ViewModels.Patient.NewPatientViewModel", "SavePatient", form);
+            object list = Open("EVVETIA.Win.ViewModels.Patient.ListPatientsViewModel");
+            Get<ICommand>(list, "SearchPatientCommand").Execute(name);
+
+            PatientModel shown = Assert.Single(Get<List<PatientModel>>(list, "Patients"));
+            Assert.Equal(Guid.Parse(saved.Data.ToString()), shown.ID);
+            Assert.Equal(new object[] { ownerId, "Young", "Female Spayed" }, new object[] { shown.ClientID, shown.ClientLastName, shown.Sex });
+            Assert.Equal(name, Assert.Single(CommonResource.GetPatientListByClientId(ownerId)).PatientName);
         }
     }
 }

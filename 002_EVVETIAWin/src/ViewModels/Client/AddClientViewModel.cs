@@ -1,11 +1,18 @@
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Client;
+using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.Helpers;
+using EVVETIA.Win.Commands;
 using EVVETIA.Win.ViewModels.Base;
+using EVVETIA.Win.ViewModels.Common;
+using EVVETIA.Win.ViewModels.Patient;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Input;
 using System;
 using System.Windows;
 using System.Windows.Threading;
@@ -74,6 +81,51 @@ namespace EVVETIA.Win.ViewModels.Client
                 }
             };
             return APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Client.SAVE_CLIENT, client, SourceIdenfifier.WebAPIClient);
+        }
+
+        /// <summary>
+        /// The Patients tab's tiles: the patients of the owner shown.
+        /// </summary>
+        public List<PatientModel> Patients { get; private set; }
+
+        /// <summary>
+        /// Shows the owner opened for editing and lists its patients, those whose name holds the
+        /// search text when there is one.
+        /// </summary>
+        public void ShowPatients(Owner owner, string searchText = null)
+        {
+            Owner = owner;
+            Patients = (CommonResource.GetPatientListByClientId(owner.ID) ?? new List<PatientModel>())
+                .Where(p => string.IsNullOrEmpty(searchText) || (p.PatientName ?? "").IndexOf(searchText, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
+            TotalCount = Patients.Count > 0 ? "" : "No record was found.";
+            OnPropertyChanged("Patients");
+        }
+
+        private DelegateCommand<object> _searchPatientCommand;
+        /// <summary>
+        /// The Patients tab's Search (the search box's text) and, with no text, Refresh.
+        /// </summary>
+        public ICommand SearchPatientCommand
+        {
+            get { return _searchPatientCommand ?? (_searchPatientCommand = new DelegateCommand<object>(text => ShowPatients(Owner, ((text as string) ?? "").Trim()))); }
+        }
+
+        private DelegateCommand _addPatientCommand;
+        /// <summary>
+        /// The Patients tab's Add: the patient form for a new patient of this owner.
+        /// </summary>
+        public ICommand AddPatientCommand
+        {
+            get { return _addPatientCommand ?? (_addPatientCommand = new DelegateCommand(() => ListPatientsViewModel.OpenPatient(new PatientModel { ClientID = Owner.ID, ClientName = Owner.FirstName, ClientLastName = Owner.LastName }))); }
+        }
+
+        private DelegateCommand<PatientModel> _gridItemEditCommand;
+        /// <summary>
+        /// A patient tile opened in the patient form.
+        /// </summary>
+        public ICommand GridItemEditCommand
+        {
+            get { return _gridItemEditCommand ?? (_gridItemEditCommand = new DelegateCommand<PatientModel>(ListPatientsViewModel.OpenPatient)); }
         }
     }
 }

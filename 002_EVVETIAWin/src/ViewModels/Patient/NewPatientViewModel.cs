@@ -1,3 +1,7 @@
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models.Patient;
+using EVVETIA.Objects.Proxies;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base;
 using System;
@@ -7,8 +11,8 @@ using System.Windows.Threading;
 namespace EVVETIA.Win.ViewModels.Patient
 {
     /// <summary>
-    /// Add/edit patient view model. The patient form (_NewPatient) does its own loading and
-    /// saving; this view model carries the patient it was opened with and the view.
+    /// Add/edit patient view model. The patient form (_NewPatient) does its own loading; this view
+    /// model carries the patient it was opened with and the view, and saves the form's patient.
     /// </summary>
     class NewPatientViewModel : GenericFormViewModel
     {
@@ -32,6 +36,15 @@ namespace EVVETIA.Win.ViewModels.Patient
         {
             if (View != null)
                 View.Display(AppHelper.GetFormData());
+        }
+
+        /// <summary>
+        /// Posts the form's patient to the Patient service (an empty ID adds a patient); the
+        /// answer's Data is the patient's id.
+        /// </summary>
+        public static ResponseProxy SavePatient(PatientModel patient)
+        {
+            return APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Patient.SAVE_PATIENT, patient, SourceIdenfifier.WebAPIClient);
         }
     }
 }

@@ -313,6 +313,8 @@ namespace EVVETIA.Win.Views.Partial.Client
                 txtID.Text = model.ID.ToString();
                 txtContactID.Text = model.ContactID.ToString();
                 txtUserID.Text = model.UserID.ToString();
+                // The Patients tab lists this owner's patients.
+                (DataContext as AddClientViewModel).ShowPatients(model);
                 txtAddress.Text = model.Address;
                 txtCity.Text = model.City;
                 // Setting SelectedValue can raise rcCountry_SelectionChanged, which shows or hides

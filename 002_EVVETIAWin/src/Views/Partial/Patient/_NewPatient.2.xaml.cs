@@ -32,6 +32,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
             btnMale.IsDefault = true;
 
             OnClientTypeChange();
+            ConnectEvents();
 
             var patient = new Models.Patient();
             DataContext = new NewPatientViewModel(patient);

@@ -16,6 +16,11 @@ namespace EVVETIA.Win.Views.Partial.Patient
     public partial class _NewPatient
     {
         /// <summary>
+        /// The patient the form shows; null for a new one.
+        /// </summary>
+        private PatientModel shownPatient;
+
+        /// <summary>
         /// Fills the form from a PatientModel; with no patient (a new one) it loads the patient
         /// whose id the application property HistoryRecordID holds, if any, and otherwise leaves
         /// the form empty.
@@ -41,6 +46,8 @@ namespace EVVETIA.Win.Views.Partial.Patient
             {
                 return;
             }
+            // Save sends this patient back with the form's values (its ID names it).
+            shownPatient = patient;
 
             txtName.Text = patient.PatientName;
             txtCastorID.Text = patient.PatientCode;
@@ -64,7 +71,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
             // searches again.
             if (patient.ClientID != Guid.Empty)
             {
-                rcbClient.ItemsSource = new List<CommonModel> { new CommonModel { ID = patient.ClientID, Name = (patient.ClientName + " " + patient.ClientLastName).Trim() } };
+                rcbClient.ItemsSource = new List<CommonModel> { new CommonModel { ID = patient.ClientID, Name = (patient.ClientName + " " + patient.ClientLastName).Trim(), FirstName = patient.ClientName, LastName = patient.ClientLastName } };
                 rcbClient.SelectedValue = patient.ClientID;
             }
             if (patient.ReferringVet != Guid.Empty)

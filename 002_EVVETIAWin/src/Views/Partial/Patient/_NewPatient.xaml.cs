@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -12,6 +13,8 @@ using EVVETIA.Win.Helpers;
 using EVVETIA.Objects;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Objects.Models.Admin;
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Proxies;
 
 
 namespace EVVETIA.Win.Views.Partial.Patient
@@ -137,6 +140,50 @@ namespace EVVETIA.Win.Views.Partial.Patient
                 textBox.Focus();
                 textBox.SelectionStart = textBox.Text.Length;
             }
+        }
+
+        /// <summary>
+        /// Save: posts the form's patient (NewPatientViewModel.SavePatient) with the owner and
+        /// referring vet chosen, and goes back to the patient list, which shows it.
+        /// </summary>
+        private void btnSave_Click(object sender, RoutedEventArgs e)
+        {
+            PatientModel patient = shownPatient ?? new PatientModel();
+            CommonModel owner = rcbClient.SelectedItem as CommonModel;
+            CommonModel referral = rcbReferral.SelectedItem as CommonModel;
+            patient.PatientName = txtName.Text.Trim();
+            patient.PatientCode = txtCastorID.Text;
+            patient.SpeciesID = btnFeline.IsDefault ? (int)SpeciesType.Feline : (int)SpeciesType.Canine;
+            patient.Species = btnFeline.IsDefault ? "Feline" : "Canine";
+            patient.Sex = new[] { btnMale, btnMaleNeutered, btnFemale, btnFemaleSpayed }.Where(b => b.IsDefault).Select(b => b.Content.ToString()).FirstOrDefault();
+            patient.DOB = txtDOB.SelectedDate ?? DateTime.MinValue;
+            patient.ClientID = owner == null ? Guid.Empty : owner.ID;
+            if (owner != null)
+            {
+                // The owner's names as the patient tiles and Display show them.
+                patient.ClientName = owner.LastName == null ? owner.Name : owner.FirstName;
+                patient.ClientLastName = owner.LastName;
+            }
+            patient.ReferringVet = referral == null ? Guid.Empty : referral.ID;
+            patient.ReferringVetName = referral?.Name;
+            patient.DefaultVet = rcDefaultVet.SelectedValue is Guid vet ? vet : Guid.Empty;
+            patient.IsDisplayAlert = chkDisplayAlert.IsChecked == true;
+            patient.Alert = txtAlert.GetRTF();
+            ResponseProxy result = ViewModels.Patient.NewPatientViewModel.SavePatient(patient);
+            if (result == null || !result.Status)
+            {
+                ShowMessage("An error occurred while processing your request. Please try again.");
+                return;
+            }
+            AppHelper.LoadView(new _ListPatient());
+        }
+
+        /// <summary>
+        /// Cancel: back to the patient list, nothing saved.
+        /// </summary>
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            AppHelper.LoadView(new _ListPatient());
         }
 
         protected void OnWindowSizeChanged(object sender, SizeChangedEventArgs e)
