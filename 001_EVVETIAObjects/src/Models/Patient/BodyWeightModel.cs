@@ -3,7 +3,8 @@ using System;
 namespace EVVETIA.Objects.Models.Patient
 {
     /// <summary>
-    /// One body weight record of a patient, as the patient service returns it.
+    /// One body weight record of a patient, as the patient service returns it; its list also
+    /// carries the patient's and client's names and the lock date.
     /// </summary>
     public class BodyWeightModel : BaseClass
     {
@@ -12,5 +13,8 @@ namespace EVVETIA.Objects.Models.Patient
         public Guid NoteID { get; set; }
         public DateTime Date { get; set; }
         public decimal Weight { get; set; }
+        public string PatientName { get; set; }
+        public string ClientName { get; set; }
+        public DateTime? LockDate { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
+using EVVETIA.Win.ViewModels.Patient;
 using System.Windows;
 using System.Windows.Forms;
 using Application = System.Windows.Application;
@@ -10,7 +11,8 @@ namespace EVVETIA.Win.Views.Partial.Patient
         public _AnotedClientEducation()
         {
             InitializeComponent();
-         
+            DataContext = new EducationViewModel(this);
+
             // A stored window height takes precedence; only when none has been stored does the
             // primary screen's working area set the tile area height.
             if (Application.Current.Properties["currentHeight"] != null)
@@ -28,10 +30,12 @@ namespace EVVETIA.Win.Views.Partial.Patient
         #region Interface method
         public void Display(object context)
         {
+            SearchAutoCompleteBox.Focus();
         }
 
         public void ShowMessage(string message)
         {
+            System.Windows.MessageBox.Show(message);
         }
 
         #endregion Interface method

@@ -89,6 +89,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
+            (DataContext as MedicalRecordTilesViewModel).Add();
         }
 
         #region Lock Unlock
@@ -133,7 +134,8 @@ namespace EVVETIA.Win.Views.Partial.Patient
         }
 
         private void SaveButton_Click(object sender, RoutedEventArgs e)
-        {           
+        {
+            (DataContext as MedicalRecordTilesViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
             popup.IsOpen = false;
         }
 

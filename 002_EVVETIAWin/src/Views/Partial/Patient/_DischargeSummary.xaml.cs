@@ -58,6 +58,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
+            (DataContext as MedicalRecordTilesViewModel).Add();
         }
 
         private void LockButton_Click(object sender, RoutedEventArgs e)
@@ -101,6 +102,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
+            (DataContext as MedicalRecordTilesViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
             popup.IsOpen = false;
         }
 

@@ -45,6 +45,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
         #region Add Re-check
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
+            (DataContext as MedicalRecordTilesViewModel).Add();
         }
         #endregion Add Re-check
 
@@ -89,6 +90,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
         #region Save Re-Check
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
+            (DataContext as MedicalRecordTilesViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
             this.popup.IsOpen = false;
         }
         #endregion Save Re-Check

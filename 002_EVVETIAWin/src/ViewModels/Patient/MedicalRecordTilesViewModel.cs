@@ -1,0 +1,103 @@
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Proxies;
+using EVVETIA.Win.Commands;
+using EVVETIA.Win.Helpers;
+using EVVETIA.Win.ViewModels.Base;
+using EVVETIA.Win.ViewModels.Base.Interface;
+using EVVETIA.Win.ViewModels.Chart;
+using EVVETIA.Win.ViewModels.Common;
+using System;
+using System.Dynamic;
+using System.Windows;
+
+namespace EVVETIA.Win.ViewModels.Patient
+{
+    /// <summary>
+    /// A list of medical records of one kind shown as tiles (the notes of one type, the body
+    /// weights), with search and refresh: the lock popup locks a record, and Add or a tile opens
+    /// the record's form the way the medical history's Add and Edit open it.
+    /// </summary>
+    public abstract class MedicalRecordTilesViewModel : ChartTilesViewModel
+    {
+        private readonly string[] _lockRoute;
+        private readonly string _header;
+        private DelegateCommand<object> _openCommand;
+
+        protected MedicalRecordTilesViewModel()
+        {
+        }
+
+        protected MedicalRecordTilesViewModel(IGenericView view, string[] lockRoute, string header)
+        {
+            View = view;
+            _lockRoute = lockRoute;
+            _header = header;
+        }
+
+        /// <summary>
+        /// Opens the record whose ID the tile gives as parameter in its form.
+        /// </summary>
+        public DelegateCommand<object> OpenCommand
+        {
+            get { return _openCommand ?? (_openCommand = new DelegateCommand<object>(id => Open(new Guid(id.ToString())), arg => true)); }
+        }
+
+        /// <summary>
+        /// A new view model of this list's form (its data template picks the view).
+        /// </summary>
+        protected abstract GenericFormViewModel NewForm();
+
+        /// <summary>
+        /// Opens the form for a new record.
+        /// </summary>
+        public void Add()
+        {
+            Open(Guid.Empty);
+        }
+
+        /// <summary>
+        /// Opens the form as the medical history does: HistoryRecordID names the record to load
+        /// (none for a new one); a record another user has open is refused.
+        /// </summary>
+        private void Open(Guid recordId)
+        {
+            if (!AppNetworkListUser.IsInternetAvailable())
+            {
+                CommonResource.NoInternetConnection();
+                return;
+            }
+            var users = recordId == Guid.Empty ? null : CommonResource.GetUserDetailByUserIDandRecordID(recordId, currentUser.CurrentUser.ID);
+            if (users != null && users.Count > 0)
+            {
+                AlertConfirm("This medical record is currently\n in use by " + users[0].UserName + ".", "EVVETIA Notice");
+                return;
+            }
+            Application.Current.Properties.Remove("HistoryRecordID");
+            if (recordId != Guid.Empty)
+            {
+                Application.Current.Properties.Add("HistoryRecordID", recordId);
+            }
+            Application.Current.Properties.Remove("IsMedicalHistoryViewOnly");
+            Application.Current.Properties.Add("IsMedicalHistoryViewOnly", true);
+            AppHelper.SetFormData(null);
+            AppHelper.SetPageHeader(_header);
+            AppHelper.LoadView(NewForm());
+        }
+
+        /// <summary>
+        /// Locks the record (the lock popup's LockRecordID) from the date picked, and lists the
+        /// records again so that its tile shows it locked.
+        /// </summary>
+        public ResponseProxy Lock(object recordId, DateTime? lockDate)
+        {
+            dynamic parameters = new ExpandoObject();
+            parameters.id = new Guid(recordId.ToString());
+            parameters.lockDate = lockDate ?? DateTime.Now.Date;
+            parameters.modifiedBy = currentUser.CurrentUser.ID;
+            ResponseProxy response = APIHelper<ResponseProxy>.GetJsonAsync(_lockRoute, SourceIdenfifier.App, parameters);
+            ShowCharts(string.Empty);
+            return response;
+        }
+    }
+}

@@ -1,0 +1,229 @@
+// Stand-in for the practice's web API: a patient's medical records. The history
+// (Patient/Patient/GetPatientHistoryById, read as PatientModel rows) is built from the notes, charts,
+// body weights and files kept for the patient; the medical record lists read notes of one type
+// (Notes/Notes/GetAllNoteTiles, SearchNoteTiles, as DentalChartTiles) and body weights
+// (Patient/BodyWeight/GetAllBodyWeight, SearchBodyWeight, as BodyWeightModel), newest first, with
+// the patient's, client's and vet's names joined; LockNote and LockBodyWeight set a record's lock date.
+using System.Text.Json.Nodes;
+
+namespace PortalApi;
+
+public sealed class MedicalRecordRoutes : IRouteSet
+{
+    // Where the client's saves keep them: SaveNotes, SaveBodyWeight, SaveDentalChart, SaveBoneSoftTissueChart, SaveAnestheticChart.
+    private const string Notes = "Notes/Notes/note";
+    private const string BodyWeights = "Patient/BodyWeight/bodyweight";
+
+    private static readonly (string Collection, string NoteType, string DisplayName)[] Charts =
+    [
+        ("Charts/DentalChart/dentalchart", "DentalChart", "Dental Chart"),
+        ("Charts/BoneSoftTissueChart/bonesofttissuechart", "BoneSoftTissueChart", "Bone And Soft Tissue Chart"),
+        ("Charts/AnestheticChart/anestheticchart", "AnestheticMonitoringChart", "Anesthetic Monitoring Chart"),
+    ];
+
+    // EVVETIA.Objects.Constants.NoteType of the notes, with the names the history shows.
+    private static readonly Dictionary<int, (string Name, string DisplayName)> NoteTypes = new()
+    {
+        [4] = ("Consultation", "Consultation"),
+        [5] = ("Recheck", "Recheck"),
+        [6] = ("MedicalHistory", "Medical History"),
+        [7] = ("AnnotatedClientEducation", "Annotated Client Education"),
+        [12] = ("MasterProblemList", "Master Problem List"),
+        [13] = ("HospitalFlowsheetandNotes", "Hospital Flowsheet and Notes"),
+        [14] = ("CaseSummary", "Case Summary"),
+        [19] = ("AdmissionAndConsentForm", "Admission And Consent Form"),
+        [1004] = ("DischargeSummary", "Discharge Summary"),
+    };
+
+    public void Register(Dictionary<string, RouteAnswer> routes)
+    {
+        routes["Patient/Patient/GetPatientHistoryById"] = (request, store, files) => store.Use(s => History(s, request.Param("patientId", "id")), changes: false);
+        routes["Notes/Notes/GetAllNoteTiles"] = (request, store, files) => store.Use(s => NoteTiles(s, request, null), changes: false);
+        routes["Notes/Notes/SearchNoteTiles"] = (request, store, files) => store.Use(s => NoteTiles(s, request, request.Param("searchText") ?? ""), changes: false);
+        routes["Patient/BodyWeight/GetAllBodyWeight"] = (request, store, files) => store.Use(s => BodyWeightTiles(s, request, null), changes: false);
+        routes["Patient/BodyWeight/SearchBodyWeight"] = (request, store, files) => store.Use(s => BodyWeightTiles(s, request, request.Param("searchText") ?? ""), changes: false);
+        routes["Notes/Notes/LockNote"] = (request, store, files) => store.Use(s => Lock(s, Notes, request), changes: true);
+        routes["Patient/BodyWeight/LockBodyWeight"] = (request, store, files) => store.Use(s => Lock(s, BodyWeights, request), changes: true);
+    }
+
+    /// <summary>One PatientModel row for each note, chart, body weight and file (kept without a note) of the patient.</summary>
+    private static JsonArray History(DataStore store, string patientId)
+    {
+        var rows = new List<JsonObject>();
+        var patient = ByKey(store, "/patient", patientId);
+        foreach (var note in Of(store, Notes, patientId))
+        {
+            int type = int.TryParse(Json.GetText(note, "NoteType"), out var t) ? t : 0;
+            var (name, display) = NoteTypes.GetValueOrDefault(type, (type.ToString(), type.ToString()));
+            rows.Add(Row(store, patient, note, name, display, Json.GetText(note, "ID")));
+        }
+        foreach (var weight in Of(store, BodyWeights, patientId))
+        {
+            var row = Row(store, patient, weight, "BodyWeight", "Body Weight", Json.GetText(weight, "NoteID"));
+            row["BodyWeight"] = Json.Get(weight, "Weight")?.DeepClone() ?? 0;
+            rows.Add(row);
+        }
+        foreach (var (collection, name, display) in Charts)
+        {
+            rows.AddRange(Of(store, collection, patientId).Where(c => Json.GetText(c, "IsAutoSave") != "true")
+                .Select(c => Row(store, patient, c, name, display, Json.GetText(c, "NoteID"))));
+        }
+        foreach (var file in Of(store, FileStore.CollectionName, patientId).Where(f => Json.IsEmpty(Json.GetText(f, "NoteID"))))
+        {
+            var row = Row(store, patient, file, "PatientImagesViewing", "Patient File", null);
+            row["Title"] = Json.GetText(file, "FileName");
+            row["NoteDate"] = Json.GetText(file, "CreatedTimestamp");
+            rows.Add(row);
+        }
+        return new JsonArray(rows.OrderByDescending(r => Json.GetText(r, "NoteDate")).Select(r => (JsonNode)r).ToArray());
+    }
+
+    private static JsonObject Row(DataStore store, JsonObject patient, JsonObject record, string noteType, string displayName, string noteId)
+    {
+        var clientId = Json.GetText(record, "ClientID") ?? (patient == null ? null : Json.GetText(patient, "ClientID"));
+        return NoNulls(new JsonObject
+        {
+            ["ID"] = Json.GetText(record, "PatientID"),
+            ["ClientID"] = Json.IsEmpty(clientId) ? null : clientId,
+            ["PatientName"] = PatientName(patient) ?? Json.GetText(record, "PatientName"),
+            ["ClientName"] = PersonName(ByKey(store, "/client", clientId)) ?? Json.GetText(record, "ClientName"),
+            ["VetID"] = Json.IsEmpty(Json.GetText(record, "VetID")) ? null : Json.GetText(record, "VetID"),
+            ["VetName"] = PersonName(ByKey(store, "/vet", Json.GetText(record, "VetID"))),
+            ["RecordID"] = Json.GetText(record, "ID"),
+            ["NoteID"] = Json.IsEmpty(noteId) ? null : noteId,
+            ["NoteType"] = noteType,
+            ["NoteDisplayName"] = displayName,
+            ["NoteDate"] = Json.GetText(record, "Date") ?? Json.GetText(record, "CreatedDate"),
+            ["ModifiedDate"] = Json.GetText(record, "ModifiedDate") ?? Json.GetText(record, "CreatedDate"),
+            ["Title"] = Json.GetText(record, "Title"),
+            ["Notes"] = Json.GetText(record, "Notes"),
+            ["IsLocked"] = IsLocked(record),
+            ["DentitionType"] = Json.GetText(record, "DentitionType") ?? (patient == null ? null : Json.GetText(patient, "DentitionType")),
+            ["SpeciesCode"] = patient == null ? null : Json.Get(patient, "SpeciesCode")?.DeepClone(),
+        });
+    }
+
+    /// <summary>Leaves out what the record has no value for (the client reads Guids, dates and numbers).</summary>
+    private static JsonObject NoNulls(JsonObject row)
+    {
+        foreach (var name in row.Where(p => p.Value == null).Select(p => p.Key).ToList())
+        {
+            row.Remove(name);
+        }
+        return row;
+    }
+
+    /// <summary>The notes of the type asked (noteType) as tiles; all of the practice's recent ones, or those whose names or text contain the search text.</summary>
+    private static JsonArray NoteTiles(DataStore store, ApiRequest request, string search)
+    {
+        var type = request.Param("noteType");
+        var notes = (store.Collection(Notes, false) ?? new List<JsonObject>())
+            .Where(n => type == null || Json.Same(Json.GetText(n, "NoteType"), type));
+        return Tiles(store, notes, search, (tile, note) => tile["NoteID"] = Json.GetText(note, "ID"));
+    }
+
+    private static JsonArray BodyWeightTiles(DataStore store, ApiRequest request, string search)
+    {
+        var weights = (store.Collection(BodyWeights, false) ?? new List<JsonObject>())
+            .Where(w => request.Param("patientId") == null || Json.Same(Json.GetText(w, "PatientID"), request.Param("patientId")));
+        return Tiles(store, weights, search, (tile, weight) =>
+        {
+            tile["NoteID"] = Json.GetText(weight, "NoteID");
+            tile["Weight"] = Json.Get(weight, "Weight")?.DeepClone();
+        });
+    }
+
+    /// <summary>Tiles newest first: a full list keeps the practice's number of recent records (NumberOFCount), a search every match.</summary>
+    private static JsonArray Tiles(DataStore store, IEnumerable<JsonObject> records, string search, Action<JsonObject, JsonObject> fill)
+    {
+        var recent = store.Collection("Common/Settings/practicesetting", false)?.FirstOrDefault() is JsonObject setting
+                     && int.TryParse(Json.GetText(setting, "NumberOFCount"), out var n) ? n : 0;
+        var tiles = new List<JsonObject>();
+        foreach (var record in records)
+        {
+            var patient = ByKey(store, "/patient", Json.GetText(record, "PatientID"));
+            var clientId = Json.GetText(record, "ClientID") ?? (patient == null ? null : Json.GetText(patient, "ClientID"));
+            var client = ByKey(store, "/client", clientId);
+            var tile = new JsonObject
+            {
+                ["ID"] = Json.GetText(record, "ID"),
+                ["PatientID"] = Json.GetText(record, "PatientID"),
+                ["VetID"] = Json.IsEmpty(Json.GetText(record, "VetID")) ? null : Json.GetText(record, "VetID"),
+                ["Date"] = Json.GetText(record, "Date") ?? Json.GetText(record, "CreatedDate"),
+                ["ModifiedDate"] = Json.GetText(record, "ModifiedDate") ?? Json.GetText(record, "CreatedDate"),
+                ["PatientName"] = PatientName(patient) ?? Json.GetText(record, "PatientName"),
+                ["PatientCode"] = patient == null ? null : Json.GetText(patient, "PatientCode"),
+                ["ClientID"] = clientId,
+                ["ClientName"] = PersonName(client) ?? Json.GetText(record, "ClientName"),
+                ["ClientLastName"] = client == null ? null : Json.GetText(client, "LastName"),
+                ["VetName"] = PersonName(ByKey(store, "/vet", Json.GetText(record, "VetID"))),
+                ["Title"] = Json.GetText(record, "Title"),
+                ["LockDate"] = Json.GetText(record, "LockDate"),
+                ["PracticeNoOfRecords"] = recent,
+            };
+            fill(tile, record);
+            NoNulls(tile);
+            if (search == null || tile.Any(p => p.Value is JsonValue v && v.TryGetValue<string>(out var text) && text.Contains(search.Trim(), StringComparison.OrdinalIgnoreCase))
+                || (Json.GetText(record, "Notes") ?? "").Contains(search.Trim(), StringComparison.OrdinalIgnoreCase))
+            {
+                tiles.Add(tile);
+            }
+        }
+        var ordered = tiles.OrderByDescending(t => Json.GetText(t, "ModifiedDate"));
+        return new JsonArray((search == null && recent > 0 ? ordered.Take(recent) : ordered).Select(t => (JsonNode)t).ToArray());
+    }
+
+    /// <summary>Sets the lock date (lockDate, today when none is sent) of the record the id names.</summary>
+    private static JsonObject Lock(DataStore store, string collection, ApiRequest request)
+    {
+        var record = ByKey(store, collection, request.Param("id", "noteId", "bodyWeightId"));
+        if (record == null)
+        {
+            return Answers.Failed(404);
+        }
+        var date = DateTime.TryParse(request.Param("lockDate"), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal, out var d) ? d : DateTime.UtcNow;
+        Json.Set(record, "LockDate", date.ToString("yyyy-MM-ddTHH:mm:ssZ"));
+        Json.Set(record, "IsLocked", IsLocked(record));
+        Json.Set(record, "ModifiedDate", Json.Now());
+        return Answers.Ok(Json.GetText(record, "ID"), record.DeepClone());
+    }
+
+    /// <summary>A record is locked once its lock date has come (or when it was kept locked).</summary>
+    private static bool IsLocked(JsonObject record)
+    {
+        return DateTime.TryParse(Json.GetText(record, "LockDate"), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal, out var date)
+            ? date <= DateTime.UtcNow
+            : Json.GetText(record, "IsLocked") == "true";
+    }
+
+    private static IEnumerable<JsonObject> Of(DataStore store, string collection, string patientId)
+    {
+        return (store.Collection(collection, false) ?? new List<JsonObject>())
+            .Where(r => patientId != null && Json.Same(Json.GetText(r, "PatientID"), patientId));
+    }
+
+    /// <summary>The record with the key, in the collection named or in any whose name ends so ("/patient").</summary>
+    private static JsonObject ByKey(DataStore store, string collection, string key)
+    {
+        if (Json.IsEmpty(key))
+        {
+            return null;
+        }
+        var names = collection.StartsWith('/')
+            ? store.CollectionNames().Select(c => c[..c.LastIndexOf(" (", StringComparison.Ordinal)]).Where(c => c.EndsWith(collection, StringComparison.OrdinalIgnoreCase))
+            : [collection];
+        return names.SelectMany(c => store.Collection(c, false) ?? new List<JsonObject>())
+            .FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), key));
+    }
+
+    private static string PatientName(JsonObject patient)
+    {
+        return patient == null ? null : Json.GetText(patient, "PatientName") ?? Json.GetText(patient, "Name");
+    }
+
+    private static string PersonName(JsonObject person)
+    {
+        var name = person == null ? "" : $"{Json.GetText(person, "FirstName")} {Json.GetText(person, "LastName")}".Trim();
+        return name.Length > 0 ? name : null;
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.Dynamic;
+using System.Linq;
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models.Patient;
+using EVVETIA.Objects.Models.User;
+using EVVETIA.Objects.Proxies;
+using EVVETIA.Tests.Api;
+using EVVETIA.Win.ViewModels.Patient;
+using Xunit;
+
+namespace EVVETIA.Tests.Win
+{
+    /// <summary>
+    /// The medical record lists and the patient's history, as their screens make their view
+    /// models, against the web API stand-in.
+    /// </summary>
+    [Collection("PortalApi")]
+    public class MedicalRecordListTests
+    {
+        private static List<PatientModel> History(Guid patientId)
+        {
+            dynamic route = new ExpandoObject();
+            route.patientId = patientId;
+            return APIHelper<List<PatientModel>>.GetJsonAsync(ServiceRouteData.App.Patient.GET_PATIENT_HISTORY_BY_ID, SourceIdenfifier.LOCAL, route);
+        }
+
+        [Fact]
+        public void SavedConsultationShowsInItsListAndHistoryAndLocks()
+        {
+            PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });
+            var note = new NotesModel { PatientID = Guid.NewGuid(), VetID = Guid.NewGuid(), NoteType = (int)NoteType.Consultation, Date = DateTime.Today, Notes = "Lame left fore" };
+            Guid id = new Guid(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Notes.SAVE_NOTES, note, SourceIdenfifier.APP).Data.ToString());
+
+            var list = new ConsultationViewModel(null);
+            Assert.Contains(list.Notes, t => t.ID == id && t.LockDateVisible);
+            Assert.DoesNotContain(new RecheckViewModel(null).Notes, t => t.ID == id);
+            PatientModel row = Assert.Single(History(note.PatientID));
+            Assert.Equal("Consultation", row.NoteType);
+            Assert.Equal(id, row.RecordID);
+            Assert.False(row.IsLocked);
+
+            Assert.True(list.Lock(id, DateTime.Today).Status);
+            Assert.False(list.Notes.Single(t => t.ID == id).LockDateVisible);
+            Assert.True(History(note.PatientID)[0].IsLocked);
+        }
+
+        [Fact]
+        public void SavedBodyWeightShowsInItsListAndHistory()
+        {
+            PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });
+            var weight = new BodyWeightModel { PatientID = Guid.NewGuid(), Date = DateTime.Today, Weight = 12.5m };
+            Guid id = new Guid(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Patient.SAVE_BODY_WEIGHT, weight, SourceIdenfifier.APP).Data.ToString());
+
+            var list = new BodyWeightViewModel(null);
+            Assert.Equal(12.5m, list.BodyWeights.Single(w => w.ID == id).Weight);
+            PatientModel row = Assert.Single(History(weight.PatientID));
+            Assert.Equal("BodyWeight", row.NoteType);
+            Assert.Equal(12.5m, row.BodyWeight);
+        }
+    }
+}
