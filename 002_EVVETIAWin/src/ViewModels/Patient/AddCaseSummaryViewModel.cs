@@ -94,7 +94,7 @@ namespace EVVETIA.Win.ViewModels.Patient
             {
                 AppHelper.SetVisibilityOfTopMenu(false);
                 CommonResource.UpdateClientAndPatientSearchData();
-                View.Display(AppHelper.GetFormData());
+                View.Display(AppHelper.GetFormData() ?? EditedNote());
                 // Properties.Add throws when the key already exists, so each flag is removed first
                 // and then re-added.
                 Application.Current.Properties.Remove("IsSaveChanged");

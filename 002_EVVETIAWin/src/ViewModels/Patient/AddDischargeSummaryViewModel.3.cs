@@ -94,7 +94,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                 //Entry for Record Handling
                 AppHelper.SetVisibilityOfTopMenu(false);
                 EVVETIA.Win.ViewModels.Common.CommonResource.UpdateClientAndPatientSearchData();
-                View.Display(AppHelper.GetFormData());
+                View.Display(AppHelper.GetFormData() ?? EditedNote());
 
                 Application.Current.Properties.Remove("IsSaveChanged");
                 Application.Current.Properties.Add("IsSaveChanged", false);

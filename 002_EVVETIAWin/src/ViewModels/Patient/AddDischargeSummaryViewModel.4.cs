@@ -281,7 +281,8 @@ namespace EVVETIA.Win.ViewModels.Patient
                             AlertConfirm("Save failed.", string.Empty, false);
                             Mouse.OverrideCursor = null;
                             break;
-                        case ResponseProxyStatus.Success:
+                        case ResponseProxyStatus.INSERT_SUCCESS:
+                        case ResponseProxyStatus.UPDATE_SUCCESS:
                             Guid searchPatientId = Application.Current.Properties["SearchPatientID"] == null ? Guid.Empty : new Guid(Application.Current.Properties["SearchPatientID"].ToString());
                             // Data must hold the saved note's Guid, or this throws.
                             Guid returnedId = new Guid(response.Data.ToString());

@@ -1,4 +1,5 @@
 using System.Windows;
+using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
@@ -22,11 +23,22 @@ namespace EVVETIA.Win.Views.Partial.Patient
         }
 
         /// <summary>
-        /// Fills the form from the record it was opened for (an Animal: its ID, date and note);
-        /// anything else leaves it blank for a new summary.
+        /// Fills the form from the record it was opened for (an Animal: its ID, date and note; or
+        /// the stored note an edit opens); anything else leaves it blank for a new summary.
         /// </summary>
         public void Display(object context)
         {
+            if (context is NotesModel note)
+            {
+                txtID.Text = note.ID.ToString();
+                rcbClient.SelectedValue = note.ClientID;
+                rcbPatient.SelectedValue = note.PatientID;
+                rcbVet.SelectedValue = note.VetID;
+                txtDate.SelectedDate = note.Date;
+                txtTitle.Text = note.Title;
+                txtNotes.SetRTF(note.Notes);
+                return;
+            }
             var record = context as Animal;
             if (record == null)
             {
