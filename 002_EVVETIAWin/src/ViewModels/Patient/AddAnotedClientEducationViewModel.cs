@@ -1,4 +1,4 @@
-using EVVETIA.Win.ViewModels.Base;
+using EVVETIA.Objects.Constants;
 using EVVETIA.Win.ViewModels.Base.Interface;
 
 namespace EVVETIA.Win.ViewModels.Patient
@@ -7,10 +7,17 @@ namespace EVVETIA.Win.ViewModels.Patient
     /// View model of the screen that adds or edits a annotated client education record, as the medical history
     /// opens it.
     /// </summary>
-    public class AddAnotedClientEducationViewModel : GenericFormViewModel
+    public class AddAnotedClientEducationViewModel : NoteFormViewModel
     {
-        public AddAnotedClientEducationViewModel(IGenericView view) : base(view)
+        public AddAnotedClientEducationViewModel(IGenericView view) : base(view, NoteType.AnnotatedClientEducation)
         {
+        }
+
+        protected override string ScreenName => "_AnotedClientEducation";
+
+        protected override object ListScreen()
+        {
+            return new Views.Partial.Patient._AnotedClientEducation();
         }
     }
 }

@@ -1,4 +1,4 @@
-using EVVETIA.Win.ViewModels.Base;
+using EVVETIA.Objects.Constants;
 using EVVETIA.Win.ViewModels.Base.Interface;
 
 namespace EVVETIA.Win.ViewModels.Patient
@@ -7,10 +7,17 @@ namespace EVVETIA.Win.ViewModels.Patient
     /// View model of the screen that adds or edits a master problem list record, as the medical history
     /// opens it.
     /// </summary>
-    public class AddMasterProblemListViewModel : GenericFormViewModel
+    public class AddMasterProblemListViewModel : NoteFormViewModel
     {
-        public AddMasterProblemListViewModel(IGenericView view) : base(view)
+        public AddMasterProblemListViewModel(IGenericView view) : base(view, NoteType.MasterProblemList)
         {
+        }
+
+        protected override string ScreenName => "_MasterProblemList";
+
+        protected override object ListScreen()
+        {
+            return new Views.Partial.Patient._MasterProblemList();
         }
     }
 }

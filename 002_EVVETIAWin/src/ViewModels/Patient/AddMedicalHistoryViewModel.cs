@@ -1,4 +1,4 @@
-using EVVETIA.Win.ViewModels.Base;
+using EVVETIA.Objects.Constants;
 using EVVETIA.Win.ViewModels.Base.Interface;
 
 namespace EVVETIA.Win.ViewModels.Patient
@@ -7,14 +7,21 @@ namespace EVVETIA.Win.ViewModels.Patient
     /// View model of the screen that adds or edits a medical history (SOAP) record, as the medical history
     /// opens it.
     /// </summary>
-    public class AddMedicalHistoryViewModel : GenericFormViewModel
+    public class AddMedicalHistoryViewModel : NoteFormViewModel
     {
-        public AddMedicalHistoryViewModel()
+        public AddMedicalHistoryViewModel() : base(null, NoteType.MedicalHistory)
         {
         }
 
-        public AddMedicalHistoryViewModel(IGenericView view) : base(view)
+        public AddMedicalHistoryViewModel(IGenericView view) : base(view, NoteType.MedicalHistory)
         {
+        }
+
+        protected override string ScreenName => "_MedicalHistory";
+
+        protected override object ListScreen()
+        {
+            return new MedicalHistoryViewModel();
         }
     }
 }
