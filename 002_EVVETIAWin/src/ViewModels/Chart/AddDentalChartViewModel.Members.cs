@@ -41,6 +41,28 @@ namespace EVVETIA.Win.ViewModels.Chart
         }
 
         /// <summary>
+        /// Opens a dental chart in the content area as medical history opens one: a saved chart by
+        /// its id (its files fetched first), a new chart for Guid.Empty; autosave on, not a copy.
+        /// </summary>
+        internal static void OpenChart(Guid chartID, Guid patientID)
+        {
+            CommonResource.DownloadDentalChart(chartID, patientID);
+            ApplicationStorage.Set("ChartID", chartID);
+            if (chartID == Guid.Empty)
+            {
+                ApplicationStorage.Remove("HistoryRecordID");
+            }
+            else
+            {
+                ApplicationStorage.Set("HistoryRecordID", chartID);
+            }
+            ApplicationStorage.Set("IsCopy", false);
+            ApplicationStorage.Set("pIsAutoSave", "1");
+            AppHelper.SetPageHeader("Dental Chart");
+            AppHelper.LoadView(new AddDentalChartViewModel());
+        }
+
+        /// <summary>
         /// Bound by the screen: runs ViewLoaded when the screen has loaded.
         /// </summary>
         public DelegateCommand LoadedCommand

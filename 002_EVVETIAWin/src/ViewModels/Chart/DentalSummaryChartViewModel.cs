@@ -139,7 +139,8 @@ namespace EVVETIA.Win.ViewModels.Chart
         }
 
         /// <summary>
-        /// Opens the add/edit dental chart view once a connection is confirmed.
+        /// Opens the selected patient's chart (a new chart when none is selected) once a connection
+        /// is confirmed.
         /// </summary>
         private void ViewChartsDetails()
         {
@@ -155,7 +156,8 @@ namespace EVVETIA.Win.ViewModels.Chart
                 }
                 else
                 {
-                    AppHelper.LoadView(new AddDentalChartViewModel());
+                    var row = _selectedItem as DentalChartModels;
+                    AddDentalChartViewModel.OpenChart(row?.ChartID ?? Guid.Empty, row?.PatientID ?? Guid.Empty);
                 }
                 HideChildFormLoader();
             }, OnError);
@@ -163,15 +165,14 @@ namespace EVVETIA.Win.ViewModels.Chart
         public object SelectedRow
         {
             get { return _selectedItem; }
-            // Selecting any chart row navigates to a new add-chart view; the selected chart itself
-            // is not passed along.
+            // Selecting a chart row opens that chart.
             set
             {
                 _selectedItem = value;
                 OnPropertyChanged("SelectedRow");
-                if (_selectedItem is DentalChartModels)
+                if (_selectedItem is DentalChartModels row)
                 {
-                    AppHelper.LoadView(new AddDentalChartViewModel());
+                    AddDentalChartViewModel.OpenChart(row.ChartID, row.PatientID);
                 }
             }
         }

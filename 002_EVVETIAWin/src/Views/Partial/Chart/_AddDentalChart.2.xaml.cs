@@ -74,11 +74,10 @@ namespace EVVETIA.Win.Views.Partial.Chart
             // Builds the elements declared in the XAML. Named controls are null until this call
             // returns, so any setup that touches them must come after it.
             InitializeComponent();
-            var model = new DentalChart();
-            // View is set after construction, so the view model has no view while its own
-            // constructor runs.
-            DataContext = new AddDentalChartViewModel(model);
-            (this.DataContext as AddDentalChartViewModel).View = this;
+            // The view model is the one the chart was opened with (AppHelper.LoadView), which
+            // Main's DataTemplate hands on as DataContext; it gets this view once it arrives, so
+            // it has no view while its own constructor runs.
+            DataContextChanged += (sender, e) => { if (DataContext is AddDentalChartViewModel viewModel) viewModel.View = this; };
 
             var Dateformat = (System.Windows.Application.Current.Properties["UserSetting"] as UserSetting).DateFormat;
             // Each date field gets its own new CultureInfo, which is writable, so setting

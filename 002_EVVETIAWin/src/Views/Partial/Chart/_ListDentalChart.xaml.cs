@@ -54,6 +54,30 @@ namespace EVVETIA.Win.Views.Partial.Chart
 
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
+            AddDentalChartViewModel.OpenChart(Guid.Empty, Guid.Empty);
+        }
+
+        /// <summary>
+        /// A click on a tile opens that chart.
+        /// </summary>
+        private void Tile_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            var tile = (sender as FrameworkElement)?.DataContext as EVVETIA.Objects.Models.Chart.DentalChartTiles;
+            if (tile != null)
+            {
+                AddDentalChartViewModel.OpenChart(tile.ID, tile.PatientID);
+            }
+        }
+
+        private void btnDataAnalysis_Click(object sender, RoutedEventArgs e)
+        {
+            if (!AppNetworkListUser.IsInternetAvailable())
+            {
+                CommonResource.NoInternetConnection();
+                return;
+            }
+            EVVETIA.Win.Helpers.AppHelper.LoadView(new _DataAnalysis());
+            EVVETIA.Win.Helpers.AppHelper.SetPageHeader("Data Analysis");
         }
         private void LockButton_Click(object sender, RoutedEventArgs e)
         {
@@ -88,6 +112,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
         }
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
+            new EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.DentalChart.List(ListDentalChartViewModel.ScreenName).Lock(txtLockDate.SelectedDate);
             popup.IsOpen = false;
         }
         private void txtLockDate_KeyDown(object sender, KeyEventArgs e)
