@@ -7,6 +7,7 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Chart;
+using EVVETIA.Objects.Proxies;
 using EVVETIA.Win.Commands;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base;
@@ -17,8 +18,9 @@ namespace EVVETIA.Win.ViewModels.Chart
 {
     /// <summary>
     /// View model of the bone and soft tissue chart list (_ListBoneAndSoftTissueChart): the charts
-    /// the signed-in user may see, newest first, with search and refresh. The screen itself handles
-    /// the add, lock and date picker actions.
+    /// the signed-in user may see, newest first, with search and refresh; a tile opens its chart,
+    /// and the lock popup's Save locks one. The screen itself handles the add, lock popup and date
+    /// picker actions.
     /// </summary>
     public class ListBoneandSoftTissueChartViewModel : GenericFormViewModel
     {
@@ -27,6 +29,7 @@ namespace EVVETIA.Win.ViewModels.Chart
         private DelegateCommand<object> _searchCommand;
         private DelegateCommand<object> _refreshCommand;
         private DelegateCommand _dataAnalysisCommand;
+        private DelegateCommand<object> _openCommand;
         private List<BoneSoftTissueChart> _boneAndSoftTissueCharts = new List<BoneSoftTissueChart>();
 
         public ListBoneandSoftTissueChartViewModel()
@@ -75,6 +78,36 @@ namespace EVVETIA.Win.ViewModels.Chart
         public DelegateCommand DataAnalysisCommand
         {
             get { return _dataAnalysisCommand ?? (_dataAnalysisCommand = new DelegateCommand(OpenDataAnalysis)); }
+        }
+
+        /// <summary>
+        /// Opens the chart whose ID is the parameter.
+        /// </summary>
+        public DelegateCommand<object> OpenCommand
+        {
+            get { return _openCommand ?? (_openCommand = new DelegateCommand<object>(id => AddBoneandSoftTissueChartViewModel.Open(new Guid(id.ToString())), arg => true)); }
+        }
+
+        /// <summary>
+        /// Locks the chart whose ID the application property "LockRecordID" holds, from lockDate
+        /// (LOCK_BONESOFT_TISSUE); the status is the name the service answers with.
+        /// </summary>
+        public ResponseProxyStatus Lock(DateTime? lockDate)
+        {
+            dynamic body = new ExpandoObject();
+            body.boneSoftTissueId = new Guid(GetProperty("LockRecordID").ToString());
+            if (lockDate != null)
+            {
+                body.lockDate = lockDate;
+            }
+            body.modifiedById = currentUser.CurrentUser.ID;
+            ResponseProxy proxy = APIHelper<ResponseProxy>.GetJsonAsync(ServiceRouteData.App.Chart.LOCK_BONESOFT_TISSUE, SourceIdenfifier.App, body);
+            ResponseProxyStatus status = ResponseProxyStatus.Fail;
+            if (proxy != null)
+            {
+                Enum.TryParse(proxy.Message, out status);
+            }
+            return status;
         }
 
         private void OpenDataAnalysis()

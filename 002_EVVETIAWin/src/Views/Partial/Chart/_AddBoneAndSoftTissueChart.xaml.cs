@@ -4,20 +4,33 @@ using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base;
+using EVVETIA.Win.ViewModels.Chart;
 
 namespace EVVETIA.Win.Views.Partial.Chart
 {
     /// <summary>
-    /// Content of the "Add Bone And Soft Tissue Chart" window that the dental chart opens: the
-    /// chart's client, patient, date and occlusion as the dental chart stored them (application
-    /// property "adddetails"), and Close.
+    /// The bone and soft tissue chart (AddBoneandSoftTissueChartViewModel), shown in the content
+    /// area and in the "Add Bone And Soft Tissue Chart" window that the dental chart opens: there
+    /// the chart's client, patient, date and occlusion are the ones the dental chart stored
+    /// (application property "adddetails"), the chart the one it found (BoneAndSoftTissueChartID).
     /// </summary>
     public partial class _AddBoneAndSoftTissueChart : BaseUserControl
     {
         public _AddBoneAndSoftTissueChart()
         {
             InitializeComponent();
-            Display(ApplicationStorage.Get("adddetails"));
+            if (Convert.ToBoolean(ApplicationStorage.Get("IsOpenDentalChart")))
+            {
+                Display(ApplicationStorage.Get("adddetails"));
+            }
+            // The content area gives the view model; the dental chart's window gives none.
+            Loaded += (s, e) =>
+            {
+                if (!(DataContext is AddBoneandSoftTissueChartViewModel))
+                {
+                    DataContext = new AddBoneandSoftTissueChartViewModel(Convert.ToString(ApplicationStorage.Get("BoneAndSoftTissueChartID")));
+                }
+            };
         }
 
         /// <summary>

@@ -66,6 +66,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
         }
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
+            AddBoneandSoftTissueChartViewModel.Open(Guid.Empty);
         }
         private void LockButton_Click(object sender, RoutedEventArgs e)
         {
@@ -104,6 +105,11 @@ namespace EVVETIA.Win.Views.Partial.Chart
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
             popup.IsOpen = false;
+            var viewModel = (ListBoneandSoftTissueChartViewModel)DataContext;
+            if (viewModel.Lock(txtLockDate.SelectedDate) == EVVETIA.Objects.Constants.ResponseProxyStatus.Success)
+            {
+                viewModel.RefreshCommand.Execute(SearchAutoCompleteBox);
+            }
         }
         private void txtLockDate_KeyDown(object sender, KeyEventArgs e)
         {

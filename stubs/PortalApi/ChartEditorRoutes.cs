@@ -1,0 +1,163 @@
+// Stand-in for the practice's web API: the bone and soft tissue chart (kept as one record: the
+// chart's fields with its Diagnosis and Procedure rows, answered as BoneSoftTissueChartProxy and,
+// in lists, as BoneSoftTissueChart with the patient, client and vet names joined), the bone and
+// soft tissue diagnoses and procedures of the practice's master list, and the occlusal image a
+// dental chart keeps (SaveOcclusalFile: the file is kept with the chart's patient and note, and
+// becomes the chart's note's "Occlusal.Jpeg").
+using System.Text.Json.Nodes;
+
+namespace PortalApi;
+
+public sealed class ChartEditorRoutes : IRouteSet
+{
+    private const string BoneSoftTissue = "Charts/BoneSoftTissueChart/bonesofttissuechart";
+    private const string MasterDiagnosisProcedure = "Common/DiagnosisProcedure/masterdiagnosisprocedure";
+    private const string DentalChart = "Charts/DentalChart/dentalchart";
+    private const string OcclusalFileName = "Occlusal.Jpeg";
+    // EVVETIA.Objects.Constants.ChartType.BoneSoftTissueChart
+    private const string BoneSoftTissueChartType = "1";
+
+    public void Register(Dictionary<string, RouteAnswer> routes)
+    {
+        routes["Charts/BoneSoftTissueChart/SaveBoneSoftTissueChart"] = (request, store, files) => store.Use(s => SaveBoneSoftTissue(s, request), changes: true);
+        routes["Charts/BoneSoftTissueChart/GetBoneSoftTissueChartById"] = (request, store, files) => store.Use(s => ReadBoneSoftTissue(s, request), changes: false);
+        routes["Charts/BoneSoftTissueChart/AllBoneSoftTissueChart"] = (request, store, files) => store.Use(s => ListBoneSoftTissue(s, request), changes: false);
+        routes["Charts/BoneSoftTissueChart/SearchBoneSoftTissueChart"] = (request, store, files) => store.Use(s => ListBoneSoftTissue(s, request), changes: false);
+        routes["Charts/BoneSoftTissueChart/GetBoneSoftDiagnosisProcedure"] = (request, store, files) => store.Use(s => new JsonArray(
+            Records(s, MasterDiagnosisProcedure).Where(r => Json.Same(Json.GetText(r, "ChartTypeID"), BoneSoftTissueChartType))
+                .OrderBy(r => Json.GetText(r, "Type")).ThenBy(r => Json.GetText(r, "Abbreviation"))
+                .Select(r => r.DeepClone()).ToArray()), changes: false);
+        routes["Charts/DentalChart/SaveOcclusalFile"] = SaveOcclusalFile;
+    }
+
+    private static List<JsonObject> Records(DataStore store, string collection) => store.Collection(collection, false) ?? new List<JsonObject>();
+
+    /// <summary>A BoneSoftTissueChartProxy: its chart row is kept (merged into the stored chart of that ID) with its findings.</summary>
+    private static JsonObject SaveBoneSoftTissue(DataStore store, ApiRequest request)
+    {
+        if (request.Body is not JsonObject proxy || (Json.Get(proxy, "BoneSoftTissue") as JsonArray)?.FirstOrDefault() is not JsonObject chart)
+        {
+            return Answers.Failed(400, "InvalidInput");
+        }
+        if (Json.IsEmpty(Json.GetText(chart, "PatientID")))
+        {
+            return Answers.Failed(400, "InvalidInput");
+        }
+        var charts = store.Collection(BoneSoftTissue, true);
+        var record = charts.FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), Json.GetText(chart, "ID")));
+        if (record == null)
+        {
+            record = new JsonObject { ["ID"] = Guid.NewGuid().ToString(), ["CreatedDate"] = Json.Now() };
+            charts.Add(record);
+        }
+        foreach (var pair in chart)
+        {
+            if (!string.Equals(pair.Key, "ID", StringComparison.OrdinalIgnoreCase) && pair.Value != null)
+            {
+                Json.Set(record, pair.Key, pair.Value.DeepClone());
+            }
+        }
+        Json.Set(record, "Diagnosis", Json.Get(proxy, "Diagnosis")?.DeepClone() ?? new JsonArray());
+        Json.Set(record, "Procedure", Json.Get(proxy, "Procedure")?.DeepClone() ?? new JsonArray());
+        Json.Set(record, "ModifiedDate", Json.Now());
+        return Answers.Ok(Json.GetText(record, "ID"), WithNames(store, record));
+    }
+
+    private static JsonNode ReadBoneSoftTissue(DataStore store, ApiRequest request)
+    {
+        var id = request.Param("id", "chartId", "boneSoftTissueId");
+        var record = Records(store, BoneSoftTissue).FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), id));
+        if (record == null)
+        {
+            return null;
+        }
+        var chart = WithNames(store, record);
+        chart.Remove("Diagnosis");
+        chart.Remove("Procedure");
+        return new JsonObject
+        {
+            ["BoneSoftTissue"] = new JsonArray(chart),
+            ["Diagnosis"] = Json.Get(record, "Diagnosis")?.DeepClone() ?? new JsonArray(),
+            ["Procedure"] = Json.Get(record, "Procedure")?.DeepClone() ?? new JsonArray(),
+        };
+    }
+
+    /// <summary>The charts of the client, patient and practice vet sent (an empty id: any) that hold the search text.</summary>
+    private static JsonArray ListBoneSoftTissue(DataStore store, ApiRequest request)
+    {
+        var filters = new[] { ("clientId", "ClientID"), ("patientId", "PatientID"), ("pracVetId", "VetID") };
+        var text = request.Param("searchText");
+        var charts = Records(store, BoneSoftTissue)
+            .Where(r => filters.All(f => Json.IsEmpty(request.Param(f.Item1)) || Json.Same(Json.GetText(r, f.Item2), request.Param(f.Item1))))
+            .Select(r => WithNames(store, r))
+            .Where(c => string.IsNullOrWhiteSpace(text) || new[] { "PatientName", "ClientName", "VetName", "Note" }
+                .Any(n => Json.GetText(c, n)?.Contains(text, StringComparison.OrdinalIgnoreCase) == true));
+        return new JsonArray(charts.Select(c => (JsonNode)c).ToArray());
+    }
+
+    /// <summary>A copy of the chart with the names of its patient, client and vet, as the tiles show them.</summary>
+    private static JsonObject WithNames(DataStore store, JsonObject record)
+    {
+        var chart = (JsonObject)record.DeepClone();
+        var patient = Records(store, "Patient/Patient/patient").FirstOrDefault(p => Json.Same(Json.GetText(p, "ID"), Json.GetText(record, "PatientID")));
+        var client = Records(store, "Client/Client/client").FirstOrDefault(c => Json.Same(Json.GetText(c, "ID"), Json.GetText(record, "ClientID")));
+        var vet = Records(store, "Doctor/Doctor/vet").FirstOrDefault(v => Json.Same(Json.GetText(v, "ID"), Json.GetText(record, "VetID")));
+        SetName(chart, "PatientName", patient == null ? null : Json.GetText(patient, "PatientName") ?? Json.GetText(patient, "Name"));
+        SetName(chart, "ClientName", client == null ? null : $"{Json.GetText(client, "FirstName")} {Json.GetText(client, "LastName")}".Trim());
+        SetName(chart, "VetName", vet == null ? null : $"{Json.GetText(vet, "Title")} {Json.GetText(vet, "FirstName")} {Json.GetText(vet, "LastName")}".Trim());
+        return chart;
+    }
+
+    private static void SetName(JsonObject chart, string name, string value)
+    {
+        if (!string.IsNullOrWhiteSpace(value))
+        {
+            Json.Set(chart, name, value);
+        }
+    }
+
+    /// <summary>
+    /// The occlusal image of the dental chart the file's ID names: kept with the chart's PatientID
+    /// and NoteID, and made the chart's note's "Occlusal.Jpeg" in place of the one before.
+    /// </summary>
+    private static JsonNode SaveOcclusalFile(ApiRequest request, DataStore store, FileStore files)
+    {
+        var described = request.Body is JsonArray array ? array.OfType<JsonObject>().FirstOrDefault() : request.Body as JsonObject;
+        var chartId = described == null ? null : Json.GetText(described, "ID");
+        var kept = files.SaveAsync(request, store).GetAwaiter().GetResult();
+        return store.Use(s =>
+        {
+            var chart = Records(s, DentalChart).FirstOrDefault(c => Json.Same(Json.GetText(c, "ID"), chartId));
+            var stored = Records(s, FileStore.CollectionName);
+            foreach (var file in kept.OfType<JsonObject>())
+            {
+                var record = stored.First(f => Json.Same(Json.GetText(f, "ID"), Json.GetText(file, "ID")));
+                foreach (var name in new[] { "PatientID", "NoteID" })
+                {
+                    Json.Set(record, name, chart == null ? null : Json.Get(chart, name)?.DeepClone());
+                    Json.Set(file, name, record[name]?.DeepClone());
+                }
+                if (chart == null)
+                {
+                    continue;
+                }
+                if (Json.Get(chart, "NotesDetail") is not JsonObject note)
+                {
+                    note = new JsonObject { ["ID"] = Json.Get(chart, "NoteID")?.DeepClone() };
+                    Json.Set(chart, "NotesDetail", note);
+                }
+                if (Json.Get(note, "FileDetails") is not JsonArray fileDetails)
+                {
+                    fileDetails = new JsonArray();
+                    Json.Set(note, "FileDetails", fileDetails);
+                }
+                foreach (var old in fileDetails.OfType<JsonObject>().Where(f => Json.GetText(f, "FileName") == OcclusalFileName).ToList())
+                {
+                    fileDetails.Remove(old);
+                }
+                fileDetails.Add(new JsonObject { ["ID"] = Json.GetText(record, "ID"), ["FileName"] = OcclusalFileName, ["NoteID"] = record["NoteID"]?.DeepClone() });
+            }
+            return kept;
+        }, changes: true);
+    }
+}
