@@ -4,8 +4,11 @@
 // way; hashes are compared without regard to case. The practice a user belongs to (collection
 // "Admin/Practice/practice") supplies the subscription fields of the logon answer: it is not paid
 // for (Active_Subscriber false, Term 0), and its free-trial window runs from its TrialStartDate
-// (set on first sign-in when the seed leaves it empty) for FreeTrialLength days.
+// for FreeTrialLength days; the seed's trial is over, and a practice without a TrialStartDate has
+// no trial: sign-in never starts one.
 using System.Globalization;
+using System.Security.Cryptography;
+using System.Text;
 using System.Text.Json.Nodes;
 
 namespace PortalApi;
@@ -82,7 +85,7 @@ public sealed class SignIn
         }, changes: false);
     }
 
-    /// <summary>ForgotPassword / ResetPassword: true when the address is a user's; the mail goes to the outbox.</summary>
+    /// <summary>ResetPassword: true when the address is a user's; the mail goes to the outbox.</summary>
     public bool SendPasswordMail(ApiRequest request, string subject)
     {
         var email = request.Param("Email", "email");
@@ -93,17 +96,42 @@ public sealed class SignIn
             {
                 return false;
             }
-            var mail = new JsonObject
-            {
-                ["To"] = Json.GetText(user, "Email"),
-                ["Subject"] = subject,
-                ["Route"] = request.Route,
-                ["CreatedDate"] = Json.Now(),
-            };
-            DataStore.AssignKey(mail, "emailer", store.Collection(Outbox, true));
-            store.Collection(Outbox, true).Add(mail);
+            AddMail(store, user, request, subject, null);
             return true;
         }, changes: true);
+    }
+
+    /// <summary>User/User/ForgotPassword: LogonProxy (Email) in; the user gets a new password, whose
+    /// hash replaces the old one and which the mail in the outbox carries; false for an unknown address.</summary>
+    public bool ForgotPassword(ApiRequest request)
+    {
+        var email = request.Param("Email", "email");
+        return _store.Use(store =>
+        {
+            var user = FindUser(store, email, null);
+            if (user == null)
+            {
+                return false;
+            }
+            var password = Convert.ToHexString(RandomNumberGenerator.GetBytes(5)).ToLowerInvariant();
+            Json.Set(user, "Password", Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(password))).ToLowerInvariant());
+            AddMail(store, user, request, "Password reset", $"Your EVVETIA password has been reset. Your new password is {password}");
+            return true;
+        }, changes: true);
+    }
+
+    private static void AddMail(DataStore store, JsonObject user, ApiRequest request, string subject, string body)
+    {
+        var mail = new JsonObject
+        {
+            ["To"] = Json.GetText(user, "Email"),
+            ["Subject"] = subject,
+            ["Body"] = body,
+            ["Route"] = request.Route,
+            ["CreatedDate"] = Json.Now(),
+        };
+        DataStore.AssignKey(mail, "emailer", store.Collection(Outbox, true));
+        store.Collection(Outbox, true).Add(mail);
     }
 
     /// <summary>User/User/ChangePassword: LogonProxy (UserID or Email, hashed Password) in, true/false out.</summary>
@@ -179,10 +207,10 @@ public sealed class SignIn
     private static void AddPractice(JsonObject model, JsonObject practice)
     {
         var today = DateTime.Today;
-        if (!DateTime.TryParse(Json.GetText(practice, "TrialStartDate"), CultureInfo.InvariantCulture, DateTimeStyles.None, out var trialStart))
+        var hasTrial = DateTime.TryParse(Json.GetText(practice, "TrialStartDate"), CultureInfo.InvariantCulture, DateTimeStyles.None, out var trialStart);
+        if (!hasTrial)
         {
             trialStart = today;
-            Json.Set(practice, "TrialStartDate", trialStart.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
         }
         int trialDays = int.TryParse(Json.GetText(practice, "FreeTrialLength"), out var days) ? days : 0;
         var endDate = trialStart.AddDays(trialDays);
@@ -214,7 +242,7 @@ public sealed class SignIn
         Json.Set(model, "SubscriptionStartDate", Date(trialStart));
         Json.Set(model, "SubscriptionStartDateForFirstYear", Date(trialStart));
         Json.Set(model, "EndDate", Date(endDate));
-        Json.Set(model, "IsExpired", today > endDate);
+        Json.Set(model, "IsExpired", !hasTrial || today > endDate);
         // Same install and release date: no newer version to offer.
         Json.Set(model, "InstallDate", Date(trialStart));
         Json.Set(model, "ReleaseDate", Date(trialStart));
