@@ -412,7 +412,7 @@ public sealed class ApiHandler
 
     /// <summary>Sets the posted values that are set: a null, the empty Guid or the empty date (what the
     /// client's model holds for a field the screen left alone) never overwrites a stored value.</summary>
-    private static void Merge(JsonObject target, JsonObject source, string keyName)
+    internal static void Merge(JsonObject target, JsonObject source, string keyName)
     {
         foreach (var pair in source)
         {

@@ -82,7 +82,8 @@ public sealed class SignIn
         }, changes: false);
     }
 
-    /// <summary>ForgotPassword / ResetPassword: true when the address is a user's; the mail goes to the outbox.</summary>
+    /// <summary>ForgotPassword / ResetPassword: true when the address is a user's; the mail goes to the outbox
+    /// (a new password sent with it is kept).</summary>
     public bool SendPasswordMail(ApiRequest request, string subject)
     {
         var email = request.Param("Email", "email");
@@ -92,6 +93,11 @@ public sealed class SignIn
             if (user == null)
             {
                 return false;
+            }
+            // My Account's Set Password sends the new password as text: it is kept as its hash.
+            if (request.Param("PlaneTextPassword") is string text)
+            {
+                Json.Set(user, "Password", Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(text))).ToLowerInvariant());
             }
             var mail = new JsonObject
             {

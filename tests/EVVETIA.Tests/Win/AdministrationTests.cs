@@ -1,0 +1,72 @@
+using System;
+using System.Linq;
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models.User;
+using EVVETIA.Objects.Proxies;
+using EVVETIA.Objects.Proxies.User;
+using EVVETIA.Tests.Api;
+using EVVETIA.Win.BusinessLogic.Controller;
+using EVVETIA.Win.ViewModels;
+using Xunit;
+
+namespace EVVETIA.Tests.Win
+{
+    /// <summary>
+    /// The administration screens' work against the web API stand-in: my account, practice users,
+    /// role permissions, settings, practices, contact us and record locks.
+    /// </summary>
+    [Collection("PortalApi")]
+    public class AdministrationTests
+    {
+        private static LogonModel SignIn(string email, string password)
+        {
+            var logon = new LogonProxy { Email = email, Password = EVVETIAHelper.GetMD5HashData(password), IsApp = true };
+            LogonResponseProxy answer = APIHelper<LogonResponseProxy>.PostJsonAsync(ServiceRouteData.Portal.User.AUTHENTICATE_USER, logon, SourceIdenfifier.App);
+            Assert.Equal(AuthStatus.Success, (AuthStatus)answer.Response.StatusID);
+            PortalApiFixture.SignIn(answer.User);
+            return answer.User;
+        }
+
+        [Fact]
+        public void MyAccountSaveKeepsSignInAndSetPasswordTakesTheNewOne()
+        {
+            LogonModel vet = SignIn("vet@practice.example", "vet-pass");
+            // As MyAccountViewModel.SaveUserData builds it: the rest of the model is left empty.
+            var account = new LogonModel { ID = vet.ID, FirstName = vet.FirstName, LastName = vet.LastName, Title = "Ms.", Theme = "Windows 8", CreatedBy = vet.ID, ModifiedBy = vet.ID };
+            Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.User.UPDATE_USERNAME, account, SourceIdenfifier.AnimalDentalChart).Status);
+
+            LogonModel again = SignIn("vet@practice.example", "vet-pass");
+            Assert.Equal("Ms.", again.Title);
+            Assert.Equal(vet.RoleBitValue, again.RoleBitValue);
+
+            foreach (var (from, to) in new[] { ("vet-pass", "Newpass1"), ("Newpass1", "vet-pass") })
+            {
+                APIHelper<string>.PostJsonAsync(ServiceRouteData.App.User.RESET_PASSWORD_EMAIL, new LogonProxy { Email = vet.Email, PlaneTextPassword = to }, SourceIdenfifier.AnimalDentalChart);
+                SignIn("vet@practice.example", to);
+            }
+        }
+
+        [Fact]
+        public void PracticeUserSavedWithARoleSignsInWithThatRolesRights()
+        {
+            LogonModel admin = SignIn("admin@practice.example", "admin-pass");
+            LogonModel role = new PracticeUsersViewModel(new LogonModel()).Rolelist.First(r => r.RoleName == "Veterinarian");
+            string email = "tess" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@practice.example";
+            var user = new LogonModel { FirstName = "Tess", LastName = "Tech", Email = email, Password = EVVETIAHelper.GetMD5HashData("tess-pass"), PracticeID = admin.PracticeID, IsActive = true, RoleBitValue = role.RoleBitValue, CreatedBy = admin.ID, ModifiedBy = admin.ID };
+            Func<ResponseProxy> save = () => APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.User.SAVE_USER, user, SourceIdenfifier.Native, null, SourceIdenfifier.Landing, null);
+
+            ResponseProxy created = save();
+            Assert.Equal("SaveDone", created.Message);
+            Assert.Equal("EmailAlreadyExist", save().Message);
+            // An edit without "reset password" sends no password.
+            user.ID = new Guid(created.Data.ToString());
+            user.Password = null;
+            Assert.Equal("SaveDone", save().Message);
+
+            SignIn(email, "tess-pass");
+            Assert.True(new BaseController("_ListOwners").IsAllRole);
+            Assert.Null(new BaseController("_RolePermissions").ScreenPermission);
+        }
+    }
+}
