@@ -103,7 +103,8 @@ public sealed class ImportRoutes : IRouteSet
         Console.WriteLine($"PortalApi:   -> imported {imported} patient(s), {errors.Count} row(s) refused");
         if (errors.Count > 0)
         {
-            errors.Insert(0, new JsonObject { ["RowNumber"] = -1, ["ErrorDesc"] = null, ["Row"] = Cells(header) });
+            // The header names the grid's columns as the screen binds them: the template's names.
+            errors.Insert(0, new JsonObject { ["RowNumber"] = -1, ["ErrorDesc"] = null, ["Row"] = Cells(template) });
         }
         var status = errors.Count == 0 ? "Success" : imported == 0 ? "ImportPetsFailed" : "ImportfailedwithValidations";
         var result = Result(status, type);

@@ -84,7 +84,9 @@ namespace EVVETIA.Tests.Win
                 + "Cy,Kerr" + tag + ",Tom,,not-an-email,,,,\n");
 
             Assert.Equal(ResponseProxyStatus.ImportfailedwithValidations, result.Status);
-            var rows = result.ErrorsToDataTable().Rows.Cast<System.Data.DataRow>().Select(r => r["Error Desc"]).ToArray();
+            System.Data.DataTable grid = result.ErrorsToDataTable();
+            Assert.Equal("ClientName", grid.Columns[2].ColumnName);
+            var rows = grid.Rows.Cast<System.Data.DataRow>().Select(r => r["Error Desc"]).ToArray();
             Assert.Equal(new object[] { "Patient Name is required.", "Email Address is not valid." }, rows);
             Assert.Single(Open<Owner>("EVVETIA.Win.ViewModels.Client.ListOwnersViewModel", "Owners"), o => o.LastName == "Kerr" + tag);
         }
