@@ -133,7 +133,7 @@ public sealed class ImportRoutes : IRouteSet
         var clients = store.Collection(Clients, true);
         var patients = store.Collection(Patients, true);
         var client = clients.FirstOrDefault(c => Equal(Json.GetText(c, "FirstName"), first) && Equal(Json.GetText(c, "LastName"), last)
-                                                 && Equal((Json.Get(c, "Contact") as JsonObject) is JsonObject contact ? Json.GetText(contact, "Email") : null, email));
+                                                 && Equal(Json.Get(c, "Contact") is JsonObject contact ? Json.GetText(contact, "Email") : null, email));
         var now = Json.Now();
         if (client == null)
         {
