@@ -103,7 +103,8 @@ public sealed class ImportRoutes : IRouteSet
         Console.WriteLine($"PortalApi:   -> imported {imported} patient(s), {errors.Count} row(s) refused");
         if (errors.Count > 0)
         {
-            errors.Insert(0, new JsonObject { ["RowNumber"] = -1, ["ErrorDesc"] = null, ["Row"] = Cells(header) });
+            // The header names the grid's columns as the screen binds them: the template's names.
+            errors.Insert(0, new JsonObject { ["RowNumber"] = -1, ["ErrorDesc"] = null, ["Row"] = Cells(template) });
         }
         var status = errors.Count == 0 ? "Success" : imported == 0 ? "ImportPetsFailed" : "ImportfailedwithValidations";
         var result = Result(status, type);
@@ -132,7 +133,7 @@ public sealed class ImportRoutes : IRouteSet
         var clients = store.Collection(Clients, true);
         var patients = store.Collection(Patients, true);
         var client = clients.FirstOrDefault(c => Equal(Json.GetText(c, "FirstName"), first) && Equal(Json.GetText(c, "LastName"), last)
-                                                 && Equal((Json.Get(c, "Contact") as JsonObject) is JsonObject contact ? Json.GetText(contact, "Email") : null, email));
+                                                 && Equal(Json.Get(c, "Contact") is JsonObject contact ? Json.GetText(contact, "Email") : null, email));
         var now = Json.Now();
         if (client == null)
         {
