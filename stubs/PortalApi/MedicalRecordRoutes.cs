@@ -44,6 +44,7 @@ public sealed class MedicalRecordRoutes : IRouteSet
         routes["Patient/BodyWeight/SearchBodyWeight"] = (request, store, files) => store.Use(s => BodyWeightTiles(s, request, request.Param("searchText") ?? ""), changes: false);
         routes["Notes/Notes/LockNote"] = (request, store, files) => store.Use(s => Lock(s, Notes, request), changes: true);
         routes["Patient/BodyWeight/LockBodyWeight"] = (request, store, files) => store.Use(s => Lock(s, BodyWeights, request), changes: true);
+        routes["Common/DiagnosisProcedure/SearchDiagnosisProcedureGetByChartType"] = (request, store, files) => store.Use(s => DiagnosisProcedures(s, request), changes: false);
     }
 
     /// <summary>One PatientModel row for each note, chart, body weight and file (kept without a note) of the patient.</summary>
@@ -171,6 +172,20 @@ public sealed class MedicalRecordRoutes : IRouteSet
         }
         var ordered = tiles.OrderByDescending(t => Json.GetText(t, "ModifiedDate"));
         return new JsonArray((search == null && recent > 0 ? ordered.Take(recent) : ordered).Select(t => (JsonNode)t).ToArray());
+    }
+
+    /// <summary>The practice's diagnoses or procedures (diagnosisProcedureType, a TypeId) of a chart type (chartTypeId), containing the search text, by category, priority and abbreviation.</summary>
+    private static JsonArray DiagnosisProcedures(DataStore store, ApiRequest request)
+    {
+        var text = request.Param("searchText") ?? "";
+        var found = store.CollectionNames().Select(c => c[..c.LastIndexOf(" (", StringComparison.Ordinal)])
+            .Where(c => c.StartsWith("Common/DiagnosisProcedure/", StringComparison.OrdinalIgnoreCase))
+            .SelectMany(c => store.Collection(c, false))
+            .Where(r => Json.Same(Json.GetText(r, "ChartTypeID"), request.Param("chartTypeId"))
+                        && Json.Same(Json.GetText(r, "TypeId") ?? Json.GetText(r, "Type"), request.Param("diagnosisProcedureType"))
+                        && r.Any(p => p.Value is JsonValue v && v.TryGetValue<string>(out var t) && t.Contains(text, StringComparison.OrdinalIgnoreCase)))
+            .OrderBy(r => Json.GetText(r, "CategoryName")).ThenByDescending(r => int.TryParse(Json.GetText(r, "Priority"), out var p) ? p : 0).ThenBy(r => Json.GetText(r, "Abbreviation"));
+        return new JsonArray(found.Select(r => r.DeepClone()).ToArray());
     }
 
     /// <summary>Sets the lock date (lockDate, today when none is sent) of the record the id names.</summary>

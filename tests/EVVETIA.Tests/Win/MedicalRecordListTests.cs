@@ -4,6 +4,7 @@ using System.Dynamic;
 using System.Linq;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models.Master;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
@@ -59,6 +60,21 @@ namespace EVVETIA.Tests.Win
             PatientModel row = Assert.Single(History(weight.PatientID));
             Assert.Equal("BodyWeight", row.NoteType);
             Assert.Equal(12.5m, row.BodyWeight);
+        }
+
+        [Fact]
+        public void AbbreviationsListTheChartTypesDiagnosesAndProcedures()
+        {
+            PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });
+            var diagnosis = new DiagnosisProcedureModel { Abbreviation = "FX-T", CategoryName = "Fracture", ChartTypeID = (int)ChartType.BoneSoftTissueChart, TypeId = (int)DiagnosisProcedureType.Diagnosis };
+            APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Common.DiagnosisProcedure.SAVE_MASTER_DIAGNOSISPROCEDURE, diagnosis, SourceIdenfifier.App);
+
+            var abbreviations = new AbbreviationViewModes(new DiagnosisProcedureModel());
+            abbreviations.Load(ChartType.BoneSoftTissueChart);
+            Assert.Contains(abbreviations.Diagnoses, d => d.Abbreviation == "FX-T");
+            Assert.DoesNotContain(abbreviations.Procedures, d => d.Abbreviation == "FX-T");
+            abbreviations.Load(ChartType.DentalChart);
+            Assert.DoesNotContain(abbreviations.Diagnoses, d => d.Abbreviation == "FX-T");
         }
     }
 }

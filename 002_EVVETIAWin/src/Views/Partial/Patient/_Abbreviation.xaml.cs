@@ -51,6 +51,9 @@ namespace EVVETIA.Win.Views.Partial.Patient
             DiagnosisProcedureModel respone = new DiagnosisProcedureModel();
             DataContext = new Win.ViewModels.Patient.AbbreviationViewModes(respone);
             (DataContext as Win.ViewModels.Patient.AbbreviationViewModes).View = this;
+            // The grids open on the dental chart's diagnoses and procedures.
+            btnDentalChart.IsDefault = true;
+            (DataContext as Win.ViewModels.Patient.AbbreviationViewModes).Load(Objects.Constants.ChartType.DentalChart);
 
             ScreenRolePermissionModel permission = currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_Abbreviation");
 
@@ -525,6 +528,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
             btnDentalChart.IsDefault = true;
             btnBoneandSoftTissueChart.IsDefault = false;
             btnOcclusalDentalChart.IsDefault = false;
+            (DataContext as Win.ViewModels.Patient.AbbreviationViewModes).Load(Objects.Constants.ChartType.DentalChart);
 
             if (btnDentalChart.IsDefault)
             {
@@ -629,6 +633,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
             btnBoneandSoftTissueChart.IsDefault = true;
             btnDentalChart.IsDefault = false;
             btnOcclusalDentalChart.IsDefault = false;
+            (DataContext as Win.ViewModels.Patient.AbbreviationViewModes).Load(Objects.Constants.ChartType.BoneSoftTissueChart);
 
             // The bone and soft tissue layout gives the first four columns a quarter each of the
             // width minus 100. For example, a 900 px grid gives 200 px per column. The colour
@@ -674,6 +679,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
             btnOcclusalDentalChart.IsDefault = true;
             btnDentalChart.IsDefault = false;
             btnBoneandSoftTissueChart.IsDefault = false;
+            (DataContext as Win.ViewModels.Patient.AbbreviationViewModes).Load(Objects.Constants.ChartType.OcclusalDentalChart);
         }
         #endregion Button Event
         #endregion Control Event
