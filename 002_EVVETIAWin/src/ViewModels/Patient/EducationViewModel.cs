@@ -6,7 +6,8 @@ namespace EVVETIA.Win.ViewModels.Patient
 {
     /// <summary>
     /// View model of the client education screen (_ClientEducation), which browses the practice's
-    /// education folder and handles its own tabs and searches; and, made with its view, of the
+    /// education folder and handles its own tabs and searches, its Annotate opening the chosen sheet
+    /// in the annotated client education form; and, made with its view, of the
     /// annotated client education list (_AnotedClientEducation): the annotated sheets as tiles,
     /// each opening in its form.
     /// </summary>
@@ -14,6 +15,7 @@ namespace EVVETIA.Win.ViewModels.Patient
     {
         public EducationViewModel()
         {
+            Header = "Annotated Client Education";
         }
 
         public EducationViewModel(IGenericView view) : base(view, NoteType.AnnotatedClientEducation, "Annotated Client Education")

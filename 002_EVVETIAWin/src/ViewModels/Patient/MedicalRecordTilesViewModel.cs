@@ -21,7 +21,6 @@ namespace EVVETIA.Win.ViewModels.Patient
     public abstract class MedicalRecordTilesViewModel : ChartTilesViewModel
     {
         private readonly string[] _lockRoute;
-        private readonly string _header;
         private DelegateCommand<object> _openCommand;
 
         protected MedicalRecordTilesViewModel()
@@ -32,15 +31,20 @@ namespace EVVETIA.Win.ViewModels.Patient
         {
             View = view;
             _lockRoute = lockRoute;
-            _header = header;
+            Header = header;
         }
+
+        /// <summary>
+        /// The page header of the form.
+        /// </summary>
+        protected string Header { get; set; }
 
         /// <summary>
         /// Opens the record whose ID the tile gives as parameter in its form.
         /// </summary>
         public DelegateCommand<object> OpenCommand
         {
-            get { return _openCommand ?? (_openCommand = new DelegateCommand<object>(id => Open(new Guid(id.ToString())), arg => true)); }
+            get { return _openCommand ?? (_openCommand = new DelegateCommand<object>(id => Open(new Guid(id.ToString()), null), arg => true)); }
         }
 
         /// <summary>
@@ -49,18 +53,18 @@ namespace EVVETIA.Win.ViewModels.Patient
         protected abstract GenericFormViewModel NewForm();
 
         /// <summary>
-        /// Opens the form for a new record.
+        /// Opens the form for a new record, handed the form data given (none from the list's Add).
         /// </summary>
-        public void Add()
+        public void Add(object formData = null)
         {
-            Open(Guid.Empty);
+            Open(Guid.Empty, formData);
         }
 
         /// <summary>
         /// Opens the form as the medical history does: HistoryRecordID names the record to load
         /// (none for a new one); a record another user has open is refused.
         /// </summary>
-        private void Open(Guid recordId)
+        private void Open(Guid recordId, object formData)
         {
             if (!AppNetworkListUser.IsInternetAvailable())
             {
@@ -80,8 +84,8 @@ namespace EVVETIA.Win.ViewModels.Patient
             }
             Application.Current.Properties.Remove("IsMedicalHistoryViewOnly");
             Application.Current.Properties.Add("IsMedicalHistoryViewOnly", true);
-            AppHelper.SetFormData(null);
-            AppHelper.SetPageHeader(_header);
+            AppHelper.SetFormData(formData);
+            AppHelper.SetPageHeader(Header);
             AppHelper.LoadView(NewForm());
         }
 

@@ -227,6 +227,17 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         private void btnAnnotated_Click(object sender, RoutedEventArgs e)
         {
+            if (!AppNetworkListUser.IsInternetAvailable())
+            {
+                CommonResource.NoInternetConnection();
+                return;
+            }
+            // Annotate is enabled only while an image sheet is chosen (UserControl_LayoutUpdated);
+            // its path is handed to the annotated client education form.
+            if (flist.SelectedEntries.Count > 0)
+            {
+                (DataContext as EducationViewModel).Add(flist.SelectedEntries[0].FullName);
+            }
         }
 
         private void RadTabControl_SelectionChanged(object sender, RadSelectionChangedEventArgs e)
@@ -846,8 +857,20 @@ namespace EVVETIA.Win.Views.Partial.Patient
             e.Handled = true;
         }
 
+        /// <summary>
+        /// Open File: the file chosen is kept in the hidden file fields and opened with the
+        /// program Windows has for it.
+        /// </summary>
         private void RadButton_Click(object sender, RoutedEventArgs e)
         {
+            var dialog = new Microsoft.Win32.OpenFileDialog();
+            if (dialog.ShowDialog() == true)
+            {
+                TxtFilepath.Text = dialog.FileName;
+                txtFileName.Text = System.IO.Path.GetFileName(dialog.FileName);
+                txtFiletype.Text = System.IO.Path.GetExtension(dialog.FileName);
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(dialog.FileName) { UseShellExecute = true });
+            }
         }
 
         /// <summary>
