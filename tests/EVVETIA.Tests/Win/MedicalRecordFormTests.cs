@@ -61,6 +61,19 @@ namespace EVVETIA.Tests.Win
         }
 
         [Fact]
+        public void ProgressNotesKeepTheirFlowsheet()
+        {
+            SignIn();
+            var form = new AddProgressNotesViewModel(null) { PatientID = Guid.NewGuid(), FlowsheetProcedure = "IV fluids", FlowsheetNotes = "q4h TPR" };
+            form.Save();
+
+            var edit = new AddProgressNotesViewModel(null);
+            edit.Load(form.ID);
+            Assert.Equal(new[] { "IV fluids", "q4h TPR" }, new[] { edit.FlowsheetProcedure, edit.FlowsheetNotes });
+            Assert.True(CommonResource.GetNoteById(form.ID).IsFlowsheet);
+        }
+
+        [Fact]
         public void BodyWeightIsAddedThenUpdated()
         {
             SignIn();

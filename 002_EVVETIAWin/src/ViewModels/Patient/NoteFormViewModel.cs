@@ -19,7 +19,7 @@ namespace EVVETIA.Win.ViewModels.Patient
     /// patient, vet, date, title and text. An edit loads the note named by the application property
     /// "HistoryRecordID"; Save sends it with SAVE_NOTES and the form's NoteType, then the form goes
     /// back to the medical history when a patient is being searched ("SearchPatientID"), else to
-    /// the records list of its type.
+    /// the records list of its type. The body weight form builds on it with a record of its own.
     /// </summary>
     public abstract class NoteFormViewModel : GenericFormViewModel
     {
@@ -108,10 +108,17 @@ namespace EVVETIA.Win.ViewModels.Patient
         public virtual void Load(Guid id)
         {
             NotesModel note = CommonResource.GetNoteById(id);
-            if (note == null)
+            if (note != null)
             {
-                return;
+                Show(note);
             }
+        }
+
+        /// <summary>
+        /// Shows the stored note's fields.
+        /// </summary>
+        protected virtual void Show(NotesModel note)
+        {
             ID = note.ID;
             ClientID = note.ClientID;
             PatientID = note.PatientID;
@@ -127,7 +134,15 @@ namespace EVVETIA.Win.ViewModels.Patient
         /// </summary>
         public virtual ResponseProxy Save()
         {
-            var note = new NotesModel
+            return Saved(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Notes.SAVE_NOTES, Note(), SourceIdenfifier.APP, null, SourceIdenfifier.DOWNLOAD, null));
+        }
+
+        /// <summary>
+        /// The note the form's fields make.
+        /// </summary>
+        protected virtual NotesModel Note()
+        {
+            return new NotesModel
             {
                 ID = ID,
                 PracticeID = currentUser.PracticeID,
@@ -141,7 +156,6 @@ namespace EVVETIA.Win.ViewModels.Patient
                 CreatedBy = currentUser.CurrentUser.ID,
                 ModifiedBy = currentUser.CurrentUser.ID,
             };
-            return Saved(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Notes.SAVE_NOTES, note, SourceIdenfifier.APP, null, SourceIdenfifier.DOWNLOAD, null));
         }
 
         /// <summary>
