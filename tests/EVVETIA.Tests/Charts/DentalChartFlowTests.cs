@@ -128,6 +128,13 @@ namespace EVVETIA.Tests.Charts
             Assert.Equal(1, row.ChartCount);
             Assert.Equal(saved.ID, found.Single().ChartID);
             Assert.Equal(78, found.Single().AgeInMonths);
+
+            // The diagnosis picker lists the practice's diagnoses that sign-in loads (Login's call), not its procedures.
+            ((UserSetting)Application.Current.Properties["UserSetting"]).DiagnosisProcedure = APIHelper<List<DiagnosisProcedureModel>>.GetJsonAsync(ServiceRouteData.App.Common.DiagnosisProcedure.GET_COMMAN_DIAGNOSIS_PROCEDURE_COLOR_DETAILS, SourceIdenfifier.AuthorizationServer);
+            var analysis = new DataAnalysisViewModel();
+            analysis.SelectDiagnosisCommand.Execute(null);
+            Assert.Contains(analysis.Choices, d => d.Abbreviation == "TBT");
+            Assert.DoesNotContain(analysis.Choices, d => d.Abbreviation == "X");
         }
     }
 }

@@ -5,8 +5,10 @@ using System.Linq;
 using System.Windows.Input;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models.Master;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Win.Commands;
+using EVVETIA.Win.Helpers;
 using EVVETIA.Win.Models.Chart;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
@@ -30,10 +32,12 @@ namespace EVVETIA.Win.ViewModels.Chart
         private DelegateCommand _selectProcedureCommand;
         private DelegateCommand<object> _saveSelectionCommand;
         private DelegateCommand _closePopupCommand;
+        private DelegateCommand _cancelCommand;
 
         private List<DataAnalysisSummary> _summaryRows = new List<DataAnalysisSummary>();
         private List<DataAnalysisDetailModel> _records = new List<DataAnalysisDetailModel>();
         private List<string> _abbreviationChoices = new List<string>();
+        private List<DiagnosisProcedureModel> _choices = new List<DiagnosisProcedureModel>();
         private string _diagnosis;
         private string _procedure;
         private bool _isBothRequired = true;
@@ -115,6 +119,15 @@ namespace EVVETIA.Win.ViewModels.Chart
             private set { _abbreviationChoices = value; OnPropertyChanged("AbbreviationChoices"); }
         }
 
+        /// <summary>
+        /// The practice's dental diagnoses (or procedures) the selection popup's grid offers.
+        /// </summary>
+        public List<DiagnosisProcedureModel> Choices
+        {
+            get { return _choices; }
+            private set { _choices = value; OnPropertyChanged("Choices"); }
+        }
+
         public bool IsPopupOpen
         {
             get { return _isPopupOpen; }
@@ -167,8 +180,8 @@ namespace EVVETIA.Win.ViewModels.Chart
         }
 
         /// <summary>
-        /// Takes the abbreviation given as parameter as the diagnosis or procedure being chosen
-        /// and closes the popup.
+        /// Takes the abbreviation (or the diagnosis or procedure) given as parameter as the one
+        /// being chosen and closes the popup.
         /// </summary>
         public DelegateCommand<object> SaveSelectionCommand
         {
@@ -178,6 +191,21 @@ namespace EVVETIA.Win.ViewModels.Chart
         public DelegateCommand ClosePopupCommand
         {
             get { return _closePopupCommand ?? (_closePopupCommand = new DelegateCommand(() => IsPopupOpen = false)); }
+        }
+
+        /// <summary>
+        /// Closes the screen: the home page is shown again.
+        /// </summary>
+        public DelegateCommand CancelCommand
+        {
+            get
+            {
+                return _cancelCommand ?? (_cancelCommand = new DelegateCommand(() =>
+                {
+                    AppHelper.LoadView(new MainViewModel());
+                    ((Views.Main)System.Windows.Application.Current.MainWindow).ShowHomePage();
+                }));
+            }
         }
 
         #endregion
@@ -436,12 +464,17 @@ namespace EVVETIA.Win.ViewModels.Chart
         {
             _selectingDiagnosis = diagnosis;
             PopupHeader = diagnosis ? "Diagnosis" : "Procedure";
+            int type = (int)(diagnosis ? DiagnosisProcedureType.Diagnosis : DiagnosisProcedureType.Procedure);
+            Choices = (currentUser?.DiagnosisProcedure ?? new List<DiagnosisProcedureModel>())
+                .Where(d => d.ChartTypeID == (int)ChartType.DentalChart && d.TypeId == type)
+                .OrderBy(d => d.Abbreviation, StringComparer.OrdinalIgnoreCase)
+                .ToList();
             IsPopupOpen = true;
         }
 
         private void SaveSelection(object selected)
         {
-            string abbreviation = selected as string ?? string.Empty;
+            string abbreviation = selected as string ?? (selected as DiagnosisProcedureModel)?.Abbreviation ?? string.Empty;
             if (_selectingDiagnosis)
             {
                 Diagnosis = abbreviation;

@@ -210,6 +210,28 @@ namespace EVVETIA.Win.Views.Partial.Chart
                 rcbEndMonths.Visibility = Visibility.Visible;
             }
         }
+        /// <summary>
+        /// Writes the summary shown to an .xlsx file the user chooses, as the other screens'
+        /// exports do.
+        /// </summary>
+        private void btnExporttoExcel_Click(object sender, RoutedEventArgs e)
+        {
+            var saveFileDialog = new Microsoft.Win32.SaveFileDialog
+            {
+                DefaultExt = "xlsx",
+                Filter = "Excel files (*.xlsx)|*.xlsx|All files (*.*)|*.*",
+                FilterIndex = 1,
+                FileName = "DataAnalysis"
+            };
+            if (saveFileDialog.ShowDialog() == true)
+            {
+                using (System.IO.Stream stream = saveFileDialog.OpenFile())
+                {
+                    rgvDataAnalysisSummary.ExportToXlsx(stream, new GridViewDocumentExportOptions { ShowColumnHeaders = true, AutoFitColumnsWidth = true });
+                }
+            }
+        }
+
         private void rgvMedicalHistory_RequestBringIntoView(object sender, RequestBringIntoViewEventArgs e)
         {
             // Marks the request handled so selecting or focusing a row does not scroll the
