@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.Dynamic;
+using System.IO;
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models.AuditLog;
+using EVVETIA.Objects.Models.Chart;
+using EVVETIA.Objects.Models.Client;
+using EVVETIA.Objects.Models.Patient;
+using EVVETIA.Objects.Proxies;
+using EVVETIA.Objects.Proxies.Charts;
+using EVVETIA.Objects.Proxies.Common.Files;
+using EVVETIA.Tests.Api;
+using Ionic.Zip;
+using Xunit;
+
+namespace EVVETIA.Tests.Win
+{
+    /// <summary>
+    /// The reports' calls against the stand-in: each report proxy is built for the record asked for,
+    /// and a chart's report PDF is downloaded as DownloadSignPdfReport asks for it.
+    /// </summary>
+    [Collection("PortalApi")]
+    public class ReportTests
+    {
+        private static Guid Saved(string[] route, object record) =>
+            Guid.Parse(APIHelper<ResponseProxy>.PostJsonAsync(route, record, SourceIdenfifier.App).Data.ToString());
+
+        /// <summary>A dental chart of a new patient of a new client, saved as the dental chart's save posts it.</summary>
+        private static DentalChart SavedChart(string patientName)
+        {
+            Guid clientId = Saved(ServiceRouteData.App.Client.SAVE_CLIENT, new ClientModel { FirstName = "Jo", LastName = "Owner" });
+            Guid patientId = Saved(ServiceRouteData.App.Patient.SAVE_PATIENT, new PatientModel { PatientName = patientName, ClientID = clientId, SpeciesID = 1 });
+            var chart = new DentalChart { PatientID = patientId, DentitionID = 417, Date = DateTime.Today, NotesDetail = new NotesModel { Notes = "scaled" } };
+            chart.DentalChartDetails = new List<DentalChartDetail>
+            {
+                new DentalChartDetail { Tooth = 104, MesialPAL = "3", DiagnosisDetails = new List<DentalChartDiagProcDetail> { new DentalChartDiagProcDetail { DiagProcAbbreviation = "FX" } } },
+            };
+            chart.ID = Saved(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, chart);
+            return chart;
+        }
+
+        private static T Report<T>(string[] route, Guid id) where T : class
+        {
+            dynamic param = new ExpandoObject();
+            param.id = id;
+            return APIHelper<T>.GetJsonAsync(route, SourceIdenfifier.Patient, param);
+        }
+
+        [Fact]
+        public void DentalChartReportIsBuiltForTheChartAskedFor()
+        {
+            SavedChart("Other");
+            DentalChart chart = SavedChart("Rex");
+
+            var report = Report<DentalChartProxy>(ServiceRouteData.App.Chart.GET_APP_DENTAL_CHART, chart.ID);
+
+            Assert.Equal("Rex", report.Dental[0].PatientName);
+            Assert.Equal("Owner", report.Dental[0].ClientLastName);
+            Assert.Equal("scaled", report.Dental[0].Note);
+            Assert.Equal("3", Assert.Single(report.PALPPD).MesialPAL);
+            Assert.Equal("FX", Assert.Single(report.OtherDetailDiagnosis).Abbreviation);
+            Assert.StartsWith("104", Assert.Single(report.Diagnosis));
+        }
+
+        [Fact]
+        public void BoneSoftTissueReportHoldsTheChartAndItsFindings()
+        {
+            DentalChart dental = SavedChart("Milo");
+            var saved = new BoneSoftTissueChartProxy
+            {
+                BoneSoftTissue = new List<BoneSoftTissueChart> { new BoneSoftTissueChart { PatientID = dental.PatientID, Date = DateTime.Today } },
+                Diagnosis = new List<BoneSoftTissueChartRecordProxy> { new BoneSoftTissueChartRecordProxy { Code = "OM", Description = "Oral mass" } },
+            };
+            Guid id = Saved(ServiceRouteData.App.Chart.SAVE_BONESOFTTISSUE_CHART, saved);
+
+            var report = Report<BoneSoftTissueChartProxy>(ServiceRouteData.App.Chart.GET_APP_BONE_SOFT_TISSUE_CHART, id);
+
+            Assert.Equal("Milo", Assert.Single(report.BoneSoftTissue).PatientName);
+            Assert.Equal(1, report.BoneSoftTissue[0].SpeciesID);
+            Assert.Equal("OM", Assert.Single(report.Diagnosis).Code);
+        }
+
+        [Fact]
+        public void AuditLogOfAPatientHoldsOnlyItsEntries()
+        {
+            Guid patientId = Guid.NewGuid();
+            Saved(ServiceRouteData.App.AuditLog.SAVE_AUDIT_LOG, new AuditlogModel { PatientID = patientId, RecordID = Guid.NewGuid() });
+            Saved(ServiceRouteData.App.AuditLog.SAVE_AUDIT_LOG, new AuditlogModel { PatientID = Guid.NewGuid(), RecordID = Guid.NewGuid() });
+
+            dynamic query = new ExpandoObject();
+            query.pPatientID = patientId;
+            List<AuditlogModel> log = APIHelper<List<AuditlogModel>>.GetJsonAsync(ServiceRouteData.App.AuditLog.GET_AUDIT_LOG_BY_PATIENTID, SourceIdenfifier.EVVETIA, query);
+
+            Assert.Equal(patientId, Assert.Single(log).PatientID);
+        }
+
+        [Fact]
+        public void GeneratedDentalChartPdfIsDownloadedForTheChart()
+        {
+            DentalChart chart = SavedChart("Bella");
+            APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Chart.GENERATE_DENTAL_CHART_REPORT, new DentalChartReportProxy { ChartID = chart.ID },
+                SourceIdenfifier.Unknown, null, SourceIdenfifier.Win, null);
+
+            var request = new DownloadFileProxy { RecordID = chart.ID, PatientID = chart.PatientID, RecordType = ChartType.dentalChart.ToString() };
+            using (Stream zipped = APIHelper<Stream>.GetFileAsync(ServiceRouteData.App.Common.CONTENT_DOWNLOAD_SIGN_PDF_REPORT, SourceIdenfifier.SErpApp, request))
+            using (ZipFile zip = ZipFile.Read(zipped))
+            using (var pdf = new MemoryStream())
+            {
+                Assert.Single(zip.Entries);
+                foreach (ZipEntry entry in zip)
+                {
+                    entry.Extract(pdf);
+                }
+                string text = System.Text.Encoding.ASCII.GetString(pdf.ToArray());
+                Assert.StartsWith("%PDF", text);
+                Assert.Contains("PatientName: Bella", text);
+            }
+        }
+    }
+}
