@@ -505,6 +505,9 @@ namespace EVVETIA.Win.ViewModels.Patient
                     string type = context.NoteType;
                     Application.Current.Properties.Remove("HistoryRecordID");
                     Application.Current.Properties.Add("HistoryRecordID", context.RecordID);
+                    // The chart reports show the form data they are handed, else the HistoryRecordID
+                    // record: none is handed here, so a chart an earlier screen left is not shown.
+                    AppHelper.SetFormData(null);
                     AppHelper.SetPatientSelected(true, "");
                     AppHelper.SetMedicalRecordVisible(false);
                     AppHelper.SetMedicalPanelVisible(true);
