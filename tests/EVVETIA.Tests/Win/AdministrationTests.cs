@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.User;
@@ -67,6 +69,32 @@ namespace EVVETIA.Tests.Win
             SignIn(email, "tess-pass");
             Assert.True(new BaseController("_ListOwners").IsAllRole);
             Assert.Null(new BaseController("_RolePermissions").ScreenPermission);
+        }
+
+        [Fact]
+        public void RolePermissionSaveChangesTheRowsOfTheRoleAndItsUsersRights()
+        {
+            SignIn("admin@practice.example", "admin-pass");
+            var screen = new RolePermissionViewModel(null);
+            Assert.Contains(screen.Rolelist, r => r.ID == 4 && r.Name == "Veterinarian");
+            Assert.Contains(screen.RolePermissionlist, a => a.ID == (int)RolePermission.AllRecords);
+
+            dynamic role = new System.Dynamic.ExpandoObject();
+            role.RoleId = 4;
+            Func<List<ScreenRolePermissionModel>> rows = () => APIHelper<List<ScreenRolePermissionModel>>.GetJsonAsync(ServiceRouteData.App.ScreenRolePermission.GET_SCREENROLE_PERMISSION_BYROLEID, SourceIdenfifier.PHP, role);
+            ScreenRolePermissionModel abbreviations = rows().Single(r => r.ScreenName == "_Abbreviation");
+            Assert.Equal("Abbreviation", abbreviations.DisplayName);
+            Assert.All(rows(), r => Assert.Equal(4, r.RoleBitValue));
+
+            abbreviations.DeleteRecord = 0;
+            ResponseProxy saved = APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.ScreenRolePermission.SAVE_SCREENROLE_PERMISSION_LIST, new List<ScreenRolePermissionModel> { abbreviations });
+            Assert.Equal("SUCCESSFUL", saved.Message);
+            SignIn("vet@practice.example", "vet-pass");
+            Assert.Equal(0, new BaseController("_Abbreviation").ScreenPermission.DeleteRecord);
+            Assert.Equal(1, new BaseController("_Abbreviation").ScreenPermission.ViewRecord);
+
+            abbreviations.DeleteRecord = 1;
+            APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.ScreenRolePermission.SAVE_SCREENROLE_PERMISSION_LIST, new List<ScreenRolePermissionModel> { abbreviations });
         }
     }
 }
