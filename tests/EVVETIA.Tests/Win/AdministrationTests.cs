@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Admin;
@@ -9,7 +10,9 @@ using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.User;
 using EVVETIA.Tests.Api;
 using EVVETIA.Win.BusinessLogic.Controller;
+using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels;
+using EVVETIA.Win.ViewModels.Common;
 using Xunit;
 
 namespace EVVETIA.Tests.Win
@@ -95,6 +98,23 @@ namespace EVVETIA.Tests.Win
 
             abbreviations.DeleteRecord = 1;
             APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.ScreenRolePermission.SAVE_SCREENROLE_PERMISSION_LIST, new List<ScreenRolePermissionModel> { abbreviations });
+        }
+
+        [Fact]
+        public void RecordInUseNamesTheOtherUserHoldingItsLock()
+        {
+            LogonModel admin = SignIn("admin@practice.example", "admin-pass");
+            LogonModel vet = SignIn("vet@practice.example", "vet-pass");
+            FieldInfo held = typeof(CommonResource).GetField("currentUser", BindingFlags.NonPublic | BindingFlags.Static);
+            held.SetValue(null, AppHelper.GetCurrentUserSetting());
+            Guid record = Guid.NewGuid();
+            ResponseProxy opened = CommonResource.SaveRecordModifiedUserDetails(record, 1, Guid.Empty, "ViewLoaded");
+
+            Assert.Empty(CommonResource.GetUserDetailByUserIDandRecordID(record, vet.ID));
+            Assert.Contains("Vera Vet", CommonResource.GetUserDetailByUserIDandRecordID(record, admin.ID).Single().UserName);
+
+            CommonResource.SaveRecordModifiedUserDetails(record, 1, new Guid(opened.Data.ToString()), "ViewUnLoaded");
+            Assert.Empty(CommonResource.GetUserDetailByUserIDandRecordID(record, admin.ID));
         }
     }
 }
