@@ -508,6 +508,10 @@ namespace EVVETIA.Win.Views
 					// true.
 					Application.Current.Properties.Remove("IsSaveChanged");
 					Application.Current.Properties.Add("IsSaveChanged", false);
+					if (window == null)
+					{
+						OpenSettingsItem(sender);
+					}
 				}
 				else
 				{
@@ -555,11 +559,31 @@ namespace EVVETIA.Win.Views
 							w.WindowState = WindowState.Minimized;
 						}
 					}
+					OpenSettingsItem(sender);
 				}
 
 
 			}
 
+		}
+
+		/// <summary>
+		/// Opens the screen of the settings menu item that MenuItem_Click was raised for.
+		/// </summary>
+		private void OpenSettingsItem(object sender)
+		{
+			MainViewModel vm = this.DataContext as MainViewModel;
+			ICommand command = sender == tabmyaccount ? vm.MyAccountCommand
+				: sender == mipracticesetting ? vm.PracticeSettingCommand
+				: sender == miNoteTemplates ? vm.NoteTemplatesCommand
+				: sender == mipracticeuser ? vm.PracticeUsersCommand
+				: sender == miRemoteuser ? vm.RemoteUsersCommand
+				: sender == miRolePermission ? vm.RolePermissionCommand
+				: sender == miImport ? vm.ImportCommand
+				: sender == miChangePassword ? vm.ChangePasswordCommand
+				: sender == miSystemSettings ? vm.SystemSettingsCommand
+				: vm.ManagePracticesCommand;
+			command.Execute(null);
 		}
 
 		private void btnReff_Click(object sender, RoutedEventArgs e)
