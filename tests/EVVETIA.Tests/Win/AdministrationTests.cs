@@ -1,13 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.User;
 using EVVETIA.Tests.Api;
 using EVVETIA.Win.BusinessLogic.Controller;
+using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels;
+using EVVETIA.Win.ViewModels.Common;
 using Xunit;
 
 namespace EVVETIA.Tests.Win
@@ -67,6 +72,49 @@ namespace EVVETIA.Tests.Win
             SignIn(email, "tess-pass");
             Assert.True(new BaseController("_ListOwners").IsAllRole);
             Assert.Null(new BaseController("_RolePermissions").ScreenPermission);
+        }
+
+        [Fact]
+        public void RolePermissionSaveChangesTheRowsOfTheRoleAndItsUsersRights()
+        {
+            SignIn("admin@practice.example", "admin-pass");
+            var screen = new RolePermissionViewModel(null);
+            Assert.Contains(screen.Rolelist, r => r.ID == 4 && r.Name == "Veterinarian");
+            Assert.Contains(screen.RolePermissionlist, a => a.ID == (int)RolePermission.AllRecords);
+
+            dynamic role = new System.Dynamic.ExpandoObject();
+            role.RoleId = 4;
+            Func<List<ScreenRolePermissionModel>> rows = () => APIHelper<List<ScreenRolePermissionModel>>.GetJsonAsync(ServiceRouteData.App.ScreenRolePermission.GET_SCREENROLE_PERMISSION_BYROLEID, SourceIdenfifier.PHP, role);
+            ScreenRolePermissionModel abbreviations = rows().Single(r => r.ScreenName == "_Abbreviation");
+            Assert.Equal("Abbreviation", abbreviations.DisplayName);
+            Assert.All(rows(), r => Assert.Equal(4, r.RoleBitValue));
+
+            abbreviations.DeleteRecord = 0;
+            ResponseProxy saved = APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.ScreenRolePermission.SAVE_SCREENROLE_PERMISSION_LIST, new List<ScreenRolePermissionModel> { abbreviations });
+            Assert.Equal("SUCCESSFUL", saved.Message);
+            SignIn("vet@practice.example", "vet-pass");
+            Assert.Equal(0, new BaseController("_Abbreviation").ScreenPermission.DeleteRecord);
+            Assert.Equal(1, new BaseController("_Abbreviation").ScreenPermission.ViewRecord);
+
+            abbreviations.DeleteRecord = 1;
+            APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.ScreenRolePermission.SAVE_SCREENROLE_PERMISSION_LIST, new List<ScreenRolePermissionModel> { abbreviations });
+        }
+
+        [Fact]
+        public void RecordInUseNamesTheOtherUserHoldingItsLock()
+        {
+            LogonModel admin = SignIn("admin@practice.example", "admin-pass");
+            LogonModel vet = SignIn("vet@practice.example", "vet-pass");
+            FieldInfo held = typeof(CommonResource).GetField("currentUser", BindingFlags.NonPublic | BindingFlags.Static);
+            held.SetValue(null, AppHelper.GetCurrentUserSetting());
+            Guid record = Guid.NewGuid();
+            ResponseProxy opened = CommonResource.SaveRecordModifiedUserDetails(record, 1, Guid.Empty, "ViewLoaded");
+
+            Assert.Empty(CommonResource.GetUserDetailByUserIDandRecordID(record, vet.ID));
+            Assert.Contains("Vera Vet", CommonResource.GetUserDetailByUserIDandRecordID(record, admin.ID).Single().UserName);
+
+            CommonResource.SaveRecordModifiedUserDetails(record, 1, new Guid(opened.Data.ToString()), "ViewUnLoaded");
+            Assert.Empty(CommonResource.GetUserDetailByUserIDandRecordID(record, admin.ID));
         }
     }
 }
