@@ -131,6 +131,7 @@ namespace EVVETIA.Tests.Win
                 FirstName = first,
                 UserID = userId,
                 IsActive = active,
+                IsReferring = true,
                 IsEmailSentDate = sent,
                 Contact = new ContactModel { Address1 = "2 Mill Rd", City = "York" },
             };

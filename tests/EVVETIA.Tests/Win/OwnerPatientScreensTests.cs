@@ -34,6 +34,7 @@ namespace EVVETIA.Tests.Win
             };
             PortalApiFixture.SignIn(user);
             Application.Current.Properties["PracticeID"] = user.PracticeID.ToString();
+            typeof(CommonResource).GetField("currentUser", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         /// <summary>The screens' view models are internal: made, and their static saves called, as the screens do.</summary>
@@ -85,6 +86,21 @@ namespace EVVETIA.Tests.Win
             Assert.Equal(Guid.Parse(saved.Data.ToString()), shown.ID);
             Assert.Equal(new object[] { ownerId, "Young", "Female Spayed" }, new object[] { shown.ClientID, shown.ClientLastName, shown.Sex });
             Assert.Equal(name, Assert.Single(CommonResource.GetPatientListByClientId(ownerId)).PatientName);
+        }
+
+        [Fact]
+        public void AReferringVetSavedFromTheFormIsListedWithoutThePracticesOwnVets()
+        {
+            SignIn("_ListReferrringVet");
+            string last = "Vet" + Guid.NewGuid().ToString("N");
+            var form = new ReferralVat { Title = "Dr.", FirstName = "Di", LastName = last, Address = "9 Oak Ln", City = "York", ReferringVetPracticeName = "Oak Clinic" };
+
+            var saved = (ResponseProxy)Call("EVVETIA.Win.ViewModels.Referral.AddReferringVetViewModel", "SaveVet", form);
+            List<ReferralVat> vets = Get<List<ReferralVat>>(Open("EVVETIA.Win.ViewModels.Referral.ReferralViewModel"), "Referrals");
+
+            ReferralVat shown = Assert.Single(vets, v => v.LastName == last);
+            Assert.Equal(new object[] { Guid.Parse(saved.Data.ToString()), "Oak Clinic", "9 Oak Ln ", Visibility.Visible }, new object[] { shown.VetID, shown.ReferringVetPracticeName, shown.Address, shown.IsShowDeActive });
+            Assert.DoesNotContain(vets, v => v.LastName == "Vet" && v.FirstName == "Vera");
         }
     }
 }

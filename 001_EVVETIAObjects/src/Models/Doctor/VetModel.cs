@@ -20,6 +20,10 @@ namespace EVVETIA.Objects.Models.Doctor
         public Guid ReferringVet_PracticeID { get; set; }
         public string ReferringVetPracticeName { get; set; }
         public bool IsActive { get; set; }
+        /// <summary>
+        /// A referring vet (true) or one of the practice's own vets.
+        /// </summary>
+        public bool IsReferring { get; set; }
         public bool IsSharedEmail { get; set; }
         /// <summary>
         /// When the welcome e-mail was last sent; DateTime.MinValue when never.

@@ -1,3 +1,8 @@
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models.Doctor;
+using EVVETIA.Objects.Models.User;
+using EVVETIA.Objects.Proxies;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base;
@@ -9,7 +14,8 @@ namespace EVVETIA.Win.ViewModels.Referral
 {
     /// <summary>
     /// Add/edit referring vet view model. The referring vet form (_AddReferringVet) does its own
-    /// loading and saving; this view model carries the vet it was opened with and the view.
+    /// loading; this view model carries the vet it was opened with and the view, and saves the
+    /// form's vet.
     /// </summary>
     class AddReferringVetViewModel : GenericFormViewModel
     {
@@ -37,6 +43,44 @@ namespace EVVETIA.Win.ViewModels.Referral
         {
             if (View != null)
                 View.Display(AppHelper.GetFormData());
+        }
+
+        /// <summary>
+        /// Posts the form's vet, an active referring vet with its contact, to the Doctor service
+        /// (an empty VetID adds one); the answer's Data is the vet's id.
+        /// </summary>
+        public static ResponseProxy SaveVet(ReferralVat vet)
+        {
+            var model = new VetModel
+            {
+                ID = vet.VetID,
+                UserID = vet.UserID,
+                ContactID = vet.ContactID,
+                Title = vet.Title,
+                FirstName = vet.FirstName,
+                LastName = vet.LastName,
+                ReferringVet_PracticeID = vet.ReferringVet_PracticeID,
+                ReferringVetPracticeName = vet.ReferringVetPracticeName,
+                IsSharedEmail = vet.IsSharedEmail,
+                IsActive = true,
+                IsReferring = true,
+                Contact = new ContactModel
+                {
+                    ID = vet.ContactID,
+                    // The list shows both address lines as one; the form saves it as the first.
+                    Address1 = vet.Address,
+                    Address2 = string.Empty,
+                    City = vet.City,
+                    State = vet.State,
+                    StateID = vet.StateID,
+                    Country = vet.Country,
+                    CountryID = vet.CountryID,
+                    Zip = vet.PostalCode,
+                    Email = vet.EmailAddress,
+                    PrimaryPhone = vet.PrimaryPhoneNumber
+                }
+            };
+            return APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Doctor.SAVE_VET, model, SourceIdenfifier.ReferringVet);
         }
     }
 }

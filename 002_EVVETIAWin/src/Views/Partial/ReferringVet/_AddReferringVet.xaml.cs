@@ -7,7 +7,9 @@ using EVVETIA.Win.ViewModels;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Referral;
 using EVVETIA.Win.Views.Partial.ReferringVet;
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
@@ -39,6 +41,43 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
             this.DataContext = new AddReferringVetViewModel(objModel);
             (this.DataContext as AddReferringVetViewModel).View = this;
         }
+        /// <summary>
+        /// Save: posts the form's vet (AddReferringVetViewModel.SaveVet) and goes back to the
+        /// referring vet list, which shows it.
+        /// </summary>
+        private void btnSave_Click(object sender, RoutedEventArgs e)
+        {
+            // The marked title button names the title; Other takes the typed one.
+            Button title = new[] { btnDr, btnMr, btnMrs, btnMs, btnMiss }.FirstOrDefault(b => b.IsDefault);
+            var vet = new Models.ReferralVat
+            {
+                VetID = string.IsNullOrEmpty(txtID.Text) ? Guid.Empty : new Guid(txtID.Text),
+                ContactID = string.IsNullOrEmpty(txtContactID.Text) ? Guid.Empty : new Guid(txtContactID.Text),
+                UserID = string.IsNullOrEmpty(txtUserID.Text) ? Guid.Empty : new Guid(txtUserID.Text),
+                Title = btnOther.IsDefault ? txtOtherTitle.Text : title?.Content.ToString(),
+                FirstName = txtFirstName.Text.Trim(),
+                LastName = txtLastName.Text.Trim(),
+                ReferringVetPracticeName = txtPractice.Visibility == Visibility.Visible ? txtPractice.Text : rcbPractice.Text,
+                Address = txtAddress.Text,
+                City = txtCity.Text,
+                CountryID = rcCountry.SelectedValue == null ? (int?)null : Convert.ToInt32(rcCountry.SelectedValue),
+                Country = txtOtherCountry.Visibility == Visibility.Visible ? txtOtherCountry.Text : rcCountry.Text,
+                StateID = rcState.Visibility == Visibility.Visible && rcState.SelectedValue != null ? Convert.ToInt32(rcState.SelectedValue) : (int?)null,
+                State = rcState.Visibility == Visibility.Visible ? rcState.Text : txtState.Text,
+                PostalCode = txtPostalCode.Text,
+                PrimaryPhoneNumber = txtPhone.Text,
+                EmailAddress = txtEmail.Text,
+                IsSharedEmail = chkshareEmail.IsChecked == true
+            };
+            var result = AddReferringVetViewModel.SaveVet(vet);
+            if (result == null || !result.Status)
+            {
+                new frmAllertConfirmFor_OK("EVVETIA Notice", "An error occurred while processing your request. Please try again.", false).ShowDialog();
+                return;
+            }
+            AppHelper.LoadView(new _ListReferringVet());
+        }
+
         /// <summary>
         /// When click on Mr button, toggle the Mr button
         /// </summary>

@@ -1,0 +1,45 @@
+// Stand-in for the practice's web API: the Doctor service's vet lists. The practice's own vets and
+// the referring vets are kept together (Doctor/Doctor/vet); each list answers the kind its caller
+// asks for with isReferring, and the referring vet screens (GetAllVet, SearchVet) mean referring
+// vets when they don't say.
+using System.Text.Json.Nodes;
+
+namespace PortalApi;
+
+public sealed class ReferringVetRoutes : IRouteSet
+{
+    private const string Vets = "Doctor/Doctor/vet";
+
+    public void Register(Dictionary<string, RouteAnswer> routes)
+    {
+        routes["Doctor/Doctor/GetAllVet"] = (request, store, files) => store.Use(s => List(s, request, r => r.DeepClone()), changes: false);
+        routes["Doctor/Doctor/SearchVet"] = routes["Doctor/Doctor/GetAllVet"];
+        routes["Doctor/Doctor/GetVetDDL"] = (request, store, files) => store.Use(s => List(s, request, DropDownItem), changes: false);
+    }
+
+    /// <summary>The vets of the kind asked for whose texts hold the search text, if any.</summary>
+    private static JsonArray List(DataStore store, ApiRequest request, Func<JsonObject, JsonNode> shape)
+    {
+        bool referring = !bool.TryParse(request.Param("isReferring"), out var asked) || asked;
+        string text = request.Param("searchText", "nameFilter");
+        var found = (store.Collection(Vets, false) ?? new List<JsonObject>())
+            .Where(r => (Json.Get(r, "IsReferring")?.GetValue<bool>() ?? false) == referring)
+            .Where(r => text == null || r.Any(p => p.Value is JsonValue v && v.TryGetValue<string>(out var s)
+                                                   && s.Contains(text, StringComparison.OrdinalIgnoreCase)));
+        return new JsonArray(found.Select(shape).ToArray());
+    }
+
+    /// <summary>A drop-down item (CommonModel): ID, Name ("Title First Last"), FirstName, LastName, PracticeName.</summary>
+    private static JsonNode DropDownItem(JsonObject vet)
+    {
+        return new JsonObject
+        {
+            ["ID"] = Json.Get(vet, "ID")?.DeepClone(),
+            ["Name"] = $"{Json.GetText(vet, "Title")} {Json.GetText(vet, "FirstName")} {Json.GetText(vet, "LastName")}".Trim(),
+            ["FirstName"] = Json.GetText(vet, "FirstName"),
+            ["LastName"] = Json.GetText(vet, "LastName"),
+            ["OrderbyName"] = Json.GetText(vet, "LastName"),
+            ["PracticeName"] = Json.GetText(vet, "ReferringVetPracticeName") ?? Json.GetText(vet, "PracticeName"),
+        };
+    }
+}
