@@ -188,9 +188,10 @@ namespace EVVETIA.Win.ViewModels.Common
 
         /// <summary>
         /// Downloads one stored file into its own folder under BasePath\Temp and opens it with its
-        /// program; when nothing arrives the user is told the file does not exist.
+        /// program; when nothing arrives the user is told the file does not exist. Without open it
+        /// is only downloaded. Gives the file's path (null when nothing arrived).
         /// </summary>
-        public static void DownloadFile(Guid fileId)
+        public static string DownloadFile(Guid fileId, bool open = true)
         {
             if (currentUser == null)
             {
@@ -203,7 +204,11 @@ namespace EVVETIA.Win.ViewModels.Common
             var resultStream = APIHelper<Stream>.GetFileAsync(ServiceRouteData.App.Common.CONTENT_DOWNLOAD_FILES, SourceIdenfifier.SErpApp, downloadFile);
             string folder = Path.Combine(currentUser.BasePath, "Temp", Guid.NewGuid().ToString());
             string file = resultStream != null ? ExtractZipStream(resultStream, folder) : null;
-            OpenOrTellMissing(file);
+            if (open)
+            {
+                OpenOrTellMissing(file);
+            }
+            return file;
         }
 
         /// <summary>

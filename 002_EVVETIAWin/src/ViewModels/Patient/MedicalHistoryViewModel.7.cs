@@ -299,6 +299,14 @@ namespace EVVETIA.Win.ViewModels.Patient
                         AppHelper.SetPageHeader("Annotated Client Education");
                         AppHelper.LoadView(new AddAnotedClientEducationViewModel(null));
                     }
+                    // A patient's file is downloaded and shown in the file viewer, whose Back
+                    // returns to the medical history.
+                    if (type == "PatientImagesViewing")
+                    {
+                        AppHelper.SetPageHeader("Patient Images Viewing");
+                        AppHelper.SetFormData(new Base.Args.ViewFileEventArgs { File = CommonResource.DownloadFile(context.RecordID, false), Sender = "MedicalHistory" });
+                        AppHelper.LoadView(new Views.Partial.Common._ViewFile());
+                    }
 
                     CommonResource.RemoveCursor();
                 }                

@@ -18,6 +18,8 @@ namespace EVVETIA.Win.Views.Partial.Common
             InitializeComponent();
             this.DataContext = new ViewFileViewModel(this);
             (this.DataContext as ViewFileViewModel).View = this;
+            // Once shown, the view model hands it the file it was opened with (the form data).
+            Loaded += (sender, e) => (DataContext as ViewFileViewModel).LoadedCommand.Execute(null);
         }
 
         public void ShowMessage(string message)
@@ -39,9 +41,12 @@ namespace EVVETIA.Win.Views.Partial.Common
                 // A null or empty file name keeps whatever image was shown before.
                 if (!String.IsNullOrEmpty(_fileName))
                 {
-                    // The name is appended straight after "component", so it must start with "/",
-                    // e.g. "/Images/a.png" gives "/EVVETIA.Win;component/Images/a.png".
-                    Uri uri = new Uri($"/EVVETIA.Win;component{_fileName}", UriKind.Relative);
+                    // A full path (a patient's file downloaded to disk) is shown from disk. Any
+                    // other name is appended straight after "component", so it must start with
+                    // "/", e.g. "/Images/a.png" gives "/EVVETIA.Win;component/Images/a.png".
+                    Uri uri = System.IO.Path.IsPathRooted(_fileName) && System.IO.File.Exists(_fileName)
+                        ? new Uri(_fileName, UriKind.Absolute)
+                        : new Uri($"/EVVETIA.Win;component{_fileName}", UriKind.Relative);
                     imgFile.Source = new BitmapImage(uri);
                 }
                 var _sender = args.Sender;
