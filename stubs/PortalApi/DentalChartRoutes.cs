@@ -93,13 +93,13 @@ public sealed class DentalChartRoutes : IRouteSet
 
     /// <summary>
     /// The saved charts (no autosaves) the role filters allow, as tiles with the names joined; the
-    /// full list holds the practice's number of recent records, a search the charts whose names
-    /// or patient code hold the text.
+    /// full list holds the practice's number of recent records (newest first, the last saved first
+    /// among equal times), a search the charts whose names or patient code hold the text.
     /// </summary>
     private static JsonArray Tiles(DataStore store, ApiRequest request, string searchText)
     {
         int recent = (int)Number(Json.GetText(store.Collection("Common/Settings/practicesetting", false)?.FirstOrDefault() ?? new JsonObject(), "NumberOFCount"));
-        var tiles = Stored(store)
+        var tiles = Stored(store).Reverse()
             .Where(c => Matches(request.Param("clientId"), Json.GetText(c, "ClientID"))
                         && Matches(request.Param("refVetId"), Json.GetText(c, "ReferringVet"))
                         && Matches(request.Param("pracVetId"), Json.GetText(c, "VetID")))
