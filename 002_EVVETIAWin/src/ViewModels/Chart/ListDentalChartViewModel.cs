@@ -49,12 +49,14 @@ namespace EVVETIA.Win.ViewModels.Chart
         }
 
         /// <summary>
-        /// The saved charts (no autosaves) the user may see, newest first; a search text keeps the
-        /// charts whose patient, client or vet name or patient code contains it (any case).
+        /// The saved charts (no autosaves) the user may see, newest first: the practice's recent
+        /// ones, or with a search text those the service finds whose patient, client or vet name
+        /// or patient code contains it (any case).
         /// </summary>
         private List<DentalChartTiles> GetCharts(string searchText)
         {
-            List<DentalChartTiles> tiles = new DentalChartList(ScreenName).GetList() ?? new List<DentalChartTiles>();
+            var charts = new DentalChartList(ScreenName);
+            List<DentalChartTiles> tiles = (string.IsNullOrWhiteSpace(searchText) ? charts.GetList() : charts.Search(searchText.Trim())) ?? new List<DentalChartTiles>();
             tiles = Filter(tiles, searchText);
 
             SetCountLines(tiles, !string.IsNullOrWhiteSpace(searchText));
