@@ -111,7 +111,8 @@ namespace EVVETIA.Win.ViewModels.Chart
         }
 
         /// <summary>
-        /// The abbreviations the selection popup offers: those of the last search's findings.
+        /// The abbreviations of the last search's findings, listed in the selection popup above the
+        /// practice's diagnoses or procedures (Choices) that it offers.
         /// </summary>
         public List<string> AbbreviationChoices
         {
