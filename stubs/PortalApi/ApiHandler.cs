@@ -96,6 +96,19 @@ public sealed class ApiHandler
                 await Write(context, Answers.Failed(404, "Fail"), 404);
                 return;
             }
+            // DownloadFiles answers a zip of the file, as the service does (a kept zip is sent as it is).
+            if (string.Equals(request.Action, "DownloadFiles", StringComparison.OrdinalIgnoreCase)
+                && !file.Value.FileName.EndsWith(".zip", StringComparison.OrdinalIgnoreCase))
+            {
+                using var zipped = new MemoryStream();
+                using (var zip = new System.IO.Compression.ZipArchive(zipped, System.IO.Compression.ZipArchiveMode.Create, true))
+                {
+                    System.IO.Compression.ZipFileExtensions.CreateEntryFromFile(zip, file.Value.Path, file.Value.FileName);
+                }
+                context.Response.ContentType = "application/zip";
+                await context.Response.Body.WriteAsync(zipped.ToArray());
+                return;
+            }
             context.Response.ContentType = file.Value.ContentType ?? "application/octet-stream";
             context.Response.Headers.ContentDisposition = $"attachment; filename=\"{file.Value.FileName}\"";
             await context.Response.SendFileAsync(file.Value.Path);

@@ -3,7 +3,7 @@
 // in lists, as BoneSoftTissueChart with the patient, client and vet names joined), the bone and
 // soft tissue diagnoses and procedures of the practice's master list, and the occlusal image a
 // dental chart keeps (SaveOcclusalFile: the file is kept with the chart's patient and note, and
-// becomes the chart's note's "Occlusal.Jpeg").
+// becomes the "Occlusal.Jpeg" of the chart's note, in the chart's NotesDetail and in the note).
 using System.Text.Json.Nodes;
 
 namespace PortalApi;
@@ -11,7 +11,8 @@ namespace PortalApi;
 public sealed class ChartEditorRoutes : IRouteSet
 {
     private const string BoneSoftTissue = "Charts/BoneSoftTissueChart/bonesofttissuechart";
-    private const string MasterDiagnosisProcedure = "Common/DiagnosisProcedure/masterdiagnosisprocedure";
+    private const string MasterDiagnosisProcedure = "Common/DiagnosisProcedure/diagnosisprocedure";
+    private const string Notes = "Notes/Notes/note";
     private const string DentalChart = "Charts/DentalChart/dentalchart";
     private const string OcclusalFileName = "Occlusal.Jpeg";
     // EVVETIA.Objects.Constants.ChartType.BoneSoftTissueChart
@@ -141,21 +142,25 @@ public sealed class ChartEditorRoutes : IRouteSet
                 {
                     continue;
                 }
-                if (Json.Get(chart, "NotesDetail") is not JsonObject note)
+                if (Json.Get(chart, "NotesDetail") is not JsonObject detail)
                 {
-                    note = new JsonObject { ["ID"] = Json.Get(chart, "NoteID")?.DeepClone() };
-                    Json.Set(chart, "NotesDetail", note);
+                    detail = new JsonObject { ["ID"] = Json.Get(chart, "NoteID")?.DeepClone() };
+                    Json.Set(chart, "NotesDetail", detail);
                 }
-                if (Json.Get(note, "FileDetails") is not JsonArray fileDetails)
+                var note = Records(s, Notes).FirstOrDefault(n => Json.Same(Json.GetText(n, "ID"), Json.GetText(chart, "NoteID")));
+                foreach (var holder in new[] { detail, note }.Where(h => h != null))
                 {
-                    fileDetails = new JsonArray();
-                    Json.Set(note, "FileDetails", fileDetails);
+                    if (Json.Get(holder, "FileDetails") is not JsonArray fileDetails)
+                    {
+                        fileDetails = new JsonArray();
+                        Json.Set(holder, "FileDetails", fileDetails);
+                    }
+                    foreach (var old in fileDetails.OfType<JsonObject>().Where(f => Json.GetText(f, "FileName") == OcclusalFileName).ToList())
+                    {
+                        fileDetails.Remove(old);
+                    }
+                    fileDetails.Add(new JsonObject { ["ID"] = Json.GetText(record, "ID"), ["FileName"] = OcclusalFileName, ["NoteID"] = record["NoteID"]?.DeepClone() });
                 }
-                foreach (var old in fileDetails.OfType<JsonObject>().Where(f => Json.GetText(f, "FileName") == OcclusalFileName).ToList())
-                {
-                    fileDetails.Remove(old);
-                }
-                fileDetails.Add(new JsonObject { ["ID"] = Json.GetText(record, "ID"), ["FileName"] = OcclusalFileName, ["NoteID"] = record["NoteID"]?.DeepClone() });
             }
             return kept;
         }, changes: true);

@@ -1,11 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows;
 using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Admin;
+using EVVETIA.Objects.Models.Chart;
 using EVVETIA.Objects.Models.User;
+using EVVETIA.Objects.Proxies;
 using EVVETIA.Tests.Api;
+using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.ViewModels.Chart;
 using EVVETIA.Win.Views.Partial.Patient;
 using Xunit;
@@ -19,15 +25,24 @@ namespace EVVETIA.Tests.Win
     [Collection("PortalApi")]
     public class ChartEditorTests
     {
-        private static void SignIn(string screen)
+        /// <summary>
+        /// Signs in with the program's folder in a new folder under the temp folder (CommonResource
+        /// keeps the user it reads first, so it is handed this one too).
+        /// </summary>
+        private static UserSetting SignIn(string screen)
         {
             PortalApiFixture.SignIn(new LogonModel
             {
                 ID = Guid.NewGuid(),
+                PracticeID = Guid.NewGuid(),
                 RoleBitValue = 1,
                 Permissions = new List<ScreenRolePermissionModel> { new ScreenRolePermissionModel { ScreenName = screen, RoleAccessValue = (int)RolePermission.AllRecords, ViewRecord = 1, EditRecord = 1 } },
             });
+            var setting = (UserSetting)Application.Current.Properties["UserSetting"];
+            setting.BasePath = Path.Combine(Path.GetTempPath(), "ChartEditorTests-" + Guid.NewGuid().ToString("N"));
+            typeof(CommonResource).GetField("currentUser", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, setting);
             Application.Current.Properties["LocalTimeZone"] = "UTC";
+            return setting;
         }
 
         [Fact]
@@ -49,6 +64,31 @@ namespace EVVETIA.Tests.Win
             Assert.Contains(list.BoneAndSoftTissueCharts, c => c.ID == chart.RecordID && c.PatientID.ToString() == patient.PatientId);
             Application.Current.Properties["LockRecordID"] = chart.RecordID;
             Assert.Equal(ResponseProxyStatus.Success, list.Lock(DateTime.Today));
+        }
+    
+        [Fact]
+        public void OcclusalImageIsKeptWithItsChartAndDownloadedWhenTheChartOpens()
+        {
+            UserSetting setting = SignIn("_ListOcclusalDentalChart");
+            var dental = new DentalChart { PatientID = Guid.NewGuid(), NoteID = Guid.NewGuid() };
+            string chartId = APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, dental, SourceIdenfifier.App).Data.ToString();
+            var editor = new EditOcclusalDentalChartViewModel();
+            // Where the download unpacks it (the program's own Windows path names the same folder).
+            string image = Path.Combine(setting.BasePath, setting.CurrentUser.PracticeID.ToString(), dental.PatientID.ToString(), ChartType.Occlusal.ToString(), chartId, EditOcclusalDentalChartViewModel.OcclusalFileName);
+            try
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(image));
+                File.WriteAllText(image, "edited occlusal image");
+                Assert.NotNull(editor.SaveImage(image, chartId));
+                File.WriteAllText(image, "image of another session");
+
+                Assert.EndsWith(EditOcclusalDentalChartViewModel.OcclusalFileName, editor.DownloadImage(new Guid(chartId)));
+                Assert.Equal("edited occlusal image", File.ReadAllText(image));
+            }
+            finally
+            {
+                Directory.Delete(setting.BasePath, true);
+            }
         }
     }
 }

@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Dynamic;
 using System.IO;
+using System.Linq;
 using System.Windows;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models.Chart;
 using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Win.Commands;
@@ -16,8 +19,8 @@ namespace EVVETIA.Win.ViewModels.Chart
     /// <summary>
     /// View model of the occlusal dental chart screen (_EditOcclusalDentalChart). Once the view is
     /// loaded it is shown the chart handed to the screen (AppHelper.SetFormData; without one the
-    /// view reads the medical history record); Save sends the chart's occlusal image, as edited
-    /// in Paint, to the server.
+    /// view reads the medical history record) with its occlusal image downloaded; Save sends the
+    /// chart's occlusal image, as edited in Paint, to the server.
     /// </summary>
     public class EditOcclusalDentalChartViewModel : GenericFormViewModel
     {
@@ -65,6 +68,46 @@ namespace EVVETIA.Win.ViewModels.Chart
             get { return _saveCommand ?? (_saveCommand = new DelegateCommand(Save)); }
         }
 
+        /// <summary>
+        /// Downloads the chart's occlusal image (its note's "Occlusal.Jpeg") into the chart's
+        /// folder, replacing the one there; the path of the image in that folder.
+        /// </summary>
+        public string DownloadImage(Guid chartID)
+        {
+            dynamic parameters = new ExpandoObject();
+            parameters.id = chartID;
+            DentalChart chart = APIHelper<DentalChart>.GetJsonAsync(ServiceRouteData.App.Chart.GET_DENTAL_CHART_BY_ID, SourceIdenfifier.ApiCare, parameters);
+            if (chart == null)
+            {
+                return null;
+            }
+            if (chart.NotesDetail != null && chart.NotesDetail.FileDetails != null)
+            {
+                List<Guid> fileIds = chart.NotesDetail.FileDetails.Where(f => f.FileName == OcclusalFileName).Select(f => f.ID).Take(1).ToList();
+                CommonResource.DownloadFiles(fileIds, ChartType.Occlusal.ToString(), chart.PatientID.ToString(), chartID.ToString(), false, true);
+            }
+            return CommonResource.GetFileFullPath(currentUser.CurrentUser.PracticeID.ToString(), chart.PatientID.ToString(), OcclusalFileName, ChartType.Occlusal.ToString(), chartID.ToString());
+        }
+
+        /// <summary>
+        /// Sends the image as the occlusal image of the chart (SAVE_OCCLUSAL_FILE); the service's
+        /// answer, null when it gives none.
+        /// </summary>
+        public List<FileResultProxy> SaveImage(string imageFile, string chartId)
+        {
+            var file = new FileProxy
+            {
+                ID = new Guid(chartId),
+                FileName = OcclusalFileName,
+                Path = imageFile,
+                Type = Path.GetExtension(imageFile),
+                ContentLength = (int)new FileInfo(imageFile).Length,
+                ModifiedBy = currentUser.CurrentUser.ID,
+                ModifiedDate = DateTime.Now,
+            };
+            return APIHelper<List<FileResultProxy>>.PostFilesAsync(ServiceRouteData.App.Chart.SAVE_OCCLUSAL_FILE, new List<FileProxy> { file }, SourceIdenfifier.App);
+        }
+
         private void ViewLoaded()
         {
             if (base.View != null)
@@ -100,17 +143,7 @@ namespace EVVETIA.Win.ViewModels.Chart
             }
 
             ShowChildFormLoader();
-            var file = new FileProxy
-            {
-                ID = new Guid(chartId),
-                FileName = OcclusalFileName,
-                Path = imageFile,
-                Type = Path.GetExtension(imageFile),
-                ContentLength = (int)new FileInfo(imageFile).Length,
-                ModifiedBy = currentUser.CurrentUser.ID,
-                ModifiedDate = DateTime.Now,
-            };
-            List<FileResultProxy> result = APIHelper<List<FileResultProxy>>.PostFilesAsync(ServiceRouteData.App.Chart.SAVE_OCCLUSAL_FILE, new List<FileProxy> { file }, SourceIdenfifier.App);
+            List<FileResultProxy> result = SaveImage(imageFile, chartId);
             HideChildFormLoader();
             if (result == null)
             {

@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Models.Chart;
+using EVVETIA.Win.Commands;
+using EVVETIA.Win.Helpers;
+using EVVETIA.Win.Models.Chart;
 using DentalChartList = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.DentalChart.List;
 
 namespace EVVETIA.Win.ViewModels.Chart
@@ -9,7 +13,8 @@ namespace EVVETIA.Win.ViewModels.Chart
     /// <summary>
     /// View model of the occlusal dental chart list (_ListOcclusalDentalChart): the dental charts
     /// (each carries its occlusal chart) the signed-in user may see, newest first, with search and
-    /// refresh. The screen itself handles the add, lock and date picker actions. The file viewer
+    /// refresh; a tile opens its occlusal chart. The screen itself handles the add, lock and date
+    /// picker actions. The file viewer
     /// also keeps one (made without a context) as the screen to go back to.
     /// </summary>
     public class OcclusalDentalChartViewModel : ChartTilesViewModel
@@ -17,6 +22,7 @@ namespace EVVETIA.Win.ViewModels.Chart
         private const string ScreenName = "_ListOcclusalDentalChart";
 
         private List<DentalChartTiles> _occlusalDentalCharts = new List<DentalChartTiles>();
+        private DelegateCommand<object> _openCommand;
 
         public OcclusalDentalChartViewModel()
         {
@@ -39,6 +45,42 @@ namespace EVVETIA.Win.ViewModels.Chart
                 _occlusalDentalCharts = value ?? new List<DentalChartTiles>();
                 OnPropertyChanged("OcclusalDentalCharts");
             }
+        }
+
+        /// <summary>
+        /// Opens the occlusal chart of the tile given as parameter (_EditOcclusalDentalChart).
+        /// </summary>
+        public DelegateCommand<object> OpenCommand
+        {
+            get { return _openCommand ?? (_openCommand = new DelegateCommand<object>(tile => Open((DentalChartTiles)tile), arg => true)); }
+        }
+
+        private static void Open(DentalChartTiles tile)
+        {
+            AppHelper.SetFormData(new DentalChartModels
+            {
+                ChartID = tile.ID,
+                PatientID = tile.PatientID,
+                PatientCode = tile.PatientCode,
+                PatientName = tile.PatientName,
+                ClientID = tile.ClientID,
+                ClientName = tile.ClientName,
+                VetName = tile.VetName,
+                Date = tile.Date,
+                SpeciesID = tile.SpeciesID,
+                DentitionType = tile.DentitionType,
+                IsViewOnly = true,
+            });
+            AppHelper.SetPageHeader("Occlusal Dental Chart");
+            AppHelper.LoadView(new EditOcclusalDentalChartViewModel());
+        }
+
+        /// <summary>
+        /// Locks the chart whose ID the application property "LockRecordID" holds, from lockDate.
+        /// </summary>
+        public ResponseProxyStatus Lock(DateTime? lockDate)
+        {
+            return new DentalChartList(ScreenName).Lock(lockDate);
         }
 
         protected override void ShowCharts(string text)

@@ -81,6 +81,8 @@ namespace EVVETIA.Win.Views.Partial.Chart
                     SpeciesType = "Feline";
                 }
 
+                // The chart's occlusal image, as the service keeps it, is downloaded on every open.
+                ((EditOcclusalDentalChartViewModel)DataContext).DownloadImage(dentalChartModels.ChartID);
                 string imageFile = CommonResource.GetFileFullPath(currentUser.CurrentUser.PracticeID.ToString(), dentalChartModels.PatientID.ToString(), "Occlusal.Jpeg", ChartType.Occlusal.ToString(), txtChartID.Text);
 
                 //TEMP Path 
@@ -151,6 +153,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
                         SpeciesType = "Feline";
                     }
 
+                    ((EditOcclusalDentalChartViewModel)DataContext).DownloadImage(dentalChart.ID);
                     string imageFile = CommonResource.GetFileFullPath(currentUser.CurrentUser.PracticeID.ToString(), dentalChart.PatientID.ToString(), "Occlusal.Jpeg", ChartType.Occlusal.ToString(), txtChartID.Text);
 
                     //TEMP Path 

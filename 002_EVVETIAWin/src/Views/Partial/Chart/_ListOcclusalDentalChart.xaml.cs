@@ -57,7 +57,10 @@ namespace EVVETIA.Win.Views.Partial.Chart
 
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
-
+            // An occlusal chart is drawn with its dental chart: a new one is made there.
+            AppHelper.SetFormData(null);
+            AppHelper.SetPageHeader("Dental Chart");
+            AppHelper.LoadView(new AddDentalChartViewModel());
         }
 
         private void LockButton_Click(object sender, RoutedEventArgs e)
@@ -104,6 +107,11 @@ namespace EVVETIA.Win.Views.Partial.Chart
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
             popup.IsOpen = false;
+            var viewModel = (OcclusalDentalChartViewModel)DataContext;
+            if (viewModel.Lock(txtLockDate.SelectedDate) == ResponseProxyStatus.Success)
+            {
+                viewModel.RefreshCommand.Execute(SearchAutoCompleteBox);
+            }
         }
 
         // Prevents Backspace and Delete keys on the date picker fields
