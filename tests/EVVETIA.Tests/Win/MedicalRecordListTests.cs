@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Dynamic;
+using System.IO;
 using System.Linq;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
@@ -9,6 +10,7 @@ using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Tests.Api;
+using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Patient;
 using Xunit;
 
@@ -75,6 +77,31 @@ namespace EVVETIA.Tests.Win
             Assert.DoesNotContain(abbreviations.Procedures, d => d.Abbreviation == "FX-T");
             abbreviations.Load(ChartType.DentalChart);
             Assert.DoesNotContain(abbreviations.Diagnoses, d => d.Abbreviation == "FX-T");
+        }
+
+        [Fact]
+        public void AdmissionAndConsentFormIsSavedOnThePatientsRecord()
+        {
+            PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });
+            var patient = new PatientModel { ID = Guid.NewGuid(), PatientName = "Rex", Sex = "Male", ClientID = Guid.NewGuid() };
+            APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Patient.SAVE_PATIENT, patient, SourceIdenfifier.App);
+            string image = Path.GetTempFileName();
+            File.WriteAllText(image, "form");
+            try
+            {
+                var form = new AddAdmissionAndConsentViewModel(new Animal());
+                form.Load(patient.ID);
+                Assert.Equal("Rex", form.Model.PatientName);
+                Assert.True(form.Save(image, "Dental cleaning").Status);
+
+                PatientModel row = Assert.Single(History(patient.ID));
+                Assert.Equal("AdmissionAndConsentForm", row.NoteType);
+                Assert.Equal("Dental cleaning", row.Notes);
+            }
+            finally
+            {
+                File.Delete(image);
+            }
         }
     }
 }

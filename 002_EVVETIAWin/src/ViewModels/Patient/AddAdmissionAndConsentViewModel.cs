@@ -1,14 +1,29 @@
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models;
+using EVVETIA.Objects.Models.Patient;
+using EVVETIA.Objects.Proxies;
+using EVVETIA.Objects.Proxies.Common;
+using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Base;
+using System;
+using System.Collections.Generic;
+using System.Dynamic;
+using System.IO;
+using System.Linq;
 
 namespace EVVETIA.Win.ViewModels.Patient
 {
     /// <summary>
     /// View model of the admission and consent form (_AddAdmissionAndConsent). The view fills
-    /// its fields itself in Display; this holds the record the form was opened for.
+    /// its fields itself in Display; this holds the record the form was opened for, fills it from
+    /// the patient's details and saves the signed form on the patient's record.
     /// </summary>
     public class AddAdmissionAndConsentViewModel : GenericFormViewModel
     {
+        private PatientModel _patient = new PatientModel();
+
         public AddAdmissionAndConsentViewModel(Animal model)
         {
             Model = model;
@@ -18,5 +33,52 @@ namespace EVVETIA.Win.ViewModels.Patient
         /// The record the form was opened for (an empty one for a new form).
         /// </summary>
         public Animal Model { get; private set; }
+
+        /// <summary>
+        /// Fills the record with the patient's and owner's details.
+        /// </summary>
+        public void Load(Guid patientId)
+        {
+            dynamic oPatient = new ExpandoObject();
+            oPatient.patientId = patientId;
+            _patient = APIHelper<PatientModel>.GetJsonAsync(ServiceRouteData.App.Patient.GET_PATIENT_BY_ID, SourceIdenfifier.App, oPatient) ?? new PatientModel { ID = patientId };
+            Model.ID = patientId;
+            Model.Patient = _patient.PatientName;
+            Model.PatientName = _patient.PatientName;
+            Model.Sex = _patient.Sex ?? string.Empty;
+            Model.ClientName = _patient.ClientName;
+            Model.ClientLastName = _patient.ClientLastName;
+            Model.ClientPhone = _patient.PhoneNumber;
+            Model.ClientAltPhone = _patient.AlternatePhone;
+        }
+
+        /// <summary>
+        /// Saves the signed form: its image is uploaded and kept on an admission and consent note
+        /// of the patient, whose text is the diagnostics and procedures written on the form.
+        /// </summary>
+        public ResponseProxy Save(string formImage, string diagnostics)
+        {
+            Model.ProcedureDescription = diagnostics;
+            var upload = new List<FileProxy> { new FileProxy { FileName = "AdmissionandConsentForm.png", Path = formImage, Type = "image/png" } };
+            FileResultProxy stored = (APIHelper<List<FileResultProxy>>.PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_FILES, upload, SourceIdenfifier.App) ?? new List<FileResultProxy>()).FirstOrDefault();
+            var note = new NotesModel
+            {
+                PatientID = Model.ID,
+                ClientID = _patient.ClientID,
+                VetID = _patient.VetID,
+                NoteType = (int)NoteType.AdmissionAndConsentForm,
+                Date = DateTime.Now,
+                Title = "Admission And Consent Form",
+                Notes = diagnostics,
+                FileDetails = new List<FileModel>(),
+                CreatedBy = currentUser.CurrentUser.ID,
+                ModifiedBy = currentUser.CurrentUser.ID,
+            };
+            if (stored != null)
+            {
+                note.FileDetails.Add(new FileModel { FileName = stored.FileName, FilePath = stored.Name, FileType = Path.GetExtension(stored.FileName), ModifiedDate = DateTime.Now.Date });
+            }
+            return APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Notes.SAVE_NOTES, note, SourceIdenfifier.App);
+        }
     }
 }

@@ -284,8 +284,28 @@ namespace EVVETIA.Win.Views.Partial
 
         #region Event
 
+        /// <summary>
+        /// Opens the admission and consent form for the patient chosen (the shared client and
+        /// patient selection, else the medical history's).
+        /// </summary>
         private void btnAdmissionConsent_Click(object sender, RoutedEventArgs e)
         {
+            if (!AppNetworkListUser.IsInternetAvailable())
+            {
+                CommonResource.NoInternetConnection();
+                return;
+            }
+            var selected = (Application.Current.Properties["QuickViewSearchDetail"] ?? Application.Current.Properties["searchdetail"]) as Patient.MedicalHistoryClient;
+            if (selected == null || string.IsNullOrEmpty(selected.PatientId))
+            {
+                return;
+            }
+            var form = new Patient._AddAdmissionAndConsent();
+            var viewModel = form.DataContext as ViewModels.Patient.AddAdmissionAndConsentViewModel;
+            viewModel.Load(new Guid(selected.PatientId));
+            form.Display(viewModel.Model);
+            AppHelper.SetPageHeader("Admission And Consent Form");
+            AppHelper.LoadView(form);
         }
 
         private void btnWeight_Click(object sender, RoutedEventArgs e)

@@ -85,7 +85,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         public void ShowMessage(string message)
         {
-
+            MessageBox.Show(message);
         }
 
         private void txtDiagnostics_KeyUp(object sender, KeyEventArgs e)
@@ -183,6 +183,20 @@ namespace EVVETIA.Win.Views.Partial.Patient
                 btnEnterSignature.Visibility = Visibility.Collapsed;
                 btnReset.Visibility = Visibility.Collapsed;
             }
+            // The form as shown, signature included, is kept as an image on the patient's record.
+            UpdateLayout();
+            var image = new System.Windows.Media.Imaging.RenderTargetBitmap((int)ActualWidth, (int)ActualHeight, 96, 96, System.Windows.Media.PixelFormats.Pbgra32);
+            image.Render(this);
+            var encoder = new System.Windows.Media.Imaging.PngBitmapEncoder();
+            encoder.Frames.Add(System.Windows.Media.Imaging.BitmapFrame.Create(image));
+            string file = System.IO.Path.Combine(AppHelper.GetCurrentUserSetting().BasePath, "Temp", Guid.NewGuid().ToString(), "AdmissionandConsentForm.png");
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
+            using (var stream = System.IO.File.Create(file))
+            {
+                encoder.Save(stream);
+            }
+            var response = (DataContext as AddAdmissionAndConsentViewModel).Save(file, txtDiagnostics.Text);
+            ShowMessage(response != null && response.Status ? "The Admission and Consent Form was saved." : "The Admission and Consent Form could not be saved.");
         }
     }
 }
