@@ -14,11 +14,12 @@ public sealed class MedicalRecordRoutes : IRouteSet
     private const string Notes = "Notes/Notes/note";
     private const string BodyWeights = "Patient/BodyWeight/bodyweight";
 
+    // The charts, kept by entity name under their controller (Charts/DentalChart/dentalchart ...).
     private static readonly (string Collection, string NoteType, string DisplayName)[] Charts =
     [
-        ("Charts/DentalChart/dentalchart", "DentalChart", "Dental Chart"),
-        ("Charts/BoneSoftTissueChart/bonesofttissuechart", "BoneSoftTissueChart", "Bone And Soft Tissue Chart"),
-        ("Charts/AnestheticChart/anestheticchart", "AnestheticMonitoringChart", "Anesthetic Monitoring Chart"),
+        ("/dentalchart", "DentalChart", "Dental Chart"),
+        ("/bonesofttissuechart", "BoneSoftTissueChart", "Bone And Soft Tissue Chart"),
+        ("/anestheticchart", "AnestheticMonitoringChart", "Anesthetic Monitoring Chart"),
     ];
 
     // EVVETIA.Objects.Constants.NoteType of the notes, with the names the history shows.
@@ -213,22 +214,22 @@ public sealed class MedicalRecordRoutes : IRouteSet
 
     private static IEnumerable<JsonObject> Of(DataStore store, string collection, string patientId)
     {
-        return (store.Collection(collection, false) ?? new List<JsonObject>())
-            .Where(r => patientId != null && Json.Same(Json.GetText(r, "PatientID"), patientId));
+        return Records(store, collection).Where(r => patientId != null && Json.Same(Json.GetText(r, "PatientID"), patientId));
     }
 
-    /// <summary>The record with the key, in the collection named or in any whose name ends so ("/patient").</summary>
+    /// <summary>The records of the collection named, or of every one whose name ends so ("/patient").</summary>
+    private static IEnumerable<JsonObject> Records(DataStore store, string collection)
+    {
+        var names = collection.StartsWith('/')
+            ? store.CollectionNames().Select(c => c[..c.LastIndexOf(" (", StringComparison.Ordinal)]).Where(c => c.EndsWith(collection, StringComparison.OrdinalIgnoreCase)).ToList()
+            : [collection];
+        return names.SelectMany(c => store.Collection(c, false) ?? new List<JsonObject>());
+    }
+
+    /// <summary>The record with the key, in the collection named or in any whose name ends so.</summary>
     private static JsonObject ByKey(DataStore store, string collection, string key)
     {
-        if (Json.IsEmpty(key))
-        {
-            return null;
-        }
-        var names = collection.StartsWith('/')
-            ? store.CollectionNames().Select(c => c[..c.LastIndexOf(" (", StringComparison.Ordinal)]).Where(c => c.EndsWith(collection, StringComparison.OrdinalIgnoreCase))
-            : [collection];
-        return names.SelectMany(c => store.Collection(c, false) ?? new List<JsonObject>())
-            .FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), key));
+        return Json.IsEmpty(key) ? null : Records(store, collection).FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), key));
     }
 
     private static string PatientName(JsonObject patient)
