@@ -48,7 +48,7 @@ public sealed class MedicalRecordRoutes : IRouteSet
         routes["Common/DiagnosisProcedure/SearchDiagnosisProcedureGetByChartType"] = (request, store, files) => store.Use(s => DiagnosisProcedures(s, request), changes: false);
     }
 
-    /// <summary>One PatientModel row for each note, chart, body weight and file (kept without a note) of the patient.</summary>
+    /// <summary>One PatientModel row for each note, chart, body weight and image (kept without a note) of the patient, newest first.</summary>
     private static JsonArray History(DataStore store, string patientId)
     {
         var rows = new List<JsonObject>();
@@ -70,9 +70,11 @@ public sealed class MedicalRecordRoutes : IRouteSet
             rows.AddRange(Of(store, collection, patientId).Where(c => Json.GetText(c, "IsAutoSave") != "true")
                 .Select(c => Row(store, patient, c, name, display, Json.GetText(c, "NoteID"))));
         }
-        foreach (var file in Of(store, FileStore.CollectionName, patientId).Where(f => Json.IsEmpty(Json.GetText(f, "NoteID"))))
+        // The patient's images kept without a note (reports and a note's files are not rows of their own).
+        foreach (var file in Of(store, FileStore.CollectionName, patientId)
+                     .Where(f => Json.IsEmpty(Json.GetText(f, "NoteID")) && (Json.GetText(f, "ContentType") ?? "").StartsWith("image/", StringComparison.OrdinalIgnoreCase)))
         {
-            var row = Row(store, patient, file, "PatientImagesViewing", "Patient File", null);
+            var row = Row(store, patient, file, "PatientImagesViewing", "Patient Image", null);
             row["Title"] = Json.GetText(file, "FileName");
             row["NoteDate"] = Json.GetText(file, "CreatedTimestamp");
             rows.Add(row);
