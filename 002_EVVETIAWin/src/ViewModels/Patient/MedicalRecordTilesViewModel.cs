@@ -77,10 +77,17 @@ namespace EVVETIA.Win.ViewModels.Patient
                 AlertConfirm("This medical record is currently\n in use by " + users[0].UserName + ".", "EVVETIA Notice");
                 return;
             }
+            Application.Current.Properties.Remove("IsMedicalHistoryOpen");
+            Application.Current.Properties.Add("IsMedicalHistoryOpen", false);
             Application.Current.Properties.Remove("HistoryRecordID");
             if (recordId != Guid.Empty)
             {
+                // As the medical history's Edit: the record's form shows with the patient's pane.
                 Application.Current.Properties.Add("HistoryRecordID", recordId);
+                AppHelper.SetPatientSelected(true, "");
+                AppHelper.SetMedicalRecordVisible(false);
+                AppHelper.SetMedicalPanelVisible(true);
+                AppHelper.SetMedicalReturnButton(false);
             }
             Application.Current.Properties.Remove("IsMedicalHistoryViewOnly");
             Application.Current.Properties.Add("IsMedicalHistoryViewOnly", true);
