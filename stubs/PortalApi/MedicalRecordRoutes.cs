@@ -14,11 +14,12 @@ public sealed class MedicalRecordRoutes : IRouteSet
     private const string Notes = "Notes/Notes/note";
     private const string BodyWeights = "Patient/BodyWeight/bodyweight";
 
+    // The charts, kept by entity name under their controller (Charts/DentalChart/dentalchart ...).
     private static readonly (string Collection, string NoteType, string DisplayName)[] Charts =
     [
-        ("Charts/DentalChart/dentalchart", "DentalChart", "Dental Chart"),
-        ("Charts/BoneSoftTissueChart/bonesofttissuechart", "BoneSoftTissueChart", "Bone And Soft Tissue Chart"),
-        ("Charts/AnestheticChart/anestheticchart", "AnestheticMonitoringChart", "Anesthetic Monitoring Chart"),
+        ("/dentalchart", "DentalChart", "Dental Chart"),
+        ("/bonesofttissuechart", "BoneSoftTissueChart", "Bone And Soft Tissue Chart"),
+        ("/anestheticchart", "AnestheticMonitoringChart", "Anesthetic Monitoring Chart"),
     ];
 
     // EVVETIA.Objects.Constants.NoteType of the notes, with the names the history shows.
@@ -47,7 +48,7 @@ public sealed class MedicalRecordRoutes : IRouteSet
         routes["Common/DiagnosisProcedure/SearchDiagnosisProcedureGetByChartType"] = (request, store, files) => store.Use(s => DiagnosisProcedures(s, request), changes: false);
     }
 
-    /// <summary>One PatientModel row for each note, chart, body weight and file (kept without a note) of the patient.</summary>
+    /// <summary>One PatientModel row for each note, chart, body weight and image (kept without a note) of the patient, newest first.</summary>
     private static JsonArray History(DataStore store, string patientId)
     {
         var rows = new List<JsonObject>();
@@ -69,9 +70,11 @@ public sealed class MedicalRecordRoutes : IRouteSet
             rows.AddRange(Of(store, collection, patientId).Where(c => Json.GetText(c, "IsAutoSave") != "true")
                 .Select(c => Row(store, patient, c, name, display, Json.GetText(c, "NoteID"))));
         }
-        foreach (var file in Of(store, FileStore.CollectionName, patientId).Where(f => Json.IsEmpty(Json.GetText(f, "NoteID"))))
+        // The patient's images kept without a note (reports and a note's files are not rows of their own).
+        foreach (var file in Of(store, FileStore.CollectionName, patientId)
+                     .Where(f => Json.IsEmpty(Json.GetText(f, "NoteID")) && (Json.GetText(f, "ContentType") ?? "").StartsWith("image/", StringComparison.OrdinalIgnoreCase)))
         {
-            var row = Row(store, patient, file, "PatientImagesViewing", "Patient File", null);
+            var row = Row(store, patient, file, "PatientImagesViewing", "Patient Image", null);
             row["Title"] = Json.GetText(file, "FileName");
             row["NoteDate"] = Json.GetText(file, "CreatedTimestamp");
             rows.Add(row);
@@ -213,22 +216,22 @@ public sealed class MedicalRecordRoutes : IRouteSet
 
     private static IEnumerable<JsonObject> Of(DataStore store, string collection, string patientId)
     {
-        return (store.Collection(collection, false) ?? new List<JsonObject>())
-            .Where(r => patientId != null && Json.Same(Json.GetText(r, "PatientID"), patientId));
+        return Records(store, collection).Where(r => patientId != null && Json.Same(Json.GetText(r, "PatientID"), patientId));
     }
 
-    /// <summary>The record with the key, in the collection named or in any whose name ends so ("/patient").</summary>
+    /// <summary>The records of the collection named, or of every one whose name ends so ("/patient").</summary>
+    private static IEnumerable<JsonObject> Records(DataStore store, string collection)
+    {
+        var names = collection.StartsWith('/')
+            ? store.CollectionNames().Select(c => c[..c.LastIndexOf(" (", StringComparison.Ordinal)]).Where(c => c.EndsWith(collection, StringComparison.OrdinalIgnoreCase)).ToList()
+            : [collection];
+        return names.SelectMany(c => store.Collection(c, false) ?? new List<JsonObject>());
+    }
+
+    /// <summary>The record with the key, in the collection named or in any whose name ends so.</summary>
     private static JsonObject ByKey(DataStore store, string collection, string key)
     {
-        if (Json.IsEmpty(key))
-        {
-            return null;
-        }
-        var names = collection.StartsWith('/')
-            ? store.CollectionNames().Select(c => c[..c.LastIndexOf(" (", StringComparison.Ordinal)]).Where(c => c.EndsWith(collection, StringComparison.OrdinalIgnoreCase))
-            : [collection];
-        return names.SelectMany(c => store.Collection(c, false) ?? new List<JsonObject>())
-            .FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), key));
+        return Json.IsEmpty(key) ? null : Records(store, collection).FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), key));
     }
 
     private static string PatientName(JsonObject patient)
