@@ -176,9 +176,13 @@ public sealed class ReportRoutes : IRouteSet
         var row = Joined(store, chart);
         var settings = store.Collection("Common/Settings/practicesetting", false)?.FirstOrDefault() ?? new JsonObject();
         Set(row, "PracticeUOM", Json.Get(row, "PracticeUOM")?.DeepClone() ?? Json.Get(settings, "WeightUOM")?.DeepClone() ?? Json.Get(settings, "WeightUOMID")?.DeepClone());
-        Set(row, "Temperature_UOM_ID", Json.Get(row, "Temperature_UOM_ID")?.DeepClone() ?? Json.Get(settings, "TemperatureUOMID")?.DeepClone());
-        var times = Records(store, AnestheticTimes).Where(t => Json.Same(Json.GetText(t, "ChartID"), id)).Select(t => (JsonNode)t.DeepClone());
-        return new JsonObject { ["AnestheticMonitoring"] = new JsonArray(row), ["AnaestheticChartTimeDetail"] = new JsonArray(times.ToArray()) };
+        // SaveAnestheticChartTimeDetails posts the chart's CRI drugs, temperature unit and rows (ChartTimeDetailsList): the last one holds.
+        var times = Records(store, AnestheticTimes).LastOrDefault(t => Json.Same(Json.GetText(t, "ChartID"), id)) ?? new JsonObject();
+        Set(row, "Temperature_UOM_ID", Json.Get(times, "TemperatureUOMID")?.DeepClone() ?? Json.Get(settings, "TemperatureUOMID")?.DeepClone());
+        Set(row, "CRI1", Json.GetText(ById(store, "Charts/AnestheticChart/drug", Json.GetText(times, "CRI1ID")) ?? new JsonObject(), "Name"));
+        Set(row, "CRI2", Json.GetText(ById(store, "Charts/AnestheticChart/drug", Json.GetText(times, "CRI2ID")) ?? new JsonObject(), "Name"));
+        var rows = (Json.Get(times, "ChartTimeDetailsList") as JsonArray)?.DeepClone() as JsonArray ?? new JsonArray();
+        return new JsonObject { ["AnestheticMonitoring"] = new JsonArray(row), ["AnaestheticChartTimeDetail"] = rows };
     }
 
     /// <summary>GenerateDentalChartReport (DentalChartReportProxy): a plain PDF of the chart's report data, kept for its chart.</summary>

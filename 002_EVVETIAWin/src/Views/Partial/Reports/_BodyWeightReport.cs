@@ -76,21 +76,31 @@ namespace EVVETIA.Win.Views.Partial.Reports
                 // Loads the single record for this ID; the table name must match the one set in
                 // MedicalRecordsReportData.
                 DataTable bodyweightrecordsheet = MedicalRecordsReportData(model.ID).Tables["Body_Weight_Record_Report"];
+                string FilePath = string.Empty;
                 // The logo path is read from application properties and from the currentUser
                 // snapshot; both must refer to the same setting for these checks to agree.
                 if ((System.Windows.Application.Current.Properties["UserSetting"] as UserSetting).PracticeLogoFilePath != null)
                 {
                     if (currentUser.PracticeLogoFilePath != null && File.Exists(Path.Combine(currentUser.BasePath, currentUser.PracticeLogoFilePath)))
                     {
-                        string FilePath = Path.Combine(currentUser.BasePath, (System.Windows.Application.Current.Properties["UserSetting"] as UserSetting).PracticeLogoFilePath);
+                        FilePath = Path.Combine(currentUser.BasePath, (System.Windows.Application.Current.Properties["UserSetting"] as UserSetting).PracticeLogoFilePath);
                     }
                     else
                     {
                         // When the stored path does not exist under BasePath, it falls back to
                         // BasePath\PracticeID\fileName, e.g. base\42\logo.png.
-                        string FilePath = Path.Combine(currentUser.BasePath, Convert.ToString(currentUser.CurrentUser.PracticeID), Path.GetFileName(currentUser.PracticeLogoFilePath));
+                        FilePath = Path.Combine(currentUser.BasePath, Convert.ToString(currentUser.CurrentUser.PracticeID), Path.GetFileName(currentUser.PracticeLogoFilePath));
                     }
                 }
+                foreach (DataRow row in bodyweightrecordsheet.Rows)
+                {
+                    row["LogoPath"] = FilePath;
+                }
+                reportViewer.LocalReport.ReportPath = Path.Combine(currentUser.BasePath, "System\\Reports\\BodyWeightReport.rdlc");
+                reportViewer.LocalReport.EnableExternalImages = true;
+                reportViewer.LocalReport.DataSources.Clear();
+                reportViewer.LocalReport.DataSources.Add(new Microsoft.Reporting.WinForms.ReportDataSource("Body_Weight_Record_Report", bodyweightrecordsheet));
+                reportViewer.RefreshReport();
             }
         }
 
