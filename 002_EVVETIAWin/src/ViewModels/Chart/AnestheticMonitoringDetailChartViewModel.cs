@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
+using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Chart;
 using EVVETIA.Objects.Proxies;
+using EVVETIA.Win.Classes;
 using EVVETIA.Win.Commands;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.Models.Chart;
@@ -220,6 +222,8 @@ namespace EVVETIA.Win.ViewModels.Chart
             // Saved: leaving the chart no longer asks about unsaved changes.
             RemoveProperty("IsSaveChanged5");
             SetProperty("IsSaveChanged5", false);
+            // The chart's PDF, with its monitoring times, is made and uploaded for its PDF button.
+            ExportChart.PdfExportAnestheticChart(ChartID, ActionType.Changed, true);
         }
 
         private static int ToInt(object value)

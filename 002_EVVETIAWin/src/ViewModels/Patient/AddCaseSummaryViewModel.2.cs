@@ -306,6 +306,8 @@ namespace EVVETIA.Win.ViewModels.Patient
                     switch (status)
                     {
                         case ResponseProxyStatus.UPDATE_SUCCESS:
+                            // The saved summary's PDF is made and uploaded for its PDF button.
+                            ExportChart.PdfMedicalRecordsReportbyAuditlog(SaveNotes.ID, SaveNotes.Title, NoteType.CaseSummary, ActionType.Changed);
                             break;
 
                         case ResponseProxyStatus.INSERT_SUCCESS:
@@ -325,6 +327,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                             {
                                 FillFileData(view, patientID);
                             }
+                            ExportChart.PdfMedicalRecordsReportbyAuditlog(patientID, SaveNotes.Title, NoteType.CaseSummary, ActionType.Added);
                             break;
 
                         // DELETE_SUCCESS and RESTORE_SUCCESS are not expected from a save, so they

@@ -297,6 +297,8 @@ namespace EVVETIA.Win.ViewModels.Patient
                             {
                                 FillFileData(associatesView, returnedId);
                             }
+                            // The saved summary's PDF is made and uploaded for its PDF button.
+                            ExportChart.PdfMedicalRecordsReportbyAuditlog(returnedId, animal.Title, NoteType.DischargeSummary, animal.ID == System.Guid.Empty ? ActionType.Added : ActionType.Changed);
                             break;
                         default:
                             break;
