@@ -2,7 +2,7 @@
 // report reads it, from the chart kept (as the chart's save posts it), its patient, client, vet and
 // practice, and the chart's findings: the dental and occlusal reports (DentalChartProxy,
 // OcclusalDentalChartProxy), bone and soft tissue (BoneSoftTissueChartProxy) and anaesthetic monitoring
-// (AnestheticMonitoringChartProxy). The audit log is read by patient, the annotated client education
+// (AnestheticMonitoringChartProxy). The audit log and its patient's details are read by patient, the annotated client education
 // report by its note. A chart's report PDF (made here for GenerateDentalChartReport, or uploaded by
 // the client's exports through UploadPatientReport) is kept by the record it is for, and
 // DownloadSignPdfReport sends the newest one zipped, as CommonResource.DownloadSignPdfReport reads it.
@@ -32,6 +32,10 @@ public sealed class ReportRoutes : IRouteSet
             .Where(a => Json.Same(Json.GetText(a, "PatientID"), request.Param("pPatientID", "patientId")))
             .OrderByDescending(a => Json.GetText(a, "CreatedDate"), StringComparer.Ordinal)
             .Select(a => (JsonNode)Joined(s, a)).ToArray()), changes: false);
+        routes["Patient/Patient/GetPatientDetails"] = (request, store, files) => store.Use(s => new JsonArray(Records(s, "Patient/Patient/patient")
+            .Where(p => Json.Same(Json.GetText(p, "ID"), request.Param("patientId", "id")))
+            .Select(p => Joined(s, p))
+            .Select(p => { Set(p, "ClientSurName", Json.GetText(p, "ClientLastName")); return (JsonNode)p; }).ToArray()), changes: false);
         routes["Notes/Notes/GetAnnotatedClientEducationChartById"] = (request, store, files) => store.Use(s => new JsonArray(Records(s, Notes)
             .Where(n => Json.Same(Json.GetText(n, "ID"), request.Param("noteId", "id")))
             .Select(n => (JsonNode)Joined(s, n)).ToArray()), changes: false);

@@ -83,9 +83,9 @@ namespace EVVETIA.Tests.Win
         }
 
         [Fact]
-        public void AuditLogOfAPatientHoldsOnlyItsEntries()
+        public void AuditLogOfAPatientHoldsOnlyItsEntriesAndDetails()
         {
-            Guid patientId = Guid.NewGuid();
+            Guid patientId = SavedChart("Luna").PatientID;
             Saved(ServiceRouteData.App.AuditLog.SAVE_AUDIT_LOG, new AuditlogModel { PatientID = patientId, RecordID = Guid.NewGuid() });
             Saved(ServiceRouteData.App.AuditLog.SAVE_AUDIT_LOG, new AuditlogModel { PatientID = Guid.NewGuid(), RecordID = Guid.NewGuid() });
 
@@ -94,6 +94,10 @@ namespace EVVETIA.Tests.Win
             List<AuditlogModel> log = APIHelper<List<AuditlogModel>>.GetJsonAsync(ServiceRouteData.App.AuditLog.GET_AUDIT_LOG_BY_PATIENTID, SourceIdenfifier.EVVETIA, query);
 
             Assert.Equal(patientId, Assert.Single(log).PatientID);
+            dynamic details = new ExpandoObject();
+            details.patientId = patientId;
+            List<PatientModel> patient = APIHelper<List<PatientModel>>.GetJsonAsync(ServiceRouteData.App.Patient.GET_AUDIT_LOG_PATIENT_DETAILS, SourceIdenfifier.EVVETIA, details);
+            Assert.Equal("Owner", Assert.Single(patient).ClientSurName);
         }
 
         [Fact]

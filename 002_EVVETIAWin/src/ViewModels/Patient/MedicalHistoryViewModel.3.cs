@@ -38,6 +38,9 @@ namespace EVVETIA.Win.ViewModels.Patient
             MedicalHistoryClient objMH = Application.Current.Properties["searchdetail"] == null ? null : Application.Current.Properties["searchdetail"] as MedicalHistoryClient;
             Guid patientId = objMH == null ? new Guid() : new Guid(objMH.PatientId);
             Guid ClientId = objMH == null ? new Guid() : new Guid(objMH.ClientId);
+            // The Audit Log button reports on the patient whose history is shown.
+            Application.Current.Properties.Remove("AuditlogPatientID");
+            Application.Current.Properties.Add("AuditlogPatientID", patientId);
 
             if (patientId != Guid.Empty && patientId != Guid.Empty)
             {
