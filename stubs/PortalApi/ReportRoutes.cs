@@ -17,7 +17,7 @@ public sealed class ReportRoutes : IRouteSet
     private const string DentalCharts = "Charts/DentalChart/dentalchart";
     private const string BoneSoftTissueCharts = "Charts/BoneSoftTissueChart/bonesofttissuechart";
     private const string AnestheticCharts = "Charts/AnestheticChart/anestheticchart";
-    private const string AnestheticTimes = "Charts/AnestheticChart/anestheticcharttimedetail";
+    private const string AnestheticTimes = "Charts/AnestheticChart/anestheticcharttime";
     private const string AuditLogs = "AuditLog/Auditlog/auditlog";
     private const string Notes = "Notes/Notes/note";
     private const string Reports = "Common/ContentDownload/signpdfreport";
@@ -180,8 +180,9 @@ public sealed class ReportRoutes : IRouteSet
         var row = Joined(store, chart);
         var settings = store.Collection("Common/Settings/practicesetting", false)?.FirstOrDefault() ?? new JsonObject();
         Set(row, "PracticeUOM", Json.Get(row, "PracticeUOM")?.DeepClone() ?? Json.Get(settings, "WeightUOM")?.DeepClone() ?? Json.Get(settings, "WeightUOMID")?.DeepClone());
-        // SaveAnestheticChartTimeDetails posts the chart's CRI drugs, temperature unit and rows (ChartTimeDetailsList): the last one holds.
-        var times = Records(store, AnestheticTimes).LastOrDefault(t => Json.Same(Json.GetText(t, "ChartID"), id)) ?? new JsonObject();
+        // SaveAnestheticChartTimeDetails posts the chart's CRI drugs, temperature unit and rows (ChartTimeDetailsList) with
+        // its ChartID: the generic save merges them into the chart that ID names; a time-details record of its own is read first.
+        var times = Records(store, AnestheticTimes).LastOrDefault(t => Json.Same(Json.GetText(t, "ChartID"), id)) ?? chart;
         Set(row, "Temperature_UOM_ID", Json.Get(times, "TemperatureUOMID")?.DeepClone() ?? Json.Get(settings, "TemperatureUOMID")?.DeepClone());
         Set(row, "CRI1", Json.GetText(ById(store, "Charts/AnestheticChart/drug", Json.GetText(times, "CRI1ID")) ?? new JsonObject(), "Name"));
         Set(row, "CRI2", Json.GetText(ById(store, "Charts/AnestheticChart/drug", Json.GetText(times, "CRI2ID")) ?? new JsonObject(), "Name"));

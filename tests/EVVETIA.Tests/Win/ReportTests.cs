@@ -8,12 +8,15 @@ using EVVETIA.Objects.Models.AuditLog;
 using EVVETIA.Objects.Models.Chart;
 using EVVETIA.Objects.Models.Client;
 using EVVETIA.Objects.Models.Patient;
+using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.Charts;
 using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Tests.Api;
 using Ionic.Zip;
 using Xunit;
+using AnaestheticAdd = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.Add;
+using AnaestheticChartDetail = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.ChartDetail;
 
 namespace EVVETIA.Tests.Win
 {
@@ -80,6 +83,23 @@ namespace EVVETIA.Tests.Win
             Assert.Equal("Milo", Assert.Single(report.BoneSoftTissue).PatientName);
             Assert.Equal(1, report.BoneSoftTissue[0].SpeciesID);
             Assert.Equal("OM", Assert.Single(report.Diagnosis).Code);
+        }
+
+        [Fact]
+        public void AnaestheticReportHoldsTheChartAndItsSavedTimes()
+        {
+            PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), RoleBitValue = 4 });
+            DentalChart dental = SavedChart("Coco");
+            var chart = new AnestheticMonitoringChart { PatientID = dental.PatientID, Date = DateTime.Today };
+            Guid id = new AnaestheticAdd("_AnestheticMonitoringChart").Save(chart).ID;
+            var times = new List<AnestheticChartTimeDetail> { new AnestheticChartTimeDetail { ChartID = id, Time = DateTime.Today.AddHours(9) } };
+            new AnaestheticChartDetail().SaveChartTimeDetails(id, 0, 0, 423, times);
+
+            var report = Report<AnestheticMonitoringChartProxy>(ServiceRouteData.App.Chart.GET_APP_ANESTHETIC_MONITORING_CHART, id);
+
+            Assert.Equal("Coco", Assert.Single(report.AnestheticMonitoring).PatientName);
+            Assert.Equal(423, report.AnestheticMonitoring[0].Temperature_UOM_ID);
+            Assert.Single(report.AnaestheticChartTimeDetail);
         }
 
         [Fact]
