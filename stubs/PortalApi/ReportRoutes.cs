@@ -2,7 +2,7 @@
 // report reads it, from the chart kept (as the chart's save posts it), its patient, client, vet and
 // practice, and the chart's findings: the dental and occlusal reports (DentalChartProxy,
 // OcclusalDentalChartProxy), bone and soft tissue (BoneSoftTissueChartProxy) and anaesthetic monitoring
-// (AnestheticMonitoringChartProxy). The audit log is read by patient, the annotated client education
+// (AnestheticMonitoringChartProxy). The audit log and its patient's details are read by patient, the annotated client education
 // report by its note. A chart's report PDF (made here for GenerateDentalChartReport, or uploaded by
 // the client's exports through UploadPatientReport) is kept by the record it is for, and
 // DownloadSignPdfReport sends the newest one zipped, as CommonResource.DownloadSignPdfReport reads it.
@@ -17,7 +17,7 @@ public sealed class ReportRoutes : IRouteSet
     private const string DentalCharts = "Charts/DentalChart/dentalchart";
     private const string BoneSoftTissueCharts = "Charts/BoneSoftTissueChart/bonesofttissuechart";
     private const string AnestheticCharts = "Charts/AnestheticChart/anestheticchart";
-    private const string AnestheticTimes = "Charts/AnestheticChart/anestheticcharttimedetail";
+    private const string AnestheticTimes = "Charts/AnestheticChart/anestheticcharttime";
     private const string AuditLogs = "AuditLog/Auditlog/auditlog";
     private const string Notes = "Notes/Notes/note";
     private const string Reports = "Common/ContentDownload/signpdfreport";
@@ -32,6 +32,10 @@ public sealed class ReportRoutes : IRouteSet
             .Where(a => Json.Same(Json.GetText(a, "PatientID"), request.Param("pPatientID", "patientId")))
             .OrderByDescending(a => Json.GetText(a, "CreatedDate"), StringComparer.Ordinal)
             .Select(a => (JsonNode)Joined(s, a)).ToArray()), changes: false);
+        routes["Patient/Patient/GetPatientDetails"] = (request, store, files) => store.Use(s => new JsonArray(Records(s, "Patient/Patient/patient")
+            .Where(p => Json.Same(Json.GetText(p, "ID"), request.Param("patientId", "id")))
+            .Select(p => Joined(s, p))
+            .Select(p => { Set(p, "ClientSurName", Json.GetText(p, "ClientLastName")); return (JsonNode)p; }).ToArray()), changes: false);
         routes["Notes/Notes/GetAnnotatedClientEducationChartById"] = (request, store, files) => store.Use(s => new JsonArray(Records(s, Notes)
             .Where(n => Json.Same(Json.GetText(n, "ID"), request.Param("noteId", "id")))
             .Select(n => (JsonNode)Joined(s, n)).ToArray()), changes: false);
@@ -176,9 +180,14 @@ public sealed class ReportRoutes : IRouteSet
         var row = Joined(store, chart);
         var settings = store.Collection("Common/Settings/practicesetting", false)?.FirstOrDefault() ?? new JsonObject();
         Set(row, "PracticeUOM", Json.Get(row, "PracticeUOM")?.DeepClone() ?? Json.Get(settings, "WeightUOM")?.DeepClone() ?? Json.Get(settings, "WeightUOMID")?.DeepClone());
-        Set(row, "Temperature_UOM_ID", Json.Get(row, "Temperature_UOM_ID")?.DeepClone() ?? Json.Get(settings, "TemperatureUOMID")?.DeepClone());
-        var times = Records(store, AnestheticTimes).Where(t => Json.Same(Json.GetText(t, "ChartID"), id)).Select(t => (JsonNode)t.DeepClone());
-        return new JsonObject { ["AnestheticMonitoring"] = new JsonArray(row), ["AnaestheticChartTimeDetail"] = new JsonArray(times.ToArray()) };
+        // SaveAnestheticChartTimeDetails posts the chart's CRI drugs, temperature unit and rows (ChartTimeDetailsList) with
+        // its ChartID: the generic save merges them into the chart that ID names; a time-details record of its own is read first.
+        var times = Records(store, AnestheticTimes).LastOrDefault(t => Json.Same(Json.GetText(t, "ChartID"), id)) ?? chart;
+        Set(row, "Temperature_UOM_ID", Json.Get(times, "TemperatureUOMID")?.DeepClone() ?? Json.Get(settings, "TemperatureUOMID")?.DeepClone());
+        Set(row, "CRI1", Json.GetText(ById(store, "Charts/AnestheticChart/drug", Json.GetText(times, "CRI1ID")) ?? new JsonObject(), "Name"));
+        Set(row, "CRI2", Json.GetText(ById(store, "Charts/AnestheticChart/drug", Json.GetText(times, "CRI2ID")) ?? new JsonObject(), "Name"));
+        var rows = (Json.Get(times, "ChartTimeDetailsList") as JsonArray)?.DeepClone() as JsonArray ?? new JsonArray();
+        return new JsonObject { ["AnestheticMonitoring"] = new JsonArray(row), ["AnaestheticChartTimeDetail"] = rows };
     }
 
     /// <summary>GenerateDentalChartReport (DentalChartReportProxy): a plain PDF of the chart's report data, kept for its chart.</summary>

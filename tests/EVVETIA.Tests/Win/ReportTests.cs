@@ -8,12 +8,15 @@ using EVVETIA.Objects.Models.AuditLog;
 using EVVETIA.Objects.Models.Chart;
 using EVVETIA.Objects.Models.Client;
 using EVVETIA.Objects.Models.Patient;
+using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.Charts;
 using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Tests.Api;
 using Ionic.Zip;
 using Xunit;
+using AnaestheticAdd = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.Add;
+using AnaestheticChartDetail = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.ChartDetail;
 
 namespace EVVETIA.Tests.Win
 {
@@ -83,9 +86,26 @@ namespace EVVETIA.Tests.Win
         }
 
         [Fact]
-        public void AuditLogOfAPatientHoldsOnlyItsEntries()
+        public void AnaestheticReportHoldsTheChartAndItsSavedTimes()
         {
-            Guid patientId = Guid.NewGuid();
+            PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), RoleBitValue = 4 });
+            DentalChart dental = SavedChart("Coco");
+            var chart = new AnestheticMonitoringChart { PatientID = dental.PatientID, Date = DateTime.Today };
+            Guid id = new AnaestheticAdd("_AnestheticMonitoringChart").Save(chart).ID;
+            var times = new List<AnestheticChartTimeDetail> { new AnestheticChartTimeDetail { ChartID = id, Time = DateTime.Today.AddHours(9) } };
+            new AnaestheticChartDetail().SaveChartTimeDetails(id, 0, 0, 423, times);
+
+            var report = Report<AnestheticMonitoringChartProxy>(ServiceRouteData.App.Chart.GET_APP_ANESTHETIC_MONITORING_CHART, id);
+
+            Assert.Equal("Coco", Assert.Single(report.AnestheticMonitoring).PatientName);
+            Assert.Equal(423, report.AnestheticMonitoring[0].Temperature_UOM_ID);
+            Assert.Single(report.AnaestheticChartTimeDetail);
+        }
+
+        [Fact]
+        public void AuditLogOfAPatientHoldsOnlyItsEntriesAndDetails()
+        {
+            Guid patientId = SavedChart("Luna").PatientID;
             Saved(ServiceRouteData.App.AuditLog.SAVE_AUDIT_LOG, new AuditlogModel { PatientID = patientId, RecordID = Guid.NewGuid() });
             Saved(ServiceRouteData.App.AuditLog.SAVE_AUDIT_LOG, new AuditlogModel { PatientID = Guid.NewGuid(), RecordID = Guid.NewGuid() });
 
@@ -94,6 +114,10 @@ namespace EVVETIA.Tests.Win
             List<AuditlogModel> log = APIHelper<List<AuditlogModel>>.GetJsonAsync(ServiceRouteData.App.AuditLog.GET_AUDIT_LOG_BY_PATIENTID, SourceIdenfifier.EVVETIA, query);
 
             Assert.Equal(patientId, Assert.Single(log).PatientID);
+            dynamic details = new ExpandoObject();
+            details.patientId = patientId;
+            List<PatientModel> patient = APIHelper<List<PatientModel>>.GetJsonAsync(ServiceRouteData.App.Patient.GET_AUDIT_LOG_PATIENT_DETAILS, SourceIdenfifier.EVVETIA, details);
+            Assert.Equal("Owner", Assert.Single(patient).ClientSurName);
         }
 
         [Fact]
