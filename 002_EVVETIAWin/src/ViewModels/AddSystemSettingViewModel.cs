@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Win.Commands;
@@ -7,12 +9,14 @@ using EVVETIA.Win.Helpers;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
+using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.Views;
 using EVVETIA.Win.Views.Partial;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.ComponentModel;
+using ResponseProxy = EVVETIA.Objects.Proxies.ResponseProxy;
 
 namespace EVVETIA.Win.ViewModels
 {
@@ -41,7 +45,7 @@ namespace EVVETIA.Win.ViewModels
             _validProperties.Add("AnnualSubscriptionPrice", false);
             _validProperties.Add("TrialDuration", false);
             _validProperties.Add("SMTPPort", false);
-            // CurrencyList starts as a new, empty list.
+            // CurrencyList holds the currencies the server lists (master type Currency).
             CurrencyList = BindCurrency();
         }
 
@@ -185,7 +189,11 @@ namespace EVVETIA.Win.ViewModels
         private void ViewLoaded()
         {
             if (View != null)
+            {
+                // The form shows the system settings the server keeps.
+                AppHelper.SetFormData(APIHelper<SystemSettings>.GetJsonAsync(ServiceRouteData.App.Common.Settings.GET_SYSTEM_SETTINGS, SourceIdenfifier.WINFORM) ?? new SystemSettings());
                 View.Display(AppHelper.GetFormData());
+            }
         }
         #endregion
 
@@ -200,7 +208,7 @@ namespace EVVETIA.Win.ViewModels
         {
             ListCommonIdModel _Currency;
             _Currency = new ListCommonIdModel();
-            return _Currency;
+            return CommonResource.BindDropdown(MasterType.Currency, ref _Currency);
         }
 
         private ListCommonIdModel BindCountry()
@@ -304,6 +312,7 @@ namespace EVVETIA.Win.ViewModels
                                   {
                                       _SystemSettings.IsSMTPSSL = false;
                                   }
+                                  APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.Common.Settings.SAVE_SYSTEM_SETTINGS, _SystemSettings, SourceIdenfifier.WINFORM);
                                   // Update the Cache for current user
                                   UserSetting(currentUser);
 

@@ -11,6 +11,7 @@ using EVVETIA.Objects.Proxies.User;
 using EVVETIA.Tests.Api;
 using EVVETIA.Win.BusinessLogic.Controller;
 using EVVETIA.Win.Helpers;
+using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels;
 using EVVETIA.Win.ViewModels.Common;
 using Xunit;
@@ -115,6 +116,22 @@ namespace EVVETIA.Tests.Win
 
             CommonResource.SaveRecordModifiedUserDetails(record, 1, new Guid(opened.Data.ToString()), "ViewUnLoaded");
             Assert.Empty(CommonResource.GetUserDetailByUserIDandRecordID(record, admin.ID));
+        }
+
+        [Fact]
+        public void SystemSettingsSavedAreReadBackAndCurrenciesListed()
+        {
+            SignIn("admin@practice.example", "admin-pass");
+            var form = new AddSystemSettingViewModel(new SystemSettings());
+            Assert.Contains(form.CurrencyList, c => c.Name == "USD");
+
+            var settings = new SystemSettingModel { ID = APIHelper<SystemSettings>.GetJsonAsync(ServiceRouteData.App.Common.Settings.GET_SYSTEM_SETTINGS, SourceIdenfifier.WINFORM).ID, DefaultDateFormat = "MM/dd/yyyy", TrialDuration = 30, SMTPHostName = "smtp.practice.example", SMTPPort = 587, AnnualSubscriptionCurrencyID = form.CurrencyList[0].ID };
+            Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.Common.Settings.SAVE_SYSTEM_SETTINGS, settings, SourceIdenfifier.WINFORM).Status);
+
+            SystemSettings read = APIHelper<SystemSettings>.GetJsonAsync(ServiceRouteData.App.Common.Settings.GET_SYSTEM_SETTINGS, SourceIdenfifier.WINFORM);
+            Assert.Equal("smtp.practice.example", read.SMTPHostName);
+            Assert.Equal("587", read.SMTPPort);
+            Assert.Equal(settings.ID, read.ID);
         }
     }
 }

@@ -31,6 +31,7 @@ namespace EVVETIA.Win.Views.Partial
             SystemSettings _systemSettings = new SystemSettings();
             DataContext = new AddSystemSettingViewModel(_systemSettings);
             (DataContext as AddSystemSettingViewModel).View = this;
+            Loaded += (s, e) => (DataContext as AddSystemSettingViewModel).LoadedCommand.Execute(null);
             // Save is shown if the user may either add or edit records on this screen; EditRecord
             // is consulted only when AddRecord hides it. Find returns null when no permission
             // entry is named "AddSystemSettings", which throws here.
