@@ -1,7 +1,7 @@
 // Stand-in for the practice's web API: the administration screens' routes whose answers the
 // generic rules can't give: My Account's name save, the practice users (roles with their bit,
-// a unique e-mail, active/inactive lists), the role permission rows and the users holding a
-// record's lock.
+// a unique e-mail, active/inactive lists), the role permission rows, the practice list and the
+// users holding a record's lock.
 using System.Text.Json.Nodes;
 
 namespace PortalApi;
@@ -22,6 +22,7 @@ public sealed class AdminRoutes : IRouteSet
         routes["ScreenRolePermission/ScreenRolePermission/GetRoleScreenPermissionByRoleId"] = (request, store, files) => store.Use(s => Permissions(s, request), changes: true);
         routes["ScreenRolePermission/ScreenRolePermission/SaveScreenRolePermissionList"] = (request, store, files) => store.Use(s => SavePermissions(s, request), changes: true);
         routes["ScreenRolePermission/ScreenRolePermission/DeleteRolePermission"] = (request, store, files) => store.Use(s => DeletePermission(s, request), changes: true);
+        routes["Admin/Practice/GetPracticeList"] = (request, store, files) => store.Use(s => Practices(s, request.Param("searchText")), changes: false);
         routes["Common/RecordModified_UserDetail/GetUserDetailByUserIDandRecordID"] = (request, store, files) => store.Use(s => LockHolders(s, request), changes: false);
     }
 
@@ -181,6 +182,20 @@ public sealed class AdminRoutes : IRouteSet
         var id = request.Param("RolePermissionId");
         var removed = store.Collection(SignIn.Permissions, true).RemoveAll(r => Json.Same(Json.GetText(r, "PermissionID"), id));
         return removed > 0 ? Answers.Ok(recordData: removed) : Answers.Failed(404, "NO_RECORD");
+    }
+
+    /// <summary>Manage Practices: the practices (PracticeModel, with their ContactDetails) whose name holds the search text.</summary>
+    private static JsonArray Practices(DataStore store, string searchText)
+    {
+        var practices = store.Collection(SignIn.Practices, true)
+            .Where(p => string.IsNullOrWhiteSpace(searchText) || Json.GetText(p, "Name")?.Contains(searchText.Trim(), StringComparison.OrdinalIgnoreCase) == true)
+            .Select(p =>
+            {
+                var copy = (JsonObject)p.DeepClone();
+                Json.Set(copy, "ContactDetails", Json.Get(p, "ContactDetails")?.DeepClone() ?? new JsonObject());
+                return (JsonNode)copy;
+            });
+        return new JsonArray(practices.ToArray());
     }
 
     /// <summary>The locks other users hold on the record (opened and not yet left), with their names.</summary>

@@ -1,13 +1,17 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Win.Commands;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base;
+using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.Views.Partial;
+using ResponseProxy = EVVETIA.Objects.Proxies.ResponseProxy;
 
 namespace EVVETIA.Win.ViewModels
 {
@@ -31,7 +35,7 @@ namespace EVVETIA.Win.ViewModels
 
         public AddManagePracticeViewModel()
         {
-            // Both lists start as new, empty collections.
+            // The countries come from the server; the hospital list starts as a new, empty collection.
             Countrylist = BindCountry();
             Hospitallist = BindHospital();
         }
@@ -49,7 +53,7 @@ namespace EVVETIA.Win.ViewModels
         private ListCommonIdModel BindCountry()
         {
             ListCommonIdModel _Countrylist;
-            _Countrylist = new ListCommonIdModel();
+            _Countrylist = CommonResource.BindAllCountry() ?? new ListCommonIdModel();
             return _Countrylist;
         }
         private ListCommonModel BindHospital()
@@ -116,6 +120,8 @@ namespace EVVETIA.Win.ViewModels
                               practiceModel.ContactDetails.PrimaryPhone = ((_ManagePractice)view).txtPhone.Text;
                               practiceModel.ContactDetails.AlternatePhone = string.Empty;
                               practiceModel.ContactDetails.Email = ((_ManagePractice)view).txtEmail.Text;
+                              APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.Portal.Admin.Practice.SAVE_PRACTICE, practiceModel, SourceIdenfifier.WINFORM);
+                              AppHelper.LoadView(new ManagePracticeViewModel());
                               HideChildFormLoader();
                           }, OnError);
 

@@ -1,4 +1,7 @@
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Admin;
+using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Win.Commands;
 using EVVETIA.Win.Helpers;
@@ -45,6 +48,7 @@ namespace EVVETIA.Win.ViewModels
         {
 
             List<Objects.Models.Admin.PracticeModel> finalList = new List<Objects.Models.Admin.PracticeModel>();
+            finalList = APIHelper<List<PracticeModel>>.GetJsonAsync(ServiceRouteData.Portal.Admin.Practice.GET_PRACTICE_LIST, SourceIdenfifier.WINFORM);
 
             List<ManagePractice> referalList = new List<ManagePractice>();
             if (finalList.Count > 0)
@@ -161,7 +165,7 @@ namespace EVVETIA.Win.ViewModels
             }
         }
         /// <summary>
-        /// To reload the records after a delete request
+        /// Deletes the practice, then reloads the records
         /// </summary>
         /// <param name="context"></param>
         private void DeleteManagePractice(ManagePractice context)
@@ -175,6 +179,9 @@ namespace EVVETIA.Win.ViewModels
                 // A null context skips the reload, but the loader is still hidden below.
                 if (context != null)
                 {
+                    dynamic practice = new System.Dynamic.ExpandoObject();
+                    practice.id = context.ID;
+                    APIHelper<ResponseProxy>.GetJsonAsync(ServiceRouteData.Portal.Admin.Practice.DELETE_UNAPPROVED_PRACTICE, SourceIdenfifier.WINFORM, practice);
                     ManagePractices = listManagePractice();
                     // A plain List raises no change events of its own, so the grid only rebinds
                     // because of this notification after the property is replaced.
@@ -211,6 +218,9 @@ namespace EVVETIA.Win.ViewModels
         public List<ManagePractice> SearchReferralVat(string searchText)
         {
             List<PracticeModel> finalList = new List<PracticeModel>();
+            dynamic search = new System.Dynamic.ExpandoObject();
+            search.searchText = searchText;
+            finalList = APIHelper<List<PracticeModel>>.GetJsonAsync(ServiceRouteData.Portal.Admin.Practice.GET_PRACTICE_LIST, SourceIdenfifier.WINFORM, search);
 
             List<ManagePractice> resultList = new List<ManagePractice>();
             if (finalList.Count > 0)

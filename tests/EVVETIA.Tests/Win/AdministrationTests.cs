@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
@@ -132,6 +133,29 @@ namespace EVVETIA.Tests.Win
             Assert.Equal("smtp.practice.example", read.SMTPHostName);
             Assert.Equal("587", read.SMTPPort);
             Assert.Equal(settings.ID, read.ID);
+        }
+
+        [Fact]
+        public void ManagedPracticeSavedIsListedFoundAndDeleted()
+        {
+            SignIn("admin@practice.example", "admin-pass");
+            Assert.Contains(new AddManagePracticeViewModel().Countrylist, c => c.Name == "United States");
+            string name = "Hillside " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            var practice = new PracticeModel { Name = name, Type = "Clinic", ContactDetails = new ContactModel { Address1 = "1 Hill Rd", Address2 = string.Empty, Email = "hill@practice.example", CountryID = 1 } };
+            Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.Portal.Admin.Practice.SAVE_PRACTICE, practice, SourceIdenfifier.WINFORM).Status);
+
+            // ManagePracticeViewModel is internal to the program.
+            Type list = typeof(AddManagePracticeViewModel).Assembly.GetType("EVVETIA.Win.ViewModels.ManagePracticeViewModel");
+            Func<List<ManagePractice>> listed = () => (List<ManagePractice>)list.GetProperty("ManagePractices").GetValue(Activator.CreateInstance(list, true));
+            ManagePractice tile = listed().Single(p => p.Name == name);
+            Assert.Equal("1 Hill Rd ", tile.Address);
+            var found = (List<ManagePractice>)list.GetMethod("SearchReferralVat").Invoke(Activator.CreateInstance(list, true), new object[] { name.Substring(0, 12) });
+            Assert.Equal(tile.ID, found.Single().ID);
+
+            dynamic id = new System.Dynamic.ExpandoObject();
+            id.id = tile.ID;
+            APIHelper<ResponseProxy>.GetJsonAsync(ServiceRouteData.Portal.Admin.Practice.DELETE_UNAPPROVED_PRACTICE, SourceIdenfifier.WINFORM, id);
+            Assert.DoesNotContain(listed(), p => p.Name == name);
         }
     }
 }

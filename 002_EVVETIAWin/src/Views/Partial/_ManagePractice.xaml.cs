@@ -19,6 +19,7 @@ namespace EVVETIA.Win.Views.Partial
             InitializeComponent();
             this.DataContext = new AddManagePracticeViewModel();
             (this.DataContext as AddManagePracticeViewModel).View = this;
+            Loaded += (s, e) => (DataContext as AddManagePracticeViewModel).LoadedCommand.Execute(null);
         }
 
         private void rcCountry_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
