@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
@@ -8,6 +10,9 @@ using EVVETIA.Win.Helpers;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
+using EVVETIA.Win.ViewModels.Common;
+using EVVETIA.Objects.Proxies.Common;
+using ResponseProxy = EVVETIA.Objects.Proxies.ResponseProxy;
 using System.Windows;
 using System.ComponentModel;
 using System.Windows.Controls;
@@ -169,7 +174,7 @@ namespace EVVETIA.Win.ViewModels
         {
             ListCommonIdModel _Enquiry;
             _Enquiry = new ListCommonIdModel();
-            return _Enquiry;
+            return CommonResource.BindDropdown(MasterType.ContactUs, ref _Enquiry);
         }
         /// <summary>
         /// Cancel only resets the return buttons and redisplays the form data. Unlike the settings
@@ -257,6 +262,9 @@ namespace EVVETIA.Win.ViewModels
                                           {
                                               if (_contact.NoteDetail.Title != "" && _contact.NoteDetail.Notes != "\r\n")
                                               {
+                                                  APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Common.SEND_EMAILER,
+                                                      new EmailerProxy((int)Emailers.None, _contact) { PracticeID = _contact.PracticeID, Subject = _contact.NoteDetail.Title, PlaceholderTemplateData = new List<object> { _contact } },
+                                                      SourceIdenfifier.Native);
 
                                               }
                                           }

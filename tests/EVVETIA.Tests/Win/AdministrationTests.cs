@@ -6,8 +6,10 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
+using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
+using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Objects.Proxies.User;
 using EVVETIA.Tests.Api;
 using EVVETIA.Win.BusinessLogic.Controller;
@@ -156,6 +158,19 @@ namespace EVVETIA.Tests.Win
             id.id = tile.ID;
             APIHelper<ResponseProxy>.GetJsonAsync(ServiceRouteData.Portal.Admin.Practice.DELETE_UNAPPROVED_PRACTICE, SourceIdenfifier.WINFORM, id);
             Assert.DoesNotContain(listed(), p => p.Name == name);
+        }
+
+        [Fact]
+        public void ContactUsOffersTheEnquiryTypesAndSendsTheMessage()
+        {
+            LogonModel admin = SignIn("admin@practice.example", "admin-pass");
+            var form = new ContactUsViewModel(new ContactUs());
+            CommonIdModel support = form.Enquiry.Single(e => e.Name == "Technical Support");
+
+            // As SaveContact's worker sends it.
+            var contact = new ContactUsModel { TypeID = support.ID, UserID = admin.ID, PracticeID = admin.PracticeID, NoteDetail = new NotesModel { Title = "Printing", Notes = "The chart does not print.", NoteType = 1 } };
+            var mail = new EmailerProxy((int)Emailers.None, contact) { PracticeID = contact.PracticeID, Subject = contact.NoteDetail.Title, PlaceholderTemplateData = new List<object> { contact } };
+            Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Common.SEND_EMAILER, mail, SourceIdenfifier.Native).Status);
         }
     }
 }
