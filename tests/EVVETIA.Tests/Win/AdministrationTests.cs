@@ -4,13 +4,17 @@ using System.Linq;
 using System.Reflection;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
+using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
+using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Objects.Proxies.User;
 using EVVETIA.Tests.Api;
 using EVVETIA.Win.BusinessLogic.Controller;
 using EVVETIA.Win.Helpers;
+using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels;
 using EVVETIA.Win.ViewModels.Common;
 using Xunit;
@@ -115,6 +119,58 @@ namespace EVVETIA.Tests.Win
 
             CommonResource.SaveRecordModifiedUserDetails(record, 1, new Guid(opened.Data.ToString()), "ViewUnLoaded");
             Assert.Empty(CommonResource.GetUserDetailByUserIDandRecordID(record, admin.ID));
+        }
+
+        [Fact]
+        public void SystemSettingsSavedAreReadBackAndCurrenciesListed()
+        {
+            SignIn("admin@practice.example", "admin-pass");
+            var form = new AddSystemSettingViewModel(new SystemSettings());
+            Assert.Contains(form.CurrencyList, c => c.Name == "USD");
+
+            var settings = new SystemSettingModel { ID = APIHelper<SystemSettings>.GetJsonAsync(ServiceRouteData.App.Common.Settings.GET_SYSTEM_SETTINGS, SourceIdenfifier.WINFORM).ID, DefaultDateFormat = "MM/dd/yyyy", TrialDuration = 30, SMTPHostName = "smtp.practice.example", SMTPPort = 587, AnnualSubscriptionCurrencyID = form.CurrencyList[0].ID };
+            Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.Common.Settings.SAVE_SYSTEM_SETTINGS, settings, SourceIdenfifier.WINFORM).Status);
+
+            SystemSettings read = APIHelper<SystemSettings>.GetJsonAsync(ServiceRouteData.App.Common.Settings.GET_SYSTEM_SETTINGS, SourceIdenfifier.WINFORM);
+            Assert.Equal("smtp.practice.example", read.SMTPHostName);
+            Assert.Equal("587", read.SMTPPort);
+            Assert.Equal(settings.ID, read.ID);
+        }
+
+        [Fact]
+        public void ManagedPracticeSavedIsListedFoundAndDeleted()
+        {
+            SignIn("admin@practice.example", "admin-pass");
+            Assert.Contains(new AddManagePracticeViewModel().Countrylist, c => c.Name == "United States");
+            string name = "Hillside " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            var practice = new PracticeModel { Name = name, Type = "Clinic", ContactDetails = new ContactModel { Address1 = "1 Hill Rd", Address2 = string.Empty, Email = "hill@practice.example", CountryID = 1 } };
+            Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.Portal.Admin.Practice.SAVE_PRACTICE, practice, SourceIdenfifier.WINFORM).Status);
+
+            // ManagePracticeViewModel is internal to the program.
+            Type list = typeof(AddManagePracticeViewModel).Assembly.GetType("EVVETIA.Win.ViewModels.ManagePracticeViewModel");
+            Func<List<ManagePractice>> listed = () => (List<ManagePractice>)list.GetProperty("ManagePractices").GetValue(Activator.CreateInstance(list, true));
+            ManagePractice tile = listed().Single(p => p.Name == name);
+            Assert.Equal("1 Hill Rd ", tile.Address);
+            var found = (List<ManagePractice>)list.GetMethod("SearchReferralVat").Invoke(Activator.CreateInstance(list, true), new object[] { name.Substring(0, 12) });
+            Assert.Equal(tile.ID, found.Single().ID);
+
+            dynamic id = new System.Dynamic.ExpandoObject();
+            id.id = tile.ID;
+            APIHelper<ResponseProxy>.GetJsonAsync(ServiceRouteData.Portal.Admin.Practice.DELETE_UNAPPROVED_PRACTICE, SourceIdenfifier.WINFORM, id);
+            Assert.DoesNotContain(listed(), p => p.Name == name);
+        }
+
+        [Fact]
+        public void ContactUsOffersTheEnquiryTypesAndSendsTheMessage()
+        {
+            LogonModel admin = SignIn("admin@practice.example", "admin-pass");
+            var form = new ContactUsViewModel(new ContactUs());
+            CommonIdModel support = form.Enquiry.Single(e => e.Name == "Technical Support");
+
+            // As SaveContact's worker sends it.
+            var contact = new ContactUsModel { TypeID = support.ID, UserID = admin.ID, PracticeID = admin.PracticeID, NoteDetail = new NotesModel { Title = "Printing", Notes = "The chart does not print.", NoteType = 1 } };
+            var mail = new EmailerProxy((int)Emailers.None, contact) { PracticeID = contact.PracticeID, Subject = contact.NoteDetail.Title, PlaceholderTemplateData = new List<object> { contact } };
+            Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Common.SEND_EMAILER, mail, SourceIdenfifier.Native).Status);
         }
     }
 }
