@@ -347,7 +347,7 @@ namespace EVVETIA.Win.ViewModels
 
         private DelegateCommand _patientCalendarCommand;
         /// <summary>
-        /// Opens the calendar's appointments (_AddAppointment, the screen of the "_Calendar" permission).
+        /// Opens the calendar's appointments (_Calendar, the screen of the "_Calendar" permission).
         /// </summary>
         public ICommand PatientCalendarCommand
         {

@@ -130,7 +130,7 @@ namespace EVVETIA.Win.ViewModels
 
         partial void OpenPatientCalendar()
         {
-            Open(new Views.Partial.Patient._AddAppointment(), "EVVETIA Calendar");
+            Open(new Views.Partial.Patient._Calendar(), "EVVETIA Calendar");
         }
 
         partial void OpenPracticeSetting()

@@ -1,15 +1,20 @@
 using System;
 using System.Collections.Generic;
+using System.Dynamic;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Input;
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Tests.Api;
+using EVVETIA.Win.Classes;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Common;
+using EVVETIA.Win.ViewModels.Patient;
 using Xunit;
 
 namespace EVVETIA.Tests.Win
@@ -101,6 +106,30 @@ namespace EVVETIA.Tests.Win
             ReferralVat shown = Assert.Single(vets, v => v.LastName == last);
             Assert.Equal(new object[] { Guid.Parse(saved.Data.ToString()), "Oak Clinic", "9 Oak Ln ", Visibility.Visible }, new object[] { shown.VetID, shown.ReferringVetPracticeName, shown.Address, shown.IsShowDeActive });
             Assert.DoesNotContain(vets, v => v.LastName == "Vet" && v.FirstName == "Vera");
+        }
+
+        [Fact]
+        public void AnAppointmentMovedToAnotherSlotReadsBackThereWithItsPatientsName()
+        {
+            SignIn("_Calendar");
+            ((UserSetting)Application.Current.Properties["UserSetting"]).DateFormat = "MM/dd/yyyy";
+            var patient = (ResponseProxy)Call("EVVETIA.Win.ViewModels.Patient.NewPatientViewModel", "SavePatient", new PatientModel { PatientName = "Rex" });
+            DateTime day = DateTime.Today.AddDays(400), start = day.AddHours(10), moved = day.AddHours(14).AddMinutes(15);
+            var booking = new AppointmentModel { Type = 350, Date = day, StartTime = start, EndTime = start.AddMinutes(30), PatientID = Guid.Parse(patient.Data.ToString()) };
+            Guid id = Guid.Parse(AddAppointmentViewModel.SaveAppointment(booking).Data.ToString());
+
+            // The request CustomDragDropBehavior.Drop sends for a drop on the 14:15 slot.
+            dynamic slot = new ExpandoObject();
+            slot.appointmentId = id;
+            slot.startTime = moved.ToString("MM/dd/yyyy h:mm:ss tt");
+            slot.endTime = moved.AddMinutes(30).ToString("MM/dd/yyyy h:mm:ss tt");
+            slot.modifiedById = Guid.NewGuid();
+            Assert.Equal("Ok", APIHelper<ResponseProxy>.GetJsonAsync(ServiceRouteData.App.Patient.UPDATE_APPOINTMENT_SLOT, SourceIdenfifier.EVVETIA, slot).Message);
+
+            var calendar = new CalendarViewModel(null);
+            calendar.Load(day);
+            Task shown = Assert.Single(calendar.Appointments);
+            Assert.Equal(new object[] { id, moved, moved.AddMinutes(30), "Rex" }, new object[] { shown.AptId, shown.Start, shown.End, shown.Subject });
         }
     }
 }

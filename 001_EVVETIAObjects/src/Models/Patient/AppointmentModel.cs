@@ -19,6 +19,7 @@ namespace EVVETIA.Objects.Models.Patient
         public Guid ClientID { get; set; }
         public string ClientName { get; set; }
         public Guid PatientID { get; set; }
+        public string PatientName { get; set; }
         public Guid ReferringVetID { get; set; }
         public string ReferringVetName { get; set; }
         public Guid AttendingVetID { get; set; }

@@ -1,9 +1,13 @@
 using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Patient;
+using EVVETIA.Objects.Proxies;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base;
+using EVVETIA.Win.ViewModels.Common;
 using System;
+using System.Dynamic;
 using System.Windows;
 using System.Windows.Threading;
 
@@ -11,8 +15,8 @@ namespace EVVETIA.Win.ViewModels.Patient
 {
     /// <summary>
     /// Add/edit appointment view model. The appointment form (_AddAppointment) does its own
-    /// loading and saving; this view model carries the appointment it was opened with and the
-    /// view.
+    /// loading; this view model carries the appointment it was opened with and the view, the
+    /// appointment types, and saves and deletes the form's appointment.
     /// </summary>
     public class AddAppointmentViewModel : GenericFormViewModel
     {
@@ -34,25 +38,34 @@ namespace EVVETIA.Win.ViewModels.Patient
         }
 
         /// <summary>
-        /// Every appointment type with its display name, in the order the form offers them:
-        /// the patient visits, the calls and e-mails to the owner and to the referring vet, and
-        /// the practice's own appointment (Other) last.
+        /// The appointment types as the practice's master items of the AppointmentType kind list
+        /// them (ID: the AppointmentType code, Name: the display name), in the order the form
+        /// offers them.
         /// </summary>
         public static ListCommonIdModel AppointmentTypeList()
         {
-            return new ListCommonIdModel
-            {
-                new CommonIdModel { ID = (int)AppointmentType.Consultation, Name = "Consultation" },
-                new CommonIdModel { ID = (int)AppointmentType.ConsultAndProcedure, Name = "Consultation and Procedure" },
-                new CommonIdModel { ID = (int)AppointmentType.Procedure, Name = "Procedure" },
-                new CommonIdModel { ID = (int)AppointmentType.Recheck, Name = "Recheck" },
-                new CommonIdModel { ID = (int)AppointmentType.TechnicianAppointment, Name = "Technician Appointment" },
-                new CommonIdModel { ID = (int)AppointmentType.PhoneOwner, Name = "Phone Owner" },
-                new CommonIdModel { ID = (int)AppointmentType.EmailOwner, Name = "E-mail Owner" },
-                new CommonIdModel { ID = (int)AppointmentType.PhoneRefVet, Name = "Phone Referring Vet" },
-                new CommonIdModel { ID = (int)AppointmentType.EmailRefVet, Name = "E-mail Referring Vet" },
-                new CommonIdModel { ID = (int)AppointmentType.Other, Name = "Other" }
-            };
+            ListCommonIdModel list = null;
+            return CommonResource.BindDropdown(MasterType.AppointmentType, ref list) ?? new ListCommonIdModel();
+        }
+
+        /// <summary>
+        /// Posts the form's appointment to the Appointment service (an empty ID books a new one);
+        /// the answer's Data is the appointment's id.
+        /// </summary>
+        public static ResponseProxy SaveAppointment(AppointmentModel appointment)
+        {
+            return APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Patient.SAVE_APPOINTMENT, appointment, SourceIdenfifier.APPWPF);
+        }
+
+        /// <summary>
+        /// Deletes the appointment with the given id.
+        /// </summary>
+        public static ResponseProxy DeleteAppointment(Guid appointmentId, Guid modifiedById)
+        {
+            dynamic postData = new ExpandoObject();
+            postData.appointmentId = appointmentId;
+            postData.modifiedById = modifiedById;
+            return APIHelper<ResponseProxy>.GetJsonAsync(ServiceRouteData.App.Patient.DELETE_APPOINTMENT, SourceIdenfifier.APPWPF, postData);
         }
 
         /// <summary>

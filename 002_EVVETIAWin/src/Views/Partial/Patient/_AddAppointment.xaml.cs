@@ -9,6 +9,7 @@ using EVVETIA.Win.ViewModels.Patient;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using BusinessObjects;
 using RTFEditor;
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Windows;
@@ -81,6 +82,70 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
             // Pasting into the client box goes through OnPaste rather than the default paste.
             DataObject.AddPastingHandler(rcbClient, OnPaste);
+        }
+
+        /// <summary>
+        /// Save: posts the form's appointment (AddAppointmentViewModel.SaveAppointment) and goes
+        /// back to the calendar, which shows it in its slot.
+        /// </summary>
+        private void btnSave_Click(object sender, RoutedEventArgs e)
+        {
+            DateTime date = (rcalDate.SelectedDate ?? DateTime.Today).Date;
+            int.TryParse(rcalStartHour.Text, out int hour);
+            int.TryParse(rcalStartMin.Text, out int minute);
+            // The start is read on a 12-hour clock: 12 AM is midnight, 12 PM noon.
+            DateTime start = date.AddHours(hour % 12 + (rcalTimeDay.Text == "PM" ? 12 : 0)).AddMinutes(minute);
+            int.TryParse(rcalHourDur.Text, out int hours);
+            int.TryParse(rcalMinDur.Text, out int minutes);
+            // An all-day booking ends at 23:59, as Display reads it back.
+            DateTime end = rcalHourDur.Text == "All Day" ? date.AddHours(23).AddMinutes(59) : start.AddHours(hours).AddMinutes(minutes);
+            Guid noteId = string.IsNullOrEmpty(txtNoteID.Text) ? Guid.Empty : new Guid(txtNoteID.Text);
+            var appointment = new AppointmentModel
+            {
+                ID = string.IsNullOrEmpty(txtAppointmentID.Text) ? Guid.Empty : new Guid(txtAppointmentID.Text),
+                NoteID = noteId,
+                Type = Convert.ToInt32(rcbType.SelectedValue),
+                Date = date,
+                StartTime = start,
+                EndTime = end,
+                ClientID = IdOf(rcbClient),
+                ClientName = rcbClient.Text,
+                PatientID = IdOf(rcbPatient),
+                ReferringVetID = IdOf(rcbReferringVet),
+                ReferringVetName = rcbReferringVet.Text,
+                AttendingVetID = IdOf(rcbAttendingVet),
+                PracticeUserID = IdOf(rcbPracticeUser),
+                NotesDetail = new NotesModel { ID = noteId, ClientID = IdOf(rcbClient), PatientID = IdOf(rcbPatient), Date = start, Title = txtTitle.Text, Notes = txtNotes.Text }
+            };
+            var result = AddAppointmentViewModel.SaveAppointment(appointment);
+            if (result == null || !result.Status)
+            {
+                new frmAllertConfirmFor_OK("EVVETIA Notice", "Save failed.", false).ShowDialog();
+                return;
+            }
+            AppHelper.LoadView(new _Calendar());
+        }
+
+        /// <summary>
+        /// Delete: removes the booking shown and goes back to the calendar.
+        /// </summary>
+        private void btnDelete_Click(object sender, RoutedEventArgs e)
+        {
+            if (!string.IsNullOrEmpty(txtAppointmentID.Text))
+            {
+                var result = AddAppointmentViewModel.DeleteAppointment(new Guid(txtAppointmentID.Text), currentUser.CurrentUser.ID);
+                if (result == null || !result.Status)
+                {
+                    new frmAllertConfirmFor_OK("EVVETIA Notice", "An error occurred while processing your request. Please try again.", false).ShowDialog();
+                    return;
+                }
+            }
+            AppHelper.LoadView(new _Calendar());
+        }
+
+        private static Guid IdOf(Telerik.Windows.Controls.RadComboBox box)
+        {
+            return box.SelectedValue is Guid id ? id : Guid.Empty;
         }
     }
 }
