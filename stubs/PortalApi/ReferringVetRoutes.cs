@@ -1,7 +1,7 @@
 // Stand-in for the practice's web API: the Doctor service's vet lists. The practice's own vets and
 // the referring vets are kept together (Doctor/Doctor/vet); each list answers the kind its caller
 // asks for with isReferring, and the referring vet screens (GetAllVet, SearchVet) mean referring
-// vets when they don't say.
+// vets when they don't say; isActive true asks for the active ones only.
 using System.Text.Json.Nodes;
 
 namespace PortalApi;
@@ -21,9 +21,11 @@ public sealed class ReferringVetRoutes : IRouteSet
     private static JsonArray List(DataStore store, ApiRequest request, Func<JsonObject, JsonNode> shape)
     {
         bool referring = !bool.TryParse(request.Param("isReferring"), out var asked) || asked;
+        bool activeOnly = bool.TryParse(request.Param("isActive"), out var active) && active;
         string text = request.Param("searchText", "nameFilter");
         var found = (store.Collection(Vets, false) ?? new List<JsonObject>())
             .Where(r => (Json.Get(r, "IsReferring")?.GetValue<bool>() ?? false) == referring)
+            .Where(r => !activeOnly || (Json.Get(r, "IsActive")?.GetValue<bool>() ?? false))
             .Where(r => text == null || r.Any(p => p.Value is JsonValue v && v.TryGetValue<string>(out var s)
                                                    && s.Contains(text, StringComparison.OrdinalIgnoreCase)));
         return new JsonArray(found.Select(shape).ToArray());

@@ -23,7 +23,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
         /// <summary>
         /// Fills the form from a PatientModel; with no patient (a new one) it loads the patient
         /// whose id the application property HistoryRecordID holds, if any, and otherwise leaves
-        /// the form empty.
+        /// the form empty but for the default vet list.
         /// </summary>
         public void Display(object context)
         {
@@ -42,6 +42,8 @@ namespace EVVETIA.Win.Views.Partial.Patient
                     patient = CommonResource.GetPatientById(patientId);
                 }
             }
+            // The default vet is one of the practice's active vets.
+            rcDefaultVet.ItemsSource = CommonResource.BindVetDropdown(true);
             if (patient == null)
             {
                 return;
@@ -78,6 +80,11 @@ namespace EVVETIA.Win.Views.Partial.Patient
             {
                 rcbReferral.ItemsSource = new List<CommonModel> { new CommonModel { ID = patient.ReferringVet, Name = patient.ReferringVetName } };
                 rcbReferral.SelectedValue = patient.ReferringVet;
+            }
+
+            if (patient.DefaultVet != Guid.Empty)
+            {
+                rcDefaultVet.SelectedValue = patient.DefaultVet;
             }
 
             chkDisplayAlert.IsChecked = patient.IsDisplayAlert;
