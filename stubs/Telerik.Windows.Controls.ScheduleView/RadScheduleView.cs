@@ -69,7 +69,15 @@ namespace Telerik.Windows.Controls
             Rebuild();
         }
 
-        private void SourceChanged(object sender, NotifyCollectionChangedEventArgs e) => Rebuild();
+        private bool rebuildQueued;
+
+        /// <summary>A reload's many changes redraw once, after they are done.</summary>
+        private void SourceChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (rebuildQueued) return;
+            rebuildQueued = true;
+            Dispatcher.BeginInvoke(new Action(() => { rebuildQueued = false; Rebuild(); }));
+        }
 
         /// <summary>Draws a row for each slot of the visible days with the appointments that start in it.</summary>
         public void Rebuild()

@@ -100,6 +100,9 @@ namespace EVVETIA.Win.Views.Partial.Patient
             // An all-day booking ends at 23:59, as Display reads it back.
             DateTime end = rcalHourDur.Text == "All Day" ? date.AddHours(23).AddMinutes(59) : start.AddHours(hours).AddMinutes(minutes);
             Guid noteId = string.IsNullOrEmpty(txtNoteID.Text) ? Guid.Empty : new Guid(txtNoteID.Text);
+            // A box whose list holds no entry for the booking's own owner, patient or vet keeps
+            // the booking's id (the one the form was opened with).
+            var shown = AppHelper.GetFormData() as AppointmentModel ?? new AppointmentModel();
             var appointment = new AppointmentModel
             {
                 ID = string.IsNullOrEmpty(txtAppointmentID.Text) ? Guid.Empty : new Guid(txtAppointmentID.Text),
@@ -108,14 +111,14 @@ namespace EVVETIA.Win.Views.Partial.Patient
                 Date = date,
                 StartTime = start,
                 EndTime = end,
-                ClientID = IdOf(rcbClient),
+                ClientID = IdOf(rcbClient, shown.ClientID),
                 ClientName = rcbClient.Text,
-                PatientID = IdOf(rcbPatient),
-                ReferringVetID = IdOf(rcbReferringVet),
+                PatientID = IdOf(rcbPatient, shown.PatientID),
+                ReferringVetID = IdOf(rcbReferringVet, shown.ReferringVetID),
                 ReferringVetName = rcbReferringVet.Text,
-                AttendingVetID = IdOf(rcbAttendingVet),
-                PracticeUserID = IdOf(rcbPracticeUser),
-                NotesDetail = new NotesModel { ID = noteId, ClientID = IdOf(rcbClient), PatientID = IdOf(rcbPatient), Date = start, Title = txtTitle.Text, Notes = txtNotes.Text }
+                AttendingVetID = IdOf(rcbAttendingVet, shown.AttendingVetID),
+                PracticeUserID = IdOf(rcbPracticeUser, shown.PracticeUserID),
+                NotesDetail = new NotesModel { ID = noteId, ClientID = IdOf(rcbClient, shown.ClientID), PatientID = IdOf(rcbPatient, shown.PatientID), Date = start, Title = txtTitle.Text, Notes = txtNotes.Text }
             };
             var result = AddAppointmentViewModel.SaveAppointment(appointment);
             if (result == null || !result.Status)
@@ -143,9 +146,9 @@ namespace EVVETIA.Win.Views.Partial.Patient
             AppHelper.LoadView(new _Calendar());
         }
 
-        private static Guid IdOf(Telerik.Windows.Controls.RadComboBox box)
+        private static Guid IdOf(Telerik.Windows.Controls.RadComboBox box, Guid shown)
         {
-            return box.SelectedValue is Guid id ? id : Guid.Empty;
+            return box.SelectedValue is Guid id && id != Guid.Empty ? id : shown;
         }
     }
 }
