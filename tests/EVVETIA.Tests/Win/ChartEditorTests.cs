@@ -8,13 +8,16 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Chart;
+using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Tests.Api;
 using EVVETIA.Win.ViewModels.Common;
+using EVVETIA.Win.ViewModels.Patient;
 using EVVETIA.Win.ViewModels.Chart;
 using EVVETIA.Win.Views.Partial.Patient;
 using Xunit;
+using AnaestheticList = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.List;
 
 namespace EVVETIA.Tests.Win
 {
@@ -89,6 +92,28 @@ namespace EVVETIA.Tests.Win
             {
                 Directory.Delete(setting.BasePath, true);
             }
+        }
+    
+        [Fact]
+        public void AnaestheticChartHeaderIsMadeForThePickedPatientReadBackAndLocked()
+        {
+            SignIn("_AnestheticMonitoringChart");
+            var patient = new PatientModel { ClientID = Guid.NewGuid(), PatientName = "Tom", Species = "Feline", VetID = Guid.NewGuid() };
+            patient.ID = new Guid(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Patient.SAVE_PATIENT, patient, SourceIdenfifier.App).Data.ToString());
+            Application.Current.Properties["QuickViewSearchDetail"] = new MedicalHistoryClient { ClientId = patient.ClientID.ToString(), PatientId = patient.ID.ToString() };
+            var header = new AddAnestheticMonitoringChartViewModel(null);
+            header.Open(Guid.Empty);
+            Assert.Equal("Feline", header.Patient.Species);
+            Assert.True(header.SaveChart());
+
+            var opened = new AddAnestheticMonitoringChartViewModel(null);
+            opened.Open(header.Chart.ID);
+            Assert.Equal(patient.ID, opened.Patient.ID);
+            Assert.Equal(patient.VetID, opened.Chart.VetID);
+
+            Application.Current.Properties["LockRecordID"] = header.Chart.ID;
+            Assert.Equal(ResponseProxyStatus.Success, new AnaestheticList("_AnestheticMonitoringChart").Lock(DateTime.Today));
+            Assert.Equal(DateTime.Today, new AnaestheticList("_AnestheticMonitoringChart").GetChartByID(header.Chart.ID).LockDate);
         }
     }
 }

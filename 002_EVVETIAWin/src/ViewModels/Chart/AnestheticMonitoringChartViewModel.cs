@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using EVVETIA.Win.Commands;
 using EVVETIA.Win.ViewModels.Common;
 using AnestheticChart = EVVETIA.Objects.Models.Chart.AnestheticMonitoringChart;
 using AnestheticChartListController = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.List;
@@ -9,7 +10,8 @@ namespace EVVETIA.Win.ViewModels.Chart
     /// <summary>
     /// View model of the anaesthetic monitoring chart list (_AnestheticMonitoringChart): the
     /// charts the signed-in user may see, read through 003's AnestheticMonitoringChart.List
-    /// controller (role filters, lock and permission flags), with search and refresh. The screen
+    /// controller (role filters, lock and permission flags), with search and refresh; a tile opens
+    /// its chart's window. The screen
     /// itself handles the add, lock and date picker actions. The file viewer also keeps one (made
     /// without a context) as the screen to go back to.
     /// </summary>
@@ -19,6 +21,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 
         private readonly AnestheticChartListController _controller = new AnestheticChartListController(ScreenName);
         private List<AnestheticChart> _anestheticCharts = new List<AnestheticChart>();
+        private DelegateCommand<object> _openCommand;
 
         /// <summary>
         /// The list as the screen's XAML makes it (its DataContext), and as the file viewer keeps
@@ -47,6 +50,14 @@ namespace EVVETIA.Win.ViewModels.Chart
                 _anestheticCharts = value ?? new List<AnestheticChart>();
                 OnPropertyChanged("AnestheticCharts");
             }
+        }
+
+        /// <summary>
+        /// Opens the chart whose ID is the parameter in its window.
+        /// </summary>
+        public DelegateCommand<object> OpenCommand
+        {
+            get { return _openCommand ?? (_openCommand = new DelegateCommand<object>(id => Patient.AddAnestheticMonitoringChartViewModel.OpenWindow(new Guid(id.ToString())), arg => true)); }
         }
 
         protected override void ShowCharts(string text)

@@ -80,7 +80,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
 
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
-           
+            EVVETIA.Win.ViewModels.Patient.AddAnestheticMonitoringChartViewModel.OpenWindow(Guid.Empty);
         }
 
         private void LockButton_Click(object sender, RoutedEventArgs e)
@@ -184,6 +184,11 @@ namespace EVVETIA.Win.Views.Partial.Chart
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
             popup.IsOpen = false;
+            var status = new EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.List("_AnestheticMonitoringChart").Lock(txtLockDate.SelectedDate);
+            if (status == EVVETIA.Objects.Constants.ResponseProxyStatus.Success)
+            {
+                ((EVVETIA.Win.ViewModels.Chart.AnestheticMonitoringChartViewModel)DataContext).RefreshCommand.Execute(SearchAutoCompleteBox);
+            }
         }
 
         /// <summary>
