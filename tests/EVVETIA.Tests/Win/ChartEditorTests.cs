@@ -104,12 +104,15 @@ namespace EVVETIA.Tests.Win
             var header = new AddAnestheticMonitoringChartViewModel(null);
             header.Open(Guid.Empty);
             Assert.Equal("Feline", header.Patient.Species);
+            header.Hour = "09";
+            header.Minute = "35";
             Assert.True(header.SaveChart());
 
             var opened = new AddAnestheticMonitoringChartViewModel(null);
             opened.Open(header.Chart.ID);
             Assert.Equal(patient.ID, opened.Patient.ID);
             Assert.Equal(patient.VetID, opened.Chart.VetID);
+            Assert.Equal(new TimeSpan(9, 35, 0), opened.Chart.Date.TimeOfDay);
 
             Application.Current.Properties["LockRecordID"] = header.Chart.ID;
             Assert.Equal(ResponseProxyStatus.Success, new AnaestheticList("_AnestheticMonitoringChart").Lock(DateTime.Today));

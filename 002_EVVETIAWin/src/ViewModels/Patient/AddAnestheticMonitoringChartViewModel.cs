@@ -16,8 +16,9 @@ namespace EVVETIA.Win.ViewModels.Patient
 {
     /// <summary>
     /// View model of the screen that adds or edits a anesthetic monitoring chart record, as the medical history
-    /// opens it: the chart's header (its patient, shown with the patient's details, and its date),
-    /// read and saved through 003's AnestheticMonitoringChart controllers.
+    /// opens it: the chart's header (its patient, shown with the patient's details, and its date and
+    /// induction time, where the time grid starts), read and saved through 003's
+    /// AnestheticMonitoringChart controllers.
     /// </summary>
     public class AddAnestheticMonitoringChartViewModel : GenericFormViewModel
     {
@@ -33,7 +34,22 @@ namespace EVVETIA.Win.ViewModels.Patient
         {
             Chart = new AnestheticMonitoringChart { Date = DateTime.Now };
             Patients = new List<PatientModel>();
+            Hours = _controller.GetHours();
+            Minutes = _controller.GetMinutes();
+            SetTime();
         }
+
+        /// <summary>
+        /// The hours ("00" to "23") and five-minute steps ("00" to "55") of the induction time.
+        /// </summary>
+        public List<string> Hours { get; private set; }
+        public List<string> Minutes { get; private set; }
+
+        /// <summary>
+        /// The induction time (the chart's time of day).
+        /// </summary>
+        public string Hour { get; set; }
+        public string Minute { get; set; }
 
         /// <summary>
         /// The chart shown and saved.
@@ -91,8 +107,18 @@ namespace EVVETIA.Win.ViewModels.Patient
                 Chart.ClientID = picked != null && Guid.TryParse(picked.ClientId, out id) ? id : Guid.Empty;
                 patientID = picked != null && Guid.TryParse(picked.PatientId, out id) ? id : Guid.Empty;
             }
+            SetTime();
             Patients = _controller.GetVetPatients(Chart.ClientID) ?? new List<PatientModel>();
             Patient = Patients.FirstOrDefault(p => p.ID == patientID);
+        }
+
+        /// <summary>
+        /// The chart's time of day, its minutes down to the five-minute step.
+        /// </summary>
+        private void SetTime()
+        {
+            Hour = Chart.Date.ToString("HH");
+            Minute = (Chart.Date.Minute / 5 * 5).ToString("00");
         }
 
         /// <summary>
@@ -108,6 +134,7 @@ namespace EVVETIA.Win.ViewModels.Patient
             Chart.PatientID = Patient.ID;
             Chart.ClientID = Patient.ClientID;
             Chart.VetID = Patient.VetID;
+            Chart.Date = Chart.Date.Date.AddHours(int.Parse(Hour)).AddMinutes(int.Parse(Minute));
             Chart = _controller.Save(Chart);
             return Chart.ID != Guid.Empty;
         }
