@@ -83,13 +83,19 @@ public sealed class ChartEditorRoutes : IRouteSet
         };
     }
 
-    /// <summary>The charts of the client, patient and practice vet sent (an empty id: any) that hold the search text.</summary>
+    /// <summary>
+    /// The charts of the client, patient and practice vet sent, and of the patients of the
+    /// referring vet sent (an empty id: any), that hold the search text.
+    /// </summary>
     private static JsonArray ListBoneSoftTissue(DataStore store, ApiRequest request)
     {
         var filters = new[] { ("clientId", "ClientID"), ("patientId", "PatientID"), ("pracVetId", "VetID") };
         var text = request.Param("searchText");
+        var refVet = request.Param("refVatId", "refVetId");
         var charts = Records(store, BoneSoftTissue)
             .Where(r => filters.All(f => Json.IsEmpty(request.Param(f.Item1)) || Json.Same(Json.GetText(r, f.Item2), request.Param(f.Item1))))
+            .Where(r => Json.IsEmpty(refVet) || Records(store, "Patient/Patient/patient").Any(p => Json.Same(Json.GetText(p, "ID"), Json.GetText(r, "PatientID"))
+                && Json.Same(Json.GetText(p, "ReferringVet") ?? Json.GetText(p, "ReferringVetID"), refVet)))
             .Select(r => WithNames(store, r))
             .Where(c => string.IsNullOrWhiteSpace(text) || new[] { "PatientName", "ClientName", "VetName", "Note" }
                 .Any(n => Json.GetText(c, n)?.Contains(text, StringComparison.OrdinalIgnoreCase) == true));
