@@ -30,6 +30,11 @@ namespace EVVETIA.Win.Views.Partial.Chart
                 {
                     DataContext = new AddBoneandSoftTissueChartViewModel(Convert.ToString(ApplicationStorage.Get("BoneAndSoftTissueChartID")));
                 }
+                // Close closes the dental chart's window: in Main's content area it is not shown.
+                if (Window.GetWindow(this) == Application.Current.MainWindow)
+                {
+                    btnClose.Visibility = Visibility.Collapsed;
+                }
             };
         }
 
