@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Dynamic;
+using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Input;
@@ -10,6 +11,7 @@ using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
+using EVVETIA.Objects.Proxies.Patient;
 using EVVETIA.Tests.Api;
 using EVVETIA.Win.Classes;
 using EVVETIA.Win.Models;
@@ -91,6 +93,27 @@ namespace EVVETIA.Tests.Win
             Assert.Equal(Guid.Parse(saved.Data.ToString()), shown.ID);
             Assert.Equal(new object[] { ownerId, "Young", "Female Spayed" }, new object[] { shown.ClientID, shown.ClientLastName, shown.Sex });
             Assert.Equal(name, Assert.Single(CommonResource.GetPatientListByClientId(ownerId)).PatientName);
+        }
+
+        [Fact]
+        public void TheMedicalRecordSearchFindsPatientsBySpeciesBreedAndTheDiagnosesOfTheirCharts()
+        {
+            SignIn("_ListPatient");
+            string breed = "Breed" + Guid.NewGuid().ToString("N");
+            Guid diagnosis = Guid.NewGuid();
+            Func<PatientModel, Guid> save = p => Guid.Parse(((ResponseProxy)Call("EVVETIA.Win.ViewModels.Patient.NewPatientViewModel", "SavePatient", p)).Data.ToString());
+            Guid charted = save(new PatientModel { PatientName = "Kit", SpeciesID = 2, Sex = "Female Spayed", Breed = breed });
+            save(new PatientModel { PatientName = "Tom", SpeciesID = 2, Sex = "Male", Breed = breed });
+            save(new PatientModel { PatientName = "Rex", SpeciesID = 1, Sex = "Female Spayed", Breed = breed });
+            APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, new { PatientID = charted, Diagnoses = new[] { diagnosis } }, SourceIdenfifier.App);
+            object list = Open("EVVETIA.Win.ViewModels.Patient.ListPatientsViewModel");
+            MethodInfo search = list.GetType().GetMethod("SearchMedicalRecords");
+
+            search.Invoke(list, new object[] { new MedicalRecordSearchProxy { SpeciesTypeIDs = 2, Breed = breed } });
+            Assert.Equal(new[] { "Kit", "Tom" }, Get<List<PatientModel>>(list, "SearchPatients").Select(p => p.PatientName));
+
+            search.Invoke(list, new object[] { new MedicalRecordSearchProxy { Breed = breed, Sex = "Female Spayed", RecordType = 2, DigTypes = diagnosis.ToString() } });
+            Assert.Equal(charted, Assert.Single(Get<List<PatientModel>>(list, "SearchPatients")).ID);
         }
 
         [Fact]

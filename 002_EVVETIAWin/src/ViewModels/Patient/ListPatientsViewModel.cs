@@ -1,6 +1,7 @@
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Patient;
+using EVVETIA.Objects.Proxies.Patient;
 using EVVETIA.Win.Commands;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base;
@@ -43,6 +44,24 @@ namespace EVVETIA.Win.ViewModels.Patient
             TotalCount = Patients.Count > 0 ? "" : "No record was found.";
             ShowandHide = Patients.Count > 0;
             OnPropertyChanged("Patients");
+        }
+
+        /// <summary>
+        /// The medical record search's results (the tiles of its panel).
+        /// </summary>
+        public List<PatientModel> SearchPatients { get; private set; }
+
+        /// <summary>
+        /// Medical record search: the patients of the species, sex, breed and birth dates asked
+        /// for that have records of the kind, with the diagnoses and procedures, asked for.
+        /// </summary>
+        public void SearchMedicalRecords(MedicalRecordSearchProxy search)
+        {
+            search.isInActive = _isInActive;
+            SearchPatients = (APIHelper<List<PatientModel>>.PostJsonAsync(ServiceRouteData.App.Patient.MEDICAL_RECORDSEARCH_PATIENT, search, SourceIdenfifier.Desktop) ?? new List<PatientModel>())
+                .OrderBy(x => x.PatientName).ToList();
+            TotalCount = SearchPatients.Count > 0 ? "" : "No record was found.";
+            OnPropertyChanged("SearchPatients");
         }
 
         private DelegateCommand<object> _searchPatientCommand;
