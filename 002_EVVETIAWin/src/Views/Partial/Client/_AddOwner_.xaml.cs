@@ -1570,6 +1570,15 @@ namespace EVVETIA.Win.Views.Partial.Client
                 new frmAllertConfirmFor_OK("EVVETIA Notice", "An error occurred while processing your request. Please try again.", false).ShowDialog();
                 return;
             }
+            // Opened in a window of its own (the patient form's Add Owner): the window closes
+            // with the saved owner.
+            Window popup = Window.GetWindow(this);
+            if (popup != null && popup != Application.Current.MainWindow)
+            {
+                popup.Tag = new CommonModel { ID = new Guid(result.Data.ToString()), FirstName = owner.FirstName, LastName = owner.LastName, Name = (owner.FirstName + " " + owner.LastName).Trim() };
+                popup.Close();
+                return;
+            }
             AppHelper.LoadView(new _ListOwners());
         }
 
@@ -1578,6 +1587,12 @@ namespace EVVETIA.Win.Views.Partial.Client
         /// </summary>
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
+            Window popup = Window.GetWindow(this);
+            if (popup != null && popup != Application.Current.MainWindow)
+            {
+                popup.Close();
+                return;
+            }
             AppHelper.LoadView(new _ListOwners());
         }
 

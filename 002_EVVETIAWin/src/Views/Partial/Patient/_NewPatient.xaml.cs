@@ -179,6 +179,53 @@ namespace EVVETIA.Win.Views.Partial.Patient
         }
 
         /// <summary>
+        /// Add Owner: the owner form in a window of its own ("IsClientPopup"); the owner it saves
+        /// becomes this patient's.
+        /// </summary>
+        private void AddButton_Click(object sender, RoutedEventArgs e)
+        {
+            Application.Current.Properties["IsClientPopup"] = "true";
+            AppHelper.SetFormData(null);
+            CommonModel owner = ShowPopup("Client", new Client._AddOwner());
+            Application.Current.Properties.Remove("IsClientPopup");
+            Select(rcbClient, owner);
+        }
+
+        /// <summary>
+        /// Add Referring Vet: the referring vet form in a window titled "Referring Vet" (the title
+        /// CommonMethod.PopupAlreadyOpen looks for); the vet it saves becomes this patient's.
+        /// </summary>
+        private void AddReferral_Click(object sender, RoutedEventArgs e)
+        {
+            if (CommonMethod.PopupAlreadyOpen("Referring Vet"))
+            {
+                return;
+            }
+            AppHelper.SetFormData(null);
+            Select(rcbReferral, ShowPopup("Referring Vet", new ReferringVet._AddReferringVet()));
+        }
+
+        /// <summary>
+        /// Shows the form in a window until its Save or the user closes it; the form's Save puts
+        /// what it saved in the window's Tag.
+        /// </summary>
+        private static CommonModel ShowPopup(string title, UserControl form)
+        {
+            var window = new Window { Title = title, Content = form, Owner = Application.Current.MainWindow, Width = 900, Height = 700, WindowStartupLocation = WindowStartupLocation.CenterOwner };
+            window.ShowDialog();
+            return window.Tag as CommonModel;
+        }
+
+        private static void Select(RadComboBox box, CommonModel saved)
+        {
+            if (saved != null)
+            {
+                box.ItemsSource = new List<CommonModel> { saved };
+                box.SelectedValue = saved.ID;
+            }
+        }
+
+        /// <summary>
         /// Cancel: back to the patient list, nothing saved.
         /// </summary>
         private void btnCancel_Click(object sender, RoutedEventArgs e)

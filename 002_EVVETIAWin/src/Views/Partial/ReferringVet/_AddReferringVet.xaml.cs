@@ -75,6 +75,15 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                 new frmAllertConfirmFor_OK("EVVETIA Notice", "An error occurred while processing your request. Please try again.", false).ShowDialog();
                 return;
             }
+            // Opened in a window of its own (the patient form's Add Referring Vet): the window
+            // closes with the saved vet.
+            Window popup = Window.GetWindow(this);
+            if (popup != null && popup != Application.Current.MainWindow)
+            {
+                popup.Tag = new CommonModel { ID = new Guid(result.Data.ToString()), FirstName = vet.FirstName, LastName = vet.LastName, Name = (vet.Title + " " + vet.FullName).Trim() };
+                popup.Close();
+                return;
+            }
             AppHelper.LoadView(new _ListReferringVet());
         }
 
