@@ -83,7 +83,7 @@ namespace EVVETIA.Tests.Win
             string name = "Pet" + Guid.NewGuid().ToString("N");
             var owner = (ResponseProxy)Call("EVVETIA.Win.ViewModels.Client.AddClientViewModel", "SaveOwner", new Owner { FirstName = "Al", LastName = "Young" });
             Guid ownerId = Guid.Parse(owner.Data.ToString());
-            var form = new PatientModel { PatientName = name, SpeciesID = 2, Species = "Feline", Sex = "Female Spayed", ClientID = ownerId, ClientName = "Al", ClientLastName = "Young" };
+            var form = new PatientModel { PatientName = name, SpeciesID = 2, Species = "Feline", Sex = "Female Spayed", ClientID = ownerId };
 
             var saved = (ResponseProxy)Call("EVVETIA.Win.ViewModels.Patient.NewPatientViewModel", "SavePatient", form);
             object list = Open("EVVETIA.Win.ViewModels.Patient.ListPatientsViewModel");
