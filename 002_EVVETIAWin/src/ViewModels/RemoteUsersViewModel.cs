@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Proxies;
+using EVVETIA.Objects.Proxies.Admin;
+using EVVETIA.Objects.Proxies.Admin.Subscription;
 using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base;
@@ -48,6 +51,27 @@ namespace EVVETIA.Win.ViewModels
                 TotalCount = _remoteUsers.Count > 0 ? string.Empty : "No record was found.";
                 OnPropertyChanged("RemoteUsers");
             }
+        }
+
+        /// <summary>
+        /// The licence counts the popup offers (0 to 20).
+        /// </summary>
+        public List<TaxDefinitionsProxy> LicenceCounts
+        {
+            get { return new PracticeProxy().GetActiveRemoteLicenses; }
+        }
+
+        /// <summary>
+        /// Asks the portal for the given number of remote desktop licences for the signed-in
+        /// practice. Licences are billed, so a server that refuses the call answers with its refusal.
+        /// </summary>
+        public ResponseProxy UpdateLicenceCount(int count)
+        {
+            var user = AppHelper.GetCurrentUser();
+            dynamic parameters = new System.Dynamic.ExpandoObject();
+            parameters.subDomain = user.PracticeSubDomain;
+            parameters.noOfActiveRemoteUsers = count;
+            return APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.Portal.Common.UPDATE_NO_OF_ACTIVE_REMOTE_USERS_COUNT_IN_PRACTICE, parameters, SourceIdenfifier.APP);
         }
 
         /// <summary>

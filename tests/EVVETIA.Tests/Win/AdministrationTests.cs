@@ -172,5 +172,18 @@ namespace EVVETIA.Tests.Win
             var mail = new EmailerProxy((int)Emailers.None, contact) { PracticeID = contact.PracticeID, Subject = contact.NoteDetail.Title, PlaceholderTemplateData = new List<object> { contact } };
             Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Common.SEND_EMAILER, mail, SourceIdenfifier.Native).Status);
         }
+
+        [Fact]
+        public void RemoteLicencesOfAnUnpaidPracticeAreRefused()
+        {
+            SignIn("admin@practice.example", "admin-pass");
+            var screen = new RemoteUsersViewModel(null);
+            Assert.Empty(screen.RemoteUsers);
+            Assert.Equal(21, screen.LicenceCounts.Count);
+
+            ResponseProxy answer = screen.UpdateLicenceCount(3);
+            Assert.False(answer.Status);
+            Assert.Equal("SubscriptionExpired", answer.Message);
+        }
     }
 }

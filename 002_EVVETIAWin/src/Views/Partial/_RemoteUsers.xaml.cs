@@ -270,6 +270,35 @@ namespace EVVETIA.Win.Views.Partial
             // or cell gets focus.
             e.Handled = true;
         }
+        /// <summary>
+        /// Opens the licence popup with the practice's current number of remote users.
+        /// </summary>
+        private void btnAdd_Click(object sender, RoutedEventArgs e)
+        {
+            txtNumberofCurrentLicenses.Text = (DataContext as RemoteUsersViewModel).RemoteUsers.Count.ToString();
+            popup.IsOpen = true;
+        }
+
+        private void btnPopupCancel_Click(object sender, RoutedEventArgs e)
+        {
+            popup.IsOpen = false;
+        }
+
+        /// <summary>
+        /// Sends the chosen number of licences; a refusal is shown in the message popup.
+        /// </summary>
+        private void btnpopupsave_Click(object sender, RoutedEventArgs e)
+        {
+            var answer = (DataContext as RemoteUsersViewModel).UpdateLicenceCount(Convert.ToInt32(rcbnumberOflicenses.SelectedValue));
+            popup.IsOpen = false;
+            if (answer == null || !answer.Status)
+            {
+                lbl1.Content = "Remote Desktop License(s)";
+                txb3.Text = "The number of licenses was not changed (" + (answer == null ? "no answer" : answer.Message) + ").";
+                popup2.IsOpen = true;
+            }
+        }
+
         private void btnPopupOk_Click(object sender, RoutedEventArgs e)
         {
             popup2.IsOpen = false;
