@@ -34,17 +34,11 @@ public static class RouteRules
     // A few actions whose names do not tell their answer; everything else follows the rules below.
     private static readonly Dictionary<string, Operation> Exceptions = new(StringComparer.OrdinalIgnoreCase)
     {
-        ["Patient/Patient/GetPatientDetails"] = Operation.List,
         ["Charts/DentalChart/GetOnDemandDentalChart"] = Operation.List,
-        ["Notes/Notes/GetAnnotatedClientEducationChartById"] = Operation.List,
         ["Doctor/Doctor/GetTagsDetailsByReferringVetID"] = Operation.Read,
         ["Common/Settings/GetUnlockRecord"] = Operation.Patch,
         ["Common/Settings/GetNoteTemplateTitle_TemplateTyoeID"] = Operation.List,
-        ["Common/DiagnosisProcedure/GetDiagnosisProcedureColorDetails"] = Operation.List,
-        ["Common/DiagnosisProcedure/GetCommanDiagnosisProcedureColorDetails"] = Operation.List,
         ["Common/ImportData/GetLoginDetailsByUserId"] = Operation.Read,
-        ["Common/Master/GetRolesForPracticeUsers"] = Operation.DropDown,
-        ["ScreenRolePermission/ScreenRolePermission/GetRolesForPracticeUsers"] = Operation.DropDown,
     };
 
     public static Operation Classify(ApiRequest request)
