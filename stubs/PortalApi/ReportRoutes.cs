@@ -6,6 +6,7 @@
 // report by its note. A chart's report PDF (made here for GenerateDentalChartReport, or uploaded by
 // the client's exports through UploadPatientReport) is kept by the record it is for, and
 // DownloadSignPdfReport sends the newest one zipped, as CommonResource.DownloadSignPdfReport reads it.
+using System.Globalization;
 using System.IO.Compression;
 using System.Text;
 using System.Text.Json.Nodes;
@@ -187,6 +188,21 @@ public sealed class ReportRoutes : IRouteSet
         Set(row, "CRI1", Json.GetText(ById(store, "Charts/AnestheticChart/drug", Json.GetText(times, "CRI1ID")) ?? new JsonObject(), "Name"));
         Set(row, "CRI2", Json.GetText(ById(store, "Charts/AnestheticChart/drug", Json.GetText(times, "CRI2ID")) ?? new JsonObject(), "Name"));
         var rows = (Json.Get(times, "ChartTimeDetailsList") as JsonArray)?.DeepClone() as JsonArray ?? new JsonArray();
+        // The report reads each row's Time as "MM-dd-yyyy HH:mm:ss"; the grid starts at the induction, the first time kept
+        // when the chart names none.
+        var first = DateTime.MaxValue;
+        foreach (var time in rows.OfType<JsonObject>())
+        {
+            if (DateTime.TryParse(Json.GetText(time, "Time"), CultureInfo.InvariantCulture, DateTimeStyles.None, out var at))
+            {
+                Json.Set(time, "Time", at.ToString("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture));
+                first = at < first ? at : first;
+            }
+        }
+        if (first != DateTime.MaxValue)
+        {
+            Set(row, "InductionTime", Json.Get(row, "InductionTime")?.DeepClone() ?? first.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture));
+        }
         return new JsonObject { ["AnestheticMonitoring"] = new JsonArray(row), ["AnaestheticChartTimeDetail"] = rows };
     }
 

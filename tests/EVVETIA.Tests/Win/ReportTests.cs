@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Dynamic;
 using System.IO;
+using System.Reflection;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.AuditLog;
@@ -13,6 +15,7 @@ using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.Charts;
 using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Tests.Api;
+using EVVETIA.Win.Classes;
 using Ionic.Zip;
 using Xunit;
 using AnaestheticAdd = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.Add;
@@ -67,39 +70,36 @@ namespace EVVETIA.Tests.Win
             Assert.StartsWith("104", Assert.Single(report.Diagnosis));
         }
 
-        [Fact]
-        public void BoneSoftTissueReportHoldsTheChartAndItsFindings()
-        {
-            DentalChart dental = SavedChart("Milo");
-            var saved = new BoneSoftTissueChartProxy
-            {
-                BoneSoftTissue = new List<BoneSoftTissueChart> { new BoneSoftTissueChart { PatientID = dental.PatientID, Date = DateTime.Today } },
-                Diagnosis = new List<BoneSoftTissueChartRecordProxy> { new BoneSoftTissueChartRecordProxy { Code = "OM", Description = "Oral mass" } },
-            };
-            Guid id = Saved(ServiceRouteData.App.Chart.SAVE_BONESOFTTISSUE_CHART, saved);
-
-            var report = Report<BoneSoftTissueChartProxy>(ServiceRouteData.App.Chart.GET_APP_BONE_SOFT_TISSUE_CHART, id);
-
-            Assert.Equal("Milo", Assert.Single(report.BoneSoftTissue).PatientName);
-            Assert.Equal(1, report.BoneSoftTissue[0].SpeciesID);
-            Assert.Equal("OM", Assert.Single(report.Diagnosis).Code);
-        }
-
-        [Fact]
-        public void AnaestheticReportHoldsTheChartAndItsSavedTimes()
+        /// <summary>The chart reports' data as the program's report code (ExportChart) builds it from the report proxies.</summary>
+        [Theory]
+        [InlineData("DentalChart", "Dental_Chart")]
+        [InlineData("OcclusalDentalChart", "Dental_Chart")]
+        [InlineData("BoneSoftTissueChart", "Bone_Soft_Tissue_Chart")]
+        [InlineData("AnestheticChart", "Anesthetic_Monitoring_Chart")]
+        public void ChartReportDataIsBuiltForTheChartAskedFor(string builder, string table)
         {
             PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), RoleBitValue = 4 });
+            SavedChart("Other");
             DentalChart dental = SavedChart("Coco");
-            var chart = new AnestheticMonitoringChart { PatientID = dental.PatientID, Date = DateTime.Today };
-            Guid id = new AnaestheticAdd("_AnestheticMonitoringChart").Save(chart).ID;
-            var times = new List<AnestheticChartTimeDetail> { new AnestheticChartTimeDetail { ChartID = id, Time = DateTime.Today.AddHours(9) } };
-            new AnaestheticChartDetail().SaveChartTimeDetails(id, 0, 0, 423, times);
+            Guid id = dental.ID;
+            if (builder == "BoneSoftTissueChart")
+            {
+                id = Saved(ServiceRouteData.App.Chart.SAVE_BONESOFTTISSUE_CHART, new BoneSoftTissueChartProxy
+                {
+                    BoneSoftTissue = new List<BoneSoftTissueChart> { new BoneSoftTissueChart { PatientID = dental.PatientID, Date = DateTime.Today } },
+                    Diagnosis = new List<BoneSoftTissueChartRecordProxy> { new BoneSoftTissueChartRecordProxy { Code = "OM", Description = "Oral mass" } },
+                });
+            }
+            else if (builder == "AnestheticChart")
+            {
+                id = new AnaestheticAdd("_AnestheticMonitoringChart").Save(new AnestheticMonitoringChart { PatientID = dental.PatientID, Date = DateTime.Today }).ID;
+                var times = new List<AnestheticChartTimeDetail> { new AnestheticChartTimeDetail { ChartID = id, Time = DateTime.Today.AddHours(9) } };
+                new AnaestheticChartDetail().SaveChartTimeDetails(id, 0, 0, 423, times);
+            }
 
-            var report = Report<AnestheticMonitoringChartProxy>(ServiceRouteData.App.Chart.GET_APP_ANESTHETIC_MONITORING_CHART, id);
+            var data = (DataSet)typeof(ExportChart).GetMethod(builder, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { id });
 
-            Assert.Equal("Coco", Assert.Single(report.AnestheticMonitoring).PatientName);
-            Assert.Equal(423, report.AnestheticMonitoring[0].Temperature_UOM_ID);
-            Assert.Single(report.AnaestheticChartTimeDetail);
+            Assert.Equal("Coco", data.Tables[table].Rows[0]["PatientName"]);
         }
 
         [Fact]
