@@ -76,10 +76,11 @@ namespace EVVETIA.Tests.Win
         [InlineData("OcclusalDentalChart", "Dental_Chart")]
         [InlineData("BoneSoftTissueChart", "Bone_Soft_Tissue_Chart")]
         [InlineData("AnestheticChart", "Anesthetic_Monitoring_Chart")]
+        [InlineData("AnnotatedClientEducationChart", "Annotated_Client_Education_Chart")]
         public void ChartReportDataIsBuiltForTheChartAskedFor(string builder, string table)
         {
             PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), RoleBitValue = 4 });
-            SavedChart("Other");
+            Saved(ServiceRouteData.App.Notes.SAVE_NOTES, new NotesModel { PatientID = SavedChart("Other").PatientID, Date = DateTime.Today });
             DentalChart dental = SavedChart("Coco");
             Guid id = dental.ID;
             if (builder == "BoneSoftTissueChart")
@@ -95,6 +96,10 @@ namespace EVVETIA.Tests.Win
                 id = new AnaestheticAdd("_AnestheticMonitoringChart").Save(new AnestheticMonitoringChart { PatientID = dental.PatientID, Date = DateTime.Today }).ID;
                 var times = new List<AnestheticChartTimeDetail> { new AnestheticChartTimeDetail { ChartID = id, Time = DateTime.Today.AddHours(9) } };
                 new AnaestheticChartDetail().SaveChartTimeDetails(id, 0, 0, 423, times);
+            }
+            else if (builder == "AnnotatedClientEducationChart")
+            {
+                id = Saved(ServiceRouteData.App.Notes.SAVE_NOTES, new NotesModel { PatientID = dental.PatientID, Date = DateTime.Today });
             }
 
             var data = (DataSet)typeof(ExportChart).GetMethod(builder, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { id });
