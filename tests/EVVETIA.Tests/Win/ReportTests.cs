@@ -13,6 +13,7 @@ using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.Charts;
+using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Tests.Api;
 using EVVETIA.Win.Classes;
@@ -125,27 +126,36 @@ namespace EVVETIA.Tests.Win
             Assert.Equal("Owner", Assert.Single(patient).ClientSurName);
         }
 
-        [Fact]
-        public void GeneratedDentalChartPdfIsDownloadedForTheChart()
+        /// <summary>The newest report PDF of a record, zipped, as CommonResource.DownloadSignPdfReport asks for it.</summary>
+        private static string DownloadedReport(DentalChart chart)
         {
-            DentalChart chart = SavedChart("Bella");
-            APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Chart.GENERATE_DENTAL_CHART_REPORT, new DentalChartReportProxy { ChartID = chart.ID },
-                SourceIdenfifier.Unknown, null, SourceIdenfifier.Win, null);
-
             var request = new DownloadFileProxy { RecordID = chart.ID, PatientID = chart.PatientID, RecordType = ChartType.dentalChart.ToString() };
             using (Stream zipped = APIHelper<Stream>.GetFileAsync(ServiceRouteData.App.Common.CONTENT_DOWNLOAD_SIGN_PDF_REPORT, SourceIdenfifier.SErpApp, request))
             using (ZipFile zip = ZipFile.Read(zipped))
             using (var pdf = new MemoryStream())
             {
-                Assert.Single(zip.Entries);
-                foreach (ZipEntry entry in zip)
-                {
-                    entry.Extract(pdf);
-                }
-                string text = System.Text.Encoding.ASCII.GetString(pdf.ToArray());
-                Assert.StartsWith("%PDF", text);
-                Assert.Contains("PatientName: Bella", text);
+                Assert.Single(zip.Entries).Extract(pdf);
+                return System.Text.Encoding.ASCII.GetString(pdf.ToArray());
             }
+        }
+
+        [Fact]
+        public void ChartPdfMadeOnSaveOrUploadedByAnExportIsDownloaded()
+        {
+            DentalChart chart = SavedChart("Bella");
+            APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Chart.GENERATE_DENTAL_CHART_REPORT, new DentalChartReportProxy { ChartID = chart.ID },
+                SourceIdenfifier.Unknown, null, SourceIdenfifier.Win, null);
+            string generated = DownloadedReport(chart);
+            Assert.StartsWith("%PDF", generated);
+            Assert.Contains("PatientName: Bella", generated);
+
+            // An export (ExportChart) uploads the PDF it renders for the chart: that one is downloaded next.
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+            File.WriteAllText(path, "%PDF-1.4 exported");
+            var report = new PatientReportProxy { PatientID = chart.PatientID, ChartID = chart.ID, Type = ChartType.DentalChart, Files = new List<FileProxy> { new FileProxy { Path = path, FileName = "Chart.pdf" } } };
+            Assert.Single(APIHelper<FileResultProxy>.PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, report, SourceIdenfifier.Desktop));
+            File.Delete(path);
+            Assert.Equal("%PDF-1.4 exported", DownloadedReport(chart));
         }
     }
 }
