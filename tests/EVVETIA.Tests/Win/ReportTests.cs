@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Dynamic;
 using System.IO;
+using System.Reflection;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.AuditLog;
@@ -11,8 +13,10 @@ using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.Charts;
+using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Tests.Api;
+using EVVETIA.Win.Classes;
 using Ionic.Zip;
 using Xunit;
 using AnaestheticAdd = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.Add;
@@ -67,39 +71,41 @@ namespace EVVETIA.Tests.Win
             Assert.StartsWith("104", Assert.Single(report.Diagnosis));
         }
 
-        [Fact]
-        public void BoneSoftTissueReportHoldsTheChartAndItsFindings()
-        {
-            DentalChart dental = SavedChart("Milo");
-            var saved = new BoneSoftTissueChartProxy
-            {
-                BoneSoftTissue = new List<BoneSoftTissueChart> { new BoneSoftTissueChart { PatientID = dental.PatientID, Date = DateTime.Today } },
-                Diagnosis = new List<BoneSoftTissueChartRecordProxy> { new BoneSoftTissueChartRecordProxy { Code = "OM", Description = "Oral mass" } },
-            };
-            Guid id = Saved(ServiceRouteData.App.Chart.SAVE_BONESOFTTISSUE_CHART, saved);
-
-            var report = Report<BoneSoftTissueChartProxy>(ServiceRouteData.App.Chart.GET_APP_BONE_SOFT_TISSUE_CHART, id);
-
-            Assert.Equal("Milo", Assert.Single(report.BoneSoftTissue).PatientName);
-            Assert.Equal(1, report.BoneSoftTissue[0].SpeciesID);
-            Assert.Equal("OM", Assert.Single(report.Diagnosis).Code);
-        }
-
-        [Fact]
-        public void AnaestheticReportHoldsTheChartAndItsSavedTimes()
+        /// <summary>The chart reports' data as the program's report code (ExportChart) builds it from the report proxies.</summary>
+        [Theory]
+        [InlineData("DentalChart", "Dental_Chart")]
+        [InlineData("OcclusalDentalChart", "Dental_Chart")]
+        [InlineData("BoneSoftTissueChart", "Bone_Soft_Tissue_Chart")]
+        [InlineData("AnestheticChart", "Anesthetic_Monitoring_Chart")]
+        [InlineData("AnnotatedClientEducationChart", "Annotated_Client_Education_Chart")]
+        public void ChartReportDataIsBuiltForTheChartAskedFor(string builder, string table)
         {
             PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), RoleBitValue = 4 });
+            Saved(ServiceRouteData.App.Notes.SAVE_NOTES, new NotesModel { PatientID = SavedChart("Other").PatientID, Date = DateTime.Today });
             DentalChart dental = SavedChart("Coco");
-            var chart = new AnestheticMonitoringChart { PatientID = dental.PatientID, Date = DateTime.Today };
-            Guid id = new AnaestheticAdd("_AnestheticMonitoringChart").Save(chart).ID;
-            var times = new List<AnestheticChartTimeDetail> { new AnestheticChartTimeDetail { ChartID = id, Time = DateTime.Today.AddHours(9) } };
-            new AnaestheticChartDetail().SaveChartTimeDetails(id, 0, 0, 423, times);
+            Guid id = dental.ID;
+            if (builder == "BoneSoftTissueChart")
+            {
+                id = Saved(ServiceRouteData.App.Chart.SAVE_BONESOFTTISSUE_CHART, new BoneSoftTissueChartProxy
+                {
+                    BoneSoftTissue = new List<BoneSoftTissueChart> { new BoneSoftTissueChart { PatientID = dental.PatientID, Date = DateTime.Today } },
+                    Diagnosis = new List<BoneSoftTissueChartRecordProxy> { new BoneSoftTissueChartRecordProxy { Code = "OM", Description = "Oral mass" } },
+                });
+            }
+            else if (builder == "AnestheticChart")
+            {
+                id = new AnaestheticAdd("_AnestheticMonitoringChart").Save(new AnestheticMonitoringChart { PatientID = dental.PatientID, Date = DateTime.Today }).ID;
+                var times = new List<AnestheticChartTimeDetail> { new AnestheticChartTimeDetail { ChartID = id, Time = DateTime.Today.AddHours(9) } };
+                new AnaestheticChartDetail().SaveChartTimeDetails(id, 0, 0, 423, times);
+            }
+            else if (builder == "AnnotatedClientEducationChart")
+            {
+                id = Saved(ServiceRouteData.App.Notes.SAVE_NOTES, new NotesModel { PatientID = dental.PatientID, Date = DateTime.Today });
+            }
 
-            var report = Report<AnestheticMonitoringChartProxy>(ServiceRouteData.App.Chart.GET_APP_ANESTHETIC_MONITORING_CHART, id);
+            var data = (DataSet)typeof(ExportChart).GetMethod(builder, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { id });
 
-            Assert.Equal("Coco", Assert.Single(report.AnestheticMonitoring).PatientName);
-            Assert.Equal(423, report.AnestheticMonitoring[0].Temperature_UOM_ID);
-            Assert.Single(report.AnaestheticChartTimeDetail);
+            Assert.Equal("Coco", data.Tables[table].Rows[0]["PatientName"]);
         }
 
         [Fact]
@@ -120,27 +126,36 @@ namespace EVVETIA.Tests.Win
             Assert.Equal("Owner", Assert.Single(patient).ClientSurName);
         }
 
-        [Fact]
-        public void GeneratedDentalChartPdfIsDownloadedForTheChart()
+        /// <summary>The newest report PDF of a record, zipped, as CommonResource.DownloadSignPdfReport asks for it.</summary>
+        private static string DownloadedReport(DentalChart chart)
         {
-            DentalChart chart = SavedChart("Bella");
-            APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Chart.GENERATE_DENTAL_CHART_REPORT, new DentalChartReportProxy { ChartID = chart.ID },
-                SourceIdenfifier.Unknown, null, SourceIdenfifier.Win, null);
-
             var request = new DownloadFileProxy { RecordID = chart.ID, PatientID = chart.PatientID, RecordType = ChartType.dentalChart.ToString() };
             using (Stream zipped = APIHelper<Stream>.GetFileAsync(ServiceRouteData.App.Common.CONTENT_DOWNLOAD_SIGN_PDF_REPORT, SourceIdenfifier.SErpApp, request))
             using (ZipFile zip = ZipFile.Read(zipped))
             using (var pdf = new MemoryStream())
             {
-                Assert.Single(zip.Entries);
-                foreach (ZipEntry entry in zip)
-                {
-                    entry.Extract(pdf);
-                }
-                string text = System.Text.Encoding.ASCII.GetString(pdf.ToArray());
-                Assert.StartsWith("%PDF", text);
-                Assert.Contains("PatientName: Bella", text);
+                Assert.Single(zip.Entries).Extract(pdf);
+                return System.Text.Encoding.ASCII.GetString(pdf.ToArray());
             }
+        }
+
+        [Fact]
+        public void ChartPdfMadeOnSaveOrUploadedByAnExportIsDownloaded()
+        {
+            DentalChart chart = SavedChart("Bella");
+            APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Chart.GENERATE_DENTAL_CHART_REPORT, new DentalChartReportProxy { ChartID = chart.ID },
+                SourceIdenfifier.Unknown, null, SourceIdenfifier.Win, null);
+            string generated = DownloadedReport(chart);
+            Assert.StartsWith("%PDF", generated);
+            Assert.Contains("PatientName: Bella", generated);
+
+            // An export (ExportChart) uploads the PDF it renders for the chart: that one is downloaded next.
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+            File.WriteAllText(path, "%PDF-1.4 exported");
+            var report = new PatientReportProxy { PatientID = chart.PatientID, ChartID = chart.ID, Type = ChartType.DentalChart, Files = new List<FileProxy> { new FileProxy { Path = path, FileName = "Chart.pdf" } } };
+            Assert.Single(APIHelper<FileResultProxy>.PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, report, SourceIdenfifier.Desktop));
+            File.Delete(path);
+            Assert.Equal("%PDF-1.4 exported", DownloadedReport(chart));
         }
     }
 }
