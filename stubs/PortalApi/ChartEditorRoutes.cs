@@ -3,7 +3,8 @@
 // in lists, as BoneSoftTissueChart with the patient, client and vet names joined), the bone and
 // soft tissue diagnoses and procedures of the practice's master list, and the occlusal image a
 // dental chart keeps (SaveOcclusalFile: the file is kept with the chart's patient and note, and
-// becomes the "Occlusal.Jpeg" of the chart's note, in the chart's NotesDetail and in the note).
+// becomes the "Occlusal.Jpeg" of the chart's note, in the chart's NotesDetail and in the note),
+// and the anaesthetic chart read with its saved time rows (GetAnestheticChartById).
 using System.Text.Json.Nodes;
 
 namespace PortalApi;
@@ -14,6 +15,7 @@ public sealed class ChartEditorRoutes : IRouteSet
     private const string MasterDiagnosisProcedure = "Common/DiagnosisProcedure/diagnosisprocedure";
     private const string Notes = "Notes/Notes/note";
     private const string DentalChart = "Charts/DentalChart/dentalchart";
+    private const string AnestheticChart = "Charts/AnestheticChart/anestheticchart";
     private const string OcclusalFileName = "Occlusal.Jpeg";
     // EVVETIA.Objects.Constants.ChartType.BoneSoftTissueChart
     private const string BoneSoftTissueChartType = "1";
@@ -29,6 +31,7 @@ public sealed class ChartEditorRoutes : IRouteSet
                 .OrderBy(r => Json.GetText(r, "Type")).ThenBy(r => Json.GetText(r, "Abbreviation"))
                 .Select(r => r.DeepClone()).ToArray()), changes: false);
         routes["Charts/DentalChart/SaveOcclusalFile"] = SaveOcclusalFile;
+        routes["Charts/AnestheticChart/GetAnestheticChartById"] = (request, store, files) => store.Use(s => ReadAnesthetic(s, request), changes: false);
     }
 
     private static List<JsonObject> Records(DataStore store, string collection) => store.Collection(collection, false) ?? new List<JsonObject>();
@@ -81,6 +84,28 @@ public sealed class ChartEditorRoutes : IRouteSet
             ["Diagnosis"] = Json.Get(record, "Diagnosis")?.DeepClone() ?? new JsonArray(),
             ["Procedure"] = Json.Get(record, "Procedure")?.DeepClone() ?? new JsonArray(),
         };
+    }
+
+    /// <summary>
+    /// An AnestheticMonitoringChart with its time rows (ChartTimeDetails) and CRI drugs as the last
+    /// SaveAnestheticChartTimeDetails sent them (ChartTimeDetailsList): merged into the chart, or a
+    /// time-details record of its own.
+    /// </summary>
+    private static JsonNode ReadAnesthetic(DataStore store, ApiRequest request)
+    {
+        var id = request.Param("ChartId", "id");
+        if (Records(store, AnestheticChart).FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), id)) is not JsonObject record)
+        {
+            return null;
+        }
+        var chart = (JsonObject)record.DeepClone();
+        var times = Records(store, AnestheticChart + "time").LastOrDefault(t => Json.Same(Json.GetText(t, "ChartID"), id)) ?? record;
+        foreach (var name in new[] { "CRI1ID", "CRI2ID" }.Where(n => Json.Get(times, n) != null))
+        {
+            Json.Set(chart, name, Json.Get(times, name)?.DeepClone());
+        }
+        Json.Set(chart, "ChartTimeDetails", Json.Get(times, "ChartTimeDetailsList")?.DeepClone() ?? new JsonArray());
+        return chart;
     }
 
     /// <summary>

@@ -17,6 +17,7 @@ using EVVETIA.Win.ViewModels.Patient;
 using EVVETIA.Win.ViewModels.Chart;
 using EVVETIA.Win.Views.Partial.Patient;
 using Xunit;
+using AnaestheticAdd = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.Add;
 using AnaestheticList = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.List;
 
 namespace EVVETIA.Tests.Win
@@ -117,6 +118,24 @@ namespace EVVETIA.Tests.Win
             Application.Current.Properties["LockRecordID"] = header.Chart.ID;
             Assert.Equal(ResponseProxyStatus.Success, new AnaestheticList("_AnestheticMonitoringChart").Lock(DateTime.Today));
             Assert.Equal(DateTime.Today, new AnaestheticList("_AnestheticMonitoringChart").GetChartByID(header.Chart.ID).LockDate);
+        }
+
+        [Fact]
+        public void AnaestheticTimeGridShowsTheSavedReadingsWhenTheChartOpensAgain()
+        {
+            SignIn("_AnestheticMonitoringChart");
+            DateTime induction = DateTime.Today.AddHours(10);
+            Guid chartID = new AnaestheticAdd("_AnestheticMonitoringChart").Save(new AnestheticMonitoringChart { PatientID = Guid.NewGuid(), Date = induction }).ID;
+            var grid = new AnestheticMonitoringDetailChartViewModel(chartID, induction);
+            grid.ChartTimeDetails[1].HeartRate = "92";
+            grid.AddRowCommand.Execute(null);
+            Assert.NotNull(grid.SaveRows(5, 0));
+
+            var opened = new AnestheticMonitoringDetailChartViewModel(chartID, induction);
+            Assert.Equal(38, opened.ChartTimeDetails.Count);
+            Assert.Equal("92", opened.ChartTimeDetails[1].HeartRate);
+            Assert.Equal(induction.AddMinutes(5), opened.ChartTimeDetails[1].Time);
+            Assert.Equal(5, Application.Current.Properties["pCRI1ID"]);
         }
     }
 }

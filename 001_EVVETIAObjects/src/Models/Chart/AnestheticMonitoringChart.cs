@@ -28,6 +28,13 @@ namespace EVVETIA.Objects.Models.Chart
 
         public List<AnestheticChartDetail> ChartDetails { get; set; }
 
+        /// <summary>
+        /// The time grid's saved rows, and the CRI drugs their CRI readings are of.
+        /// </summary>
+        public List<AnestheticChartTimeDetail> ChartTimeDetails { get; set; }
+        public int CRI1ID { get; set; }
+        public int CRI2ID { get; set; }
+
         #region View state, set by the list for display
 
         public string FormattedDate { get; set; }

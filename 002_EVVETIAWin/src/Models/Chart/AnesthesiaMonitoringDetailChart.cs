@@ -1,19 +1,27 @@
-using System;
+using EVVETIA.Objects.Models.Chart;
 
 namespace EVVETIA.Win.Models.Chart
 {
     /// <summary>
     /// One row of the anaesthetic monitoring chart's time grid (_AddAnestheticMonitoringDetailChart):
-    /// the time of the readings and the row's note.
+    /// the time and readings of the row (saved as they are) and the row's note.
     /// </summary>
-    public class AnesthesiaMonitoringDetailChart
+    public class AnesthesiaMonitoringDetailChart : AnestheticChartTimeDetail
     {
-        /// <summary>
-        /// The row's saved record; empty while the row is new.
-        /// </summary>
-        public Guid ID { get; set; }
+        public AnesthesiaMonitoringDetailChart()
+        {
+        }
 
-        public DateTime Time { get; set; }
+        /// <summary>
+        /// A row holding what was saved at that time.
+        /// </summary>
+        public AnesthesiaMonitoringDetailChart(AnestheticChartTimeDetail saved)
+        {
+            foreach (var property in typeof(AnestheticChartTimeDetail).GetProperties())
+            {
+                property.SetValue(this, property.GetValue(saved));
+            }
+        }
 
         /// <summary>
         /// The time as the grid's first column shows it (24-hour clock, e.g. "13:05").

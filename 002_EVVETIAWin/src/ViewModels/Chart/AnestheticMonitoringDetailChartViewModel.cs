@@ -19,9 +19,10 @@ namespace EVVETIA.Win.ViewModels.Chart
 {
     /// <summary>
     /// View model of the anaesthetic monitoring chart's detail (_AddAnestheticMonitoringDetailChart):
-    /// the time grid of the chart, a row every five minutes for three hours from the induction
-    /// time (003's ChartDetail.GetTimeList), rows added after the last one, the temperature unit
-    /// and its column header, the CRI lists, and saving the rows through ChartDetail.
+    /// the time grid of the chart, its saved rows read through 003's ChartDetail, or for a chart
+    /// with none a row every five minutes for three hours from the induction time
+    /// (ChartDetail.GetTimeList), rows added after the last one, the temperature unit and its
+    /// column header, the CRI lists, and saving the rows through ChartDetail.
     /// </summary>
     public class AnestheticMonitoringDetailChartViewModel : GenericFormViewModel
     {
@@ -47,7 +48,8 @@ namespace EVVETIA.Win.ViewModels.Chart
         }
 
         /// <summary>
-        /// The detail of the chart with that id, its grid starting at the induction time.
+        /// The detail of the chart with that id: its saved rows and CRIs, else a grid starting at
+        /// the induction time.
         /// </summary>
         public AnestheticMonitoringDetailChartViewModel(Guid chartID, DateTime inductionTime)
         {
@@ -55,7 +57,14 @@ namespace EVVETIA.Win.ViewModels.Chart
             InductionTime = inductionTime;
             TemperatureUOMID = currentUser != null ? currentUser.TemperatureUOMID : 0;
             Column1Header = TemperatureHeader(TemperatureUOMID);
-            ChartTimeDetails = new ObservableCollection<AnesthesiaMonitoringDetailChart>(BuildTimeGrid(_controller.GetTimeList(inductionTime)));
+            var chart = chartID != Guid.Empty ? _controller.GetChartByID(chartID) : null;
+            var saved = chart != null && chart.ChartTimeDetails != null ? chart.ChartTimeDetails : new List<AnestheticChartTimeDetail>();
+            ChartTimeDetails = new ObservableCollection<AnesthesiaMonitoringDetailChart>(saved.Count > 0
+                ? saved.OrderBy(r => r.Time).Select(r => new AnesthesiaMonitoringDetailChart(r)).ToList()
+                : BuildTimeGrid(_controller.GetTimeList(inductionTime)));
+            // The view selects the chart's CRIs from these when it is displayed.
+            SetProperty("pCRI1ID", chart != null ? chart.CRI1ID : 0);
+            SetProperty("pCRI2ID", chart != null ? chart.CRI2ID : 0);
         }
 
         public Guid ChartID { get; private set; }
@@ -206,12 +215,8 @@ namespace EVVETIA.Win.ViewModels.Chart
                 cri2 = ToInt(base.View.rcbCRI2.SelectedValue);
             }
 
-            var rows = ChartTimeDetails
-                .OrderBy(r => r.Time)
-                .Select(r => new AnestheticChartTimeDetail { ID = r.ID, ChartID = ChartID, Time = r.Time })
-                .ToList();
             ShowChildFormLoader();
-            ResponseProxy response = _controller.SaveChartTimeDetails(ChartID, cri1, cri2, TemperatureUOMID, rows);
+            ResponseProxy response = SaveRows(cri1, cri2);
             HideChildFormLoader();
             if (response == null)
             {
@@ -224,6 +229,19 @@ namespace EVVETIA.Win.ViewModels.Chart
             SetProperty("IsSaveChanged5", false);
             // The chart's PDF, with its monitoring times, is made and uploaded for its PDF button.
             ExportChart.PdfExportAnestheticChart(ChartID, ActionType.Changed, true);
+        }
+
+        /// <summary>
+        /// Sends the rows, in time order with their readings, with the CRIs chosen and the
+        /// temperature unit (003 ChartDetail.SaveChartTimeDetails).
+        /// </summary>
+        public ResponseProxy SaveRows(int cri1, int cri2)
+        {
+            foreach (var row in ChartTimeDetails)
+            {
+                row.ChartID = ChartID;
+            }
+            return _controller.SaveChartTimeDetails(ChartID, cri1, cri2, TemperatureUOMID, ChartTimeDetails.OrderBy(r => r.Time).Cast<AnestheticChartTimeDetail>().ToList());
         }
 
         private static int ToInt(object value)
