@@ -17,17 +17,14 @@ using Telerik.Windows.Controls;
 namespace EVVETIA.Win.ViewModels.Chart
 {
     /// <summary>
-    /// View model of the bone and soft tissue chart list (_ListBoneAndSoftTissueChart): the charts
-    /// the signed-in user may see, newest first, with search and refresh; a tile opens its chart,
-    /// and the lock popup's Save locks one. The screen itself handles the add, lock popup and date
-    /// picker actions.
+    /// View model of the bone and soft tissue chart list (_ListBoneAndSoftTissueChart) and, with
+    /// its own screen's permission, of the summary list: the charts the signed-in user may see,
+    /// newest first, with search and refresh; a tile opens its chart, and the lock popup's Save
+    /// locks one. The screen itself handles the add, lock popup and date picker actions.
     /// </summary>
-    public class ListBoneandSoftTissueChartViewModel : GenericFormViewModel
+    public class ListBoneandSoftTissueChartViewModel : ChartTilesViewModel
     {
-        private const string ScreenName = "_ListBoneAndSoftTissueChart";
-
-        private DelegateCommand<object> _searchCommand;
-        private DelegateCommand<object> _refreshCommand;
+        private readonly string _screenName;
         private DelegateCommand _dataAnalysisCommand;
         private DelegateCommand<object> _openCommand;
         private List<BoneSoftTissueChart> _boneAndSoftTissueCharts = new List<BoneSoftTissueChart>();
@@ -37,9 +34,17 @@ namespace EVVETIA.Win.ViewModels.Chart
         }
 
         public ListBoneandSoftTissueChartViewModel(object context)
+            : this(context, "_ListBoneAndSoftTissueChart")
         {
-            BoneAndSoftTissueCharts = GetCharts(currentUser, ScreenName, string.Empty);
-            SetCountLine(BoneAndSoftTissueCharts.Count);
+        }
+
+        /// <summary>
+        /// The charts listed with the permission of that screen.
+        /// </summary>
+        protected ListBoneandSoftTissueChartViewModel(object context, string screenName)
+        {
+            _screenName = screenName;
+            ShowCharts(string.Empty);
             SetTileViewFocussed(100);
         }
 
@@ -54,22 +59,6 @@ namespace EVVETIA.Win.ViewModels.Chart
                 _boneAndSoftTissueCharts = value ?? new List<BoneSoftTissueChart>();
                 OnPropertyChanged("BoneAndSoftTissueCharts");
             }
-        }
-
-        /// <summary>
-        /// Searches with the text of the search box given as parameter.
-        /// </summary>
-        public DelegateCommand<object> SearchCommand
-        {
-            get { return _searchCommand ?? (_searchCommand = new DelegateCommand<object>(Search, arg => true)); }
-        }
-
-        /// <summary>
-        /// Empties the search box given as parameter and lists every chart again.
-        /// </summary>
-        public DelegateCommand<object> RefreshCommand
-        {
-            get { return _refreshCommand ?? (_refreshCommand = new DelegateCommand<object>(Refresh, arg => true)); }
         }
 
         /// <summary>
@@ -121,44 +110,10 @@ namespace EVVETIA.Win.ViewModels.Chart
             AppHelper.SetPageHeader("Data Analysis");
         }
 
-        private void Search(object searchBox)
+        protected override void ShowCharts(string text)
         {
-            if (!AppNetworkListUser.IsInternetAvailable())
-            {
-                CommonResource.NoInternetConnection();
-                return;
-            }
-            var box = searchBox as RadWatermarkTextBox;
-            Mouse.OverrideCursor = Cursors.Wait;
-            BoneAndSoftTissueCharts = GetCharts(currentUser, ScreenName, box != null ? box.Text : string.Empty);
+            BoneAndSoftTissueCharts = GetCharts(currentUser, _screenName, text);
             SetCountLine(BoneAndSoftTissueCharts.Count);
-            SetTileViewFocussed(100);
-            CommonResource.RemoveCursor();
-        }
-
-        private void Refresh(object searchBox)
-        {
-            if (!AppNetworkListUser.IsInternetAvailable())
-            {
-                CommonResource.NoInternetConnection();
-                return;
-            }
-            var box = searchBox as RadWatermarkTextBox;
-            if (box != null)
-            {
-                box.Text = string.Empty;
-            }
-            Mouse.OverrideCursor = Cursors.Wait;
-            BoneAndSoftTissueCharts = GetCharts(currentUser, ScreenName, string.Empty);
-            SetCountLine(BoneAndSoftTissueCharts.Count);
-            SetTileViewFocussed(100);
-            CommonResource.RemoveCursor();
-        }
-
-        private void SetCountLine(int count)
-        {
-            TotalCount = count > 0 ? string.Empty : "No record was found.";
-            ShowandHide = count > 0;
         }
 
         /// <summary>

@@ -15,6 +15,7 @@ using EVVETIA.Win.BusinessLogic;
 using System.Data.Common;
 using System.Data.SqlClient;
 using EVVETIA.Win.ViewModels.Common;
+using EVVETIA.Win.Views.Partial.Patient;
 namespace EVVETIA.Win.Views.Partial.Chart
 {
     /// <summary>
@@ -66,6 +67,14 @@ namespace EVVETIA.Win.Views.Partial.Chart
         }
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
+            // With no patient picked, the chart is made from the dental chart, where its client and
+            // patient are chosen (its "Bone and soft tissue chart" button opens it for them).
+            if (!(Application.Current.Properties["QuickViewSearchDetail"] is MedicalHistoryClient))
+            {
+                EVVETIA.Win.Helpers.AppHelper.SetFormData(null);
+                AddDentalChartViewModel.OpenChart(Guid.Empty, Guid.Empty);
+                return;
+            }
             AddBoneandSoftTissueChartViewModel.Open(Guid.Empty);
         }
         private void LockButton_Click(object sender, RoutedEventArgs e)

@@ -58,11 +58,8 @@ namespace EVVETIA.Win.Views.Partial.Chart
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
             // An occlusal chart is drawn with its dental chart: a new one is made there.
-            System.Windows.Application.Current.Properties.Remove("HistoryRecordID");
-            System.Windows.Application.Current.Properties.Remove("ChartID");
             AppHelper.SetFormData(null);
-            AppHelper.SetPageHeader("Dental Chart");
-            AppHelper.LoadView(new AddDentalChartViewModel());
+            AddDentalChartViewModel.OpenChart(Guid.Empty, Guid.Empty);
         }
 
         private void LockButton_Click(object sender, RoutedEventArgs e)
