@@ -52,6 +52,8 @@ namespace EVVETIA.Win.Views.Partial.Patient
                 new frmAllertConfirmFor_OK("EVVETIA Notice", "Your request could not be processed. Please try again.", false).ShowDialog();
                 return;
             }
+            // The time grid shows the chart's patient by this name.
+            Application.Current.Properties["PatientDisplayName"] = viewModel.Patient.PatientName;
             Window window = Window.GetWindow(this);
             window.Title = "Anesthetic Monitoring Chart Detail";
             window.Content = new _AddAnestheticMonitoringDetailChart(new AnestheticMonitoringDetailChartViewModel(viewModel.Chart.ID, viewModel.Chart.Date));
