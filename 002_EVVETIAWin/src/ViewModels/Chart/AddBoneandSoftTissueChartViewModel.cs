@@ -8,6 +8,7 @@ using EVVETIA.Objects.Models.Chart;
 using EVVETIA.Objects.Models.Master;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.Charts;
+using EVVETIA.Win.Classes;
 using EVVETIA.Win.Commands;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base;
@@ -160,7 +161,12 @@ namespace EVVETIA.Win.ViewModels.Chart
                 return;
             }
             ShowChildFormLoader();
+            bool isNew = Chart.ID == Guid.Empty;
             bool saved = SaveChart();
+            if (saved)
+            {
+                ExportChart.PdfExportBoneSoftTissueChart(Chart.ID, Chart.Note, isNew ? ActionType.Added : ActionType.Changed);
+            }
             HideChildFormLoader();
             AlertConfirm(saved ? "The Bone And Soft Tissue Chart has been saved." : "Your request could not be processed. Please try again.");
         }
