@@ -3,7 +3,8 @@
 // body weights and files kept for the patient; the medical record lists read notes of one type
 // (Notes/Notes/GetAllNoteTiles, SearchNoteTiles, as DentalChartTiles) and body weights
 // (Patient/BodyWeight/GetAllBodyWeight, SearchBodyWeight, as BodyWeightModel), newest first, with
-// the patient's, client's and vet's names joined; LockNote and LockBodyWeight set a record's lock date.
+// the patient's, client's and vet's names joined; LockNote and LockBodyWeight set a record's lock date;
+// a note read by id (GetNoteById) names its files by the IDs of the files kept.
 using System.Text.Json.Nodes;
 
 namespace PortalApi;
@@ -43,6 +44,7 @@ public sealed class MedicalRecordRoutes : IRouteSet
         routes["Notes/Notes/SearchNoteTiles"] = (request, store, files) => store.Use(s => NoteTiles(s, request, request.Param("searchText") ?? ""), changes: false);
         routes["Patient/BodyWeight/GetAllBodyWeight"] = (request, store, files) => store.Use(s => BodyWeightTiles(s, request, null), changes: false);
         routes["Patient/BodyWeight/SearchBodyWeight"] = (request, store, files) => store.Use(s => BodyWeightTiles(s, request, request.Param("searchText") ?? ""), changes: false);
+        routes["Notes/Notes/GetNoteById"] = (request, store, files) => store.Use(s => NoteWithFileIds(s, request.Param("noteId", "id")), changes: false);
         routes["Notes/Notes/LockNote"] = (request, store, files) => store.Use(s => Lock(s, Notes, request), changes: true);
         routes["Patient/BodyWeight/LockBodyWeight"] = (request, store, files) => store.Use(s => Lock(s, BodyWeights, request), changes: true);
         routes["Common/DiagnosisProcedure/SearchDiagnosisProcedureGetByChartType"] = (request, store, files) => store.Use(s => DiagnosisProcedures(s, request), changes: false);
@@ -189,6 +191,21 @@ public sealed class MedicalRecordRoutes : IRouteSet
                         && r.Any(p => p.Value is JsonValue v && v.TryGetValue<string>(out var t) && t.Contains(text, StringComparison.OrdinalIgnoreCase)))
             .OrderBy(r => Json.GetText(r, "CategoryName")).ThenByDescending(r => int.TryParse(Json.GetText(r, "Priority"), out var p) ? p : 0).ThenBy(r => Json.GetText(r, "Abbreviation"));
         return new JsonArray(found.Select(r => r.DeepClone()).ToArray());
+    }
+
+    /// <summary>The note, each of its files (FileDetails, saved by the stored name the upload gave, FilePath) with the ID of the file kept, as the service keeps a note's files.</summary>
+    private static JsonObject NoteWithFileIds(DataStore store, string noteId)
+    {
+        var note = ByKey(store, Notes, noteId)?.DeepClone() as JsonObject;
+        foreach (var file in (note == null ? null : Json.Get(note, "FileDetails") as JsonArray)?.OfType<JsonObject>() ?? [])
+        {
+            var kept = Records(store, FileStore.CollectionName).FirstOrDefault(f => Json.Same(Json.GetText(f, "Name"), Json.GetText(file, "FilePath")));
+            if (kept != null && Json.IsEmpty(Json.GetText(file, "ID")))
+            {
+                Json.Set(file, "ID", Json.GetText(kept, "ID"));
+            }
+        }
+        return note;
     }
 
     /// <summary>Sets the lock date (lockDate, today when none is sent) of the record the id names.</summary>

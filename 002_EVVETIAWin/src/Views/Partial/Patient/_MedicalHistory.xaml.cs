@@ -58,7 +58,9 @@ namespace EVVETIA.Win.Views.Partial.Patient
             {
                 if (rcbPatient.SelectedValue != null)
                 {
-                    // The view model reads the chosen client and patient from "searchdetail".
+                    // The view model reads the chosen client and patient from "searchdetail"; the
+                    // forms opened from here go back to the history while "SearchPatientID" is set.
+                    Application.Current.Properties["SearchPatientID"] = rcbPatient.SelectedValue;
                     Application.Current.Properties["searchdetail"] = new MedicalHistoryClient
                     {
                         ClientId = rcbClient.SelectedValue == null ? Guid.Empty.ToString() : rcbClient.SelectedValue.ToString(),
