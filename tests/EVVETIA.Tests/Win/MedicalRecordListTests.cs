@@ -38,15 +38,15 @@ namespace EVVETIA.Tests.Win
             Guid id = new Guid(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Notes.SAVE_NOTES, note, SourceIdenfifier.APP).Data.ToString());
 
             var list = new ConsultationViewModel(null);
-            Assert.Contains(list.Notes, t => t.ID == id && t.LockDateVisible);
-            Assert.DoesNotContain(new RecheckViewModel(null).Notes, t => t.ID == id);
+            Assert.Contains(list.Tiles, t => t.ID == id && t.LockDateVisible);
+            Assert.DoesNotContain(new RecheckViewModel(null).Tiles, t => t.ID == id);
             PatientModel row = Assert.Single(History(note.PatientID));
             Assert.Equal("Consultation", row.NoteType);
             Assert.Equal(id, row.RecordID);
             Assert.False(row.IsLocked);
 
             Assert.True(list.Lock(id, DateTime.Today).Status);
-            Assert.False(list.Notes.Single(t => t.ID == id).LockDateVisible);
+            Assert.False(list.Tiles.Single(t => t.ID == id).LockDateVisible);
             Assert.True(History(note.PatientID)[0].IsLocked);
         }
 
@@ -58,7 +58,7 @@ namespace EVVETIA.Tests.Win
             Guid id = new Guid(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Patient.SAVE_BODY_WEIGHT, weight, SourceIdenfifier.APP).Data.ToString());
 
             var list = new BodyWeightViewModel(null);
-            Assert.Equal(12.5m, list.BodyWeights.Single(w => w.ID == id).Weight);
+            Assert.Equal(12.5m, list.Tiles.Single(w => w.ID == id).Weight);
             PatientModel row = Assert.Single(History(weight.PatientID));
             Assert.Equal("BodyWeight", row.NoteType);
             Assert.Equal(12.5m, row.BodyWeight);

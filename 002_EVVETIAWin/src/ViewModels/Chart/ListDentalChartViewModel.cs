@@ -11,14 +11,12 @@ namespace EVVETIA.Win.ViewModels.Chart
     /// may see (the role filters of the chart controller, DentalChart.List), newest first, with
     /// search and refresh. The screen itself handles the add and lock actions.
     /// </summary>
-    public class ListDentalChartViewModel : ChartTilesViewModel
+    public class ListDentalChartViewModel : TileListViewModel<DentalChartTiles>
     {
         /// <summary>
         /// The screen the list's permissions are kept under.
         /// </summary>
         public const string ScreenName = "_ListDentalChart";
-
-        private List<DentalChartTiles> _dentalCharts = new List<DentalChartTiles>();
 
         public ListDentalChartViewModel()
         {
@@ -26,26 +24,8 @@ namespace EVVETIA.Win.ViewModels.Chart
 
         public ListDentalChartViewModel(object context)
         {
-            DentalCharts = GetCharts(string.Empty);
+            Tiles = GetTiles(string.Empty);
             SetTileViewFocussed(100);
-        }
-
-        /// <summary>
-        /// The charts shown as tiles.
-        /// </summary>
-        public List<DentalChartTiles> DentalCharts
-        {
-            get { return _dentalCharts; }
-            set
-            {
-                _dentalCharts = value ?? new List<DentalChartTiles>();
-                OnPropertyChanged("DentalCharts");
-            }
-        }
-
-        protected override void ShowCharts(string text)
-        {
-            DentalCharts = GetCharts(text);
         }
 
         /// <summary>
@@ -53,7 +33,7 @@ namespace EVVETIA.Win.ViewModels.Chart
         /// ones, or with a search text those the service finds whose patient, client or vet name
         /// or patient code contains it (any case).
         /// </summary>
-        private List<DentalChartTiles> GetCharts(string searchText)
+        protected override List<DentalChartTiles> GetTiles(string searchText)
         {
             var charts = new DentalChartList(ScreenName);
             List<DentalChartTiles> tiles = (string.IsNullOrWhiteSpace(searchText) ? charts.GetList() : charts.Search(searchText.Trim())) ?? new List<DentalChartTiles>();

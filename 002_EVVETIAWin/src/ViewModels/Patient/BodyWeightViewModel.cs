@@ -13,35 +13,15 @@ namespace EVVETIA.Win.ViewModels.Patient
     /// tiles, newest first, with search, refresh, lock and the form that adds or opens one; the
     /// screen handles the date picker.
     /// </summary>
-    public class BodyWeightViewModel : MedicalRecordTilesViewModel
+    public class BodyWeightViewModel : MedicalRecordTilesViewModel<BodyWeightModel>
     {
-        private List<BodyWeightModel> _bodyWeights = new List<BodyWeightModel>();
-
         public BodyWeightViewModel()
         {
         }
 
         public BodyWeightViewModel(IGenericView view) : base(view, ServiceRouteData.App.Patient.LOCK_BODYWEIGHT, "Body Weight")
         {
-            BodyWeights = GetBodyWeights(string.Empty);
-        }
-
-        /// <summary>
-        /// The body weights shown as tiles.
-        /// </summary>
-        public List<BodyWeightModel> BodyWeights
-        {
-            get { return _bodyWeights; }
-            set
-            {
-                _bodyWeights = value ?? new List<BodyWeightModel>();
-                OnPropertyChanged("BodyWeights");
-            }
-        }
-
-        protected override void ShowCharts(string text)
-        {
-            BodyWeights = GetBodyWeights(text);
+            Tiles = GetTiles(string.Empty);
         }
 
         protected override GenericFormViewModel NewForm()
@@ -49,7 +29,7 @@ namespace EVVETIA.Win.ViewModels.Patient
             return new AddBodyWeightViewModel(null);
         }
 
-        private List<BodyWeightModel> GetBodyWeights(string searchText)
+        protected override List<BodyWeightModel> GetTiles(string searchText)
         {
             bool search = !string.IsNullOrWhiteSpace(searchText);
             dynamic parameters = new ExpandoObject();

@@ -18,7 +18,7 @@ namespace EVVETIA.Win.ViewModels.Patient
     /// weights), with search and refresh: the lock popup locks a record, and Add or a tile opens
     /// the record's form the way the medical history's Add and Edit open it.
     /// </summary>
-    public abstract class MedicalRecordTilesViewModel : ChartTilesViewModel
+    public abstract class MedicalRecordTilesViewModel<T> : TileListViewModel<T>
     {
         private readonly string[] _lockRoute;
         private DelegateCommand<object> _openCommand;

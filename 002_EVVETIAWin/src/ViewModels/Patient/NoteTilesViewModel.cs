@@ -11,10 +11,9 @@ namespace EVVETIA.Win.ViewModels.Patient
     /// The practice's notes of one type as tiles, newest first: the recent ones, or those a
     /// search finds.
     /// </summary>
-    public abstract class NoteTilesViewModel : MedicalRecordTilesViewModel
+    public abstract class NoteTilesViewModel : MedicalRecordTilesViewModel<DentalChartTiles>
     {
         private readonly NoteType _noteType;
-        private List<DentalChartTiles> _notes = new List<DentalChartTiles>();
 
         protected NoteTilesViewModel()
         {
@@ -24,28 +23,10 @@ namespace EVVETIA.Win.ViewModels.Patient
             : base(view, ServiceRouteData.App.Notes.LOCK_NOTE, header)
         {
             _noteType = noteType;
-            Notes = GetNotes(string.Empty);
+            Tiles = GetTiles(string.Empty);
         }
 
-        /// <summary>
-        /// The notes shown as tiles.
-        /// </summary>
-        public List<DentalChartTiles> Notes
-        {
-            get { return _notes; }
-            set
-            {
-                _notes = value ?? new List<DentalChartTiles>();
-                OnPropertyChanged("Notes");
-            }
-        }
-
-        protected override void ShowCharts(string text)
-        {
-            Notes = GetNotes(text);
-        }
-
-        private List<DentalChartTiles> GetNotes(string searchText)
+        protected override List<DentalChartTiles> GetTiles(string searchText)
         {
             bool search = !string.IsNullOrWhiteSpace(searchText);
             dynamic parameters = new ExpandoObject();

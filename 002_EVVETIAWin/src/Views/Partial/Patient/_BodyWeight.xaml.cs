@@ -88,7 +88,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
-            (DataContext as MedicalRecordTilesViewModel).Add();
+            (DataContext as BodyWeightViewModel).Add();
         }
 
         private void LockButton_Click(object sender, RoutedEventArgs e)
@@ -131,7 +131,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
-            (DataContext as MedicalRecordTilesViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
+            (DataContext as BodyWeightViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
             popup.IsOpen = false;
         }
 

@@ -53,7 +53,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
-            (DataContext as MedicalRecordTilesViewModel).Add();
+            (DataContext as CaseSummaryViewModel).Add();
         }
         /// <summary>
         /// Offline users are stopped before any server lookup. The popup is reached only when no
@@ -88,7 +88,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
         }
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
-            (DataContext as MedicalRecordTilesViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
+            (DataContext as CaseSummaryViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
             popup.IsOpen = false;
         }
 

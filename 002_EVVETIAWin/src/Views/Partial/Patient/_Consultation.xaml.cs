@@ -89,7 +89,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
-            (DataContext as MedicalRecordTilesViewModel).Add();
+            (DataContext as ConsultationViewModel).Add();
         }
 
         #region Lock Unlock
@@ -135,7 +135,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
-            (DataContext as MedicalRecordTilesViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
+            (DataContext as ConsultationViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
             popup.IsOpen = false;
         }
 

@@ -58,7 +58,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
-            (DataContext as MedicalRecordTilesViewModel).Add();
+            (DataContext as DischargeSummaryViewModel).Add();
         }
 
         private void LockButton_Click(object sender, RoutedEventArgs e)
@@ -102,7 +102,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
-            (DataContext as MedicalRecordTilesViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
+            (DataContext as DischargeSummaryViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
             popup.IsOpen = false;
         }
 

@@ -57,7 +57,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
-            (DataContext as MedicalRecordTilesViewModel).Add();
+            (DataContext as MasterProblemListViewModel).Add();
         }
         /// <summary>
         /// Lock proceeds only online and only when no other user has the record open.
@@ -91,7 +91,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
         }
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
-            (DataContext as MedicalRecordTilesViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
+            (DataContext as MasterProblemListViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
             popup.IsOpen = false;
         }
 

@@ -61,7 +61,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
-            (DataContext as MedicalRecordTilesViewModel).Add();
+            (DataContext as ProgressNotesViewModel).Add();
         }
         /// <summary>
         /// The order is: connectivity check, in-use check, then the popup. The popup opens only
@@ -97,7 +97,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
         }
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
-            (DataContext as MedicalRecordTilesViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
+            (DataContext as ProgressNotesViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
             popup.IsOpen = false;
         }
 

@@ -45,7 +45,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
         #region Add Re-check
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
-            (DataContext as MedicalRecordTilesViewModel).Add();
+            (DataContext as RecheckViewModel).Add();
         }
         #endregion Add Re-check
 
@@ -90,7 +90,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
         #region Save Re-Check
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
-            (DataContext as MedicalRecordTilesViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
+            (DataContext as RecheckViewModel).Lock(Application.Current.Properties["LockRecordID"], txtLockDate.SelectedDate);
             this.popup.IsOpen = false;
         }
         #endregion Save Re-Check
