@@ -28,15 +28,8 @@ namespace EVVETIA.Win.Views.Partial.Patient
         /// </summary>
         public void Display(object context)
         {
-            if (context is NotesModel note)
+            if (SummaryFormViewModel.ShowNote(context as NotesModel, txtID, rcbClient, rcbPatient, rcbVet, txtDate, txtTitle, txtNotes))
             {
-                txtID.Text = note.ID.ToString();
-                rcbClient.SelectedValue = note.ClientID;
-                rcbPatient.SelectedValue = note.PatientID;
-                rcbVet.SelectedValue = note.VetID;
-                txtDate.SelectedDate = note.Date;
-                txtTitle.Text = note.Title;
-                txtNotes.SetRTF(note.Notes);
                 return;
             }
             var record = context as Animal;
