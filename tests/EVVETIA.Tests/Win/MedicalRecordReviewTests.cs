@@ -11,6 +11,7 @@ using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Tests.Api;
+using EVVETIA.Win.Helpers;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.ViewModels.Patient;
@@ -48,6 +49,30 @@ namespace EVVETIA.Tests.Win
             finally
             {
                 File.Delete(image);
+            }
+        }
+
+        [Fact]
+        public void AnnotatedSheetIsKeptWithItsNote()
+        {
+            PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });
+            Application.Current.Properties["LocalTimeZone"] = "UTC";
+            string sheet = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + "-Dental care.png");
+            File.WriteAllText(sheet, "sheet");
+            try
+            {
+                // As client education's Annotate hands the chosen sheet on to the form.
+                AppHelper.SetFormData(sheet);
+                var form = new AddAnotedClientEducationViewModel(null) { PatientID = Guid.NewGuid() };
+                Assert.True(form.Save().Status);
+
+                FileModel file = Assert.Single(CommonResource.GetNoteById(form.ID).FileDetails);
+                Assert.Equal(Path.GetFileName(sheet), file.FileName);
+            }
+            finally
+            {
+                AppHelper.SetFormData(null);
+                File.Delete(sheet);
             }
         }
     }

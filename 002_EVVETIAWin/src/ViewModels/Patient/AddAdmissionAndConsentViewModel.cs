@@ -3,15 +3,10 @@ using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Proxies;
-using EVVETIA.Objects.Proxies.Common;
-using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Base;
 using System;
-using System.Collections.Generic;
 using System.Dynamic;
-using System.IO;
-using System.Linq;
 
 namespace EVVETIA.Win.ViewModels.Patient
 {
@@ -59,8 +54,6 @@ namespace EVVETIA.Win.ViewModels.Patient
         public ResponseProxy Save(string formImage, string diagnostics)
         {
             Model.ProcedureDescription = diagnostics;
-            var upload = new List<FileProxy> { new FileProxy { FileName = "AdmissionandConsentForm.png", Path = formImage, Type = "image/png" } };
-            FileResultProxy stored = (APIHelper<List<FileResultProxy>>.PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_FILES, upload, SourceIdenfifier.App) ?? new List<FileResultProxy>()).FirstOrDefault();
             var note = new NotesModel
             {
                 PatientID = Model.ID,
@@ -70,14 +63,10 @@ namespace EVVETIA.Win.ViewModels.Patient
                 Date = DateTime.Now,
                 Title = "Admission And Consent Form",
                 Notes = diagnostics,
-                FileDetails = new List<FileModel>(),
+                FileDetails = NoteFormViewModel.UploadNoteFile(formImage, "AdmissionandConsentForm.png", "image/png"),
                 CreatedBy = currentUser.CurrentUser.ID,
                 ModifiedBy = currentUser.CurrentUser.ID,
             };
-            if (stored != null)
-            {
-                note.FileDetails.Add(new FileModel { FileName = stored.FileName, FilePath = stored.Name, FileType = Path.GetExtension(stored.FileName), ModifiedDate = DateTime.Now.Date });
-            }
             return APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Notes.SAVE_NOTES, note, SourceIdenfifier.App);
         }
     }

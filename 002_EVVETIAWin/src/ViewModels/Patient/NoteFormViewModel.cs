@@ -1,11 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Windows;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Proxies;
+using EVVETIA.Objects.Proxies.Common;
+using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
@@ -156,6 +160,22 @@ namespace EVVETIA.Win.ViewModels.Patient
                 CreatedBy = currentUser.CurrentUser.ID,
                 ModifiedBy = currentUser.CurrentUser.ID,
             };
+        }
+
+        /// <summary>
+        /// Uploads the file at the path under the name given; the file kept, as a note keeps it in
+        /// FileDetails (none when the upload fails).
+        /// </summary>
+        public static List<FileModel> UploadNoteFile(string path, string fileName, string type)
+        {
+            var upload = new List<FileProxy> { new FileProxy { FileName = fileName, Path = path, Type = type } };
+            FileResultProxy stored = (APIHelper<List<FileResultProxy>>.PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_FILES, upload, SourceIdenfifier.App) ?? new List<FileResultProxy>()).FirstOrDefault();
+            var files = new List<FileModel>();
+            if (stored != null)
+            {
+                files.Add(new FileModel { FileName = stored.FileName, FilePath = stored.Name, FileType = Path.GetExtension(stored.FileName), ModifiedDate = DateTime.Now.Date });
+            }
+            return files;
         }
 
         /// <summary>
