@@ -194,7 +194,7 @@ public sealed class MedicalRecordRoutes : IRouteSet
     }
 
     /// <summary>The note, each of its files (FileDetails, saved by the stored name the upload gave, FilePath) with the ID of the file kept, as the service keeps a note's files.</summary>
-    private static JsonObject NoteWithFileIds(DataStore store, string noteId)
+    internal static JsonObject NoteWithFileIds(DataStore store, string noteId)
     {
         var note = ByKey(store, Notes, noteId)?.DeepClone() as JsonObject;
         foreach (var file in (note == null ? null : Json.Get(note, "FileDetails") as JsonArray)?.OfType<JsonObject>() ?? [])

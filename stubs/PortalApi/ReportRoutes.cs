@@ -38,9 +38,8 @@ public sealed class ReportRoutes : IRouteSet
             .Where(p => Json.Same(Json.GetText(p, "ID"), request.Param("patientId", "id")))
             .Select(p => Joined(s, p))
             .Select(p => { Set(p, "ClientSurName", Json.GetText(p, "ClientLastName")); return (JsonNode)p; }).ToArray()), changes: false);
-        routes["Notes/Notes/GetAnnotatedClientEducationChartById"] = (request, store, files) => store.Use(s => new JsonArray(Records(s, Notes)
-            .Where(n => Json.Same(Json.GetText(n, "ID"), request.Param("noteId", "id")))
-            .Select(n => (JsonNode)Joined(s, n)).ToArray()), changes: false);
+        routes["Notes/Notes/GetAnnotatedClientEducationChartById"] = (request, store, files) => store.Use(s =>
+            MedicalRecordRoutes.NoteWithFileIds(s, request.Param("noteId", "id")) is JsonObject note ? new JsonArray(Joined(s, note)) : new JsonArray(), changes: false);
         routes["Charts/ChartReport/GenerateDentalChartReport"] = (request, store, files) => store.Use(s => GenerateDentalReport(s, request), changes: true);
         routes["Common/GenericChart/UploadPatientReport"] = UploadReport;
     }
