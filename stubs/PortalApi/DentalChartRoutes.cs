@@ -2,8 +2,8 @@
 // give. A save answers SaveDentalChartProxy {ID, NoteID} (with the envelope) and updates the chart it
 // names; the list and search answer DentalChartTiles with the patient's, client's and vet's names
 // joined and the practice's number of records; a lock sets the chart's lock date; the diagnoses and
-// procedures come with their colours; data analysis answers the tooth findings of the stored charts
-// that match the search sent.
+// procedures come with their colours, and their categories; data analysis answers the tooth findings
+// of the stored charts that match the search sent.
 using System.Globalization;
 using System.Text.Json.Nodes;
 
@@ -24,6 +24,7 @@ public sealed class DentalChartRoutes : IRouteSet
         routes["Charts/DentalChart/LockDentalChart"] = (request, store, files) => store.Use(s => Lock(s, request), changes: true);
         routes["Common/DiagnosisProcedure/GetCommanDiagnosisProcedureColorDetails"] = (request, store, files) => store.Use(s => DiagProcs(s, null), changes: false);
         routes["Common/DiagnosisProcedure/GetDiagnosisProcedureColorDetails"] = (request, store, files) => store.Use(s => DiagProcs(s, request.Param("diagnosisProcedureType")), changes: false);
+        routes["Common/DiagnosisProcedure/GetByChartTypeCategory"] = (request, store, files) => store.Use(s => Categories(s, request), changes: false);
         routes["Patient/Patient/Get_DataAnalysisDetails"] = (request, store, files) => store.Use(s => Findings(s, request), changes: false);
     }
 
@@ -195,6 +196,16 @@ public sealed class DentalChartRoutes : IRouteSet
         var list = store.Collection(DiagnosisProcedures, true)
             .Where(d => type == null || Json.Same(Json.GetText(d, "TypeId"), type))
             .Select(d => d.DeepClone());
+        return new JsonArray(list.ToArray());
+    }
+
+    /// <summary>The categories (CategoryID, CategoryName) of the chart type's diagnoses or procedures (chartTypeId, diagnosisProcedureType), each once.</summary>
+    private static JsonArray Categories(DataStore store, ApiRequest request)
+    {
+        var list = store.Collection(DiagnosisProcedures, true)
+            .Where(d => Json.Same(Json.GetText(d, "ChartTypeID"), request.Param("chartTypeId")) && Json.Same(Json.GetText(d, "TypeId"), request.Param("diagnosisProcedureType")))
+            .GroupBy(d => Json.GetText(d, "CategoryID"))
+            .Select(g => (JsonNode)new JsonObject { ["CategoryID"] = Json.Get(g.First(), "CategoryID")?.DeepClone(), ["CategoryName"] = Json.GetText(g.First(), "CategoryName") });
         return new JsonArray(list.ToArray());
     }
 

@@ -369,12 +369,12 @@ namespace EVVETIA.Win.ViewModels.Chart
             if (pListType == "Diagnosis")
             {
                 entry.diagnosisProcedureType = 0;
-                Categorylist = APIHelper<List<DiagnosisProcedureModel>>.GetJsonAsync(ServiceRouteData.App.Common.DiagnosisProcedure.GETBY_CHARTTYPE_CATEGORY, SourceIdenfifier.Chart, entry).Result;
+                Categorylist = APIHelper<List<DiagnosisProcedureModel>>.GetJsonAsync(ServiceRouteData.App.Common.DiagnosisProcedure.GETBY_CHARTTYPE_CATEGORY, SourceIdenfifier.Chart, entry);
             }
             else
             {
                 entry.diagnosisProcedureType = 1;
-                Categorylist = APIHelper<List<DiagnosisProcedureModel>>.GetJsonAsync(ServiceRouteData.App.Common.DiagnosisProcedure.GETBY_CHARTTYPE_CATEGORY, SourceIdenfifier.Chart, entry).Result;
+                Categorylist = APIHelper<List<DiagnosisProcedureModel>>.GetJsonAsync(ServiceRouteData.App.Common.DiagnosisProcedure.GETBY_CHARTTYPE_CATEGORY, SourceIdenfifier.Chart, entry);
             }
 
             // An empty result leaves DiagnosisCategorylist as it was, with no "ALL" entry added

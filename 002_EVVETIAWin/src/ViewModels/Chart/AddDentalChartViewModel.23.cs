@@ -18,7 +18,7 @@ namespace EVVETIA.Win.ViewModels.Chart
         private void UpdateAbbreviationByChartTypeID()
         {
             dynamic entity = new System.Dynamic.ExpandoObject();
-            entity.chartTypeId = (int)ChartType.Dental;
+            entity.chartTypeId = (int)ChartType.DentalChart;
             entity.categoryIds = "0";
             entity.searchText = string.Empty;
             List<DiagnosisProcedureModel> lstTemp = new List<DiagnosisProcedureModel>();
@@ -28,7 +28,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                 // TypeId 0 selects diagnoses here and TypeId 1 selects procedures below, both
                 // restricted to the Dental chart type.
-                lstTemp = (from p in currentUser.DiagnosisProcedure where p.ChartTypeID == (int)(ChartType.Dental) && p.TypeId == 0 select p).ToList();
+                lstTemp = (from p in currentUser.DiagnosisProcedure where p.ChartTypeID == (int)ChartType.DentalChart && p.TypeId == 0 select p).ToList();
                 // The items are the same objects held in currentUser.DiagnosisProcedure, so
                 // clearing both flags here resets any earlier selection before SetIsCheckedFlag
                 // marks the chosen ones.
@@ -43,7 +43,7 @@ namespace EVVETIA.Win.ViewModels.Chart
             {
                 entity.diagnosisProcedureType = (int)DiagnosisProcedureType.Procedure;
 
-                lstTemp = (from p in currentUser.DiagnosisProcedure where p.ChartTypeID == (int)(ChartType.Dental) && p.TypeId == 1 select p).ToList();
+                lstTemp = (from p in currentUser.DiagnosisProcedure where p.ChartTypeID == (int)ChartType.DentalChart && p.TypeId == 1 select p).ToList();
                 lstTemp.ForEach(x => x.IsChecked = false);
                 lstTemp.ForEach(x => x.Tempchecked = false);
                 // Procedures sort first by DisplayOrder, then in the same order diagnoses use:
@@ -86,7 +86,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                 // disables the category filter, so all Dental diagnoses (TypeId 0) are returned.
                 lstTemp = (from p in currentUser.DiagnosisProcedure
                            where ((categoryIds.Contains(p.CategoryID.ToString())) || categoryIds.Count == 0)
-                                 && p.ChartTypeID == (int)(ChartType.Dental)
+                                 && p.ChartTypeID == (int)ChartType.DentalChart
                                  && p.TypeId == 0
                            select p).ToList();
                 lstTemp = lstTemp.OrderBy(x => x.CategoryName).ThenByDescending(y => y.Priority).ThenBy(y => y.Abbreviation).ToList();
@@ -98,7 +98,7 @@ namespace EVVETIA.Win.ViewModels.Chart
             {
                 lstTemp = (from p in currentUser.DiagnosisProcedure
                            where ((categoryIds.Contains(p.CategoryID.ToString())) || categoryIds.Count == 0)
-                                 && p.ChartTypeID == (int)(ChartType.Dental)
+                                 && p.ChartTypeID == (int)ChartType.DentalChart
                                  && p.TypeId == 1
                            select p).ToList();
                 lstTemp = lstTemp.OrderBy(x => x.DisplayOrder).ThenBy(x => x.CategoryName).ThenByDescending(y => y.Priority).ThenBy(y => y.Abbreviation).ToList();

@@ -121,6 +121,12 @@ namespace EVVETIA.Win.ViewModels.Chart
         }
 
         /// <summary>
+        /// The abbreviation chosen in the popup's list of AbbreviationChoices; Save takes it when no
+        /// diagnosis or procedure of the grid is chosen.
+        /// </summary>
+        public string SelectedAbbreviation { get; set; }
+
+        /// <summary>
         /// The practice's dental diagnoses (or procedures) the selection popup's grid offers.
         /// </summary>
         public List<DiagnosisProcedureModel> Choices
@@ -181,8 +187,8 @@ namespace EVVETIA.Win.ViewModels.Chart
         }
 
         /// <summary>
-        /// Takes the abbreviation (or the diagnosis or procedure) given as parameter as the one
-        /// being chosen and closes the popup.
+        /// Takes the diagnosis or procedure given as parameter (else SelectedAbbreviation) as the
+        /// one being chosen and closes the popup.
         /// </summary>
         public DelegateCommand<object> SaveSelectionCommand
         {
@@ -475,7 +481,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 
         private void SaveSelection(object selected)
         {
-            string abbreviation = selected as string ?? (selected as DiagnosisProcedureModel)?.Abbreviation ?? string.Empty;
+            string abbreviation = selected as string ?? (selected as DiagnosisProcedureModel)?.Abbreviation ?? SelectedAbbreviation ?? string.Empty;
             if (_selectingDiagnosis)
             {
                 Diagnosis = abbreviation;

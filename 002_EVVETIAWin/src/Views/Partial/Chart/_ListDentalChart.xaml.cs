@@ -112,8 +112,11 @@ namespace EVVETIA.Win.Views.Partial.Chart
         }
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
-            new EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.DentalChart.List(ListDentalChartViewModel.ScreenName).Lock(txtLockDate.SelectedDate);
             popup.IsOpen = false;
+            if (new EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.DentalChart.List(ListDentalChartViewModel.ScreenName).Lock(txtLockDate.SelectedDate) == EVVETIA.Objects.Constants.ResponseProxyStatus.Success)
+            {
+                (DataContext as ListDentalChartViewModel).RefreshCommand.Execute(SearchAutoCompleteBox);
+            }
         }
         private void txtLockDate_KeyDown(object sender, KeyEventArgs e)
         {
