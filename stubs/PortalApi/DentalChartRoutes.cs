@@ -204,6 +204,7 @@ public sealed class DentalChartRoutes : IRouteSet
     {
         var list = store.Collection(DiagnosisProcedures, true)
             .Where(d => Json.Same(Json.GetText(d, "ChartTypeID"), request.Param("chartTypeId")) && Json.Same(Json.GetText(d, "TypeId"), request.Param("diagnosisProcedureType")))
+            .Where(d => Json.GetText(d, "CategoryID") != null)
             .GroupBy(d => Json.GetText(d, "CategoryID"))
             .Select(g => (JsonNode)new JsonObject { ["CategoryID"] = Json.Get(g.First(), "CategoryID")?.DeepClone(), ["CategoryName"] = Json.GetText(g.First(), "CategoryName") });
         return new JsonArray(list.ToArray());
