@@ -16,6 +16,16 @@ public sealed class DentalChartRoutes : IRouteSet
     private const string DiagnosisProcedures = "Common/DiagnosisProcedure/diagnosisprocedure";
     private const int DentalChartNote = 9; // EVVETIA.Objects.Constants.NoteType.DentalChart
 
+    // EVVETIA.Objects.Constants.Sex, which data analysis sends, of a patient's Sex as the forms and the
+    // medical history name it.
+    private static readonly Dictionary<string, string> SexCodes = new(StringComparer.OrdinalIgnoreCase)
+    {
+        ["Male"] = "1", ["MA"] = "1", ["M"] = "1",
+        ["Female"] = "2", ["Fe"] = "2", ["F"] = "2",
+        ["Male Neutered"] = "3", ["Neutered Male"] = "3", ["MN"] = "3",
+        ["Female Spayed"] = "4", ["Spayed Female"] = "4", ["FS"] = "4",
+    };
+
     public void Register(Dictionary<string, RouteAnswer> routes)
     {
         routes["Charts/DentalChart/SaveDentalChart"] = (request, store, files) => store.Use(s => Save(s, request), changes: true);
@@ -234,7 +244,7 @@ public sealed class DentalChartRoutes : IRouteSet
             int age = dob == null ? 0 : (date.Year - dob.Value.Year) * 12 + date.Month - dob.Value.Month - (date.Day < dob.Value.Day ? 1 : 0);
             var speciesId = Json.IsEmpty(Json.GetText(chart, "SpeciesID")) ? Json.GetText(patient, "SpeciesID") : Json.GetText(chart, "SpeciesID");
             if (species.Count > 0 && !species.Contains(speciesId)
-                || sexes.Count > 0 && !sexes.Contains(Json.GetText(patient, "SexID") ?? Json.GetText(patient, "Sex"))
+                || sexes.Count > 0 && !sexes.Contains(Json.GetText(patient, "SexID") ?? SexCodes.GetValueOrDefault(Json.GetText(patient, "Sex") ?? ""))
                 || !string.IsNullOrWhiteSpace(breed) && !(Json.GetText(patient, "Breed") ?? "").Contains(breed.Trim(), StringComparison.OrdinalIgnoreCase)
                 || (ageFrom > 0 || ageTo > 0) && (age < ageFrom || ageTo > 0 && age > ageTo)
                 || start != null && date.Date < start.Value.Date
