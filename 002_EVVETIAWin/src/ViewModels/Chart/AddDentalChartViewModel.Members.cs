@@ -43,11 +43,13 @@ namespace EVVETIA.Win.ViewModels.Chart
         /// <summary>
         /// Opens a dental chart in the content area as medical history opens one: a saved chart by
         /// its id (its files fetched first), a new chart for Guid.Empty; autosave on, not a copy.
+        /// HistoryRecordID names the chart; ChartID, which the chart reads first, is emptied as
+        /// Main's Medical History does, so that no later opener finds this chart's id there.
         /// </summary>
         internal static void OpenChart(Guid chartID, Guid patientID)
         {
             CommonResource.DownloadDentalChart(chartID, patientID);
-            ApplicationStorage.Set("ChartID", chartID);
+            ApplicationStorage.Set("ChartID", Guid.Empty);
             if (chartID == Guid.Empty)
             {
                 ApplicationStorage.Remove("HistoryRecordID");
