@@ -2,8 +2,8 @@
 // give. A save answers SaveDentalChartProxy {ID, NoteID} (with the envelope) and updates the chart it
 // names; the list and search answer DentalChartTiles with the patient's, client's and vet's names
 // joined and the practice's number of records; a lock sets the chart's lock date; the diagnoses and
-// procedures come with their colours; data analysis answers the tooth findings of the stored charts
-// that match the search sent.
+// procedures come with their colours, and their categories; data analysis answers the tooth findings
+// of the stored charts that match the search sent.
 using System.Globalization;
 using System.Text.Json.Nodes;
 
@@ -16,6 +16,16 @@ public sealed class DentalChartRoutes : IRouteSet
     private const string DiagnosisProcedures = "Common/DiagnosisProcedure/diagnosisprocedure";
     private const int DentalChartNote = 9; // EVVETIA.Objects.Constants.NoteType.DentalChart
 
+    // EVVETIA.Objects.Constants.Sex, which data analysis sends, of a patient's Sex as the forms and the
+    // medical history name it.
+    private static readonly Dictionary<string, string> SexCodes = new(StringComparer.OrdinalIgnoreCase)
+    {
+        ["Male"] = "1", ["MA"] = "1", ["M"] = "1",
+        ["Female"] = "2", ["Fe"] = "2", ["F"] = "2",
+        ["Male Neutered"] = "3", ["Neutered Male"] = "3", ["MN"] = "3",
+        ["Female Spayed"] = "4", ["Spayed Female"] = "4", ["FS"] = "4",
+    };
+
     public void Register(Dictionary<string, RouteAnswer> routes)
     {
         routes["Charts/DentalChart/SaveDentalChart"] = (request, store, files) => store.Use(s => Save(s, request), changes: true);
@@ -24,6 +34,7 @@ public sealed class DentalChartRoutes : IRouteSet
         routes["Charts/DentalChart/LockDentalChart"] = (request, store, files) => store.Use(s => Lock(s, request), changes: true);
         routes["Common/DiagnosisProcedure/GetCommanDiagnosisProcedureColorDetails"] = (request, store, files) => store.Use(s => DiagProcs(s, null), changes: false);
         routes["Common/DiagnosisProcedure/GetDiagnosisProcedureColorDetails"] = (request, store, files) => store.Use(s => DiagProcs(s, request.Param("diagnosisProcedureType")), changes: false);
+        routes["Common/DiagnosisProcedure/GetByChartTypeCategory"] = (request, store, files) => store.Use(s => Categories(s, request), changes: false);
         routes["Patient/Patient/Get_DataAnalysisDetails"] = (request, store, files) => store.Use(s => Findings(s, request), changes: false);
     }
 
@@ -198,6 +209,17 @@ public sealed class DentalChartRoutes : IRouteSet
         return new JsonArray(list.ToArray());
     }
 
+    /// <summary>The categories (CategoryID, CategoryName) of the chart type's diagnoses or procedures (chartTypeId, diagnosisProcedureType), each once.</summary>
+    private static JsonArray Categories(DataStore store, ApiRequest request)
+    {
+        var list = store.Collection(DiagnosisProcedures, true)
+            .Where(d => Json.Same(Json.GetText(d, "ChartTypeID"), request.Param("chartTypeId")) && Json.Same(Json.GetText(d, "TypeId"), request.Param("diagnosisProcedureType")))
+            .Where(d => Json.GetText(d, "CategoryID") != null)
+            .GroupBy(d => Json.GetText(d, "CategoryID"))
+            .Select(g => (JsonNode)new JsonObject { ["CategoryID"] = Json.Get(g.First(), "CategoryID")?.DeepClone(), ["CategoryName"] = Json.GetText(g.First(), "CategoryName") });
+        return new JsonArray(list.ToArray());
+    }
+
     /// <summary>
     /// One finding a diagnosis or procedure on a tooth of a saved chart, kept when the chart and its
     /// patient match the search: the abbreviations (either one), species, sex, breed, age in
@@ -222,7 +244,7 @@ public sealed class DentalChartRoutes : IRouteSet
             int age = dob == null ? 0 : (date.Year - dob.Value.Year) * 12 + date.Month - dob.Value.Month - (date.Day < dob.Value.Day ? 1 : 0);
             var speciesId = Json.IsEmpty(Json.GetText(chart, "SpeciesID")) ? Json.GetText(patient, "SpeciesID") : Json.GetText(chart, "SpeciesID");
             if (species.Count > 0 && !species.Contains(speciesId)
-                || sexes.Count > 0 && !sexes.Contains(Json.GetText(patient, "SexID") ?? Json.GetText(patient, "Sex"))
+                || sexes.Count > 0 && !sexes.Contains(Json.GetText(patient, "SexID") ?? SexCodes.GetValueOrDefault(Json.GetText(patient, "Sex") ?? ""))
                 || !string.IsNullOrWhiteSpace(breed) && !(Json.GetText(patient, "Breed") ?? "").Contains(breed.Trim(), StringComparison.OrdinalIgnoreCase)
                 || (ageFrom > 0 || ageTo > 0) && (age < ageFrom || ageTo > 0 && age > ageTo)
                 || start != null && date.Date < start.Value.Date
