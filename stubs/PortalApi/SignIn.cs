@@ -100,7 +100,7 @@ public sealed class SignIn
             // My Account's Set Password sends the new password as text: it is kept as its hash.
             if (request.Param("PlaneTextPassword") is string text)
             {
-                Json.Set(user, "Password", Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(text))).ToLowerInvariant());
+                Json.Set(user, "Password", Hash(text));
             }
             AddMail(store, user, request, subject, null);
             return true;
@@ -120,11 +120,14 @@ public sealed class SignIn
                 return false;
             }
             var password = Convert.ToHexString(RandomNumberGenerator.GetBytes(5)).ToLowerInvariant();
-            Json.Set(user, "Password", Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(password))).ToLowerInvariant());
+            Json.Set(user, "Password", Hash(password));
             AddMail(store, user, request, "Password reset", $"Your EVVETIA password has been reset. Your new password is {password}");
             return true;
         }, changes: true);
     }
+
+    /// <summary>A password as the client sends it: MD5 of the text, as hex.</summary>
+    private static string Hash(string text) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(text))).ToLowerInvariant();
 
     private static void AddMail(DataStore store, JsonObject user, ApiRequest request, string subject, string body)
     {

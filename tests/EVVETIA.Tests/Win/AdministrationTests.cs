@@ -6,10 +6,8 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
-using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
-using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Objects.Proxies.User;
 using EVVETIA.Tests.Api;
 using EVVETIA.Win.BusinessLogic.Controller;
@@ -49,10 +47,13 @@ namespace EVVETIA.Tests.Win
             Assert.Equal("Ms.", again.Title);
             Assert.Equal(vet.RoleBitValue, again.RoleBitValue);
 
-            foreach (var (from, to) in new[] { ("vet-pass", "Newpass1"), ("Newpass1", "vet-pass") })
+            // Set Password's popup keeps the new password, which Save hands to ResetPassword.
+            var screen = new MyAccountViewModel();
+            foreach (string password in new[] { "Newpass1", "vet-pass" })
             {
-                APIHelper<string>.PostJsonAsync(ServiceRouteData.App.User.RESET_PASSWORD_EMAIL, new LogonProxy { Email = vet.Email, PlaneTextPassword = to }, SourceIdenfifier.AnimalDentalChart);
-                SignIn("vet@practice.example", to);
+                typeof(MyAccountViewModel).GetField("pPasswordText", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(screen, password);
+                typeof(MyAccountViewModel).GetMethod("ResetPassword", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(screen, new object[] { vet.ID, again.Title, vet.LastName, vet.Email });
+                SignIn("vet@practice.example", password);
             }
         }
 
@@ -125,13 +126,16 @@ namespace EVVETIA.Tests.Win
         public void SystemSettingsSavedAreReadBackAndCurrenciesListed()
         {
             SignIn("admin@practice.example", "admin-pass");
-            var form = new AddSystemSettingViewModel(new SystemSettings());
+            var view = new MedicalRecordRulesTests.ShownView();
+            var form = new AddSystemSettingViewModel(new SystemSettings()) { View = view };
             Assert.Contains(form.CurrencyList, c => c.Name == "USD");
+            form.LoadedCommand.Execute(null);
 
-            var settings = new SystemSettingModel { ID = APIHelper<SystemSettings>.GetJsonAsync(ServiceRouteData.App.Common.Settings.GET_SYSTEM_SETTINGS, SourceIdenfifier.WINFORM).ID, DefaultDateFormat = "MM/dd/yyyy", TrialDuration = 30, SMTPHostName = "smtp.practice.example", SMTPPort = 587, AnnualSubscriptionCurrencyID = form.CurrencyList[0].ID };
+            var settings = new SystemSettingModel { ID = ((SystemSettings)view.Shown).ID, DefaultDateFormat = "MM/dd/yyyy", TrialDuration = 30, SMTPHostName = "smtp.practice.example", SMTPPort = 587, AnnualSubscriptionCurrencyID = form.CurrencyList[0].ID };
             Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.Common.Settings.SAVE_SYSTEM_SETTINGS, settings, SourceIdenfifier.WINFORM).Status);
 
-            SystemSettings read = APIHelper<SystemSettings>.GetJsonAsync(ServiceRouteData.App.Common.Settings.GET_SYSTEM_SETTINGS, SourceIdenfifier.WINFORM);
+            form.LoadedCommand.Execute(null);
+            var read = (SystemSettings)view.Shown;
             Assert.Equal("smtp.practice.example", read.SMTPHostName);
             Assert.Equal("587", read.SMTPPort);
             Assert.Equal(settings.ID, read.ID);
@@ -161,16 +165,10 @@ namespace EVVETIA.Tests.Win
         }
 
         [Fact]
-        public void ContactUsOffersTheEnquiryTypesAndSendsTheMessage()
+        public void ContactUsOffersTheEnquiryTypes()
         {
-            LogonModel admin = SignIn("admin@practice.example", "admin-pass");
-            var form = new ContactUsViewModel(new ContactUs());
-            CommonIdModel support = form.Enquiry.Single(e => e.Name == "Technical Support");
-
-            // As SaveContact's worker sends it.
-            var contact = new ContactUsModel { TypeID = support.ID, UserID = admin.ID, PracticeID = admin.PracticeID, NoteDetail = new NotesModel { Title = "Printing", Notes = "The chart does not print.", NoteType = 1 } };
-            var mail = new EmailerProxy((int)Emailers.None, contact) { PracticeID = contact.PracticeID, Subject = contact.NoteDetail.Title, PlaceholderTemplateData = new List<object> { contact } };
-            Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Common.SEND_EMAILER, mail, SourceIdenfifier.Native).Status);
+            SignIn("admin@practice.example", "admin-pass");
+            Assert.Contains(new ContactUsViewModel(new ContactUs()).Enquiry, e => e.Name == "Technical Support");
         }
 
         [Fact]

@@ -61,14 +61,14 @@ namespace EVVETIA.Win.Views.Partial
                 rcState.Visibility = Visibility.Collapsed;
                 txtState.Text = string.Empty;
             }
-            // Runs even when the country has no state list. FillState always binds a new
-            // ListCommonIdModel and ignores pCountryID.
+            // Runs even when the country has no state list; FillState then binds the country's
+            // (empty) list.
             FillState(System.Convert.ToInt32(rcCountry.SelectedValue));
         }
 
         private void FillState(int pCountryID)
         {
-            EVVETIA.Objects.Models.ListCommonIdModel cColl = new Objects.Models.ListCommonIdModel();
+            EVVETIA.Objects.Models.ListCommonIdModel cColl = CommonResource.FillState(pCountryID);
             rcState.ItemsSource = cColl;
         }
         #region IGenericView Members
