@@ -271,11 +271,11 @@ namespace EVVETIA.Win.Views.Partial
             e.Handled = true;
         }
         /// <summary>
-        /// Opens the licence popup with the practice's current number of remote users.
+        /// Opens the licence popup with the practice's current number of remote desktop licences.
         /// </summary>
         private void btnAdd_Click(object sender, RoutedEventArgs e)
         {
-            txtNumberofCurrentLicenses.Text = (DataContext as RemoteUsersViewModel).RemoteUsers.Count.ToString();
+            txtNumberofCurrentLicenses.Text = currentUser.CurrentUser.NoOfActiveRemoteUsers.ToString();
             popup.IsOpen = true;
         }
 
