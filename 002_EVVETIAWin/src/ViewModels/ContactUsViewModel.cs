@@ -263,7 +263,7 @@ namespace EVVETIA.Win.ViewModels
                                               if (_contact.NoteDetail.Title != "" && _contact.NoteDetail.Notes != "\r\n")
                                               {
                                                   APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Common.SEND_EMAILER,
-                                                      new EmailerProxy((int)Emailers.None, _contact) { PracticeID = _contact.PracticeID, Subject = _contact.NoteDetail.Title, PlaceholderTemplateData = new List<object> { _contact } },
+                                                      new EmailerProxy((int)Emailers.None, _contact) { PracticeID = _contact.PracticeID, Subject = _contact.NoteDetail.Title },
                                                       SourceIdenfifier.Native);
 
                                               }
