@@ -154,5 +154,23 @@ namespace EVVETIA.Tests.Win
             Task shown = Assert.Single(calendar.Appointments);
             Assert.Equal(new object[] { id, moved, moved.AddMinutes(30), "Rex" }, new object[] { shown.AptId, shown.Start, shown.End, shown.Subject });
         }
+
+        [Fact]
+        public void AnAppointmentDroppedOnAnotherSlotOpensInTheFormAtThatSlot()
+        {
+            SignIn("_Calendar");
+            DateTime day = DateTime.Today.AddDays(500), start = day.AddHours(9), moved = day.AddDays(1).AddHours(11);
+            AddAppointmentViewModel.SaveAppointment(new AppointmentModel { Type = 350, Date = day, StartTime = start, EndTime = start.AddMinutes(30) });
+            var calendar = new CalendarViewModel(null);
+            calendar.Load(day);
+
+            // A drop moves the tile in place (base.Drop), with no reload.
+            Task tile = Assert.Single(calendar.Appointments);
+            tile.Start = moved;
+            tile.End = moved.AddMinutes(30);
+
+            AppointmentModel opened = calendar.Find(tile);
+            Assert.Equal(new object[] { moved.Date, moved, moved.AddMinutes(30) }, new object[] { opened.Date, opened.StartTime, opened.EndTime });
+        }
     }
 }

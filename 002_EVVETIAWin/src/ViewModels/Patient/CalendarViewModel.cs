@@ -72,11 +72,19 @@ namespace EVVETIA.Win.ViewModels.Patient
         }
 
         /// <summary>
-        /// The appointment as read, for the appointment form (null when it is not shown).
+        /// The appointment of a tile as read, for the appointment form (null when it is not
+        /// shown), at the tile's own start and end: a drop moves the tile without a reload.
         /// </summary>
-        public AppointmentModel Find(Guid appointmentId)
+        public AppointmentModel Find(Task task)
         {
-            return _appointments.FirstOrDefault(a => a.ID == appointmentId);
+            AppointmentModel appointment = _appointments.FirstOrDefault(a => a.ID == task.AptId);
+            if (appointment != null)
+            {
+                appointment.Date = task.Start.Date;
+                appointment.StartTime = task.Start;
+                appointment.EndTime = task.End;
+            }
+            return appointment;
         }
 
         private DelegateCommand<object> _weekCommand;

@@ -40,7 +40,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
             var task = schedule.SelectedAppointment as Task;
             if (task != null)
             {
-                OpenAppointment((DataContext as CalendarViewModel).Find(task.AptId), null);
+                OpenAppointment((DataContext as CalendarViewModel).Find(task), null);
             }
             else if (schedule.SelectedSlot != null && AddButton.Visibility == Visibility.Visible)
             {
