@@ -63,24 +63,18 @@ namespace EVVETIA.Win.ViewModels.Client
                 LastName = owner.LastName,
                 ClientAlert = owner.ClientAlert,
                 IsClientDisplayAlert = owner.IsClientDisplayAlert,
-                Contact = new ContactModel
-                {
-                    ID = owner.ContactID,
-                    // The form shows both address lines as one (ToOwner), and saves it as the first.
-                    Address1 = owner.Address,
-                    Address2 = string.Empty,
-                    City = owner.City,
-                    State = owner.State,
-                    StateID = owner.StateID,
-                    Country = owner.Country,
-                    CountryID = owner.CountryID,
-                    Zip = owner.PostalCode,
-                    Email = owner.EmailAddress,
-                    PrimaryPhone = owner.PrimaryPhoneNumber,
-                    AlternatePhone = owner.AltPhoneNumber
-                }
+                Contact = ContactOf(owner.ContactID, owner.Address, owner.City, owner.State, owner.StateID, owner.Country, owner.CountryID, owner.PostalCode, owner.EmailAddress, owner.PrimaryPhoneNumber, owner.AltPhoneNumber)
             };
             return APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Client.SAVE_CLIENT, client, SourceIdenfifier.WebAPIClient);
+        }
+
+        /// <summary>
+        /// The contact an owner or referring vet form saves. The forms show both address lines as
+        /// one (the lists join them), and save it as the first.
+        /// </summary>
+        public static ContactModel ContactOf(Guid id, string address, string city, string state, int? stateID, string country, int? countryID, string zip, string email, string phone, string altPhone)
+        {
+            return new ContactModel { ID = id, Address1 = address, Address2 = string.Empty, City = city, State = state, StateID = stateID, Country = country, CountryID = countryID, Zip = zip, Email = email, PrimaryPhone = phone, AlternatePhone = altPhone };
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Doctor;
-using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.Helpers;
@@ -64,21 +63,7 @@ namespace EVVETIA.Win.ViewModels.Referral
                 IsSharedEmail = vet.IsSharedEmail,
                 IsActive = true,
                 IsReferring = true,
-                Contact = new ContactModel
-                {
-                    ID = vet.ContactID,
-                    // The list shows both address lines as one; the form saves it as the first.
-                    Address1 = vet.Address,
-                    Address2 = string.Empty,
-                    City = vet.City,
-                    State = vet.State,
-                    StateID = vet.StateID,
-                    Country = vet.Country,
-                    CountryID = vet.CountryID,
-                    Zip = vet.PostalCode,
-                    Email = vet.EmailAddress,
-                    PrimaryPhone = vet.PrimaryPhoneNumber
-                }
+                Contact = Client.AddClientViewModel.ContactOf(vet.ContactID, vet.Address, vet.City, vet.State, vet.StateID, vet.Country, vet.CountryID, vet.PostalCode, vet.EmailAddress, vet.PrimaryPhoneNumber, null)
             };
             return APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Doctor.SAVE_VET, model, SourceIdenfifier.ReferringVet);
         }

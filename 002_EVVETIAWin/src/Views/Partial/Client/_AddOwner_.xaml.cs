@@ -5,6 +5,7 @@ using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Client;
 using EVVETIA.Objects.Models.Master;
 using EVVETIA.Objects.Proxies;
+using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Win.Classes;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base.Interface;
@@ -1570,13 +1571,16 @@ namespace EVVETIA.Win.Views.Partial.Client
                 new frmAllertConfirmFor_OK("EVVETIA Notice", "An error occurred while processing your request. Please try again.", false).ShowDialog();
                 return;
             }
+            // "Send welcome e-mail" (the add row's box; the edit row's box mirrors it): the owner's
+            // welcome e-mail, sent as PracticeUsersViewModel sends a new user's.
+            if (SendMail.IsChecked == true)
+            {
+                APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Common.SEND_EMAILER, new EmailerProxy((int)Emailers.WelcomeClient, owner) { To = new List<string> { owner.EmailAddress } }, SourceIdenfifier.WebAPIClient);
+            }
             // Opened in a window of its own (the patient form's Add Owner): the window closes
             // with the saved owner.
-            Window popup = Window.GetWindow(this);
-            if (popup != null && popup != Application.Current.MainWindow)
+            if (Patient._NewPatient.ClosePopup(this, new CommonModel { ID = new Guid(result.Data.ToString()), FirstName = owner.FirstName, LastName = owner.LastName, Name = (owner.FirstName + " " + owner.LastName).Trim() }))
             {
-                popup.Tag = new CommonModel { ID = new Guid(result.Data.ToString()), FirstName = owner.FirstName, LastName = owner.LastName, Name = (owner.FirstName + " " + owner.LastName).Trim() };
-                popup.Close();
                 return;
             }
             AppHelper.LoadView(new _ListOwners());
@@ -1587,10 +1591,8 @@ namespace EVVETIA.Win.Views.Partial.Client
         /// </summary>
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
-            Window popup = Window.GetWindow(this);
-            if (popup != null && popup != Application.Current.MainWindow)
+            if (Patient._NewPatient.ClosePopup(this, null))
             {
-                popup.Close();
                 return;
             }
             AppHelper.LoadView(new _ListOwners());

@@ -216,6 +216,22 @@ namespace EVVETIA.Win.Views.Partial.Patient
             return window.Tag as CommonModel;
         }
 
+        /// <summary>
+        /// Closes the window ShowPopup opened the form in, handing it what the form saved (null:
+        /// nothing); false when the form is not in such a window but in Main.
+        /// </summary>
+        internal static bool ClosePopup(UserControl form, CommonModel saved)
+        {
+            Window popup = Window.GetWindow(form);
+            if (popup == null || popup == Application.Current.MainWindow)
+            {
+                return false;
+            }
+            popup.Tag = saved;
+            popup.Close();
+            return true;
+        }
+
         private static void Select(RadComboBox box, CommonModel saved)
         {
             if (saved != null)

@@ -77,11 +77,8 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
             }
             // Opened in a window of its own (the patient form's Add Referring Vet): the window
             // closes with the saved vet.
-            Window popup = Window.GetWindow(this);
-            if (popup != null && popup != Application.Current.MainWindow)
+            if (Patient._NewPatient.ClosePopup(this, new CommonModel { ID = new Guid(result.Data.ToString()), FirstName = vet.FirstName, LastName = vet.LastName, Name = (vet.Title + " " + vet.FullName).Trim() }))
             {
-                popup.Tag = new CommonModel { ID = new Guid(result.Data.ToString()), FirstName = vet.FirstName, LastName = vet.LastName, Name = (vet.Title + " " + vet.FullName).Trim() };
-                popup.Close();
                 return;
             }
             AppHelper.LoadView(new _ListReferringVet());
