@@ -342,8 +342,10 @@ namespace EVVETIA.Win.ViewModels.Referral
                // when the key already exists.
                Application.Current.Properties.Remove("ReferringPatientID");
                Application.Current.Properties.Add("ReferringPatientID", null);
-               // Clearing the form data means the add view opens empty rather than showing a
+               // Clearing the form data, and the record id a medical history edit leaves
+               // (HistoryRecordID), means the add view opens empty rather than showing a
                // previously edited vet.
+               Application.Current.Properties.Remove("HistoryRecordID");
                Helpers.AppHelper.SetFormData(null);
                Helpers.AppHelper.LoadView(new AddReferringVetViewModel());
                Common.CommonResource.RemoveCursor();

@@ -207,12 +207,20 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         /// <summary>
         /// Shows the form in a window until its Save or the user closes it; the form's Save puts
-        /// what it saved in the window's Tag.
+        /// what it saved in the window's Tag. The form adds a record: the record id of the screen
+        /// behind it (HistoryRecordID, which the forms' Display opens for editing) is kept from it
+        /// until the window closes.
         /// </summary>
         private static CommonModel ShowPopup(string title, UserControl form)
         {
             var window = new Window { Title = title, Content = form, Owner = Application.Current.MainWindow, Width = 900, Height = 700, WindowStartupLocation = WindowStartupLocation.CenterOwner };
+            object recordId = Application.Current.Properties[APIRouterProps.HistoryRecordID];
+            Application.Current.Properties.Remove(APIRouterProps.HistoryRecordID);
             window.ShowDialog();
+            if (recordId != null)
+            {
+                Application.Current.Properties[APIRouterProps.HistoryRecordID] = recordId;
+            }
             return window.Tag as CommonModel;
         }
 
