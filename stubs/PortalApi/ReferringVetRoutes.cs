@@ -1,7 +1,8 @@
 // Stand-in for the practice's web API: the Doctor service's vet lists. The practice's own vets and
 // the referring vets are kept together (Doctor/Doctor/vet); each list answers the kind its caller
 // asks for with isReferring, and the referring vet screens (GetAllVet, SearchVet) mean referring
-// vets when they don't say; isActive true asks for the active ones only.
+// vets when they don't say; isActive true asks for the active ones only, isInActive for the
+// inactive (true) or the active (false) ones.
 using System.Text.Json.Nodes;
 
 namespace PortalApi;
@@ -22,10 +23,12 @@ public sealed class ReferringVetRoutes : IRouteSet
     {
         bool referring = !bool.TryParse(request.Param("isReferring"), out var asked) || asked;
         bool activeOnly = bool.TryParse(request.Param("isActive"), out var active) && active;
+        bool? inactive = bool.TryParse(request.Param("isInActive"), out var shown) ? shown : null;
         string text = request.Param("searchText", "nameFilter");
         var found = (store.Collection(Vets, false) ?? new List<JsonObject>())
             .Where(r => (Json.Get(r, "IsReferring")?.GetValue<bool>() ?? false) == referring)
             .Where(r => !activeOnly || (Json.Get(r, "IsActive")?.GetValue<bool>() ?? false))
+            .Where(r => inactive == null || (Json.Get(r, "IsActive")?.GetValue<bool>() ?? false) != inactive)
             .Where(r => text == null || r.Any(p => p.Value is JsonValue v && v.TryGetValue<string>(out var s)
                                                    && s.Contains(text, StringComparison.OrdinalIgnoreCase)));
         return new JsonArray(found.Select(shape).ToArray());

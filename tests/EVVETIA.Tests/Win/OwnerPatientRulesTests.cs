@@ -156,10 +156,13 @@ namespace EVVETIA.Tests.Win
             List<ReferralVat> vets = Get<List<ReferralVat>>(model, "Referrals").Where(v => v.LastName.EndsWith(tag)).ToList();
             MethodInfo search = model.GetType().GetMethod("SearchReferralVat");
 
-            Assert.Equal(new[] { retired, other, own }, vets.Select(v => v.VetID));
+            // The first load lists the active vets; the inactive ones are listed when asked for.
+            Assert.Equal(new[] { other, own }, vets.Select(v => v.VetID));
             Assert.Equal("Displaying 25 recent records.", Get<string>(model, "TotalDisplayingRecentRecords"));
+            var inactiveVets = (List<ReferralVat>)model.GetType().GetMethod("listReferralVat", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(model, new object[] { true });
 
-            ReferralVat inactive = vets[0], colleague = vets[1], self = vets[2];
+            ReferralVat inactive = Assert.Single(inactiveVets, v => v.LastName.EndsWith(tag)), colleague = vets[0], self = vets[1];
+            Assert.Equal(retired, inactive.VetID);
             Assert.Equal("edit Collapsed, delete Collapsed, deactivate Collapsed, activate Visible", Buttons(inactive));
             Assert.Equal("edit Visible, delete Visible, deactivate Visible, activate Collapsed", Buttons(colleague));
             Assert.Equal(Visibility.Collapsed, self.IsDelete);
@@ -169,7 +172,7 @@ namespace EVVETIA.Tests.Win
             Assert.Null(colleague.State);
 
             // A search keeps the same tile rules and clears the recent-records line.
-            List<ReferralVat> found = (List<ReferralVat>)search.Invoke(model, new object[] { "Ames" + tag, false });
+            List<ReferralVat> found = (List<ReferralVat>)search.Invoke(model, new object[] { "Ames" + tag, true });
             ReferralVat hit = Assert.Single(found);
             Assert.Equal(retired, hit.VetID);
             Assert.Equal(Visibility.Visible, hit.IsShowActive);
