@@ -1,12 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Net.Http;
+using System.Reflection;
 using System.Threading;
 using System.Windows;
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.User;
+using EVVETIA.Objects.Proxies.User;
+using EVVETIA.Win.ViewModels.Common;
 using Xunit;
 
 namespace EVVETIA.Tests.Api
@@ -65,11 +71,72 @@ namespace EVVETIA.Tests.Api
         }
 
         /// <summary>
-        /// Stores the signed-in user as sign-in does.
+        /// Stores the signed-in user as sign-in does. CommonResource keeps the user it reads first (the
+        /// program signs in once), so it is handed this one too.
         /// </summary>
-        public static void SignIn(LogonModel user)
+        public static UserSetting SignIn(LogonModel user)
         {
-            Application.Current.Properties["UserSetting"] = new UserSetting { CurrentUser = user, PracticeID = user.PracticeID, DateFormat = "dd/MM/yyyy" };
+            var setting = new UserSetting { CurrentUser = user, PracticeID = user.PracticeID, DateFormat = "dd/MM/yyyy" };
+            Application.Current.Properties["UserSetting"] = setting;
+            Application.Current.Properties["PracticeID"] = user.PracticeID.ToString();
+            Application.Current.Properties["LocalTimeZone"] = "UTC";
+            typeof(CommonResource).GetField("currentUser", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, setting);
+            return setting;
+        }
+
+        /// <summary>
+        /// The program's folder (UserSetting.BasePath) in a new folder under the temp folder; the
+        /// test deletes its parent.
+        /// </summary>
+        public static string NewBasePath()
+        {
+            return Path.Combine(Path.GetTempPath(), "EVVETIA.Tests-" + Guid.NewGuid().ToString("N"), "EVVETIA");
+        }
+
+        /// <summary>
+        /// Signs in a user of a practice of its own with the role given and, on the screen given, every
+        /// right: view as given (2: related records only), access to the records as given.
+        /// </summary>
+        public static UserSetting SignIn(string screen, int role = 1, RolePermission access = RolePermission.AllRecords, int view = 1, Guid clientId = default, Guid refVetId = default)
+        {
+            return SignIn(new LogonModel
+            {
+                ID = Guid.NewGuid(),
+                PracticeID = Guid.NewGuid(),
+                RoleBitValue = role,
+                ClientID = clientId,
+                RefVatId = refVetId,
+                Permissions = new List<ScreenRolePermissionModel>
+                {
+                    new ScreenRolePermissionModel { ScreenName = screen, RoleAccessValue = (int)access, AddRecord = 1, EditRecord = 1, DeleteRecord = 1, ViewRecord = view },
+                },
+            });
+        }
+
+        /// <summary>
+        /// Signs in a user of the stand-in's seed as the sign-in window posts it.
+        /// </summary>
+        public static LogonModel SignIn(string email, string password)
+        {
+            var logon = new LogonProxy { Email = email, Password = EVVETIAHelper.GetMD5HashData(password), IsApp = true };
+            LogonResponseProxy answer = APIHelper<LogonResponseProxy>.PostJsonAsync(ServiceRouteData.Portal.User.AUTHENTICATE_USER, logon, SourceIdenfifier.App);
+            Assert.Equal(AuthStatus.Success, (AuthStatus)answer.Response.StatusID);
+            SignIn(answer.User);
+            return answer.User;
+        }
+
+        /// <summary>
+        /// Makes one of the program's internal view models as its screen makes it.
+        /// </summary>
+        public static object Open(string viewModel, object context = null)
+        {
+            Type type = typeof(CommonResource).Assembly.GetType(viewModel, true);
+            return Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { context }, null);
+        }
+
+        public static T Get<T>(object model, string property)
+        {
+            return (T)model.GetType().GetProperty(property).GetValue(model);
         }
 
         public void Dispose()

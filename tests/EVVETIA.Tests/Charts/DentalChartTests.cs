@@ -1,34 +1,190 @@
+using System;
 using System.Collections.Generic;
+using System.Dynamic;
+using System.IO;
 using System.Linq;
-using BusinessObjects.Model;
-using BusinessObjects.Model.Chart;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows;
+using System.Xml;
+using EVVETIA.Objects.Constants;
+using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models.Admin;
+using EVVETIA.Objects.Models.Chart;
+using EVVETIA.Objects.Models.Master;
+using EVVETIA.Objects.Models.Patient;
+using EVVETIA.Objects.Proxies;
+using EVVETIA.Objects.Proxies.Charts;
+using EVVETIA.Tests.Api;
+using EVVETIA.Win.Models.Chart;
+using EVVETIA.Win.ViewModels.Chart;
 using Xunit;
+using DentalChartList = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.DentalChart.List;
+using Model = BusinessObjects.Model.Chart;
+using OtherDetailType = BusinessObjects.Model.OtherDetailType;
+using PALPPDType = BusinessObjects.Model.PALPPDType;
 
 namespace EVVETIA.Tests.Charts
 {
+    /// <summary>
+    /// The dental chart: its tooth grid (part 004), and against the web API stand-in saved, listed,
+    /// searched, locked, coloured and analysed.
+    /// </summary>
+    [Collection("PortalApi")]
     public class DentalChartTests
     {
+        private static readonly Guid Caries = new Guid("6d0e7a10-0000-4000-8000-000000000001");
+
+        /// <summary>Signs in, stores a patient and saves a chart of it with caries on tooth 108, twice.</summary>
+        private static SaveDentalChartProxy SaveChartTwice(string patientName, string breed)
+        {
+            PortalApiFixture.SignIn(ListDentalChartViewModel.ScreenName);
+            var patient = new PatientModel { ID = Guid.NewGuid(), PatientName = patientName, SpeciesID = 1, Breed = breed, DOB = new DateTime(2020, 1, 1) };
+            Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Patient.SAVE_PATIENT, patient, SourceIdenfifier.App).Status);
+
+            var chart = new DentalChart
+            {
+                PatientID = patient.ID,
+                SpeciesID = 1,
+                Date = new DateTime(2026, 7, 1),
+                DentalChartDetails = new List<DentalChartDetail>
+                {
+                    new DentalChartDetail { Tooth = 108, DiagnosisDetails = new List<DentalChartDiagProcDetail> { new DentalChartDiagProcDetail { DiagProcID = Caries } } },
+                },
+            };
+            SaveDentalChartProxy first = APIHelper<SaveDentalChartProxy>.PostJsonAsync(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, chart);
+            chart.ID = first.ID;
+            SaveDentalChartProxy second = APIHelper<SaveDentalChartProxy>.PostJsonAsync(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, chart);
+            Assert.Equal(first.ID, second.ID);
+            Assert.Equal(first.NoteID, second.NoteID);
+            return second;
+        }
+
+        [Fact]
+        public void ChartSavedTwiceIsOneChartListedAndFoundWithItsPatientsName()
+        {
+            string name = "Rex " + Guid.NewGuid().ToString("N");
+            SaveDentalChartProxy saved = SaveChartTwice(name, "Beagle");
+            Assert.NotEqual(Guid.Empty, saved.NoteID);
+
+            DentalChartTiles tile = new DentalChartList(ListDentalChartViewModel.ScreenName).Search(name).Single();
+            Assert.Equal(saved.ID, tile.ID);
+            Assert.Single(new DentalChartList(ListDentalChartViewModel.ScreenName).GetList(), t => t.PatientName == name);
+        }
+
+        [Fact]
+        public void ListIsLimitedToTheClientUnlessTheRoleReachesAllRecords()
+        {
+            Guid own = Guid.NewGuid(), other = Guid.NewGuid();
+            foreach (Guid client in new[] { own, other })
+            {
+                var chart = new DentalChart { PatientID = Guid.NewGuid(), ClientID = client.ToString() };
+                Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, chart, SourceIdenfifier.App).Status);
+            }
+
+            PortalApiFixture.SignIn(ListDentalChartViewModel.ScreenName, role: 32, access: RolePermission.RelatedRecords, clientId: own);
+            List<DentalChart> limited = new DentalChartList(ListDentalChartViewModel.ScreenName).GetOnDemandList(1, 50);
+            Assert.Equal(new[] { own.ToString() }, limited.Select(c => c.ClientID));
+
+            PortalApiFixture.SignIn(ListDentalChartViewModel.ScreenName, role: 32, clientId: own);
+            List<DentalChart> all = new DentalChartList(ListDentalChartViewModel.ScreenName).GetOnDemandList(1, 50);
+            Assert.Contains(all, c => c.ClientID == other.ToString());
+        }
+
+        [Fact]
+        public void LockSavesTheLockDateOfTheChartTheLockPopupNamed()
+        {
+            string name = "Tom " + Guid.NewGuid().ToString("N");
+            SaveDentalChartProxy saved = SaveChartTwice(name, "Boxer");
+            Application.Current.Properties["LockRecordID"] = saved.ID;
+
+            Assert.Equal(ResponseProxyStatus.Success, new DentalChartList(ListDentalChartViewModel.ScreenName).Lock(DateTime.Today.AddDays(-1)));
+            Assert.False(new DentalChartList(ListDentalChartViewModel.ScreenName).Search(name).Single().LockDateVisible);
+        }
+
+        [Fact]
+        public void DiagnosisColourFillsThatToothsCrownInTheQuadrantTemplate()
+        {
+            dynamic type = new ExpandoObject();
+            type.diagnosisProcedureType = 0;
+            List<DiagnosisProcedureColorDetail> colours = APIHelper<List<DiagnosisProcedureColorDetail>>.GetJsonAsync(ServiceRouteData.App.Common.DiagnosisProcedure.GET_DIAGNOSIS_PROCEDURE_COLOR_DETAILS, SourceIdenfifier.Bone_STD, type);
+            DiagnosisProcedureColorDetail caries = colours.Single(c => c.ID == Caries);
+
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "EVVETIA.sln")))
+            {
+                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            var template = new XmlDocument();
+            template.Load(Path.Combine(root, "002_EVVETIAWin", "System", "Image", "DentalChart", "CDMaxR.svg"));
+
+            var viewModel = FormatterServices.GetUninitializedObject(typeof(AddDentalChartViewModel));
+            object[] arguments = { colours, Caries, "508", template, (int)DentitionType.Permanent, new List<ToothColor>() };
+            typeof(AddDentalChartViewModel).GetMethod("fillToothColor", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(viewModel, arguments);
+
+            Assert.Equal(caries.CrownColorCode, template.SelectSingleNode("//*[@id='508_crown']").Attributes["fill"].Value);
+            Assert.Equal("#FFFFFF", template.SelectSingleNode("//*[@id='507_crown']").Attributes["fill"].Value);
+        }
+
+        [Fact]
+        public void ToothsDiagnosisPopupListsTheCategoriesOfTheDentalDiagnoses()
+        {
+            PortalApiFixture.SignIn(ListDentalChartViewModel.ScreenName);
+            var viewModel = (AddDentalChartViewModel)FormatterServices.GetUninitializedObject(typeof(AddDentalChartViewModel));
+            typeof(AddDentalChartViewModel).GetField("pListType", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(viewModel, "Diagnosis");
+            typeof(AddDentalChartViewModel).GetMethod("UpdateAbbreviationByChartTypeID121", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(viewModel, null);
+
+            Assert.Equal(new[] { "ALL", "Dental diagnoses" }, viewModel.DiagnosisCategorylist.Select(c => c.CategoryName));
+        }
+
+        [Fact]
+        public void DataAnalysisFindsTheChartsFindingsMatchingTheSearch()
+        {
+            string breed = "Breed" + Guid.NewGuid().ToString("N");
+            SaveDentalChartProxy saved = SaveChartTwice("Fido", breed);
+
+            dynamic filter = new ExpandoObject();
+            filter.diagnosis = "CA";
+            filter.procedure = string.Empty;
+            filter.species = "1";
+            filter.breed = breed;
+            List<DataAnalysisDetailModel> found = APIHelper<List<DataAnalysisDetailModel>>.GetJsonAsync(ServiceRouteData.App.Patient.DATA_ANALYSIS_DETAILS, SourceIdenfifier.App, (object)filter);
+
+            DataAnalysisSummary row = DataAnalysisViewModel.Summarize(found).Single();
+            Assert.Equal("CA", row.Abbreviation);
+            Assert.Equal(1, row.ChartCount);
+            Assert.Equal(saved.ID, found.Single().ChartID);
+            Assert.Equal(78, found.Single().AgeInMonths);
+
+            // The diagnosis picker lists the practice's diagnoses that sign-in loads (Login's call), not its procedures.
+            ((UserSetting)Application.Current.Properties["UserSetting"]).DiagnosisProcedure = APIHelper<List<DiagnosisProcedureModel>>.GetJsonAsync(ServiceRouteData.App.Common.DiagnosisProcedure.GET_COMMAN_DIAGNOSIS_PROCEDURE_COLOR_DETAILS, SourceIdenfifier.AuthorizationServer);
+            var analysis = new DataAnalysisViewModel();
+            analysis.SelectDiagnosisCommand.Execute(null);
+            Assert.Contains(analysis.Choices, d => d.Abbreviation == "TBT");
+            Assert.DoesNotContain(analysis.Choices, d => d.Abbreviation == "X");
+        }
+
         [Fact]
         public void ToothDetailsRoundTripKeepsOnlyTeethThatHoldData()
         {
-            var chart = new DentalChart
+            var chart = new Model.DentalChart
             {
-                DentalChartDetails = new List<DentalChartDetail>
+                DentalChartDetails = new List<Model.DentalChartDetail>
                 {
-                    new DentalChartDetail { Tooth = 101, BuccalPAL = "3", MobilityID = 2 },
-                    new DentalChartDetail { Tooth = 204 },
-                    new DentalChartDetail { Tooth = 999, MesialPAL = "1" },
+                    new Model.DentalChartDetail { Tooth = 101, BuccalPAL = "3", MobilityID = 2 },
+                    new Model.DentalChartDetail { Tooth = 204 },
+                    new Model.DentalChartDetail { Tooth = 999, MesialPAL = "1" },
                 },
             };
 
-            DentalChartToothDetails grid = chart.ToothDetails;
+            Model.DentalChartToothDetails grid = chart.ToothDetails;
             Assert.Equal("3", grid.PALPPDDetails.Single(p => p.FieldType == PALPPDType.Buccal).Tooth101PAL);
 
             grid.PALPPDDetails.Single(p => p.FieldType == PALPPDType.Distal).Tooth305PPD = "4";
             chart.ToothDetails = grid;
 
             Assert.Equal(new[] { 101, 305 }, chart.DentalChartDetails.Select(d => d.Tooth));
-            DentalChartDetail first = chart.DentalChartDetails[0];
+            Model.DentalChartDetail first = chart.DentalChartDetails[0];
             Assert.Equal("3", first.BuccalPAL);
             Assert.Equal(2, first.MobilityID);
             Assert.Equal("4", chart.DentalChartDetails[1].DistalPPD);
@@ -37,28 +193,16 @@ namespace EVVETIA.Tests.Charts
         [Fact]
         public void ToothDetailsKeepsTeethWithOnlyADiagnosisAndIgnoresAGridWithoutRows()
         {
-            var chart = new DentalChart { DentalChartDetails = new List<DentalChartDetail>() };
-            DentalChartToothDetails grid = chart.ToothDetails;
+            var chart = new Model.DentalChart { DentalChartDetails = new List<Model.DentalChartDetail>() };
+            Model.DentalChartToothDetails grid = chart.ToothDetails;
             grid.OtherDetails.Single(o => o.FieldType == OtherDetailType.Diagnosis).Tooth410DiagProcDetails =
-                new List<DentalChartDiagProcDetail> { new DentalChartDiagProcDetail() };
+                new List<Model.DentalChartDiagProcDetail> { new Model.DentalChartDiagProcDetail() };
             chart.ToothDetails = grid;
             Assert.Equal(410, chart.DentalChartDetails.Single().Tooth);
 
-            List<DentalChartDetail> kept = chart.DentalChartDetails;
-            chart.ToothDetails = new DentalChartToothDetails { PALPPDDetails = new List<DentalChartPALPPDDetail>() };
+            List<Model.DentalChartDetail> kept = chart.DentalChartDetails;
+            chart.ToothDetails = new Model.DentalChartToothDetails { PALPPDDetails = new List<Model.DentalChartPALPPDDetail>() };
             Assert.Same(kept, chart.DentalChartDetails);
-        }
-
-        [Fact]
-        public void AnaestheticTimeRowIsValidOnceAReadingOrNoteIsEntered()
-        {
-            var row = new AnestheticChartTimeDetail();
-            Assert.False(row.IsValid);
-            Assert.Equal(string.Empty, row.Notes);
-
-            row.NoteDetail = new NotesModel { Notes = "calm" };
-            Assert.True(row.IsValid);
-            Assert.True(new AnestheticChartTimeDetail { HeartRate = "90" }.IsValid);
         }
     }
 }

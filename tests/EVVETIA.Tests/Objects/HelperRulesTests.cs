@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Infrastructure.Iterator;
 using EVVETIA.Objects.Infrastructure.Iterator.Base;
 using EVVETIA.Objects.Proxies.Common;
-using EVVETIA.Objects.Proxies.Import;
 using Xunit;
 
 namespace EVVETIA.Tests.Objects
@@ -82,29 +80,6 @@ namespace EVVETIA.Tests.Objects
             Assert.True(iterator.Read());
             Assert.Equal("b", iterator.Current());
             Assert.False(iterator.Read());
-        }
-
-        [Fact]
-        public void ImportErrorsBecomeATableUnderTheSourceHeaders()
-        {
-            var results = new ImportResults
-            {
-                ImportType = ImportType.Excel,
-                ErrorRows = new List<ErrorRow>
-                {
-                    new ErrorRow { RowNumber = -1, Row = new List<object> { "Owner", "Pet" } },
-                    new ErrorRow { RowNumber = 3, ErrorDesc = "No owner", Row = new List<object> { "", "Rex" } },
-                },
-            };
-
-            DataTable table = results.ErrorsToDataTable();
-            Assert.Equal(new[] { "Row Number", "Error Desc", "Owner", "Pet" }, new[] { table.Columns[0].ColumnName, table.Columns[1].ColumnName, table.Columns[2].ColumnName, table.Columns[3].ColumnName });
-            Assert.Equal("4", table.Rows[0][0]);
-            Assert.Equal("Rex", table.Rows[0][3]);
-
-            results.ImportType = ImportType.Impromed;
-            Assert.Equal("3", results.ErrorsToDataTable().Rows[0][0]);
-            Assert.Null(new ImportResults().ErrorsToDataTable());
         }
     }
 }

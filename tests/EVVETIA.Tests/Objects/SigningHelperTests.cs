@@ -1,8 +1,6 @@
 using System;
-using System.Data;
 using System.IO;
 using EVVETIA.Objects.Helpers;
-using Microsoft.Reporting.WinForms;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Generators;
@@ -18,8 +16,7 @@ using Xunit;
 namespace EVVETIA.Tests.Objects
 {
     /// <summary>
-    /// SigningHelper on PDFs and a certificate that the test makes (App.config names both), the
-    /// signed PDF rendered from a report definition that the program ships.
+    /// SigningHelper on PDFs and a certificate that the test makes (App.config names both).
     /// </summary>
     public class SigningHelperTests
     {
@@ -31,25 +28,6 @@ namespace EVVETIA.Tests.Objects
                 document.AddPage().Orientation = orientation;
                 document.Save(path);
             }
-            return path;
-        }
-
-        private static string RenderBoneAndSoftTissueReport()
-        {
-            var report = new LocalReport { ReportPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "System", "Reports", "BoneandSoftTissueChartReport.rdlc") };
-            foreach (string name in new[] { "Bone_Soft_Tissue_Chart", "Bone_Soft_Tissue_Chart_Diagnosis", "Bone_Soft_Tissue_Chart_Procedures" })
-            {
-                var table = new DataTable(name);
-                table.Columns.Add("Name");
-                table.Rows.Add("Bella");
-                report.DataSources.Add(new ReportDataSource(name, table));
-            }
-            report.SetParameters(new[] { new ReportParameter("chartName", "Bone and Soft Tissue Chart") });
-
-            byte[] bytes = report.Render("PDF", null, out string mimeType, out string encoding, out string extension, out string[] streams, out Warning[] warnings);
-            Assert.Empty(warnings);
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
-            File.WriteAllBytes(path, bytes);
             return path;
         }
 
@@ -77,10 +55,10 @@ namespace EVVETIA.Tests.Objects
         }
 
         [Fact]
-        public void RenderedReportIsSignedDetectedAndUnsignedAgain()
+        public void PdfIsSignedDetectedAndUnsignedAgain()
         {
             MakeCertificate();
-            string pdf = RenderBoneAndSoftTissueReport();
+            string pdf = MakePdf(PageOrientation.Portrait);
             Assert.False(SigningHelper.isDigitallySignedPdf(pdf));
 
             SigningHelper.AddDigtalSignature(pdf, "Created by Dr Vet");

@@ -2,16 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Windows;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
-using EVVETIA.Objects.Proxies.User;
 using EVVETIA.Tests.Api;
 using EVVETIA.Win.BusinessLogic.Controller;
-using EVVETIA.Win.Helpers;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels;
 using EVVETIA.Win.ViewModels.Common;
@@ -21,29 +20,20 @@ namespace EVVETIA.Tests.Win
 {
     /// <summary>
     /// The administration screens' work against the web API stand-in: my account, practice users,
-    /// role permissions, settings, practices, contact us and record locks.
+    /// role permissions, settings, practices, contact us, remote licences and record locks.
     /// </summary>
     [Collection("PortalApi")]
     public class AdministrationTests
     {
-        private static LogonModel SignIn(string email, string password)
-        {
-            var logon = new LogonProxy { Email = email, Password = EVVETIAHelper.GetMD5HashData(password), IsApp = true };
-            LogonResponseProxy answer = APIHelper<LogonResponseProxy>.PostJsonAsync(ServiceRouteData.Portal.User.AUTHENTICATE_USER, logon, SourceIdenfifier.App);
-            Assert.Equal(AuthStatus.Success, (AuthStatus)answer.Response.StatusID);
-            PortalApiFixture.SignIn(answer.User);
-            return answer.User;
-        }
-
         [Fact]
         public void MyAccountSaveKeepsSignInAndSetPasswordTakesTheNewOne()
         {
-            LogonModel vet = SignIn("vet@practice.example", "vet-pass");
+            LogonModel vet = PortalApiFixture.SignIn("vet@practice.example", "vet-pass");
             // As MyAccountViewModel.SaveUserData builds it: the rest of the model is left empty.
             var account = new LogonModel { ID = vet.ID, FirstName = vet.FirstName, LastName = vet.LastName, Title = "Ms.", Theme = "Windows 8", CreatedBy = vet.ID, ModifiedBy = vet.ID };
             Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.User.UPDATE_USERNAME, account, SourceIdenfifier.AnimalDentalChart).Status);
 
-            LogonModel again = SignIn("vet@practice.example", "vet-pass");
+            LogonModel again = PortalApiFixture.SignIn("vet@practice.example", "vet-pass");
             Assert.Equal("Ms.", again.Title);
             Assert.Equal(vet.RoleBitValue, again.RoleBitValue);
 
@@ -53,14 +43,14 @@ namespace EVVETIA.Tests.Win
             {
                 typeof(MyAccountViewModel).GetField("pPasswordText", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(screen, password);
                 typeof(MyAccountViewModel).GetMethod("ResetPassword", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(screen, new object[] { vet.ID, again.Title, vet.LastName, vet.Email });
-                SignIn("vet@practice.example", password);
+                PortalApiFixture.SignIn("vet@practice.example", password);
             }
         }
 
         [Fact]
         public void PracticeUserSavedWithARoleSignsInWithThatRolesRights()
         {
-            LogonModel admin = SignIn("admin@practice.example", "admin-pass");
+            LogonModel admin = PortalApiFixture.SignIn("admin@practice.example", "admin-pass");
             LogonModel role = new PracticeUsersViewModel(new LogonModel()).Rolelist.First(r => r.RoleName == "Veterinarian");
             string email = "tess" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@practice.example";
             var user = new LogonModel { FirstName = "Tess", LastName = "Tech", Email = email, Password = EVVETIAHelper.GetMD5HashData("tess-pass"), PracticeID = admin.PracticeID, IsActive = true, RoleBitValue = role.RoleBitValue, CreatedBy = admin.ID, ModifiedBy = admin.ID };
@@ -74,7 +64,7 @@ namespace EVVETIA.Tests.Win
             user.Password = null;
             Assert.Equal("SaveDone", save().Message);
 
-            SignIn(email, "tess-pass");
+            PortalApiFixture.SignIn(email, "tess-pass");
             Assert.True(new BaseController("_ListOwners").IsAllRole);
             Assert.Null(new BaseController("_RolePermissions").ScreenPermission);
         }
@@ -82,7 +72,7 @@ namespace EVVETIA.Tests.Win
         [Fact]
         public void RolePermissionSaveChangesTheRowsOfTheRoleAndItsUsersRights()
         {
-            SignIn("admin@practice.example", "admin-pass");
+            PortalApiFixture.SignIn("admin@practice.example", "admin-pass");
             var screen = new RolePermissionViewModel(null);
             Assert.Contains(screen.Rolelist, r => r.ID == 4 && r.Name == "Veterinarian");
             Assert.Contains(screen.RolePermissionlist, a => a.ID == (int)RolePermission.AllRecords);
@@ -97,7 +87,7 @@ namespace EVVETIA.Tests.Win
             abbreviations.DeleteRecord = 0;
             ResponseProxy saved = APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.ScreenRolePermission.SAVE_SCREENROLE_PERMISSION_LIST, new List<ScreenRolePermissionModel> { abbreviations });
             Assert.Equal("SUCCESSFUL", saved.Message);
-            SignIn("vet@practice.example", "vet-pass");
+            PortalApiFixture.SignIn("vet@practice.example", "vet-pass");
             Assert.Equal(0, new BaseController("_Abbreviation").ScreenPermission.DeleteRecord);
             Assert.Equal(1, new BaseController("_Abbreviation").ScreenPermission.ViewRecord);
 
@@ -108,25 +98,26 @@ namespace EVVETIA.Tests.Win
         [Fact]
         public void RecordInUseNamesTheOtherUserHoldingItsLock()
         {
-            LogonModel admin = SignIn("admin@practice.example", "admin-pass");
-            LogonModel vet = SignIn("vet@practice.example", "vet-pass");
-            FieldInfo held = typeof(CommonResource).GetField("currentUser", BindingFlags.NonPublic | BindingFlags.Static);
-            held.SetValue(null, AppHelper.GetCurrentUserSetting());
+            LogonModel admin = PortalApiFixture.SignIn("admin@practice.example", "admin-pass");
+            LogonModel vet = PortalApiFixture.SignIn("vet@practice.example", "vet-pass");
             Guid record = Guid.NewGuid();
             ResponseProxy opened = CommonResource.SaveRecordModifiedUserDetails(record, 1, Guid.Empty, "ViewLoaded");
+            Assert.Equal(opened.Data.ToString(), Application.Current.Properties["UserDetailsID"].ToString());
 
             Assert.Empty(CommonResource.GetUserDetailByUserIDandRecordID(record, vet.ID));
             Assert.Contains("Vera Vet", CommonResource.GetUserDetailByUserIDandRecordID(record, admin.ID).Single().UserName);
 
+            // The screen leaving gives the lock up.
             CommonResource.SaveRecordModifiedUserDetails(record, 1, new Guid(opened.Data.ToString()), "ViewUnLoaded");
+            Assert.False(Application.Current.Properties.Contains("UserDetailsID"));
             Assert.Empty(CommonResource.GetUserDetailByUserIDandRecordID(record, admin.ID));
         }
 
         [Fact]
         public void SystemSettingsSavedAreReadBackAndCurrenciesListed()
         {
-            SignIn("admin@practice.example", "admin-pass");
-            var view = new MedicalRecordRulesTests.ShownView();
+            PortalApiFixture.SignIn("admin@practice.example", "admin-pass");
+            var view = new ShownView();
             var form = new AddSystemSettingViewModel(new SystemSettings()) { View = view };
             Assert.Contains(form.CurrencyList, c => c.Name == "USD");
             form.LoadedCommand.Execute(null);
@@ -144,7 +135,7 @@ namespace EVVETIA.Tests.Win
         [Fact]
         public void ManagedPracticeSavedIsListedFoundAndDeleted()
         {
-            SignIn("admin@practice.example", "admin-pass");
+            PortalApiFixture.SignIn("admin@practice.example", "admin-pass");
             Assert.Contains(new AddManagePracticeViewModel().Countrylist, c => c.Name == "United States");
             string name = "Hillside " + Guid.NewGuid().ToString("N").Substring(0, 6);
             var practice = new PracticeModel { Name = name, Type = "Clinic", ContactDetails = new ContactModel { Address1 = "1 Hill Rd", Address2 = string.Empty, Email = "hill@practice.example", CountryID = 1 } };
@@ -165,16 +156,27 @@ namespace EVVETIA.Tests.Win
         }
 
         [Fact]
+        public void PasswordsTakeOnlyLettersAndDigitsOnEveryScreen()
+        {
+            foreach (Func<string, bool> validate in new Func<string, bool>[] { new ChangePasswordViewModel().ValidatePassword, new MyAccountViewModel().ValidatePassword })
+            {
+                Assert.True(validate("Bella2026"));
+                Assert.False(validate("pa$$word"));
+                Assert.False(validate("two words"));
+            }
+        }
+
+        [Fact]
         public void ContactUsOffersTheEnquiryTypes()
         {
-            SignIn("admin@practice.example", "admin-pass");
+            PortalApiFixture.SignIn("admin@practice.example", "admin-pass");
             Assert.Contains(new ContactUsViewModel(new ContactUs()).Enquiry, e => e.Name == "Technical Support");
         }
 
         [Fact]
         public void RemoteLicencesOfAnUnpaidPracticeAreRefused()
         {
-            SignIn("admin@practice.example", "admin-pass");
+            PortalApiFixture.SignIn("admin@practice.example", "admin-pass");
             var screen = new RemoteUsersViewModel(null);
             Assert.Empty(screen.RemoteUsers);
             Assert.Equal(21, screen.LicenceCounts.Count);

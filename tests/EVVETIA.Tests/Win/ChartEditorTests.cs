@@ -19,40 +19,22 @@ using EVVETIA.Win.Views.Partial.Patient;
 using Xunit;
 using AnaestheticAdd = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.Add;
 using AnaestheticList = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.List;
+using Model = BusinessObjects.Model.Chart;
 
 namespace EVVETIA.Tests.Win
 {
     /// <summary>
     /// The bone and soft tissue, occlusal and anaesthetic monitoring charts made, saved, read back
-    /// and locked through the screens' view models and 003's controllers, against the web API stand-in.
+    /// and locked through the screens' view models and 003's controllers, against the web API stand-in,
+    /// and the anaesthetic time grid's row rule (part 004).
     /// </summary>
     [Collection("PortalApi")]
     public class ChartEditorTests
     {
-        /// <summary>
-        /// Signs in with the program's folder in a new folder under the temp folder (CommonResource
-        /// keeps the user it reads first, so it is handed this one too).
-        /// </summary>
-        private static UserSetting SignIn(string screen)
-        {
-            PortalApiFixture.SignIn(new LogonModel
-            {
-                ID = Guid.NewGuid(),
-                PracticeID = Guid.NewGuid(),
-                RoleBitValue = 1,
-                Permissions = new List<ScreenRolePermissionModel> { new ScreenRolePermissionModel { ScreenName = screen, RoleAccessValue = (int)RolePermission.AllRecords, ViewRecord = 1, EditRecord = 1 } },
-            });
-            var setting = (UserSetting)Application.Current.Properties["UserSetting"];
-            setting.BasePath = Path.Combine(Path.GetTempPath(), "ChartEditorTests-" + Guid.NewGuid().ToString("N"));
-            typeof(CommonResource).GetField("currentUser", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, setting);
-            Application.Current.Properties["LocalTimeZone"] = "UTC";
-            return setting;
-        }
-
         [Fact]
         public void BoneAndSoftTissueChartIsSavedReadBackListedAndLocked()
         {
-            SignIn("_ListBoneAndSoftTissueChart");
+            PortalApiFixture.SignIn("_ListBoneAndSoftTissueChart");
             var patient = new MedicalHistoryClient { ClientId = Guid.NewGuid().ToString(), PatientId = Guid.NewGuid().ToString(), PatientName = "Rex" };
             Application.Current.Properties["QuickViewSearchDetail"] = patient;
             var chart = new AddBoneandSoftTissueChartViewModel(null);
@@ -73,7 +55,8 @@ namespace EVVETIA.Tests.Win
         [Fact]
         public void OcclusalImageIsKeptWithItsChartAndDownloadedWhenTheChartOpens()
         {
-            UserSetting setting = SignIn("_ListOcclusalDentalChart");
+            UserSetting setting = PortalApiFixture.SignIn("_ListOcclusalDentalChart");
+            setting.BasePath = PortalApiFixture.NewBasePath();
             var dental = new DentalChart { PatientID = Guid.NewGuid(), NoteID = Guid.NewGuid() };
             string chartId = APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, dental, SourceIdenfifier.App).Data.ToString();
             var editor = new EditOcclusalDentalChartViewModel();
@@ -91,14 +74,14 @@ namespace EVVETIA.Tests.Win
             }
             finally
             {
-                Directory.Delete(setting.BasePath, true);
+                Directory.Delete(Path.GetDirectoryName(setting.BasePath), true);
             }
         }
     
         [Fact]
         public void AnaestheticChartHeaderIsMadeForThePickedPatientReadBackAndLocked()
         {
-            SignIn("_AnestheticMonitoringChart");
+            PortalApiFixture.SignIn("_AnestheticMonitoringChart");
             var patient = new PatientModel { ClientID = Guid.NewGuid(), PatientName = "Tom", Species = "Feline", VetID = Guid.NewGuid() };
             patient.ID = new Guid(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Patient.SAVE_PATIENT, patient, SourceIdenfifier.App).Data.ToString());
             Application.Current.Properties["QuickViewSearchDetail"] = new MedicalHistoryClient { ClientId = patient.ClientID.ToString(), PatientId = patient.ID.ToString() };
@@ -115,15 +98,17 @@ namespace EVVETIA.Tests.Win
             Assert.Equal(patient.VetID, opened.Chart.VetID);
             Assert.Equal(new TimeSpan(9, 35, 0), opened.Chart.Date.TimeOfDay);
 
+            var list = new AnaestheticList("_AnestheticMonitoringChart");
+            Assert.Equal(Visibility.Visible, list.GetList().Single(c => c.ID == header.Chart.ID).IsEdit);
             Application.Current.Properties["LockRecordID"] = header.Chart.ID;
-            Assert.Equal(ResponseProxyStatus.Success, new AnaestheticList("_AnestheticMonitoringChart").Lock(DateTime.Today));
-            Assert.Equal(DateTime.Today, new AnaestheticList("_AnestheticMonitoringChart").GetChartByID(header.Chart.ID).LockDate);
+            Assert.Equal(ResponseProxyStatus.Success, list.Lock(DateTime.Today));
+            Assert.Equal(DateTime.Today, list.GetChartByID(header.Chart.ID).LockDate);
         }
 
         [Fact]
         public void AnaestheticTimeGridShowsTheSavedReadingsWhenTheChartOpensAgain()
         {
-            SignIn("_AnestheticMonitoringChart");
+            PortalApiFixture.SignIn("_AnestheticMonitoringChart");
             DateTime induction = DateTime.Today.AddHours(10);
             Guid chartID = new AnaestheticAdd("_AnestheticMonitoringChart").Save(new AnestheticMonitoringChart { PatientID = Guid.NewGuid(), Date = induction }).ID;
             var grid = new AnestheticMonitoringDetailChartViewModel(chartID, induction);
@@ -136,6 +121,17 @@ namespace EVVETIA.Tests.Win
             Assert.Equal("92", opened.ChartTimeDetails[1].HeartRate);
             Assert.Equal(induction.AddMinutes(5), opened.ChartTimeDetails[1].Time);
             Assert.Equal(5, Application.Current.Properties["pCRI1ID"]);
+        }
+
+        [Fact]
+        public void AnaestheticTimeRowIsValidOnceAReadingOrNoteIsEntered()
+        {
+            var row = new Model.AnestheticChartTimeDetail();
+            Assert.False(row.IsValid);
+
+            row.NoteDetail = new BusinessObjects.Model.NotesModel { Notes = "calm" };
+            Assert.True(row.IsValid);
+            Assert.True(new Model.AnestheticChartTimeDetail { HeartRate = "90" }.IsValid);
         }
     }
 }

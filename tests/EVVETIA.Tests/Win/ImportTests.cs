@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Windows;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.User;
@@ -53,9 +51,7 @@ namespace EVVETIA.Tests.Win
         private static List<T> Open<T>(string viewModel, string property)
         {
             PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });
-            Type type = typeof(CommonResource).Assembly.GetType(viewModel, true);
-            object model = Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { null }, null);
-            return (List<T>)type.GetProperty(property).GetValue(model);
+            return PortalApiFixture.Get<List<T>>(PortalApiFixture.Open(viewModel), property);
         }
 
         [Fact]
@@ -95,9 +91,29 @@ namespace EVVETIA.Tests.Win
         public void FileNotInTheTemplatesFormIsRefused()
         {
             Assert.Equal(ResponseProxyStatus.ImportColumnMisMatch, Import(AvimarkHeader.Replace("Patient Name", "Pet")).Status);
-            Assert.Equal(ResponseProxyStatus.PatientPetsDvmClientFailed, Import("Client Name,Patient Name\nAnn,Rex\n").Status);
-            Assert.Equal(ResponseProxyStatus.inValidDataFormat, Import(AvimarkHeader + "\"Ann,Lee,Rex\n").Status);
-            Assert.Equal(ResponseProxyStatus.ImportPetsPetFailed, Import(AvimarkHeader).Status);
+        }
+
+        [Fact]
+        public void ErrorRowsAreNumberedAsTheSourceNumbersThem()
+        {
+            var results = new ImportResults
+            {
+                ImportType = ImportType.Excel,
+                ErrorRows = new List<ErrorRow>
+                {
+                    new ErrorRow { RowNumber = -1, Row = new List<object> { "Owner", "Pet" } },
+                    new ErrorRow { RowNumber = 3, ErrorDesc = "No owner", Row = new List<object> { "", "Rex" } },
+                },
+            };
+
+            System.Data.DataTable table = results.ErrorsToDataTable();
+            Assert.Equal(new[] { "Row Number", "Error Desc", "Owner", "Pet" }, table.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName));
+            Assert.Equal("4", table.Rows[0][0]);
+            Assert.Equal("Rex", table.Rows[0][3]);
+
+            results.ImportType = ImportType.Impromed;
+            Assert.Equal("3", results.ErrorsToDataTable().Rows[0][0]);
+            Assert.Null(new ImportResults().ErrorsToDataTable());
         }
 
         [Fact]

@@ -1,11 +1,13 @@
 using System;
 using System.Dynamic;
-using System.Windows;
+using System.IO;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Tests.Api;
+using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.ViewModels.Patient;
 using Xunit;
@@ -18,11 +20,7 @@ namespace EVVETIA.Tests.Win
     [Collection("PortalApi")]
     public class MedicalRecordFormTests
     {
-        private static void SignIn()
-        {
-            PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });
-            Application.Current.Properties["LocalTimeZone"] = "UTC";
-        }
+        private static void SignIn() => PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });
 
         [Fact]
         public void EachNoteFormSavesANoteOfItsOwnType()
@@ -89,6 +87,29 @@ namespace EVVETIA.Tests.Win
             param.bodyWeightId = form.ID;
             BodyWeightModel read = APIHelper<BodyWeightModel>.GetJsonAsync(ServiceRouteData.App.Patient.GET_BODYWEIGHT, SourceIdenfifier.APP, param);
             Assert.Equal(new object[] { form.PatientID, new DateTime(2026, 3, 1), 13.1m }, new object[] { read.PatientID, read.Date.Date, read.Weight });
+        }
+
+        [Fact]
+        public void AnnotatedSheetIsKeptWithItsNote()
+        {
+            SignIn();
+            string sheet = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + "-Dental care.png");
+            File.WriteAllText(sheet, "sheet");
+            try
+            {
+                // As client education's Annotate hands the chosen sheet on to the form.
+                AppHelper.SetFormData(sheet);
+                var form = new AddAnotedClientEducationViewModel(null) { PatientID = Guid.NewGuid() };
+                Assert.True(form.Save().Status);
+
+                FileModel file = Assert.Single(CommonResource.GetNoteById(form.ID).FileDetails);
+                Assert.Equal(Path.GetFileName(sheet), file.FileName);
+            }
+            finally
+            {
+                AppHelper.SetFormData(null);
+                File.Delete(sheet);
+            }
         }
 
         [Fact]

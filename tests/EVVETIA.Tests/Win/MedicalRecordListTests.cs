@@ -5,12 +5,15 @@ using System.IO;
 using System.Linq;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models;
 using EVVETIA.Objects.Models.Master;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
+using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Tests.Api;
 using EVVETIA.Win.Models;
+using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.ViewModels.Patient;
 using Xunit;
 
@@ -34,8 +37,9 @@ namespace EVVETIA.Tests.Win
         public void SavedConsultationShowsInItsListAndHistoryAndLocks()
         {
             PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });
-            var note = new NotesModel { PatientID = Guid.NewGuid(), VetID = Guid.NewGuid(), NoteType = (int)NoteType.Consultation, Date = DateTime.Today, Notes = "Lame left fore" };
-            Guid id = new Guid(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Notes.SAVE_NOTES, note, SourceIdenfifier.APP).Data.ToString());
+            var note = new AddConsultationViewModel(null) { PatientID = Guid.NewGuid(), VetID = Guid.NewGuid(), Notes = "Lame left fore" };
+            Assert.True(note.Save().Status);
+            Guid id = note.ID;
 
             var list = new ConsultationViewModel(null);
             Assert.Contains(list.Tiles, t => t.ID == id && t.LockDateVisible);
@@ -54,8 +58,9 @@ namespace EVVETIA.Tests.Win
         public void SavedBodyWeightShowsInItsListAndHistory()
         {
             PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });
-            var weight = new BodyWeightModel { PatientID = Guid.NewGuid(), Date = DateTime.Today, Weight = 12.5m };
-            Guid id = new Guid(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Patient.SAVE_BODY_WEIGHT, weight, SourceIdenfifier.APP).Data.ToString());
+            var weight = new AddBodyWeightViewModel(null) { PatientID = Guid.NewGuid(), Date = DateTime.Today, Weight = 12.5m };
+            Assert.True(weight.Save().Status);
+            Guid id = weight.ID;
 
             var list = new BodyWeightViewModel(null);
             Assert.Equal(12.5m, list.Tiles.Single(w => w.ID == id).Weight);
@@ -92,11 +97,16 @@ namespace EVVETIA.Tests.Win
                 var form = new AddAdmissionAndConsentViewModel(new Animal());
                 form.Load(patient.ID);
                 Assert.Equal("Rex", form.Model.PatientName);
-                Assert.True(form.Save(image, "Dental cleaning").Status);
+                Guid noteId = new Guid(form.Save(image, "Dental cleaning").Data.ToString());
 
                 PatientModel row = Assert.Single(History(patient.ID));
                 Assert.Equal("AdmissionAndConsentForm", row.NoteType);
                 Assert.Equal("Dental cleaning", row.Notes);
+
+                // As the medical history's View of the row: the note's form file, downloaded by its ID.
+                FileModel file = CommonResource.GetNoteById(noteId).FileDetails.Single(f => f.FileName.Contains("AdmissionandConsentForm"));
+                var download = new DownloadFileProxy { FileIDs = new List<Guid> { file.ID } };
+                Assert.NotNull(APIHelper<Stream>.GetFileAsync(ServiceRouteData.App.Common.CONTENT_DOWNLOAD_FILES, SourceIdenfifier.SErpApp, download));
             }
             finally
             {

@@ -31,58 +31,10 @@ namespace EVVETIA.Tests.Win
     [Collection("PortalApi")]
     public class MedicalRecordRulesTests
     {
-        /// <summary>
-        /// Signs in with the program's folder in a new folder under the temp folder. CommonResource
-        /// keeps the user it reads first (the program signs in once), so it is handed the new one too.
-        /// </summary>
-        private static UserSetting SignIn()
-        {
-            var user = new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid(), PracticeSubDomain = "http://localhost:34304" };
-            var setting = new UserSetting
-            {
-                CurrentUser = user,
-                PracticeID = user.PracticeID,
-                DateFormat = "dd/MM/yyyy",
-                BasePath = Path.Combine(Path.GetTempPath(), "MedicalRecordTests-" + Guid.NewGuid().ToString("N"), "EVVETIA"),
-            };
-            Application.Current.Properties["UserSetting"] = setting;
-            Application.Current.Properties["LocalTimeZone"] = "UTC";
-            typeof(CommonResource).GetField("currentUser", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, setting);
-            return setting;
-        }
-
-        [Fact]
-        public void CaseSummaryNoteIsReadBackById()
-        {
-            UserSetting setting = SignIn();
-            var note = new NotesModel { PatientID = Guid.NewGuid(), VetID = Guid.NewGuid(), NoteType = (int)NoteType.CaseSummary, Notes = "Discharged, recheck in 10 days", CreatedBy = setting.CurrentUser.ID };
-            ResponseProxy saved = APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Notes.SAVE_NOTES, note, SourceIdenfifier.APP, null, SourceIdenfifier.DOWNLOAD, null);
-
-            NotesModel read = CommonResource.GetNoteById(new Guid(saved.Data.ToString()));
-
-            Assert.Equal(note.PatientID, read.PatientID);
-            Assert.Equal("Discharged, recheck in 10 days", read.Notes);
-        }
-
-        [Fact]
-        public void OpenRecordHoldsItsLockUntilTheScreenLeaves()
-        {
-            SignIn();
-            Guid record = Guid.NewGuid();
-
-            ResponseProxy opened = CommonResource.SaveRecordModifiedUserDetails(record, (int)ScreenNoteIDType.CaseSummary, Guid.Empty, "ViewLoaded");
-            Assert.True(opened.Status);
-            Assert.Equal(opened.Data.ToString(), Application.Current.Properties["UserDetailsID"].ToString());
-
-            var lockId = (Guid)Application.Current.Properties["UserDetailsID"];
-            CommonResource.SaveRecordModifiedUserDetails(record, (int)ScreenNoteIDType.CaseSummary, lockId, "ViewUnLoaded");
-            Assert.False(Application.Current.Properties.Contains("UserDetailsID"));
-        }
-
         [Fact]
         public void DischargeSummaryOffersTheTemplatesOfItsTypeByTitle()
         {
-            SignIn();
+            PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });
             int type = new Random().Next(1000, 1000000);
             foreach (var (title, typeId) in new[] { ("Surgery", type), ("Dental", type), ("Other type", type + 1) })
             {
@@ -99,7 +51,8 @@ namespace EVVETIA.Tests.Win
         [Fact]
         public void ReportImagesAreScaledToFitTheirCellAndNeverEnlarged()
         {
-            UserSetting setting = SignIn();
+            UserSetting setting = PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });
+            setting.BasePath = PortalApiFixture.NewBasePath();
             Directory.CreateDirectory(setting.BasePath);
             var summary = new AddDischargeSummaryViewModel(null);
             try
@@ -130,25 +83,14 @@ namespace EVVETIA.Tests.Win
         [Fact]
         public void RecordFilesLieInThePracticeFolders()
         {
-            UserSetting setting = SignIn();
+            UserSetting setting = PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid(), PracticeSubDomain = "http://localhost:34304" });
+            setting.BasePath = PortalApiFixture.NewBasePath();
             Guid patient = Guid.NewGuid(), file = Guid.NewGuid();
 
             Assert.Equal("localhost34304\\" + patient + "\\DentalChart", CommonResource.getFilePath(patient, "DentalChart"));
             Assert.Equal(
                 Path.Combine(setting.BasePath, setting.CurrentUser.PracticeID.ToString(), "ImagesShownOnReport", file.ToString(), "2", "scan.png"),
                 CommonResource.GetDownloadFileImagesPath(file, false, false, true, "old/scan.png"));
-        }
-
-        /// <summary>A view that keeps what its view model shows on it.</summary>
-        public class ShownView : IGenericView
-        {
-            public object Shown { get; private set; }
-
-            public void Display(object context) => Shown = context;
-
-            public void ShowMessage(string message)
-            {
-            }
         }
 
         [Fact]
@@ -165,7 +107,8 @@ namespace EVVETIA.Tests.Win
         [Fact]
         public void DownloadedFilesUnpackIntoTheRecordFolderKeepingLocalCopies()
         {
-            UserSetting setting = SignIn();
+            UserSetting setting = PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });
+            setting.BasePath = PortalApiFixture.NewBasePath();
             string zip = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".zip");
             using (var archive = new ZipFile())
             {

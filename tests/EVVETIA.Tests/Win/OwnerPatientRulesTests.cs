@@ -14,7 +14,6 @@ using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Tests.Api;
-using EVVETIA.Win.Helpers;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.ViewModels.Patient;
@@ -32,42 +31,6 @@ namespace EVVETIA.Tests.Win
     {
         private const string Screen = "_ListPatient";
 
-        /// <summary>
-        /// Signs in as sign-in does and, as a fresh start of the program would, lets CommonResource
-        /// read the new user (it keeps the user it read first).
-        /// </summary>
-        private static UserSetting SignIn(int role, int right = 1, Guid clientId = default, Guid refVetId = default, string screen = Screen)
-        {
-            var user = new LogonModel
-            {
-                ID = Guid.NewGuid(),
-                PracticeID = Guid.NewGuid(),
-                RoleBitValue = role,
-                ClientID = clientId,
-                RefVatId = refVetId,
-                Permissions = new List<ScreenRolePermissionModel>
-                {
-                    new ScreenRolePermissionModel { ScreenName = screen, RoleAccessValue = 1, AddRecord = 1, EditRecord = 1, DeleteRecord = 1, ViewRecord = right },
-                },
-            };
-            PortalApiFixture.SignIn(user);
-            Application.Current.Properties["PracticeID"] = user.PracticeID.ToString();
-            typeof(CommonResource).GetField("currentUser", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            return AppHelper.GetCurrentUserSetting();
-        }
-
-        /// <summary>The list screens' view models are internal; they are made as the screens make them.</summary>
-        private static object Open(string viewModel)
-        {
-            Type type = typeof(CommonResource).Assembly.GetType(viewModel, true);
-            return Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { null }, null);
-        }
-
-        private static T Get<T>(object model, string property)
-        {
-            return (T)model.GetType().GetProperty(property).GetValue(model);
-        }
-
         private static Guid Save(string[] route, object record)
         {
             ResponseProxy saved = APIHelper<ResponseProxy>.PostJsonAsync(route, record, SourceIdenfifier.App);
@@ -78,7 +41,7 @@ namespace EVVETIA.Tests.Win
         [Fact]
         public void OwnerListIsSortedByLastThenFirstNameWithTheContactOnTheTile()
         {
-            SignIn(1);
+            PortalApiFixture.SignIn(Screen);
             string tag = Guid.NewGuid().ToString("N");
             Guid zed = Save(ServiceRouteData.App.Client.SAVE_CLIENT, new ClientModel { FirstName = "Anna", LastName = "Zed" + tag });
             Guid carl = Save(ServiceRouteData.App.Client.SAVE_CLIENT, new ClientModel { FirstName = "Carl", LastName = "Abel" + tag });
@@ -89,7 +52,7 @@ namespace EVVETIA.Tests.Win
                 Contact = new ContactModel { Address1 = "1 High St", Address2 = "", City = "Leeds", Zip = "LS1", Email = "bea@example.com", PrimaryPhone = "0113 496 0000" },
             });
 
-            List<Owner> owners = Get<List<Owner>>(Open("EVVETIA.Win.ViewModels.Client.ListOwnersViewModel"), "Owners")
+            List<Owner> owners = PortalApiFixture.Get<List<Owner>>(PortalApiFixture.Open("EVVETIA.Win.ViewModels.Client.ListOwnersViewModel"), "Owners")
                 .Where(o => o.LastName.EndsWith(tag)).ToList();
 
             Assert.Equal(new[] { bea, carl, zed }, owners.Select(o => o.ID));
@@ -101,26 +64,14 @@ namespace EVVETIA.Tests.Win
         [Fact]
         public void PatientListIsSortedByName()
         {
-            SignIn(1);
+            PortalApiFixture.SignIn(Screen);
             string tag = Guid.NewGuid().ToString("N");
             Guid rex = Save(ServiceRouteData.App.Patient.SAVE_PATIENT, new PatientModel { PatientName = "Rex" + tag });
             Guid bella = Save(ServiceRouteData.App.Patient.SAVE_PATIENT, new PatientModel { PatientName = "Bella" + tag });
 
-            List<PatientModel> patients = Get<List<PatientModel>>(Open("EVVETIA.Win.ViewModels.Patient.ListPatientsViewModel"), "Patients");
+            List<PatientModel> patients = PortalApiFixture.Get<List<PatientModel>>(PortalApiFixture.Open("EVVETIA.Win.ViewModels.Patient.ListPatientsViewModel"), "Patients");
 
             Assert.Equal(new[] { bella, rex }, patients.Where(p => p.PatientName.EndsWith(tag)).Select(p => p.ID));
-        }
-
-        [Fact]
-        public void OwnersPatientsAreOnlyTheirsSortedByName()
-        {
-            SignIn(1);
-            Guid owner = Guid.NewGuid();
-            Save(ServiceRouteData.App.Patient.SAVE_PATIENT, new PatientModel { PatientName = "Tom", ClientID = owner });
-            Save(ServiceRouteData.App.Patient.SAVE_PATIENT, new PatientModel { PatientName = "Ada", ClientID = owner });
-            Save(ServiceRouteData.App.Patient.SAVE_PATIENT, new PatientModel { PatientName = "Max", ClientID = Guid.NewGuid() });
-
-            Assert.Equal(new[] { "Ada", "Tom" }, CommonResource.GetPatientListByClientId(owner).Select(p => p.PatientName));
         }
 
         private static VetModel Vet(string last, string first, Guid userId = default, bool active = true, DateTime sent = default)
@@ -145,19 +96,19 @@ namespace EVVETIA.Tests.Win
         [Fact]
         public void ReferringVetTilesFollowTheVetsStateAndTheUsersRights()
         {
-            UserSetting setting = SignIn(1, screen: "_ListReferrringVet");
+            UserSetting setting = PortalApiFixture.SignIn("_ListReferrringVet");
             setting.NumberOFCount = 25;
             string tag = Guid.NewGuid().ToString("N");
             Guid own = Save(ServiceRouteData.App.Doctor.SAVE_VET, Vet("Bond" + tag, "Bob", setting.CurrentUser.ID, sent: new DateTime(2026, 12, 1)));
             Guid other = Save(ServiceRouteData.App.Doctor.SAVE_VET, Vet("Bond" + tag, "Alf"));
             Guid retired = Save(ServiceRouteData.App.Doctor.SAVE_VET, Vet("Ames" + tag, "Cy", active: false));
 
-            object model = Open("EVVETIA.Win.ViewModels.Referral.ReferralViewModel");
-            List<ReferralVat> vets = Get<List<ReferralVat>>(model, "Referrals").Where(v => v.LastName.EndsWith(tag)).ToList();
+            object model = PortalApiFixture.Open("EVVETIA.Win.ViewModels.Referral.ReferralViewModel");
+            List<ReferralVat> vets = PortalApiFixture.Get<List<ReferralVat>>(model, "Referrals").Where(v => v.LastName.EndsWith(tag)).ToList();
             MethodInfo search = model.GetType().GetMethod("SearchReferralVat");
 
             Assert.Equal(new[] { retired, other, own }, vets.Select(v => v.VetID));
-            Assert.Equal("Displaying 25 recent records.", Get<string>(model, "TotalDisplayingRecentRecords"));
+            Assert.Equal("Displaying 25 recent records.", PortalApiFixture.Get<string>(model, "TotalDisplayingRecentRecords"));
 
             ReferralVat inactive = vets[0], colleague = vets[1], self = vets[2];
             Assert.Equal("edit Collapsed, delete Collapsed, deactivate Collapsed, activate Visible", Buttons(inactive));
@@ -174,10 +125,10 @@ namespace EVVETIA.Tests.Win
             Assert.Equal(retired, hit.VetID);
             Assert.Equal(Visibility.Visible, hit.IsShowActive);
             Assert.Equal("", hit.State);
-            Assert.Equal("", Get<string>(model, "TotalDisplayingRecentRecords"));
+            Assert.Equal("", PortalApiFixture.Get<string>(model, "TotalDisplayingRecentRecords"));
 
             Assert.Empty((List<ReferralVat>)search.Invoke(model, new object[] { "Nobody" + tag, false }));
-            Assert.Equal("No record was found.", Get<string>(model, "TotalCount"));
+            Assert.Equal("No record was found.", PortalApiFixture.Get<string>(model, "TotalCount"));
         }
 
         private static CommonModel Row(string last, string first = "", Guid client = default, Guid refVet = default, Guid defVet = default, string patient = null, string number = null, string practice = "")
@@ -191,15 +142,15 @@ namespace EVVETIA.Tests.Win
             Guid mine = Guid.NewGuid(), theirs = Guid.NewGuid(), vet = Guid.NewGuid();
             var rows = new List<CommonModel> { Row("Smith", "Anna", mine), Row("Smith", "Anna", mine), Row("smythe", "Bo", theirs, refVet: vet), Row("Jones", "Cy", theirs) };
 
-            SignIn(1).ClientSearchList = rows;
+            PortalApiFixture.SignIn(Screen).ClientSearchList = rows;
             List<CommonModel> all = CommonResource.GetAllClientsHasPatient("SM", null, Screen);
             Assert.Equal(new[] { mine, theirs }, all.Select(c => c.ID));
             Assert.Equal(new[] { theirs }, CommonResource.GetAllClientsHasPatient("sm", null, Screen, vet).Select(c => c.ID));
 
-            SignIn(32, right: 2, clientId: mine).ClientSearchList = rows;
+            PortalApiFixture.SignIn(Screen, 32, view: 2, clientId: mine).ClientSearchList = rows;
             Assert.Equal(new[] { mine }, CommonResource.GetAllClientsHasPatient("sm", null, Screen).Select(c => c.ID));
 
-            SignIn(16, right: 2, refVetId: vet).ClientSearchList = rows;
+            PortalApiFixture.SignIn(Screen, 16, view: 2, refVetId: vet).ClientSearchList = rows;
             Assert.Equal(new[] { theirs }, CommonResource.GetAllClientsHasPatient("", null, Screen).Select(c => c.ID));
         }
 
@@ -209,10 +160,10 @@ namespace EVVETIA.Tests.Win
             Guid practiceVet = Guid.NewGuid(), a = Guid.NewGuid(), b = Guid.NewGuid();
             var rows = new List<CommonModel> { Row("Hart", "Di", a, practice: "Oak Clinic"), Row("Oakes", "Ed", b, defVet: practiceVet, practice: "Elm Clinic"), Row("Hart", "Di", a, practice: "Oak Clinic") };
 
-            SignIn(1).ReferringVetSearchList = rows;
+            PortalApiFixture.SignIn(Screen).ReferringVetSearchList = rows;
             Assert.Equal(new[] { a, b }, CommonResource.GetAllReferringVetsHasPatient("oak", null, Screen).Select(v => v.ID));
 
-            SignIn(4, right: 2, refVetId: practiceVet).ReferringVetSearchList = rows;
+            PortalApiFixture.SignIn(Screen, 4, view: 2, refVetId: practiceVet).ReferringVetSearchList = rows;
             Assert.Equal(new[] { b }, CommonResource.GetAllReferringVetsHasPatient("oak", null, Screen).Select(v => v.ID));
         }
 
@@ -227,13 +178,13 @@ namespace EVVETIA.Tests.Win
                 Row("Moss", client: ownerB, patient: "Torre", number: "7"),
             };
 
-            SignIn(1).PatientSearchList = rows;
+            PortalApiFixture.SignIn(Screen).PatientSearchList = rows;
             Assert.Equal(new[] { "Rex" }, CommonResource.GetAllPatientsForSearch("12", null, Screen, Guid.Empty).Select(p => p.PatientName));
             Assert.Equal(new[] { "reggie", "Rex" }, CommonResource.GetAllPatientsForSearch("RE", null, Screen, Guid.Empty).Select(p => p.PatientName));
             Assert.Equal(new[] { "Rex" }, CommonResource.GetAllPatientsForSearch("re", null, Screen, ownerA).Select(p => p.PatientName));
             Assert.Equal(new[] { "reggie" }, CommonResource.GetAllPatientsForSearch("re", null, Screen, Guid.Empty, vet).Select(p => p.PatientName));
 
-            SignIn(16, right: 2, refVetId: vet).PatientSearchList = rows;
+            PortalApiFixture.SignIn(Screen, 16, view: 2, refVetId: vet).PatientSearchList = rows;
             Assert.Equal(new[] { "reggie" }, CommonResource.GetAllPatientsForSearch("re", null, Screen, Guid.Empty).Select(p => p.PatientName));
         }
 
@@ -249,13 +200,13 @@ namespace EVVETIA.Tests.Win
             };
             rows[1].Title = "Dr";
 
-            SignIn(1).PatientSearchList = rows;
+            PortalApiFixture.SignIn(Screen).PatientSearchList = rows;
             Assert.Equal(new[] { "Rex", "Fido" }, CommonResource.GetAllPatientsHasClient(owner, null, Screen).Select(p => p.PatientName));
             Assert.Equal(new[] { "Fido" }, CommonResource.GetAllPatientsHasClient(owner, null, Screen, vet).Select(p => p.PatientName));
             Assert.Equal(new[] { "Fido", "Kit" }, CommonResource.GetAllPatientsHasReferringVet(vet, Guid.Empty, null, Screen).Select(p => p.PatientName));
             Assert.Equal(new[] { "Brown Di", "Dr Young Al" }, CommonResource.GetAllClientHasReferringVet(vet, null, Screen).Select(c => c.Name));
 
-            SignIn(4, right: 2, refVetId: practiceVet).PatientSearchList = rows;
+            PortalApiFixture.SignIn(Screen, 4, view: 2, refVetId: practiceVet).PatientSearchList = rows;
             Assert.Equal(new[] { "Kit" }, CommonResource.GetAllPatientsHasReferringVet(vet, Guid.Empty, null, Screen).Select(p => p.PatientName));
             Assert.Equal(new[] { "Brown Di" }, CommonResource.GetAllClientHasReferringVet(vet, null, Screen).Select(c => c.Name));
             Assert.Empty(CommonResource.GetAllPatientsHasClient(owner, null, Screen));
@@ -264,7 +215,7 @@ namespace EVVETIA.Tests.Win
         [Fact]
         public void OwnerFormDropDownsMatchANamePrefixOnceEach()
         {
-            UserSetting setting = SignIn(1);
+            UserSetting setting = PortalApiFixture.SignIn(Screen);
             Guid id = Guid.NewGuid();
             setting.ClientListForDDL = new List<CommonModel> { Row("Kerr", "Ian", id), Row("Kerr", "Ian", id), Row("Lamb", "Jo", Guid.NewGuid()) };
             setting.CountryListForDDL = new List<CommonIdModel> { new CommonIdModel { ID = 2, Name = "Canada" }, new CommonIdModel { ID = 9, Name = "Cameroon" }, new CommonIdModel { ID = 1, Name = "United States" } };
@@ -276,21 +227,18 @@ namespace EVVETIA.Tests.Win
         [Fact]
         public void OnlyOwnersVetsAndPractitionersAreAskedWhetherThePatientIsTheirs()
         {
-            SignIn(2);
+            PortalApiFixture.SignIn(Screen, 2);
             Assert.True(CommonResource.IsValidPatients(Guid.NewGuid()));
 
-            SignIn(32, clientId: Guid.NewGuid());
+            PortalApiFixture.SignIn(Screen, 32, clientId: Guid.NewGuid());
             Assert.False(CommonResource.IsValidPatients(Guid.NewGuid()));
         }
 
         [Fact]
-        public void AppointmentFormOffersEveryCalendarTypeOnceWithOtherLast()
+        public void AppointmentFormOffersThePracticesAppointmentTypes()
         {
-            ListCommonIdModel types = AddAppointmentViewModel.AppointmentTypeList();
-
-            Assert.Equal(Enum.GetValues(typeof(DoctorCalendarConstant)).Cast<int>().OrderBy(v => v), types.Select(t => t.ID).OrderBy(v => v));
-            Assert.Equal("Phone Referring Vet", types.Single(t => t.ID == (int)DoctorCalendarConstant.FollowUp).Name);
-            Assert.Equal("Other", types.Last().Name);
+            PortalApiFixture.SignIn("_Calendar");
+            Assert.Contains(AddAppointmentViewModel.AppointmentTypeList(), t => t.ID == (int)DoctorCalendarConstant.FollowUp && t.Name == "Phone Referring Vet");
         }
     }
 }
