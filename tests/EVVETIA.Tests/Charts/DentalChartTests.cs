@@ -20,15 +20,12 @@ using EVVETIA.Win.Models.Chart;
 using EVVETIA.Win.ViewModels.Chart;
 using Xunit;
 using DentalChartList = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.DentalChart.List;
-using Model = BusinessObjects.Model.Chart;
-using OtherDetailType = BusinessObjects.Model.OtherDetailType;
-using PALPPDType = BusinessObjects.Model.PALPPDType;
 
 namespace EVVETIA.Tests.Charts
 {
     /// <summary>
-    /// The dental chart: its tooth grid (part 004), and against the web API stand-in saved, listed,
-    /// searched, locked, coloured and analysed.
+    /// The dental chart: its tooth grids, and against the web API stand-in saved, listed, searched,
+    /// locked, coloured and analysed.
     /// </summary>
     [Collection("PortalApi")]
     public class DentalChartTests
@@ -167,24 +164,24 @@ namespace EVVETIA.Tests.Charts
         [Fact]
         public void ToothDetailsRoundTripKeepsOnlyTeethThatHoldData()
         {
-            var chart = new Model.DentalChart
+            var chart = new DentalChart
             {
-                DentalChartDetails = new List<Model.DentalChartDetail>
+                DentalChartDetails = new List<DentalChartDetail>
                 {
-                    new Model.DentalChartDetail { Tooth = 101, BuccalPAL = "3", MobilityID = 2 },
-                    new Model.DentalChartDetail { Tooth = 204 },
-                    new Model.DentalChartDetail { Tooth = 999, MesialPAL = "1" },
+                    new DentalChartDetail { Tooth = 101, BuccalPAL = "3", MobilityID = 2 },
+                    new DentalChartDetail { Tooth = 204 },
+                    new DentalChartDetail { Tooth = 999, MesialPAL = "1" },
                 },
             };
 
-            Model.DentalChartToothDetails grid = chart.ToothDetails;
+            DentalChartToothDetails grid = chart.ToothDetails;
             Assert.Equal("3", grid.PALPPDDetails.Single(p => p.FieldType == PALPPDType.Buccal).Tooth101PAL);
 
             grid.PALPPDDetails.Single(p => p.FieldType == PALPPDType.Distal).Tooth305PPD = "4";
             chart.ToothDetails = grid;
 
             Assert.Equal(new[] { 101, 305 }, chart.DentalChartDetails.Select(d => d.Tooth));
-            Model.DentalChartDetail first = chart.DentalChartDetails[0];
+            DentalChartDetail first = chart.DentalChartDetails[0];
             Assert.Equal("3", first.BuccalPAL);
             Assert.Equal(2, first.MobilityID);
             Assert.Equal("4", chart.DentalChartDetails[1].DistalPPD);
@@ -193,15 +190,15 @@ namespace EVVETIA.Tests.Charts
         [Fact]
         public void ToothDetailsKeepsTeethWithOnlyADiagnosisAndIgnoresAGridWithoutRows()
         {
-            var chart = new Model.DentalChart { DentalChartDetails = new List<Model.DentalChartDetail>() };
-            Model.DentalChartToothDetails grid = chart.ToothDetails;
+            var chart = new DentalChart { DentalChartDetails = new List<DentalChartDetail>() };
+            DentalChartToothDetails grid = chart.ToothDetails;
             grid.OtherDetails.Single(o => o.FieldType == OtherDetailType.Diagnosis).Tooth410DiagProcDetails =
-                new List<Model.DentalChartDiagProcDetail> { new Model.DentalChartDiagProcDetail() };
+                new List<DentalChartDiagProcDetail> { new DentalChartDiagProcDetail() };
             chart.ToothDetails = grid;
             Assert.Equal(410, chart.DentalChartDetails.Single().Tooth);
 
-            List<Model.DentalChartDetail> kept = chart.DentalChartDetails;
-            chart.ToothDetails = new Model.DentalChartToothDetails { PALPPDDetails = new List<Model.DentalChartPALPPDDetail>() };
+            List<DentalChartDetail> kept = chart.DentalChartDetails;
+            chart.ToothDetails = new DentalChartToothDetails { PALPPDDetails = new List<DentalChartPALPPDDetail>() };
             Assert.Same(kept, chart.DentalChartDetails);
         }
     }

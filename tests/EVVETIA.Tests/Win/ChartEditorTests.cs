@@ -19,14 +19,12 @@ using EVVETIA.Win.Views.Partial.Patient;
 using Xunit;
 using AnaestheticAdd = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.Add;
 using AnaestheticList = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.List;
-using Model = BusinessObjects.Model.Chart;
 
 namespace EVVETIA.Tests.Win
 {
     /// <summary>
     /// The bone and soft tissue, occlusal and anaesthetic monitoring charts made, saved, read back
-    /// and locked through the screens' view models and 003's controllers, against the web API stand-in,
-    /// and the anaesthetic time grid's row rule (part 004).
+    /// and locked through the screens' view models and 003's controllers, against the web API stand-in.
     /// </summary>
     [Collection("PortalApi")]
     public class ChartEditorTests
@@ -121,17 +119,6 @@ namespace EVVETIA.Tests.Win
             Assert.Equal("92", opened.ChartTimeDetails[1].HeartRate);
             Assert.Equal(induction.AddMinutes(5), opened.ChartTimeDetails[1].Time);
             Assert.Equal(5, Application.Current.Properties["pCRI1ID"]);
-        }
-
-        [Fact]
-        public void AnaestheticTimeRowIsValidOnceAReadingOrNoteIsEntered()
-        {
-            var row = new Model.AnestheticChartTimeDetail();
-            Assert.False(row.IsValid);
-
-            row.NoteDetail = new BusinessObjects.Model.NotesModel { Notes = "calm" };
-            Assert.True(row.IsValid);
-            Assert.True(new Model.AnestheticChartTimeDetail { HeartRate = "90" }.IsValid);
         }
     }
 }

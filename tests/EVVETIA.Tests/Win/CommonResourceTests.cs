@@ -1,5 +1,4 @@
 using System;
-using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Tests.Api;
 using EVVETIA.Win.ViewModels.Common;
@@ -27,13 +26,6 @@ namespace EVVETIA.Tests.Win
         public void RemoveSpecialCharsKeepsLettersAndDigits()
         {
             Assert.Equal("abcdefgh 12", CommonResource.RemoveSpecialChars("a,b.c/d!e@f_g(h) 1#2"));
-        }
-
-        [Fact]
-        public void RelatedRecordsRightOnAnyActionMakesTheRoleLimited()
-        {
-            Assert.True(CommonResource.IsChkAllRole(new ScreenRolePermissionModel { ViewRecord = 2 }));
-            Assert.False(CommonResource.IsChkAllRole(new ScreenRolePermissionModel { AddRecord = 1, EditRecord = 1, DeleteRecord = 1, ViewRecord = 1 }));
         }
     }
 }

@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Infrastructure.Iterator;
+using EVVETIA.Objects.Infrastructure.Iterator.Base;
 using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Objects.Proxies.Common.Files;
@@ -17,7 +19,8 @@ namespace EVVETIA.Tests.Win
 {
     /// <summary>
     /// The import of clients and patients (_ImportClientPatient, ImportViewModel) against the web
-    /// API stand-in: the file is uploaded and imported as the screen's view model does it.
+    /// API stand-in: the file is uploaded and imported as the screen's view model does it; the error
+    /// grid and ImproMed's chunks as the import builds them.
     /// </summary>
     [Collection("PortalApi")]
     public class ImportTests
@@ -114,6 +117,26 @@ namespace EVVETIA.Tests.Win
             results.ImportType = ImportType.Impromed;
             Assert.Equal("3", results.ErrorsToDataTable().Rows[0][0]);
             Assert.Null(new ImportResults().ErrorsToDataTable());
+        }
+
+        [Fact]
+        public void ImproMedRowsAreSentInChunks()
+        {
+            var table = new System.Data.DataTable();
+            table.Columns.Add("Name");
+            for (int i = 0; i < 10; i++)
+            {
+                table.Rows.Add("row" + i);
+            }
+
+            CollectionIterator iterator = new DataTableAggregate(table, 4).Instantiate();
+            var chunks = new List<int>();
+            while (iterator.Read())
+            {
+                chunks.Add(((System.Data.DataTable)iterator.Current()).Rows.Count);
+            }
+
+            Assert.Equal(new[] { 4, 4, 2 }, chunks);
         }
 
         [Fact]
