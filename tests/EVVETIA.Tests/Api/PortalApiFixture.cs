@@ -11,6 +11,7 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.User;
+using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.User;
 using EVVETIA.Win.ViewModels.Common;
 using Xunit;
@@ -19,7 +20,8 @@ namespace EVVETIA.Tests.Api
 {
     /// <summary>
     /// Starts the web API stand-in (stubs/PortalApi, built with the solution) on the address the
-    /// tests' App.config names, and the application whose properties hold the signed-in user.
+    /// tests' App.config names, and the application whose properties hold the signed-in user; the
+    /// helpers all the tests share (sign-in, the program's internal view models, stored records).
     /// </summary>
     public sealed class PortalApiFixture : IDisposable
     {
@@ -126,6 +128,17 @@ namespace EVVETIA.Tests.Api
         }
 
         /// <summary>
+        /// Stores a record as its save route takes it, where a test needs it in store rather than its
+        /// screen's save; gives its id.
+        /// </summary>
+        public static Guid Save(string[] route, object record)
+        {
+            ResponseProxy saved = APIHelper<ResponseProxy>.PostJsonAsync(route, record, SourceIdenfifier.App);
+            Assert.True(saved.Status);
+            return Guid.Parse(saved.Data.ToString());
+        }
+
+        /// <summary>
         /// Makes one of the program's internal view models as its screen makes it.
         /// </summary>
         public static object Open(string viewModel, object context = null)
@@ -134,6 +147,9 @@ namespace EVVETIA.Tests.Api
             return Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { context }, null);
         }
 
+        /// <summary>
+        /// A property of one of those view models.
+        /// </summary>
         public static T Get<T>(object model, string property)
         {
             return (T)model.GetType().GetProperty(property).GetValue(model);

@@ -37,7 +37,7 @@ namespace EVVETIA.Tests.Charts
         {
             PortalApiFixture.SignIn(ListDentalChartViewModel.ScreenName);
             var patient = new PatientModel { ID = Guid.NewGuid(), PatientName = patientName, SpeciesID = 1, Breed = breed, DOB = new DateTime(2020, 1, 1) };
-            Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Patient.SAVE_PATIENT, patient, SourceIdenfifier.App).Status);
+            PortalApiFixture.Save(ServiceRouteData.App.Patient.SAVE_PATIENT, patient);
 
             var chart = new DentalChart
             {
@@ -75,8 +75,7 @@ namespace EVVETIA.Tests.Charts
             Guid own = Guid.NewGuid(), other = Guid.NewGuid();
             foreach (Guid client in new[] { own, other })
             {
-                var chart = new DentalChart { PatientID = Guid.NewGuid(), ClientID = client.ToString() };
-                Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, chart, SourceIdenfifier.App).Status);
+                PortalApiFixture.Save(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, new DentalChart { PatientID = Guid.NewGuid(), ClientID = client.ToString() });
             }
 
             PortalApiFixture.SignIn(ListDentalChartViewModel.ScreenName, role: 32, access: RolePermission.RelatedRecords, clientId: own);

@@ -56,7 +56,7 @@ namespace EVVETIA.Tests.Win
             UserSetting setting = PortalApiFixture.SignIn("_ListOcclusalDentalChart");
             setting.BasePath = PortalApiFixture.NewBasePath();
             var dental = new DentalChart { PatientID = Guid.NewGuid(), NoteID = Guid.NewGuid() };
-            string chartId = APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, dental, SourceIdenfifier.App).Data.ToString();
+            string chartId = PortalApiFixture.Save(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, dental).ToString();
             var editor = new EditOcclusalDentalChartViewModel();
             // Where the download unpacks it (the program's own Windows path names the same folder).
             string image = Path.Combine(setting.BasePath, setting.CurrentUser.PracticeID.ToString(), dental.PatientID.ToString(), ChartType.Occlusal.ToString(), chartId, EditOcclusalDentalChartViewModel.OcclusalFileName);
@@ -81,7 +81,7 @@ namespace EVVETIA.Tests.Win
         {
             PortalApiFixture.SignIn("_AnestheticMonitoringChart");
             var patient = new PatientModel { ClientID = Guid.NewGuid(), PatientName = "Tom", Species = "Feline", VetID = Guid.NewGuid() };
-            patient.ID = new Guid(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Patient.SAVE_PATIENT, patient, SourceIdenfifier.App).Data.ToString());
+            patient.ID = PortalApiFixture.Save(ServiceRouteData.App.Patient.SAVE_PATIENT, patient);
             Application.Current.Properties["QuickViewSearchDetail"] = new MedicalHistoryClient { ClientId = patient.ClientID.ToString(), PatientId = patient.ID.ToString() };
             var header = new AddAnestheticMonitoringChartViewModel(null);
             header.Open(Guid.Empty);

@@ -74,7 +74,7 @@ namespace EVVETIA.Tests.Win
         {
             PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });
             var diagnosis = new DiagnosisProcedureModel { Abbreviation = "FX-T", CategoryName = "Fracture", ChartTypeID = (int)ChartType.BoneSoftTissueChart, TypeId = (int)DiagnosisProcedureType.Diagnosis };
-            APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Common.DiagnosisProcedure.SAVE_MASTER_DIAGNOSISPROCEDURE, diagnosis, SourceIdenfifier.App);
+            PortalApiFixture.Save(ServiceRouteData.App.Common.DiagnosisProcedure.SAVE_MASTER_DIAGNOSISPROCEDURE, diagnosis);
 
             var abbreviations = new AbbreviationViewModes(new DiagnosisProcedureModel());
             abbreviations.Load(ChartType.BoneSoftTissueChart);
@@ -89,7 +89,7 @@ namespace EVVETIA.Tests.Win
         {
             PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });
             var patient = new PatientModel { ID = Guid.NewGuid(), PatientName = "Rex", Sex = "Male", ClientID = Guid.NewGuid() };
-            APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Patient.SAVE_PATIENT, patient, SourceIdenfifier.App);
+            PortalApiFixture.Save(ServiceRouteData.App.Patient.SAVE_PATIENT, patient);
             string image = Path.GetTempFileName();
             File.WriteAllText(image, "form");
             try

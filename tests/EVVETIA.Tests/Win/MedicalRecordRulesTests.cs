@@ -39,7 +39,7 @@ namespace EVVETIA.Tests.Win
             foreach (var (title, typeId) in new[] { ("Surgery", type), ("Dental", type), ("Other type", type + 1) })
             {
                 var template = new NoteTemplatesModel { TemplateTitle = title, TemplateTypeID = typeId, TemplateContent = title + " discharge" };
-                Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Common.Settings.SAVE_NOTE_TEMPLATES, template, SourceIdenfifier.App).Status);
+                PortalApiFixture.Save(ServiceRouteData.App.Common.Settings.SAVE_NOTE_TEMPLATES, template);
             }
 
             var summary = new AddDischargeSummaryViewModel(null);

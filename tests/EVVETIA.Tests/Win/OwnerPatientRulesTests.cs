@@ -31,21 +31,14 @@ namespace EVVETIA.Tests.Win
     {
         private const string Screen = "_ListPatient";
 
-        private static Guid Save(string[] route, object record)
-        {
-            ResponseProxy saved = APIHelper<ResponseProxy>.PostJsonAsync(route, record, SourceIdenfifier.App);
-            Assert.True(saved.Status);
-            return Guid.Parse(saved.Data.ToString());
-        }
-
         [Fact]
         public void OwnerListIsSortedByLastThenFirstNameWithTheContactOnTheTile()
         {
             PortalApiFixture.SignIn(Screen);
             string tag = Guid.NewGuid().ToString("N");
-            Guid zed = Save(ServiceRouteData.App.Client.SAVE_CLIENT, new ClientModel { FirstName = "Anna", LastName = "Zed" + tag });
-            Guid carl = Save(ServiceRouteData.App.Client.SAVE_CLIENT, new ClientModel { FirstName = "Carl", LastName = "Abel" + tag });
-            Guid bea = Save(ServiceRouteData.App.Client.SAVE_CLIENT, new ClientModel
+            Guid zed = PortalApiFixture.Save(ServiceRouteData.App.Client.SAVE_CLIENT, new ClientModel { FirstName = "Anna", LastName = "Zed" + tag });
+            Guid carl = PortalApiFixture.Save(ServiceRouteData.App.Client.SAVE_CLIENT, new ClientModel { FirstName = "Carl", LastName = "Abel" + tag });
+            Guid bea = PortalApiFixture.Save(ServiceRouteData.App.Client.SAVE_CLIENT, new ClientModel
             {
                 FirstName = "Bea",
                 LastName = "Abel" + tag,
@@ -66,8 +59,8 @@ namespace EVVETIA.Tests.Win
         {
             PortalApiFixture.SignIn(Screen);
             string tag = Guid.NewGuid().ToString("N");
-            Guid rex = Save(ServiceRouteData.App.Patient.SAVE_PATIENT, new PatientModel { PatientName = "Rex" + tag });
-            Guid bella = Save(ServiceRouteData.App.Patient.SAVE_PATIENT, new PatientModel { PatientName = "Bella" + tag });
+            Guid rex = PortalApiFixture.Save(ServiceRouteData.App.Patient.SAVE_PATIENT, new PatientModel { PatientName = "Rex" + tag });
+            Guid bella = PortalApiFixture.Save(ServiceRouteData.App.Patient.SAVE_PATIENT, new PatientModel { PatientName = "Bella" + tag });
 
             List<PatientModel> patients = PortalApiFixture.Get<List<PatientModel>>(PortalApiFixture.Open("EVVETIA.Win.ViewModels.Patient.ListPatientsViewModel"), "Patients");
 
@@ -99,9 +92,9 @@ namespace EVVETIA.Tests.Win
             UserSetting setting = PortalApiFixture.SignIn("_ListReferrringVet");
             setting.NumberOFCount = 25;
             string tag = Guid.NewGuid().ToString("N");
-            Guid own = Save(ServiceRouteData.App.Doctor.SAVE_VET, Vet("Bond" + tag, "Bob", setting.CurrentUser.ID, sent: new DateTime(2026, 12, 1)));
-            Guid other = Save(ServiceRouteData.App.Doctor.SAVE_VET, Vet("Bond" + tag, "Alf"));
-            Guid retired = Save(ServiceRouteData.App.Doctor.SAVE_VET, Vet("Ames" + tag, "Cy", active: false));
+            Guid own = PortalApiFixture.Save(ServiceRouteData.App.Doctor.SAVE_VET, Vet("Bond" + tag, "Bob", setting.CurrentUser.ID, sent: new DateTime(2026, 12, 1)));
+            Guid other = PortalApiFixture.Save(ServiceRouteData.App.Doctor.SAVE_VET, Vet("Bond" + tag, "Alf"));
+            Guid retired = PortalApiFixture.Save(ServiceRouteData.App.Doctor.SAVE_VET, Vet("Ames" + tag, "Cy", active: false));
 
             object model = PortalApiFixture.Open("EVVETIA.Win.ViewModels.Referral.ReferralViewModel");
             List<ReferralVat> vets = PortalApiFixture.Get<List<ReferralVat>>(model, "Referrals").Where(v => v.LastName.EndsWith(tag)).ToList();
