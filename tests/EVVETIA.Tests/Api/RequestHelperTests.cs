@@ -14,18 +14,11 @@ namespace EVVETIA.Tests.Api
     [Collection("PortalApi")]
     public class RequestHelperTests
     {
-        private static Guid SaveChart(string occlusion)
-        {
-            var chart = new DentalChart { PatientID = Guid.NewGuid(), Occlusion = occlusion, Date = new DateTime(2026, 12, 1) };
-            ResponseProxy saved = APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, chart, SourceIdenfifier.App);
-            Assert.True(saved.Status);
-            return Guid.Parse(saved.Data.ToString());
-        }
-
         [Fact]
         public void SavedChartIsReadBackByItsId()
         {
-            Guid id = SaveChart("Class II");
+            var chart = new DentalChart { PatientID = Guid.NewGuid(), Occlusion = "Class II", Date = new DateTime(2026, 12, 1) };
+            Guid id = PortalApiFixture.Save(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, chart);
 
             dynamic query = new ExpandoObject();
             query.dentalChartId = id;
