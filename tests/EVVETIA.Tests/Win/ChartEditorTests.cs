@@ -29,30 +29,10 @@ namespace EVVETIA.Tests.Win
     [Collection("PortalApi")]
     public class ChartEditorTests
     {
-        /// <summary>
-        /// Signs in with the program's folder in a new folder under the temp folder (CommonResource
-        /// keeps the user it reads first, so it is handed this one too).
-        /// </summary>
-        private static UserSetting SignIn(string screen)
-        {
-            PortalApiFixture.SignIn(new LogonModel
-            {
-                ID = Guid.NewGuid(),
-                PracticeID = Guid.NewGuid(),
-                RoleBitValue = 1,
-                Permissions = new List<ScreenRolePermissionModel> { new ScreenRolePermissionModel { ScreenName = screen, RoleAccessValue = (int)RolePermission.AllRecords, ViewRecord = 1, EditRecord = 1 } },
-            });
-            var setting = (UserSetting)Application.Current.Properties["UserSetting"];
-            setting.BasePath = Path.Combine(Path.GetTempPath(), "ChartEditorTests-" + Guid.NewGuid().ToString("N"));
-            typeof(CommonResource).GetField("currentUser", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, setting);
-            Application.Current.Properties["LocalTimeZone"] = "UTC";
-            return setting;
-        }
-
         [Fact]
         public void BoneAndSoftTissueChartIsSavedReadBackListedAndLocked()
         {
-            SignIn("_ListBoneAndSoftTissueChart");
+            PortalApiFixture.SignIn("_ListBoneAndSoftTissueChart");
             var patient = new MedicalHistoryClient { ClientId = Guid.NewGuid().ToString(), PatientId = Guid.NewGuid().ToString(), PatientName = "Rex" };
             Application.Current.Properties["QuickViewSearchDetail"] = patient;
             var chart = new AddBoneandSoftTissueChartViewModel(null);
@@ -73,9 +53,10 @@ namespace EVVETIA.Tests.Win
         [Fact]
         public void OcclusalImageIsKeptWithItsChartAndDownloadedWhenTheChartOpens()
         {
-            UserSetting setting = SignIn("_ListOcclusalDentalChart");
+            UserSetting setting = PortalApiFixture.SignIn("_ListOcclusalDentalChart");
+            setting.BasePath = PortalApiFixture.NewBasePath();
             var dental = new DentalChart { PatientID = Guid.NewGuid(), NoteID = Guid.NewGuid() };
-            string chartId = APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, dental, SourceIdenfifier.App).Data.ToString();
+            string chartId = PortalApiFixture.Save(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, dental).ToString();
             var editor = new EditOcclusalDentalChartViewModel();
             // Where the download unpacks it (the program's own Windows path names the same folder).
             string image = Path.Combine(setting.BasePath, setting.CurrentUser.PracticeID.ToString(), dental.PatientID.ToString(), ChartType.Occlusal.ToString(), chartId, EditOcclusalDentalChartViewModel.OcclusalFileName);
@@ -91,16 +72,16 @@ namespace EVVETIA.Tests.Win
             }
             finally
             {
-                Directory.Delete(setting.BasePath, true);
+                Directory.Delete(Path.GetDirectoryName(setting.BasePath), true);
             }
         }
     
         [Fact]
         public void AnaestheticChartHeaderIsMadeForThePickedPatientReadBackAndLocked()
         {
-            SignIn("_AnestheticMonitoringChart");
+            PortalApiFixture.SignIn("_AnestheticMonitoringChart");
             var patient = new PatientModel { ClientID = Guid.NewGuid(), PatientName = "Tom", Species = "Feline", VetID = Guid.NewGuid() };
-            patient.ID = new Guid(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Patient.SAVE_PATIENT, patient, SourceIdenfifier.App).Data.ToString());
+            patient.ID = PortalApiFixture.Save(ServiceRouteData.App.Patient.SAVE_PATIENT, patient);
             Application.Current.Properties["QuickViewSearchDetail"] = new MedicalHistoryClient { ClientId = patient.ClientID.ToString(), PatientId = patient.ID.ToString() };
             var header = new AddAnestheticMonitoringChartViewModel(null);
             header.Open(Guid.Empty);
@@ -115,15 +96,17 @@ namespace EVVETIA.Tests.Win
             Assert.Equal(patient.VetID, opened.Chart.VetID);
             Assert.Equal(new TimeSpan(9, 35, 0), opened.Chart.Date.TimeOfDay);
 
+            var list = new AnaestheticList("_AnestheticMonitoringChart");
+            Assert.Equal(Visibility.Visible, list.GetList().Single(c => c.ID == header.Chart.ID).IsEdit);
             Application.Current.Properties["LockRecordID"] = header.Chart.ID;
-            Assert.Equal(ResponseProxyStatus.Success, new AnaestheticList("_AnestheticMonitoringChart").Lock(DateTime.Today));
-            Assert.Equal(DateTime.Today, new AnaestheticList("_AnestheticMonitoringChart").GetChartByID(header.Chart.ID).LockDate);
+            Assert.Equal(ResponseProxyStatus.Success, list.Lock(DateTime.Today));
+            Assert.Equal(DateTime.Today, list.GetChartByID(header.Chart.ID).LockDate);
         }
 
         [Fact]
         public void AnaestheticTimeGridShowsTheSavedReadingsWhenTheChartOpensAgain()
         {
-            SignIn("_AnestheticMonitoringChart");
+            PortalApiFixture.SignIn("_AnestheticMonitoringChart");
             DateTime induction = DateTime.Today.AddHours(10);
             Guid chartID = new AnaestheticAdd("_AnestheticMonitoringChart").Save(new AnestheticMonitoringChart { PatientID = Guid.NewGuid(), Date = induction }).ID;
             var grid = new AnestheticMonitoringDetailChartViewModel(chartID, induction);
