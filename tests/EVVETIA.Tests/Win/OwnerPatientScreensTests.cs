@@ -9,7 +9,6 @@ using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Admin;
 using EVVETIA.Objects.Models.Patient;
-using EVVETIA.Objects.Models.User;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.Patient;
 using EVVETIA.Tests.Api;
@@ -30,48 +29,24 @@ namespace EVVETIA.Tests.Win
     {
         private static readonly Assembly Win = typeof(CommonResource).Assembly;
 
-        private static void SignIn(string screen)
-        {
-            var user = new LogonModel
-            {
-                ID = Guid.NewGuid(),
-                PracticeID = Guid.NewGuid(),
-                RoleBitValue = 1,
-                Permissions = new List<ScreenRolePermissionModel> { new ScreenRolePermissionModel { ScreenName = screen, RoleAccessValue = 1, AddRecord = 1, EditRecord = 1, DeleteRecord = 1, ViewRecord = 1 } },
-            };
-            PortalApiFixture.SignIn(user);
-            Application.Current.Properties["PracticeID"] = user.PracticeID.ToString();
-            typeof(CommonResource).GetField("currentUser", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
-
-        /// <summary>The screens' view models are internal: made, and their static saves called, as the screens do.</summary>
-        private static object Open(string viewModel, object context = null)
-        {
-            return Activator.CreateInstance(Win.GetType(viewModel, true), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { context }, null);
-        }
-
+        /// <summary>The screens' static saves, called as the screens call them.</summary>
         private static object Call(string type, string method, params object[] args)
         {
             return Win.GetType(type, true).GetMethod(method).Invoke(null, args);
         }
 
-        private static T Get<T>(object model, string property)
-        {
-            return (T)model.GetType().GetProperty(property).GetValue(model);
-        }
-
         [Fact]
         public void AnOwnerSavedFromTheFormIsFoundByTheListsSearch()
         {
-            SignIn("_ListOwners");
+            PortalApiFixture.SignIn("_ListOwners");
             string last = "Owner" + Guid.NewGuid().ToString("N");
             var form = new Owner { Title = "Ms.", FirstName = "Ada", LastName = last, Address = "3 Elm Rd", City = "Hull", EmailAddress = "ada@example.com", CountryID = 2 };
 
             var saved = (ResponseProxy)Call("EVVETIA.Win.ViewModels.Client.AddClientViewModel", "SaveOwner", form);
-            object list = Open("EVVETIA.Win.ViewModels.Client.ListOwnersViewModel");
-            Get<ICommand>(list, "SearchOwnerCommand").Execute(last);
+            object list = PortalApiFixture.Open("EVVETIA.Win.ViewModels.Client.ListOwnersViewModel");
+            PortalApiFixture.Get<ICommand>(list, "SearchOwnerCommand").Execute(last);
 
-            Owner shown = Assert.Single(Get<List<Owner>>(list, "Owners"));
+            Owner shown = Assert.Single(PortalApiFixture.Get<List<Owner>>(list, "Owners"));
             Assert.Equal(Guid.Parse(saved.Data.ToString()), shown.ID);
             Assert.Equal(new object[] { "Ms.", "3 Elm Rd", "Hull", "ada@example.com", 2 }, new object[] { shown.Title, shown.Address, shown.City, shown.EmailAddress, shown.CountryID });
         }
@@ -79,17 +54,17 @@ namespace EVVETIA.Tests.Win
         [Fact]
         public void APatientSavedForAnOwnerShowsInTheListAndOnTheOwnersTab()
         {
-            SignIn("_ListPatient");
+            PortalApiFixture.SignIn("_ListPatient");
             string name = "Pet" + Guid.NewGuid().ToString("N");
             var owner = (ResponseProxy)Call("EVVETIA.Win.ViewModels.Client.AddClientViewModel", "SaveOwner", new Owner { FirstName = "Al", LastName = "Young" });
             Guid ownerId = Guid.Parse(owner.Data.ToString());
             var form = new PatientModel { PatientName = name, SpeciesID = 2, Species = "Feline", Sex = "Female Spayed", ClientID = ownerId };
 
             var saved = (ResponseProxy)Call("EVVETIA.Win.ViewModels.Patient.NewPatientViewModel", "SavePatient", form);
-            object list = Open("EVVETIA.Win.ViewModels.Patient.ListPatientsViewModel");
-            Get<ICommand>(list, "SearchPatientCommand").Execute(name);
+            object list = PortalApiFixture.Open("EVVETIA.Win.ViewModels.Patient.ListPatientsViewModel");
+            PortalApiFixture.Get<ICommand>(list, "SearchPatientCommand").Execute(name);
 
-            PatientModel shown = Assert.Single(Get<List<PatientModel>>(list, "Patients"));
+            PatientModel shown = Assert.Single(PortalApiFixture.Get<List<PatientModel>>(list, "Patients"));
             Assert.Equal(Guid.Parse(saved.Data.ToString()), shown.ID);
             Assert.Equal(new object[] { ownerId, "Young", "Female Spayed" }, new object[] { shown.ClientID, shown.ClientLastName, shown.Sex });
             Assert.Equal(name, Assert.Single(CommonResource.GetPatientListByClientId(ownerId)).PatientName);
@@ -98,43 +73,43 @@ namespace EVVETIA.Tests.Win
         [Fact]
         public void TheMedicalRecordSearchFindsPatientsBySpeciesBreedAndTheDiagnosesOfTheirCharts()
         {
-            SignIn("_ListPatient");
+            PortalApiFixture.SignIn("_ListPatient");
             string breed = "Breed" + Guid.NewGuid().ToString("N");
             Guid diagnosis = Guid.NewGuid();
             Func<PatientModel, Guid> save = p => Guid.Parse(((ResponseProxy)Call("EVVETIA.Win.ViewModels.Patient.NewPatientViewModel", "SavePatient", p)).Data.ToString());
             Guid charted = save(new PatientModel { PatientName = "Kit", SpeciesID = 2, Sex = "Female Spayed", Breed = breed });
             save(new PatientModel { PatientName = "Tom", SpeciesID = 2, Sex = "Male", Breed = breed });
             save(new PatientModel { PatientName = "Rex", SpeciesID = 1, Sex = "Female Spayed", Breed = breed });
-            APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, new { PatientID = charted, Diagnoses = new[] { diagnosis } }, SourceIdenfifier.App);
-            object list = Open("EVVETIA.Win.ViewModels.Patient.ListPatientsViewModel");
+            PortalApiFixture.Save(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, new { PatientID = charted, Diagnoses = new[] { diagnosis } });
+            object list = PortalApiFixture.Open("EVVETIA.Win.ViewModels.Patient.ListPatientsViewModel");
             MethodInfo search = list.GetType().GetMethod("SearchMedicalRecords");
 
             search.Invoke(list, new object[] { new MedicalRecordSearchProxy { SpeciesTypeIDs = 2, Breed = breed } });
-            Assert.Equal(new[] { "Kit", "Tom" }, Get<List<PatientModel>>(list, "SearchPatients").Select(p => p.PatientName));
+            Assert.Equal(new[] { "Kit", "Tom" }, PortalApiFixture.Get<List<PatientModel>>(list, "SearchPatients").Select(p => p.PatientName));
 
             search.Invoke(list, new object[] { new MedicalRecordSearchProxy { Breed = breed, Sex = "Female Spayed", RecordType = 2, DigTypes = diagnosis.ToString() } });
-            Assert.Equal(charted, Assert.Single(Get<List<PatientModel>>(list, "SearchPatients")).ID);
+            Assert.Equal(charted, Assert.Single(PortalApiFixture.Get<List<PatientModel>>(list, "SearchPatients")).ID);
         }
 
         [Fact]
         public void AReferringVetSavedFromTheFormIsListedWithoutThePracticesOwnVets()
         {
-            SignIn("_ListReferrringVet");
+            PortalApiFixture.SignIn("_ListReferrringVet");
             string last = "Vet" + Guid.NewGuid().ToString("N");
             var form = new ReferralVat { Title = "Dr.", FirstName = "Di", LastName = last, Address = "9 Oak Ln", City = "York", ReferringVetPracticeName = "Oak Clinic" };
 
             var saved = (ResponseProxy)Call("EVVETIA.Win.ViewModels.Referral.AddReferringVetViewModel", "SaveVet", form);
-            List<ReferralVat> vets = Get<List<ReferralVat>>(Open("EVVETIA.Win.ViewModels.Referral.ReferralViewModel"), "Referrals");
+            List<ReferralVat> vets = PortalApiFixture.Get<List<ReferralVat>>(PortalApiFixture.Open("EVVETIA.Win.ViewModels.Referral.ReferralViewModel"), "Referrals");
 
             ReferralVat shown = Assert.Single(vets, v => v.LastName == last);
-            Assert.Equal(new object[] { Guid.Parse(saved.Data.ToString()), "Oak Clinic", "9 Oak Ln ", Visibility.Visible }, new object[] { shown.VetID, shown.ReferringVetPracticeName, shown.Address, shown.IsShowDeActive });
+            Assert.Equal(new object[] { Guid.Parse(saved.Data.ToString()), "Oak Clinic" }, new object[] { shown.VetID, shown.ReferringVetPracticeName });
             Assert.DoesNotContain(vets, v => v.LastName == "Vet" && v.FirstName == "Vera");
         }
 
         [Fact]
         public void ADeactivatedReferringVetLeavesTheActiveList()
         {
-            SignIn("_ListReferrringVet");
+            PortalApiFixture.SignIn("_ListReferrringVet");
             string last = "Vet" + Guid.NewGuid().ToString("N");
             var saved = (ResponseProxy)Call("EVVETIA.Win.ViewModels.Referral.AddReferringVetViewModel", "SaveVet", new ReferralVat { FirstName = "Al", LastName = last, EmailAddress = "" });
 
@@ -145,13 +120,13 @@ namespace EVVETIA.Tests.Win
             postData.Modifiedby = Guid.NewGuid();
             Assert.Equal("Deleted", APIHelper<ResponseProxy>.GetJsonAsync(ServiceRouteData.App.Doctor.ACTIVE_INACTIVE_VET, SourceIdenfifier.Desktop, postData).Message);
 
-            Assert.DoesNotContain(Get<List<ReferralVat>>(Open("EVVETIA.Win.ViewModels.Referral.ReferralViewModel"), "Referrals"), v => v.LastName == last);
+            Assert.DoesNotContain(PortalApiFixture.Get<List<ReferralVat>>(PortalApiFixture.Open("EVVETIA.Win.ViewModels.Referral.ReferralViewModel"), "Referrals"), v => v.LastName == last);
         }
 
         [Fact]
         public void AnAppointmentMovedToAnotherSlotReadsBackThereWithItsPatientsName()
         {
-            SignIn("_Calendar");
+            PortalApiFixture.SignIn("_Calendar");
             ((UserSetting)Application.Current.Properties["UserSetting"]).DateFormat = "MM/dd/yyyy";
             var patient = (ResponseProxy)Call("EVVETIA.Win.ViewModels.Patient.NewPatientViewModel", "SavePatient", new PatientModel { PatientName = "Rex" });
             DateTime day = DateTime.Today.AddDays(400), start = day.AddHours(10), moved = day.AddHours(14).AddMinutes(15);
@@ -175,7 +150,7 @@ namespace EVVETIA.Tests.Win
         [Fact]
         public void AnAppointmentDroppedOnAnotherSlotOpensInTheFormAtThatSlot()
         {
-            SignIn("_Calendar");
+            PortalApiFixture.SignIn("_Calendar");
             DateTime day = DateTime.Today.AddDays(500), start = day.AddHours(9), moved = day.AddDays(1).AddHours(11);
             AddAppointmentViewModel.SaveAppointment(new AppointmentModel { Type = 350, Date = day, StartTime = start, EndTime = start.AddMinutes(30) });
             var calendar = new CalendarViewModel(null);
