@@ -10,6 +10,7 @@ using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Objects.Proxies.Common.Files;
+using EVVETIA.Win.Classes;
 using EVVETIA.Win.Helpers;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
@@ -212,11 +213,17 @@ namespace EVVETIA.Win.ViewModels.Patient
                 AlertConfirm("A Patient is required.", string.Empty, false);
                 return;
             }
+            bool isNew = ID == Guid.Empty;
             ResponseProxy response = Save();
             if (response == null || !response.Status)
             {
                 AlertConfirm("Save failed.", string.Empty, false);
                 return;
+            }
+            // A saved annotated client education record's PDF is made and uploaded for the medical history's PDF button.
+            if (NoteType == NoteType.AnnotatedClientEducation)
+            {
+                ExportChart.PdfExportAnnotatedClientEducationChart(ID, isNew ? ActionType.Added : ActionType.Changed);
             }
             GoBack();
         }
