@@ -6,6 +6,7 @@
 // becomes the "Occlusal.Jpeg" of the chart's note, in the chart's NotesDetail and in the note),
 // and the anaesthetic chart read with its saved time rows (GetAnestheticChartById).
 using System.Text.Json.Nodes;
+using static PortalApi.Kept;
 
 namespace PortalApi;
 
@@ -33,8 +34,6 @@ public sealed class ChartEditorRoutes : IRouteSet
         routes["Charts/DentalChart/SaveOcclusalFile"] = SaveOcclusalFile;
         routes["Charts/AnestheticChart/GetAnestheticChartById"] = (request, store, files) => store.Use(s => ReadAnesthetic(s, request), changes: false);
     }
-
-    private static List<JsonObject> Records(DataStore store, string collection) => store.Collection(collection, false) ?? new List<JsonObject>();
 
     /// <summary>A BoneSoftTissueChartProxy: its chart row is kept (merged into the stored chart of that ID) with its findings.</summary>
     private static JsonObject SaveBoneSoftTissue(DataStore store, ApiRequest request)
@@ -70,7 +69,7 @@ public sealed class ChartEditorRoutes : IRouteSet
     private static JsonNode ReadBoneSoftTissue(DataStore store, ApiRequest request)
     {
         var id = request.Param("id", "chartId", "boneSoftTissueId");
-        var record = Records(store, BoneSoftTissue).FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), id));
+        var record = ById(store, BoneSoftTissue, id);
         if (record == null)
         {
             return null;
@@ -94,7 +93,7 @@ public sealed class ChartEditorRoutes : IRouteSet
     private static JsonNode ReadAnesthetic(DataStore store, ApiRequest request)
     {
         var id = request.Param("ChartId", "id");
-        if (Records(store, AnestheticChart).FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), id)) is not JsonObject record)
+        if (ById(store, AnestheticChart, id) is not JsonObject record)
         {
             return null;
         }
@@ -131,12 +130,9 @@ public sealed class ChartEditorRoutes : IRouteSet
     private static JsonObject WithNames(DataStore store, JsonObject record)
     {
         var chart = (JsonObject)record.DeepClone();
-        var patient = Records(store, "Patient/Patient/patient").FirstOrDefault(p => Json.Same(Json.GetText(p, "ID"), Json.GetText(record, "PatientID")));
-        var client = Records(store, "Client/Client/client").FirstOrDefault(c => Json.Same(Json.GetText(c, "ID"), Json.GetText(record, "ClientID")));
-        var vet = Records(store, "Doctor/Doctor/vet").FirstOrDefault(v => Json.Same(Json.GetText(v, "ID"), Json.GetText(record, "VetID")));
-        SetName(chart, "PatientName", patient == null ? null : Json.GetText(patient, "PatientName") ?? Json.GetText(patient, "Name"));
-        SetName(chart, "ClientName", client == null ? null : $"{Json.GetText(client, "FirstName")} {Json.GetText(client, "LastName")}".Trim());
-        SetName(chart, "VetName", vet == null ? null : $"{Json.GetText(vet, "Title")} {Json.GetText(vet, "FirstName")} {Json.GetText(vet, "LastName")}".Trim());
+        SetName(chart, "PatientName", PatientName(ById(store, "Patient/Patient/patient", Json.GetText(record, "PatientID"))));
+        SetName(chart, "ClientName", PersonName(ById(store, "Client/Client/client", Json.GetText(record, "ClientID"))));
+        SetName(chart, "VetName", PersonName(ById(store, "Doctor/Doctor/vet", Json.GetText(record, "VetID")), true));
         return chart;
     }
 
@@ -159,7 +155,7 @@ public sealed class ChartEditorRoutes : IRouteSet
         var kept = files.SaveAsync(request, store).GetAwaiter().GetResult();
         return store.Use(s =>
         {
-            var chart = Records(s, DentalChart).FirstOrDefault(c => Json.Same(Json.GetText(c, "ID"), chartId));
+            var chart = ById(s, DentalChart, chartId);
             var stored = Records(s, FileStore.CollectionName);
             foreach (var file in kept.OfType<JsonObject>())
             {
@@ -178,7 +174,7 @@ public sealed class ChartEditorRoutes : IRouteSet
                     detail = new JsonObject { ["ID"] = Json.Get(chart, "NoteID")?.DeepClone() };
                     Json.Set(chart, "NotesDetail", detail);
                 }
-                var note = Records(s, Notes).FirstOrDefault(n => Json.Same(Json.GetText(n, "ID"), Json.GetText(chart, "NoteID")));
+                var note = ById(s, Notes, Json.GetText(chart, "NoteID"));
                 foreach (var holder in new[] { detail, note }.Where(h => h != null))
                 {
                     if (Json.Get(holder, "FileDetails") is not JsonArray fileDetails)

@@ -178,11 +178,7 @@ public sealed class DentalChartRoutes : IRouteSet
         return new JsonObject();
     }
 
-    private static string Name(JsonObject person)
-    {
-        var name = $"{Json.GetText(person, "FirstName")} {Json.GetText(person, "LastName")}".Trim();
-        return name.Length > 0 ? name : Json.GetText(person, "Name");
-    }
+    private static string Name(JsonObject person) => Kept.PersonName(person) ?? Json.GetText(person, "Name");
 
     private static double Number(string text) => double.TryParse(text, NumberStyles.Any, CultureInfo.InvariantCulture, out var n) ? n : 0;
 

@@ -6,6 +6,7 @@
 // the patient's, client's and vet's names joined; LockNote and LockBodyWeight set a record's lock date;
 // a note read by id (GetNoteById) names its files by the IDs of the files kept.
 using System.Text.Json.Nodes;
+using static PortalApi.Kept;
 
 namespace PortalApi;
 
@@ -249,16 +250,5 @@ public sealed class MedicalRecordRoutes : IRouteSet
     private static JsonObject ByKey(DataStore store, string collection, string key)
     {
         return Json.IsEmpty(key) ? null : Records(store, collection).FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), key));
-    }
-
-    private static string PatientName(JsonObject patient)
-    {
-        return patient == null ? null : Json.GetText(patient, "PatientName") ?? Json.GetText(patient, "Name");
-    }
-
-    private static string PersonName(JsonObject person)
-    {
-        var name = person == null ? "" : $"{Json.GetText(person, "FirstName")} {Json.GetText(person, "LastName")}".Trim();
-        return name.Length > 0 ? name : null;
     }
 }

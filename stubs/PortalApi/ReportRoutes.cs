@@ -11,6 +11,7 @@ using System.Globalization;
 using System.IO.Compression;
 using System.Text;
 using System.Text.Json.Nodes;
+using static PortalApi.Kept;
 
 namespace PortalApi;
 
@@ -44,11 +45,6 @@ public sealed class ReportRoutes : IRouteSet
         routes["Common/GenericChart/UploadPatientReport"] = UploadReport;
     }
 
-    private static List<JsonObject> Records(DataStore store, string collection) => store.Collection(collection, false) ?? new List<JsonObject>();
-
-    private static JsonObject ById(DataStore store, string collection, string id) =>
-        Json.IsEmpty(id) ? null : Records(store, collection).FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), id));
-
     /// <summary>A copy of the record with its patient's, client's, vet's and practice's names, as the reports read them.</summary>
     private static JsonObject Joined(DataStore store, JsonObject record)
     {
@@ -60,16 +56,15 @@ public sealed class ReportRoutes : IRouteSet
         var vet = ById(store, "Doctor/Doctor/vet", vetId) ?? ById(store, SignIn.Users, vetId);
         var user = ById(store, SignIn.Users, Json.GetText(record, "EVVETIAUserID") ?? Json.GetText(record, "CreatedBy"));
         var practice = ById(store, SignIn.Practices, Json.GetText(record, "PracticeID"));
-        string Person(JsonObject p) => p == null ? null : $"{Json.GetText(p, "Title")} {Json.GetText(p, "FirstName")} {Json.GetText(p, "LastName")}".Trim();
 
-        Set(copy, "PatientName", patient == null ? null : Json.GetText(patient, "PatientName") ?? Json.GetText(patient, "Name"));
+        Set(copy, "PatientName", PatientName(patient));
         Set(copy, "PatientCode", patient == null ? null : Json.GetText(patient, "PatientCode"));
         Set(copy, "SpeciesID", patient == null ? null : Json.Get(patient, "SpeciesID")?.DeepClone());
         Set(copy, "ClientID", clientId);
-        Set(copy, "ClientName", client == null ? null : $"{Json.GetText(client, "FirstName")} {Json.GetText(client, "LastName")}".Trim());
+        Set(copy, "ClientName", PersonName(client));
         Set(copy, "ClientLastName", client == null ? null : Json.GetText(client, "LastName"));
-        Set(copy, "VetName", Person(vet));
-        Set(copy, "UserName", Person(user));
+        Set(copy, "VetName", PersonName(vet, true));
+        Set(copy, "UserName", PersonName(user, true));
         Set(copy, "PracticeName", practice == null ? null : Json.GetText(practice, "Name"));
         return copy;
     }
@@ -179,14 +174,16 @@ public sealed class ReportRoutes : IRouteSet
             return null;
         }
         var row = Joined(store, chart);
-        var settings = store.Collection("Common/Settings/practicesetting", false)?.FirstOrDefault() ?? new JsonObject();
+        var settings = Records(store, "Common/Settings/practicesetting").FirstOrDefault() ?? new JsonObject();
         Set(row, "PracticeUOM", Json.Get(row, "PracticeUOM")?.DeepClone() ?? Json.Get(settings, "WeightUOM")?.DeepClone() ?? Json.Get(settings, "WeightUOMID")?.DeepClone());
         // SaveAnestheticChartTimeDetails posts the chart's CRI drugs, temperature unit and rows (ChartTimeDetailsList) with
         // its ChartID: the generic save merges them into the chart that ID names; a time-details record of its own is read first.
         var times = Records(store, AnestheticTimes).LastOrDefault(t => Json.Same(Json.GetText(t, "ChartID"), id)) ?? chart;
         Set(row, "Temperature_UOM_ID", Json.Get(times, "TemperatureUOMID")?.DeepClone() ?? Json.Get(settings, "TemperatureUOMID")?.DeepClone());
-        Set(row, "CRI1", Json.GetText(ById(store, "Charts/AnestheticChart/drug", Json.GetText(times, "CRI1ID")) ?? new JsonObject(), "Name"));
-        Set(row, "CRI2", Json.GetText(ById(store, "Charts/AnestheticChart/drug", Json.GetText(times, "CRI2ID")) ?? new JsonObject(), "Name"));
+        foreach (var cri in new[] { "CRI1", "CRI2" })
+        {
+            Set(row, cri, Json.GetText(ById(store, "Charts/AnestheticChart/drug", Json.GetText(times, cri + "ID")) ?? new JsonObject(), "Name"));
+        }
         var rows = (Json.Get(times, "ChartTimeDetailsList") as JsonArray)?.DeepClone() as JsonArray ?? new JsonArray();
         // The report reads each row's Time as "MM-dd-yyyy HH:mm:ss"; the grid starts at the induction, the first time kept
         // when the chart names none.
@@ -226,9 +223,7 @@ public sealed class ReportRoutes : IRouteSet
         lines.AddRange(((JsonArray)proxy["Procedure"]).Select(p => "Procedure " + Json.Text(p)));
         lines.Add(request.Param("PdfSignatureBy") ?? "");
 
-        var folder = Path.Combine(Path.GetTempPath(), "PortalApi-reports");
-        Directory.CreateDirectory(folder);
-        var path = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".pdf");
+        var path = NewReportFile(".pdf");
         File.WriteAllBytes(path, PlainPdf("Dental Chart", lines));
         var kept = Keep(store, chartId, Json.GetText(row, "PatientID"), "DentalChart", "DentalChart.pdf");
         Json.Set(kept, "Path", path);
@@ -292,13 +287,20 @@ public sealed class ReportRoutes : IRouteSet
         {
             return null;
         }
-        var zip = Path.Combine(Path.GetTempPath(), "PortalApi-reports", Guid.NewGuid().ToString("N") + ".zip");
-        Directory.CreateDirectory(Path.GetDirectoryName(zip)!);
+        var zip = NewReportFile(".zip");
         using (var archive = ZipFile.Open(zip, ZipArchiveMode.Create))
         {
             archive.CreateEntryFromFile(path, Json.GetText(report, "FileName") ?? "Report.pdf");
         }
         return (zip, "Download.zip", "application/zip");
+    }
+
+    /// <summary>A new file's path in the folder the report PDFs and their zips are written to.</summary>
+    private static string NewReportFile(string extension)
+    {
+        var folder = Path.Combine(Path.GetTempPath(), "PortalApi-reports");
+        Directory.CreateDirectory(folder);
+        return Path.Combine(folder, Guid.NewGuid().ToString("N") + extension);
     }
 
     /// <summary>A plain PDF: the title and one line of text a row (Helvetica, 50 lines a page).</summary>
