@@ -2,8 +2,8 @@
 // report reads it, from the chart kept (as the chart's save posts it), its patient, client, vet and
 // practice, and the chart's findings: the dental and occlusal reports (DentalChartProxy,
 // OcclusalDentalChartProxy), bone and soft tissue (BoneSoftTissueChartProxy) and anaesthetic monitoring
-// (AnestheticMonitoringChartProxy). The audit log and its patient's details are read by patient, the
-// annotated client education report by its note. A chart's report PDF (made here for
+// (AnestheticMonitoringChartProxy); the dental chart read by id carries those names too. The audit log
+// and its patient's details are read by patient, the annotated client education report by its note. A chart's report PDF (made here for
 // GenerateDentalChartReport, or uploaded by the client's exports through UploadPatientReport) is kept
 // by the record it is for, and DownloadSignPdfReport sends the newest one zipped, as
 // CommonResource.DownloadSignPdfReport reads it.
@@ -27,6 +27,9 @@ public sealed class ReportRoutes : IRouteSet
 
     public void Register(Dictionary<string, RouteAnswer> routes)
     {
+        // The dental chart read by id with its patient's, client's and vet's names, which the medical history's dental and
+        // occlusal reports read from it (PatientName, ClientLastName).
+        routes["Charts/DentalChart/GetDentalChart"] = (request, store, files) => store.Use(s => ById(s, DentalCharts, request.Param("id", "dentalChartId")) is JsonObject chart ? Joined(s, chart) : null, changes: false);
         routes["Charts/DentalChart/GetDentalChartReport"] = (request, store, files) => store.Use(s => DentalReport(s, request.Param("id"), true), changes: false);
         routes["Charts/DentalChart/GetOcclusalDentalChartReport"] = (request, store, files) => store.Use(s => DentalReport(s, request.Param("id"), false), changes: false);
         routes["Charts/BoneSoftTissueChart/GetBoneSoftTissueChartReport"] = (request, store, files) => store.Use(s => BoneSoftTissueReport(s, request.Param("id")), changes: false);

@@ -71,6 +71,15 @@ namespace EVVETIA.Tests.Win
             Assert.StartsWith("104", Assert.Single(report.Diagnosis));
         }
 
+        /// <summary>The medical history's dental and occlusal reports name the chart's patient and client from the chart read by id.</summary>
+        [Fact]
+        public void DentalChartReadByIdCarriesItsPatientAndClientNames()
+        {
+            DentalChart chart = Report<DentalChart>(ServiceRouteData.App.Chart.GET_DENTAL_CHART_BY_ID, SavedChart("Milo").ID);
+
+            Assert.Equal(new[] { "Milo", "Owner" }, new[] { chart.PatientName, chart.ClientLastName });
+        }
+
         /// <summary>The chart reports' data as the program's report code (ExportChart) builds it from the report proxies.</summary>
         [Theory]
         [InlineData("DentalChart", "Dental_Chart")]
