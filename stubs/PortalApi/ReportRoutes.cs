@@ -3,10 +3,10 @@
 // practice, and the chart's findings: the dental and occlusal reports (DentalChartProxy,
 // OcclusalDentalChartProxy), bone and soft tissue (BoneSoftTissueChartProxy) and anaesthetic monitoring
 // (AnestheticMonitoringChartProxy); the dental chart read by id carries those names too. The audit log
-// and its patient's details are read by patient, the annotated client education report by its note. A chart's report PDF (made here for
-// GenerateDentalChartReport, or uploaded by the client's exports through UploadPatientReport) is kept
-// by the record it is for, and DownloadSignPdfReport sends the newest one zipped, as
-// CommonResource.DownloadSignPdfReport reads it.
+// and its patient's details are read by patient, the annotated client education report by its note.
+// A chart's report PDF (made here for GenerateDentalChartReport, or uploaded by the client's exports
+// through UploadPatientReport) is kept by the record it is for, and DownloadSignPdfReport sends the
+// newest one zipped, as CommonResource.DownloadSignPdfReport reads it.
 using System.Globalization;
 using System.IO.Compression;
 using System.Text;
