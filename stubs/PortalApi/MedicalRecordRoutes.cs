@@ -124,14 +124,14 @@ public sealed class MedicalRecordRoutes : IRouteSet
     private static JsonArray NoteTiles(DataStore store, ApiRequest request, string search)
     {
         var type = request.Param("noteType");
-        var notes = (store.Collection(Notes, false) ?? new List<JsonObject>())
+        var notes = Records(store, Notes)
             .Where(n => type == null || Json.Same(Json.GetText(n, "NoteType"), type));
         return Tiles(store, notes, search, (tile, note) => tile["NoteID"] = Json.GetText(note, "ID"));
     }
 
     private static JsonArray BodyWeightTiles(DataStore store, ApiRequest request, string search)
     {
-        var weights = (store.Collection(BodyWeights, false) ?? new List<JsonObject>())
+        var weights = Records(store, BodyWeights)
             .Where(w => request.Param("patientId") == null || Json.Same(Json.GetText(w, "PatientID"), request.Param("patientId")));
         return Tiles(store, weights, search, (tile, weight) =>
         {

@@ -183,12 +183,7 @@ public sealed class SignIn
         return users.FirstOrDefault(u => string.Equals(Json.GetText(u, "Email")?.Trim(), email.Trim(), StringComparison.OrdinalIgnoreCase));
     }
 
-    private static JsonObject PracticeOf(DataStore store, JsonObject user)
-    {
-        var id = Json.GetText(user, "PracticeID");
-        return (store.Collection(Practices, false) ?? new List<JsonObject>())
-            .FirstOrDefault(p => Json.Same(Json.GetText(p, "ID"), id));
-    }
+    private static JsonObject PracticeOf(DataStore store, JsonObject user) => Kept.ById(store, Practices, Json.GetText(user, "PracticeID"));
 
     /// <summary>The screen permissions of the user's roles: each record holds one role bit of RoleBitValue.</summary>
     private static JsonArray PermissionsOf(DataStore store, JsonObject user)
