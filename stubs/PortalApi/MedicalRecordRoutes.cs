@@ -6,6 +6,7 @@
 // the patient's, client's and vet's names joined; LockNote and LockBodyWeight set a record's lock date;
 // a note read by id (GetNoteById) names its files by the IDs of the files kept.
 using System.Text.Json.Nodes;
+using static PortalApi.Kept;
 
 namespace PortalApi;
 
@@ -123,14 +124,14 @@ public sealed class MedicalRecordRoutes : IRouteSet
     private static JsonArray NoteTiles(DataStore store, ApiRequest request, string search)
     {
         var type = request.Param("noteType");
-        var notes = (store.Collection(Notes, false) ?? new List<JsonObject>())
+        var notes = Records(store, Notes)
             .Where(n => type == null || Json.Same(Json.GetText(n, "NoteType"), type));
         return Tiles(store, notes, search, (tile, note) => tile["NoteID"] = Json.GetText(note, "ID"));
     }
 
     private static JsonArray BodyWeightTiles(DataStore store, ApiRequest request, string search)
     {
-        var weights = (store.Collection(BodyWeights, false) ?? new List<JsonObject>())
+        var weights = Records(store, BodyWeights)
             .Where(w => request.Param("patientId") == null || Json.Same(Json.GetText(w, "PatientID"), request.Param("patientId")));
         return Tiles(store, weights, search, (tile, weight) =>
         {
@@ -249,16 +250,5 @@ public sealed class MedicalRecordRoutes : IRouteSet
     private static JsonObject ByKey(DataStore store, string collection, string key)
     {
         return Json.IsEmpty(key) ? null : Records(store, collection).FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), key));
-    }
-
-    private static string PatientName(JsonObject patient)
-    {
-        return patient == null ? null : Json.GetText(patient, "PatientName") ?? Json.GetText(patient, "Name");
-    }
-
-    private static string PersonName(JsonObject person)
-    {
-        var name = person == null ? "" : $"{Json.GetText(person, "FirstName")} {Json.GetText(person, "LastName")}".Trim();
-        return name.Length > 0 ? name : null;
     }
 }
