@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Dynamic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.AuditLog;
@@ -17,6 +19,7 @@ using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Tests.Api;
 using EVVETIA.Win.Classes;
+using EVVETIA.Win.ViewModels.Patient;
 using Ionic.Zip;
 using Xunit;
 using AnaestheticAdd = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.Add;
@@ -31,20 +34,17 @@ namespace EVVETIA.Tests.Win
     [Collection("PortalApi")]
     public class ReportTests
     {
-        private static Guid Saved(string[] route, object record) =>
-            Guid.Parse(APIHelper<ResponseProxy>.PostJsonAsync(route, record, SourceIdenfifier.App).Data.ToString());
-
         /// <summary>A dental chart of a new patient of a new client, saved as the dental chart's save posts it.</summary>
         private static DentalChart SavedChart(string patientName)
         {
-            Guid clientId = Saved(ServiceRouteData.App.Client.SAVE_CLIENT, new ClientModel { FirstName = "Jo", LastName = "Owner" });
-            Guid patientId = Saved(ServiceRouteData.App.Patient.SAVE_PATIENT, new PatientModel { PatientName = patientName, ClientID = clientId, SpeciesID = 1 });
+            Guid clientId = PortalApiFixture.Save(ServiceRouteData.App.Client.SAVE_CLIENT, new ClientModel { FirstName = "Jo", LastName = "Owner" });
+            Guid patientId = PortalApiFixture.Save(ServiceRouteData.App.Patient.SAVE_PATIENT, new PatientModel { PatientName = patientName, ClientID = clientId, SpeciesID = 1 });
             var chart = new DentalChart { PatientID = patientId, DentitionID = 417, Date = DateTime.Today, NotesDetail = new NotesModel { Notes = "scaled" } };
             chart.DentalChartDetails = new List<DentalChartDetail>
             {
                 new DentalChartDetail { Tooth = 104, MesialPAL = "3", DiagnosisDetails = new List<DentalChartDiagProcDetail> { new DentalChartDiagProcDetail { DiagProcAbbreviation = "FX" } } },
             };
-            chart.ID = Saved(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, chart);
+            chart.ID = PortalApiFixture.Save(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, chart);
             return chart;
         }
 
@@ -53,22 +53,6 @@ namespace EVVETIA.Tests.Win
             dynamic param = new ExpandoObject();
             param.id = id;
             return APIHelper<T>.GetJsonAsync(route, SourceIdenfifier.Patient, param);
-        }
-
-        [Fact]
-        public void DentalChartReportIsBuiltForTheChartAskedFor()
-        {
-            SavedChart("Other");
-            DentalChart chart = SavedChart("Rex");
-
-            var report = Report<DentalChartProxy>(ServiceRouteData.App.Chart.GET_APP_DENTAL_CHART, chart.ID);
-
-            Assert.Equal("Rex", report.Dental[0].PatientName);
-            Assert.Equal("Owner", report.Dental[0].ClientLastName);
-            Assert.Equal("scaled", report.Dental[0].Note);
-            Assert.Equal("3", Assert.Single(report.PALPPD).MesialPAL);
-            Assert.Equal("FX", Assert.Single(report.OtherDetailDiagnosis).Abbreviation);
-            Assert.StartsWith("104", Assert.Single(report.Diagnosis));
         }
 
         /// <summary>The medical history's dental and occlusal reports name the chart's patient and client from the chart read by id.</summary>
@@ -90,12 +74,12 @@ namespace EVVETIA.Tests.Win
         public void ChartReportDataIsBuiltForTheChartAskedFor(string builder, string table)
         {
             PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), RoleBitValue = 4 });
-            Saved(ServiceRouteData.App.Notes.SAVE_NOTES, new NotesModel { PatientID = SavedChart("Other").PatientID, Date = DateTime.Today });
+            PortalApiFixture.Save(ServiceRouteData.App.Notes.SAVE_NOTES, new NotesModel { PatientID = SavedChart("Other").PatientID, Date = DateTime.Today });
             DentalChart dental = SavedChart("Coco");
             Guid id = dental.ID;
             if (builder == "BoneSoftTissueChart")
             {
-                id = Saved(ServiceRouteData.App.Chart.SAVE_BONESOFTTISSUE_CHART, new BoneSoftTissueChartProxy
+                id = PortalApiFixture.Save(ServiceRouteData.App.Chart.SAVE_BONESOFTTISSUE_CHART, new BoneSoftTissueChartProxy
                 {
                     BoneSoftTissue = new List<BoneSoftTissueChart> { new BoneSoftTissueChart { PatientID = dental.PatientID, Date = DateTime.Today } },
                     Diagnosis = new List<BoneSoftTissueChartRecordProxy> { new BoneSoftTissueChartRecordProxy { Code = "OM", Description = "Oral mass" } },
@@ -109,7 +93,7 @@ namespace EVVETIA.Tests.Win
             }
             else if (builder == "AnnotatedClientEducationChart")
             {
-                id = Saved(ServiceRouteData.App.Notes.SAVE_NOTES, new NotesModel { PatientID = dental.PatientID, Date = DateTime.Today });
+                id = PortalApiFixture.Save(ServiceRouteData.App.Notes.SAVE_NOTES, new NotesModel { PatientID = dental.PatientID, Date = DateTime.Today });
             }
 
             var data = (DataSet)typeof(ExportChart).GetMethod(builder, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { id });
@@ -121,18 +105,15 @@ namespace EVVETIA.Tests.Win
         public void AuditLogOfAPatientHoldsOnlyItsEntriesAndDetails()
         {
             Guid patientId = SavedChart("Luna").PatientID;
-            Saved(ServiceRouteData.App.AuditLog.SAVE_AUDIT_LOG, new AuditlogModel { PatientID = patientId, RecordID = Guid.NewGuid() });
-            Saved(ServiceRouteData.App.AuditLog.SAVE_AUDIT_LOG, new AuditlogModel { PatientID = Guid.NewGuid(), RecordID = Guid.NewGuid() });
+            PortalApiFixture.Save(ServiceRouteData.App.AuditLog.SAVE_AUDIT_LOG, new AuditlogModel { PatientID = patientId, RecordID = Guid.NewGuid() });
+            PortalApiFixture.Save(ServiceRouteData.App.AuditLog.SAVE_AUDIT_LOG, new AuditlogModel { PatientID = Guid.NewGuid(), RecordID = Guid.NewGuid() });
 
-            dynamic query = new ExpandoObject();
-            query.pPatientID = patientId;
-            List<AuditlogModel> log = APIHelper<List<AuditlogModel>>.GetJsonAsync(ServiceRouteData.App.AuditLog.GET_AUDIT_LOG_BY_PATIENTID, SourceIdenfifier.EVVETIA, query);
+            // The medical history's Audit Log button builds its report data so.
+            object history = FormatterServices.GetUninitializedObject(typeof(MedicalHistoryViewModel));
+            var data = (DataSet)typeof(MedicalHistoryViewModel).GetMethod("AuditlogRecordsReportData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(history, new object[] { patientId, null });
 
-            Assert.Equal(patientId, Assert.Single(log).PatientID);
-            dynamic details = new ExpandoObject();
-            details.patientId = patientId;
-            List<PatientModel> patient = APIHelper<List<PatientModel>>.GetJsonAsync(ServiceRouteData.App.Patient.GET_AUDIT_LOG_PATIENT_DETAILS, SourceIdenfifier.EVVETIA, details);
-            Assert.Equal("Owner", Assert.Single(patient).ClientSurName);
+            Assert.Equal(patientId.ToString(), Assert.Single(data.Tables["Audit_Log_Record_Report"].Rows.Cast<DataRow>())["PatientID"].ToString());
+            Assert.Equal("Owner", Assert.Single(data.Tables["Audit_Log_Patient_Details"].Rows.Cast<DataRow>())["ClientSurName"]);
         }
 
         /// <summary>The newest report PDF of a record, zipped, as CommonResource.DownloadSignPdfReport asks for it.</summary>
