@@ -5,8 +5,8 @@ using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Proxies;
 using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Base;
+using EVVETIA.Win.ViewModels.Common;
 using System;
-using System.Dynamic;
 
 namespace EVVETIA.Win.ViewModels.Patient
 {
@@ -34,9 +34,7 @@ namespace EVVETIA.Win.ViewModels.Patient
         /// </summary>
         public void Load(Guid patientId)
         {
-            dynamic oPatient = new ExpandoObject();
-            oPatient.patientId = patientId;
-            _patient = APIHelper<PatientModel>.GetJsonAsync(ServiceRouteData.App.Patient.GET_PATIENT_BY_ID, SourceIdenfifier.App, oPatient) ?? new PatientModel { ID = patientId };
+            _patient = CommonResource.GetPatientById(patientId) ?? new PatientModel { ID = patientId };
             Model.ID = patientId;
             Model.Patient = _patient.PatientName;
             Model.PatientName = _patient.PatientName;
