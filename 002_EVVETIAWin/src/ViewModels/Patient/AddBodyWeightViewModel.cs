@@ -1,5 +1,4 @@
 using System;
-using System.Dynamic;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models.Patient;
@@ -34,9 +33,7 @@ namespace EVVETIA.Win.ViewModels.Patient
         /// </summary>
         public override void Load(Guid id)
         {
-            dynamic param = new ExpandoObject();
-            param.bodyWeightId = id;
-            BodyWeightModel record = APIHelper<BodyWeightModel>.GetJsonAsync(ServiceRouteData.App.Patient.GET_BODYWEIGHT, SourceIdenfifier.APP, param);
+            BodyWeightModel record = MedicalHistoryViewModel.GetBodyWeightById(id);
             if (record == null)
             {
                 return;

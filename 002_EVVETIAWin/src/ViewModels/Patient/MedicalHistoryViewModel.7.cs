@@ -473,7 +473,7 @@ namespace EVVETIA.Win.ViewModels.Patient
         /// </summary>
         /// <param name="Id"></param>
         /// <returns></returns>
-        private BodyWeightModel GetBodyWeightById(Guid Id)
+        internal static BodyWeightModel GetBodyWeightById(Guid Id)
         {
             // Looks up a body weight record by its id. The id is sent as the bodyWeightId
             // parameter to the admin API, and the result is cast to BodyWeightModel.
