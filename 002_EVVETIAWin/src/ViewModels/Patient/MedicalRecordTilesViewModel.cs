@@ -9,7 +9,6 @@ using EVVETIA.Win.ViewModels.Chart;
 using EVVETIA.Win.ViewModels.Common;
 using System;
 using System.Dynamic;
-using System.Windows;
 
 namespace EVVETIA.Win.ViewModels.Patient
 {
@@ -77,20 +76,18 @@ namespace EVVETIA.Win.ViewModels.Patient
                 AlertConfirm("This medical record is currently\n in use by " + users[0].UserName + ".", "EVVETIA Notice");
                 return;
             }
-            Application.Current.Properties.Remove("IsMedicalHistoryOpen");
-            Application.Current.Properties.Add("IsMedicalHistoryOpen", false);
-            Application.Current.Properties.Remove("HistoryRecordID");
+            SetProperty("IsMedicalHistoryOpen", false);
+            RemoveProperty("HistoryRecordID");
             if (recordId != Guid.Empty)
             {
                 // As the medical history's Edit: the record's form shows with the patient's pane.
-                Application.Current.Properties.Add("HistoryRecordID", recordId);
+                SetProperty("HistoryRecordID", recordId);
                 AppHelper.SetPatientSelected(true, "");
                 AppHelper.SetMedicalRecordVisible(false);
                 AppHelper.SetMedicalPanelVisible(true);
                 AppHelper.SetMedicalReturnButton(false);
             }
-            Application.Current.Properties.Remove("IsMedicalHistoryViewOnly");
-            Application.Current.Properties.Add("IsMedicalHistoryViewOnly", true);
+            SetProperty("IsMedicalHistoryViewOnly", true);
             AppHelper.SetFormData(formData);
             AppHelper.SetPageHeader(Header);
             AppHelper.LoadView(NewForm());
