@@ -184,10 +184,10 @@ namespace EVVETIA.Win.Views.Partial.Patient
         /// </summary>
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
-            Application.Current.Properties["IsClientPopup"] = "true";
+            Application.Current.Properties[StaticMessageResource.IsClientPopup] = "true";
             AppHelper.SetFormData(null);
             CommonModel owner = ShowPopup("Client", new Client._AddOwner());
-            Application.Current.Properties.Remove("IsClientPopup");
+            Application.Current.Properties.Remove(StaticMessageResource.IsClientPopup);
             Select(rcbClient, owner);
         }
 
