@@ -44,10 +44,12 @@ namespace EVVETIA.Win.ViewModels.Chart
         /// Opens a dental chart in the content area as medical history opens one: a saved chart by
         /// its id (its files fetched first), a new chart for Guid.Empty; autosave on, not a copy.
         /// HistoryRecordID names the chart; ChartID, which the chart reads first, is emptied as
-        /// Main's Medical History does, so that no later opener finds this chart's id there.
+        /// Main's Medical History does, so that no later opener finds this chart's id there. No
+        /// form data of an earlier screen is handed on, as medical history hands none.
         /// </summary>
         internal static void OpenChart(Guid chartID, Guid patientID)
         {
+            AppHelper.SetFormData(null);
             CommonResource.DownloadDentalChart(chartID, patientID);
             ApplicationStorage.Set("ChartID", Guid.Empty);
             if (chartID == Guid.Empty)

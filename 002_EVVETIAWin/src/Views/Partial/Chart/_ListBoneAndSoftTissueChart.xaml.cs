@@ -71,7 +71,6 @@ namespace EVVETIA.Win.Views.Partial.Chart
             // patient are chosen (its "Bone and soft tissue chart" button opens it for them).
             if (!(Application.Current.Properties["QuickViewSearchDetail"] is MedicalHistoryClient))
             {
-                EVVETIA.Win.Helpers.AppHelper.SetFormData(null);
                 AddDentalChartViewModel.OpenChart(Guid.Empty, Guid.Empty);
                 return;
             }

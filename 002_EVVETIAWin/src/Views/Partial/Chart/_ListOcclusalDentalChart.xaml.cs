@@ -58,7 +58,6 @@ namespace EVVETIA.Win.Views.Partial.Chart
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
             // An occlusal chart is drawn with its dental chart: a new one is made there.
-            AppHelper.SetFormData(null);
             AddDentalChartViewModel.OpenChart(Guid.Empty, Guid.Empty);
         }
 
