@@ -52,6 +52,20 @@ namespace EVVETIA.Win.ViewModels.Chart
             Months = Enumerable.Range(0, 12).ToList();
         }
 
+        /// <summary>
+        /// Opens the data analysis screen in the content area (the chart lists' Data Analysis button).
+        /// </summary>
+        internal static void Open()
+        {
+            if (!AppNetworkListUser.IsInternetAvailable())
+            {
+                CommonResource.NoInternetConnection();
+                return;
+            }
+            AppHelper.LoadView(new Views.Partial.Chart._DataAnalysis());
+            AppHelper.SetPageHeader("Data Analysis");
+        }
+
         #region Bound values
 
         /// <summary>

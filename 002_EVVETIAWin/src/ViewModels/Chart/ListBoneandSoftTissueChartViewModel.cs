@@ -66,7 +66,7 @@ namespace EVVETIA.Win.ViewModels.Chart
         /// </summary>
         public DelegateCommand DataAnalysisCommand
         {
-            get { return _dataAnalysisCommand ?? (_dataAnalysisCommand = new DelegateCommand(OpenDataAnalysis)); }
+            get { return _dataAnalysisCommand ?? (_dataAnalysisCommand = new DelegateCommand(DataAnalysisViewModel.Open)); }
         }
 
         /// <summary>
@@ -97,17 +97,6 @@ namespace EVVETIA.Win.ViewModels.Chart
                 Enum.TryParse(proxy.Message, out status);
             }
             return status;
-        }
-
-        private void OpenDataAnalysis()
-        {
-            if (!AppNetworkListUser.IsInternetAvailable())
-            {
-                CommonResource.NoInternetConnection();
-                return;
-            }
-            AppHelper.LoadView(new Views.Partial.Chart._DataAnalysis());
-            AppHelper.SetPageHeader("Data Analysis");
         }
 
         protected override void ShowCharts(string text)

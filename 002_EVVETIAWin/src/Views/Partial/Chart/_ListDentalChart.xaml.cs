@@ -71,13 +71,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
 
         private void btnDataAnalysis_Click(object sender, RoutedEventArgs e)
         {
-            if (!AppNetworkListUser.IsInternetAvailable())
-            {
-                CommonResource.NoInternetConnection();
-                return;
-            }
-            EVVETIA.Win.Helpers.AppHelper.LoadView(new _DataAnalysis());
-            EVVETIA.Win.Helpers.AppHelper.SetPageHeader("Data Analysis");
+            DataAnalysisViewModel.Open();
         }
         private void LockButton_Click(object sender, RoutedEventArgs e)
         {
