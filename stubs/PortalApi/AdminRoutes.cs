@@ -28,8 +28,7 @@ public sealed class AdminRoutes : IRouteSet
 
     private static List<JsonObject> UserList(DataStore store) => store.Collection(SignIn.Users, true);
 
-    private static JsonObject UserById(DataStore store, string id) =>
-        UserList(store).FirstOrDefault(u => Json.Same(Json.GetText(u, "ID"), id));
+    private static JsonObject UserById(DataStore store, string id) => Kept.ById(store, SignIn.Users, id);
 
     /// <summary>My Account: the user's title, names and theme; nothing else of the posted model.</summary>
     private static JsonObject UpdateUserName(DataStore store, ApiRequest request)
@@ -212,7 +211,7 @@ public sealed class AdminRoutes : IRouteSet
             var user = UserById(store, Json.GetText(row, "UserID"));
             if (user != null)
             {
-                Json.Set(copy, "UserName", $"{Json.GetText(user, "Title")} {Json.GetText(user, "FirstName")} {Json.GetText(user, "LastName")}".Trim());
+                Json.Set(copy, "UserName", Kept.PersonName(user, true) ?? "");
             }
             answer.Add(copy);
         }

@@ -379,8 +379,7 @@ public sealed class ApiHandler
                 }
                 if (TextSearch.Contains(name))
                 {
-                    keep = record.Any(p => p.Value is JsonValue v && v.TryGetValue<string>(out var text)
-                                           && text.Contains(value, StringComparison.OrdinalIgnoreCase));
+                    keep = Kept.Holds(record, value);
                 }
                 else if (string.Equals(name, "id", StringComparison.OrdinalIgnoreCase) && Json.Name(record, "ID") == null)
                 {
@@ -407,9 +406,8 @@ public sealed class ApiHandler
     {
         var first = Json.GetText(record, "FirstName");
         var last = Json.GetText(record, "LastName");
-        var person = $"{Json.GetText(record, "Title")} {first} {last}".Trim();
         var name = Json.GetText(record, "Name")
-                   ?? (string.IsNullOrWhiteSpace(person) ? null : person)
+                   ?? Kept.PersonName(record, title: true)
                    ?? Json.GetText(record, "Description")
                    ?? Json.GetText(record, "Code");
         var keyName = DataStore.KeyName(record, noun);

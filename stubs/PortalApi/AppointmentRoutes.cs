@@ -3,6 +3,7 @@
 // start and end the calendar sends, written in the practice's date format with a 12-hour time ("MM/dd/yyyy h:mm:ss tt").
 using System.Globalization;
 using System.Text.Json.Nodes;
+using static PortalApi.Kept;
 
 namespace PortalApi;
 
@@ -19,18 +20,17 @@ public sealed class AppointmentRoutes : IRouteSet
     private static JsonArray InRange(DataStore store, ApiRequest request)
     {
         DateTime from = Date(request.Param("startDate")) ?? DateTime.MinValue, to = Date(request.Param("endDate")) ?? DateTime.MaxValue;
-        var found = (store.Collection(Appointments, false) ?? new List<JsonObject>())
+        var found = Records(store, Appointments)
             .Select(r => (Record: r, Start: Date(Json.GetText(r, "StartTime")) ?? DateTime.MinValue))
             .Where(a => a.Start >= from && a.Start < to)
             .OrderBy(a => a.Start)
             .Select(a =>
             {
                 var copy = (JsonObject)a.Record.DeepClone();
-                Json.Set(copy, "PatientName", Name(store, "Patient/Patient/patient", Json.GetText(a.Record, "PatientID"), "PatientName"));
-                var owner = Find(store, "Client/Client/client", Json.GetText(a.Record, "ClientID"));
-                if (owner != null)
+                Json.Set(copy, "PatientName", PatientName(ById(store, "Patient/Patient/patient", Json.GetText(a.Record, "PatientID"))));
+                if (ById(store, "Client/Client/client", Json.GetText(a.Record, "ClientID")) is JsonObject owner)
                 {
-                    Json.Set(copy, "ClientName", $"{Json.GetText(owner, "FirstName")} {Json.GetText(owner, "LastName")}".Trim());
+                    Json.Set(copy, "ClientName", PersonName(owner) ?? "");
                 }
                 return (JsonNode)copy;
             });
@@ -39,8 +39,8 @@ public sealed class AppointmentRoutes : IRouteSet
 
     private static JsonObject MoveToSlot(DataStore store, ApiRequest request)
     {
-        var appointment = Find(store, Appointments, request.Param("appointmentId"));
-        var format = Json.GetText(store.Collection("Common/Settings/practicesetting", false)?.FirstOrDefault() ?? new JsonObject(), "DateFormat") ?? "MM/dd/yyyy";
+        var appointment = ById(store, Appointments, request.Param("appointmentId"));
+        var format = Json.GetText(PracticeSetting(store), "DateFormat") ?? "MM/dd/yyyy";
         DateTime? start = Slot(request.Param("startTime"), format), end = Slot(request.Param("endTime"), format);
         if (appointment == null || start == null || end == null)
         {
@@ -52,22 +52,6 @@ public sealed class AppointmentRoutes : IRouteSet
         Json.Set(appointment, "ModifiedBy", request.Param("modifiedById"));
         Json.Set(appointment, "ModifiedDate", Json.Now());
         return Answers.Ok(Json.Get(appointment, "ID")?.DeepClone());
-    }
-
-    private static JsonObject Find(DataStore store, string collection, string id)
-    {
-        return id == null || Json.IsEmpty(id) ? null : store.Collection(collection, false)?.FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), id));
-    }
-
-    private static string Name(DataStore store, string collection, string id, string field)
-    {
-        var record = Find(store, collection, id);
-        return record == null ? null : Json.GetText(record, field);
-    }
-
-    private static DateTime? Date(string text)
-    {
-        return DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : null;
     }
 
     private static DateTime? Slot(string text, string dateFormat)

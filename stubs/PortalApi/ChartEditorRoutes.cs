@@ -46,12 +46,11 @@ public sealed class ChartEditorRoutes : IRouteSet
         {
             return Answers.Failed(400, "InvalidInput");
         }
-        var charts = store.Collection(BoneSoftTissue, true);
-        var record = charts.FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), Json.GetText(chart, "ID")));
+        var record = ById(store, BoneSoftTissue, Json.GetText(chart, "ID"));
         if (record == null)
         {
             record = new JsonObject { ["ID"] = Guid.NewGuid().ToString(), ["CreatedDate"] = Json.Now() };
-            charts.Add(record);
+            store.Collection(BoneSoftTissue, true).Add(record);
         }
         foreach (var pair in chart)
         {
@@ -118,8 +117,8 @@ public sealed class ChartEditorRoutes : IRouteSet
         var refVet = request.Param("refVatId", "refVetId");
         var charts = Records(store, BoneSoftTissue)
             .Where(r => filters.All(f => Json.IsEmpty(request.Param(f.Item1)) || Json.Same(Json.GetText(r, f.Item2), request.Param(f.Item1))))
-            .Where(r => Json.IsEmpty(refVet) || Records(store, "Patient/Patient/patient").Any(p => Json.Same(Json.GetText(p, "ID"), Json.GetText(r, "PatientID"))
-                && Json.Same(Json.GetText(p, "ReferringVet") ?? Json.GetText(p, "ReferringVetID"), refVet)))
+            .Where(r => Json.IsEmpty(refVet) || ById(store, "Patient/Patient/patient", Json.GetText(r, "PatientID")) is JsonObject p
+                && Json.Same(Json.GetText(p, "ReferringVet") ?? Json.GetText(p, "ReferringVetID"), refVet))
             .Select(r => WithNames(store, r))
             .Where(c => string.IsNullOrWhiteSpace(text) || new[] { "PatientName", "ClientName", "VetName", "Note" }
                 .Any(n => Json.GetText(c, n)?.Contains(text, StringComparison.OrdinalIgnoreCase) == true));

@@ -109,7 +109,7 @@ public sealed class DentalChartRoutes : IRouteSet
     /// </summary>
     private static JsonArray Tiles(DataStore store, ApiRequest request, string searchText)
     {
-        int recent = (int)Number(Json.GetText(store.Collection("Common/Settings/practicesetting", false)?.FirstOrDefault() ?? new JsonObject(), "NumberOFCount"));
+        int recent = (int)Number(Json.GetText(Kept.PracticeSetting(store), "NumberOFCount"));
         var tiles = Stored(store).Reverse()
             .Where(c => Matches(request.Param("clientId"), Json.GetText(c, "ClientID"))
                         && Matches(request.Param("refVetId"), Json.GetText(c, "ReferringVet"))
@@ -136,16 +136,16 @@ public sealed class DentalChartRoutes : IRouteSet
 
     private static JsonObject Tile(DataStore store, JsonObject chart, int recent)
     {
-        var patient = Record(store, "patient", Json.GetText(chart, "PatientID"));
+        var patient = Record(store, "Patient/Patient/patient", Json.GetText(chart, "PatientID"));
         var clientId = Json.GetText(chart, "ClientID") ?? Json.GetText(patient, "ClientID");
-        var client = Record(store, "client", clientId);
-        var vet = Record(store, "vet", Json.GetText(chart, "VetID"));
+        var client = Record(store, "Client/Client/client", clientId);
+        var vet = Record(store, "Doctor/Doctor/vet", Json.GetText(chart, "VetID"));
         var tile = new JsonObject();
         foreach (var field in new[] { "ID", "PracticeID", "PatientID", "VetID", "Date", "ModifiedDate", "NoteID", "IsAutoSave", "SpeciesID", "Workstation", "IsDTCbyR", "LockDate", "PatientCode" })
         {
             tile[field] = Json.Get(chart, field)?.DeepClone();
         }
-        tile["PatientName"] = Json.GetText(patient, "PatientName") ?? Name(patient) ?? Json.GetText(chart, "PatientName");
+        tile["PatientName"] = Kept.PatientName(patient) ?? Json.GetText(chart, "PatientName");
         tile["PatientCode"] = Json.GetText(patient, "PatientCode") ?? Json.GetText(chart, "PatientCode");
         tile["Alert"] = Json.GetText(patient, "Alert");
         tile["IsDisplayAlert"] = Json.GetText(patient, "IsDisplayAlert") == "true";
@@ -160,23 +160,8 @@ public sealed class DentalChartRoutes : IRouteSet
         return tile;
     }
 
-    /// <summary>The record of that key among the collections named "…/{noun}"; an empty object when there is none.</summary>
-    private static JsonObject Record(DataStore store, string noun, string id)
-    {
-        if (Json.IsEmpty(id))
-        {
-            return new JsonObject();
-        }
-        foreach (var name in new[] { "Patient/Patient/", "Client/Client/", "Doctor/Doctor/" }.Select(p => p + noun))
-        {
-            var found = store.Collection(name, false)?.FirstOrDefault(r => Json.Same(DataStore.KeyOf(r, noun), id));
-            if (found != null)
-            {
-                return found;
-            }
-        }
-        return new JsonObject();
-    }
+    /// <summary>The record of that ID in the collection; an empty object when there is none.</summary>
+    private static JsonObject Record(DataStore store, string collection, string id) => Kept.ById(store, collection, id) ?? new JsonObject();
 
     private static string Name(JsonObject person) => Kept.PersonName(person) ?? Json.GetText(person, "Name");
 
@@ -185,7 +170,7 @@ public sealed class DentalChartRoutes : IRouteSet
     /// <summary>Sets the lock date (the one sent, else now) of the chart dentalChartId names.</summary>
     private static JsonNode Lock(DataStore store, ApiRequest request)
     {
-        var chart = store.Collection(Charts, true).FirstOrDefault(c => Json.Same(Json.GetText(c, "ID"), request.Param("dentalChartId")));
+        var chart = Kept.ById(store, Charts, request.Param("dentalChartId"));
         if (chart == null)
         {
             return Answers.Failed(404);
@@ -229,14 +214,14 @@ public sealed class DentalChartRoutes : IRouteSet
         var sexes = List(request.Param("sex"));
         var breed = request.Param("breed");
         double ageFrom = Number(request.Param("ageFrom")), ageTo = Number(request.Param("ageTo"));
-        DateTime? start = Date(request.Param("startDate")), end = Date(request.Param("endDate"));
+        DateTime? start = Kept.Date(request.Param("startDate")), end = Kept.Date(request.Param("endDate"));
 
         var found = new JsonArray();
         foreach (var chart in Stored(store))
         {
-            var patient = Record(store, "patient", Json.GetText(chart, "PatientID"));
-            var date = Date(Json.GetText(chart, "Date")) ?? DateTime.MinValue;
-            var dob = Date(Json.GetText(patient, "DOB"));
+            var patient = Record(store, "Patient/Patient/patient", Json.GetText(chart, "PatientID"));
+            var date = Kept.Date(Json.GetText(chart, "Date")) ?? DateTime.MinValue;
+            var dob = Kept.Date(Json.GetText(patient, "DOB"));
             int age = dob == null ? 0 : (date.Year - dob.Value.Year) * 12 + date.Month - dob.Value.Month - (date.Day < dob.Value.Day ? 1 : 0);
             var speciesId = Json.IsEmpty(Json.GetText(chart, "SpeciesID")) ? Json.GetText(patient, "SpeciesID") : Json.GetText(chart, "SpeciesID");
             if (species.Count > 0 && !species.Contains(speciesId)
@@ -278,6 +263,4 @@ public sealed class DentalChartRoutes : IRouteSet
     }
 
     private static List<string> List(string text) => (text ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).ToList();
-
-    private static DateTime? Date(string text) => DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var d) ? d : null;
 }

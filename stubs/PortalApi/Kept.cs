@@ -1,16 +1,33 @@
 // Stand-in for the practice's web API: the reads of the records kept that the route sets share: a
-// collection's records, a record by its ID, and the names joined from them (a patient's name, a
-// person's "First Last", or "Title First Last").
+// collection's records (or those of every collection whose name ends or begins so), a record by its
+// ID, the practice's settings, the names joined from them (a patient's name, a person's "First
+// Last", or "Title First Last"), a search of a record's texts and a date as the stand-in reads one.
+using System.Globalization;
 using System.Text.Json.Nodes;
 
 namespace PortalApi;
 
 public static class Kept
 {
-    public static List<JsonObject> Records(DataStore store, string collection) => store.Collection(collection, false) ?? new List<JsonObject>();
+    /// <summary>The records of the collection named; of every collection whose name ends so when the name
+    /// begins with "/" ("/patient"), or begins so when it ends with "/" ("Charts/").</summary>
+    public static List<JsonObject> Records(DataStore store, string collection)
+    {
+        if (!collection.StartsWith('/') && !collection.EndsWith('/'))
+        {
+            return store.Collection(collection, false) ?? new List<JsonObject>();
+        }
+        // CollectionNames gives "name (count)".
+        return store.CollectionNames().Select(c => c[..c.LastIndexOf(" (", StringComparison.Ordinal)])
+            .Where(c => collection.StartsWith('/') ? c.EndsWith(collection, StringComparison.OrdinalIgnoreCase) : c.StartsWith(collection, StringComparison.OrdinalIgnoreCase))
+            .SelectMany(c => store.Collection(c, false)).ToList();
+    }
 
     public static JsonObject ById(DataStore store, string collection, string id) =>
         Json.IsEmpty(id) ? null : Records(store, collection).FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), id));
+
+    /// <summary>The practice's settings (Common/Settings/practicesetting); an empty record when there are none.</summary>
+    public static JsonObject PracticeSetting(DataStore store) => Records(store, "Common/Settings/practicesetting").FirstOrDefault() ?? new JsonObject();
 
     public static string PatientName(JsonObject patient) => patient == null ? null : Json.GetText(patient, "PatientName") ?? Json.GetText(patient, "Name");
 
@@ -20,4 +37,10 @@ public static class Kept
         var name = person == null ? "" : $"{(title ? Json.GetText(person, "Title") : null)} {Json.GetText(person, "FirstName")} {Json.GetText(person, "LastName")}".Trim();
         return name.Length > 0 ? name : null;
     }
+
+    /// <summary>One of the record's texts holds the text (any case).</summary>
+    public static bool Holds(JsonObject record, string text) =>
+        record.Any(p => p.Value is JsonValue v && v.TryGetValue<string>(out var s) && s.Contains(text, StringComparison.OrdinalIgnoreCase));
+
+    public static DateTime? Date(string text) => DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : null;
 }

@@ -55,7 +55,7 @@ public sealed class MedicalRecordRoutes : IRouteSet
     private static JsonArray History(DataStore store, string patientId)
     {
         var rows = new List<JsonObject>();
-        var patient = ByKey(store, "/patient", patientId);
+        var patient = ById(store, "/patient", patientId);
         foreach (var note in Of(store, Notes, patientId))
         {
             int type = int.TryParse(Json.GetText(note, "NoteType"), out var t) ? t : 0;
@@ -93,9 +93,9 @@ public sealed class MedicalRecordRoutes : IRouteSet
             ["ID"] = Json.GetText(record, "PatientID"),
             ["ClientID"] = Json.IsEmpty(clientId) ? null : clientId,
             ["PatientName"] = PatientName(patient) ?? Json.GetText(record, "PatientName"),
-            ["ClientName"] = PersonName(ByKey(store, "/client", clientId)) ?? Json.GetText(record, "ClientName"),
+            ["ClientName"] = PersonName(ById(store, "/client", clientId)) ?? Json.GetText(record, "ClientName"),
             ["VetID"] = Json.IsEmpty(Json.GetText(record, "VetID")) ? null : Json.GetText(record, "VetID"),
-            ["VetName"] = PersonName(ByKey(store, "/vet", Json.GetText(record, "VetID"))),
+            ["VetName"] = PersonName(ById(store, "/vet", Json.GetText(record, "VetID"))),
             ["RecordID"] = Json.GetText(record, "ID"),
             ["NoteID"] = Json.IsEmpty(noteId) ? null : noteId,
             ["NoteType"] = noteType,
@@ -143,14 +143,13 @@ public sealed class MedicalRecordRoutes : IRouteSet
     /// <summary>Tiles newest first: a full list keeps the practice's number of recent records (NumberOFCount), a search every match.</summary>
     private static JsonArray Tiles(DataStore store, IEnumerable<JsonObject> records, string search, Action<JsonObject, JsonObject> fill)
     {
-        var recent = store.Collection("Common/Settings/practicesetting", false)?.FirstOrDefault() is JsonObject setting
-                     && int.TryParse(Json.GetText(setting, "NumberOFCount"), out var n) ? n : 0;
+        var recent = int.TryParse(Json.GetText(PracticeSetting(store), "NumberOFCount"), out var n) ? n : 0;
         var tiles = new List<JsonObject>();
         foreach (var record in records)
         {
-            var patient = ByKey(store, "/patient", Json.GetText(record, "PatientID"));
+            var patient = ById(store, "/patient", Json.GetText(record, "PatientID"));
             var clientId = Json.GetText(record, "ClientID") ?? (patient == null ? null : Json.GetText(patient, "ClientID"));
-            var client = ByKey(store, "/client", clientId);
+            var client = ById(store, "/client", clientId);
             var tile = new JsonObject
             {
                 ["ID"] = Json.GetText(record, "ID"),
@@ -163,14 +162,14 @@ public sealed class MedicalRecordRoutes : IRouteSet
                 ["ClientID"] = clientId,
                 ["ClientName"] = PersonName(client) ?? Json.GetText(record, "ClientName"),
                 ["ClientLastName"] = client == null ? null : Json.GetText(client, "LastName"),
-                ["VetName"] = PersonName(ByKey(store, "/vet", Json.GetText(record, "VetID"))),
+                ["VetName"] = PersonName(ById(store, "/vet", Json.GetText(record, "VetID"))),
                 ["Title"] = Json.GetText(record, "Title"),
                 ["LockDate"] = Json.GetText(record, "LockDate"),
                 ["PracticeNoOfRecords"] = recent,
             };
             fill(tile, record);
             NoNulls(tile);
-            if (search == null || tile.Any(p => p.Value is JsonValue v && v.TryGetValue<string>(out var text) && text.Contains(search.Trim(), StringComparison.OrdinalIgnoreCase))
+            if (search == null || Holds(tile, search.Trim())
                 || (Json.GetText(record, "Notes") ?? "").Contains(search.Trim(), StringComparison.OrdinalIgnoreCase))
             {
                 tiles.Add(tile);
@@ -184,12 +183,10 @@ public sealed class MedicalRecordRoutes : IRouteSet
     private static JsonArray DiagnosisProcedures(DataStore store, ApiRequest request)
     {
         var text = request.Param("searchText") ?? "";
-        var found = store.CollectionNames().Select(c => c[..c.LastIndexOf(" (", StringComparison.Ordinal)])
-            .Where(c => c.StartsWith("Common/DiagnosisProcedure/", StringComparison.OrdinalIgnoreCase))
-            .SelectMany(c => store.Collection(c, false))
+        var found = Records(store, "Common/DiagnosisProcedure/")
             .Where(r => Json.Same(Json.GetText(r, "ChartTypeID"), request.Param("chartTypeId"))
                         && Json.Same(Json.GetText(r, "TypeId") ?? Json.GetText(r, "Type"), request.Param("diagnosisProcedureType"))
-                        && r.Any(p => p.Value is JsonValue v && v.TryGetValue<string>(out var t) && t.Contains(text, StringComparison.OrdinalIgnoreCase)))
+                        && Holds(r, text))
             .OrderBy(r => Json.GetText(r, "CategoryName")).ThenByDescending(r => int.TryParse(Json.GetText(r, "Priority"), out var p) ? p : 0).ThenBy(r => Json.GetText(r, "Abbreviation"));
         return new JsonArray(found.Select(r => r.DeepClone()).ToArray());
     }
@@ -197,7 +194,7 @@ public sealed class MedicalRecordRoutes : IRouteSet
     /// <summary>The note, each of its files (FileDetails, saved by the stored name the upload gave, FilePath) with the ID of the file kept, as the service keeps a note's files.</summary>
     internal static JsonObject NoteWithFileIds(DataStore store, string noteId)
     {
-        var note = ByKey(store, Notes, noteId)?.DeepClone() as JsonObject;
+        var note = ById(store, Notes, noteId)?.DeepClone() as JsonObject;
         foreach (var file in (note == null ? null : Json.Get(note, "FileDetails") as JsonArray)?.OfType<JsonObject>() ?? [])
         {
             var kept = Records(store, FileStore.CollectionName).FirstOrDefault(f => Json.Same(Json.GetText(f, "Name"), Json.GetText(file, "FilePath")));
@@ -212,7 +209,7 @@ public sealed class MedicalRecordRoutes : IRouteSet
     /// <summary>Sets the lock date (lockDate, today when none is sent) of the record the id names.</summary>
     private static JsonObject Lock(DataStore store, string collection, ApiRequest request)
     {
-        var record = ByKey(store, collection, request.Param("id", "noteId", "bodyWeightId"));
+        var record = ById(store, collection, request.Param("id", "noteId", "bodyWeightId"));
         if (record == null)
         {
             return Answers.Failed(404);
@@ -235,20 +232,5 @@ public sealed class MedicalRecordRoutes : IRouteSet
     private static IEnumerable<JsonObject> Of(DataStore store, string collection, string patientId)
     {
         return Records(store, collection).Where(r => patientId != null && Json.Same(Json.GetText(r, "PatientID"), patientId));
-    }
-
-    /// <summary>The records of the collection named, or of every one whose name ends so ("/patient").</summary>
-    private static IEnumerable<JsonObject> Records(DataStore store, string collection)
-    {
-        var names = collection.StartsWith('/')
-            ? store.CollectionNames().Select(c => c[..c.LastIndexOf(" (", StringComparison.Ordinal)]).Where(c => c.EndsWith(collection, StringComparison.OrdinalIgnoreCase)).ToList()
-            : [collection];
-        return names.SelectMany(c => store.Collection(c, false) ?? new List<JsonObject>());
-    }
-
-    /// <summary>The record with the key, in the collection named or in any whose name ends so.</summary>
-    private static JsonObject ByKey(DataStore store, string collection, string key)
-    {
-        return Json.IsEmpty(key) ? null : Records(store, collection).FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), key));
     }
 }

@@ -2,7 +2,6 @@
 // It answers the patients of the species, sexes, breed, birth dates and name asked for (MedicalRecordSearchProxy);
 // with a record type (1 bone and soft tissue, 2 dental chart), diagnoses or procedures asked for, only those that
 // have a chart record of that kind holding one of the diagnoses and one of the procedures.
-using System.Globalization;
 using System.Text.Json.Nodes;
 
 namespace PortalApi;
@@ -23,10 +22,7 @@ public sealed class MedicalRecordSearchRoutes : IRouteSet
         DateTime? bornFrom = Date(search, "DOBStart"), bornTo = Date(search, "DOBEnd");
         string kind = recordType == 1 ? "Charts/BoneSoftTissueChart/" : recordType == 2 ? "Charts/DentalChart/" : "Charts/";
         bool needsRecord = recordType != 0 || diagnoses.Count > 0 || procedures.Count > 0;
-        // CollectionNames gives "name (count)".
-        var records = store.CollectionNames().Select(n => n[..n.LastIndexOf(" (")])
-            .Where(n => n.StartsWith(kind, StringComparison.OrdinalIgnoreCase))
-            .SelectMany(n => store.Collection(n, false)).ToList();
+        var records = Kept.Records(store, kind);
 
         var found = (store.Collection("Patient/Patient/patient", false) ?? new List<JsonObject>()).Where(p =>
         {
@@ -59,6 +55,5 @@ public sealed class MedicalRecordSearchRoutes : IRouteSet
     private static List<string> Split(JsonObject record, string name) =>
         (Text(record, name) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).ToList();
 
-    private static DateTime? Date(JsonObject record, string name) =>
-        DateTime.TryParse(Text(record, name), CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : null;
+    private static DateTime? Date(JsonObject record, string name) => Kept.Date(Text(record, name));
 }

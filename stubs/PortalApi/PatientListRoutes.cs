@@ -16,13 +16,12 @@ public sealed class PatientListRoutes : IRouteSet
     private static JsonArray List(DataStore store, ApiRequest request)
     {
         string text = request.Param("searchText");
-        var owners = store.Collection("Client/Client/client", false) ?? new List<JsonObject>();
-        var found = (store.Collection("Patient/Patient/patient", false) ?? new List<JsonObject>())
-            .Where(p => text == null || p.Any(f => f.Value is JsonValue v && v.TryGetValue<string>(out var s) && s.Contains(text, StringComparison.OrdinalIgnoreCase)))
+        var found = Kept.Records(store, "Patient/Patient/patient")
+            .Where(p => text == null || Kept.Holds(p, text))
             .Select(p =>
             {
                 var copy = (JsonObject)p.DeepClone();
-                var owner = owners.FirstOrDefault(o => Json.Same(Json.GetText(o, "ID"), Json.GetText(p, "ClientID")));
+                var owner = Kept.ById(store, "Client/Client/client", Json.GetText(p, "ClientID"));
                 if (owner != null)
                 {
                     Json.Set(copy, "ClientName", Json.GetText(owner, "FirstName"));

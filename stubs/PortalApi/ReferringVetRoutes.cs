@@ -25,12 +25,11 @@ public sealed class ReferringVetRoutes : IRouteSet
         bool activeOnly = bool.TryParse(request.Param("isActive"), out var active) && active;
         bool? inactive = bool.TryParse(request.Param("isInActive"), out var shown) ? shown : null;
         string text = request.Param("searchText", "nameFilter");
-        var found = (store.Collection(Vets, false) ?? new List<JsonObject>())
+        var found = Kept.Records(store, Vets)
             .Where(r => (Json.Get(r, "IsReferring")?.GetValue<bool>() ?? false) == referring)
             .Where(r => !activeOnly || (Json.Get(r, "IsActive")?.GetValue<bool>() ?? false))
             .Where(r => inactive == null || (Json.Get(r, "IsActive")?.GetValue<bool>() ?? false) != inactive)
-            .Where(r => text == null || r.Any(p => p.Value is JsonValue v && v.TryGetValue<string>(out var s)
-                                                   && s.Contains(text, StringComparison.OrdinalIgnoreCase)));
+            .Where(r => text == null || Kept.Holds(r, text));
         return new JsonArray(found.Select(shape).ToArray());
     }
 
@@ -40,7 +39,7 @@ public sealed class ReferringVetRoutes : IRouteSet
         return new JsonObject
         {
             ["ID"] = Json.Get(vet, "ID")?.DeepClone(),
-            ["Name"] = $"{Json.GetText(vet, "Title")} {Json.GetText(vet, "FirstName")} {Json.GetText(vet, "LastName")}".Trim(),
+            ["Name"] = Kept.PersonName(vet, title: true) ?? "",
             ["FirstName"] = Json.GetText(vet, "FirstName"),
             ["LastName"] = Json.GetText(vet, "LastName"),
             ["OrderbyName"] = Json.GetText(vet, "LastName"),
