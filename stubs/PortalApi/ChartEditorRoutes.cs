@@ -52,13 +52,7 @@ public sealed class ChartEditorRoutes : IRouteSet
             record = new JsonObject { ["ID"] = Guid.NewGuid().ToString(), ["CreatedDate"] = Json.Now() };
             store.Collection(BoneSoftTissue, true).Add(record);
         }
-        foreach (var pair in chart)
-        {
-            if (!string.Equals(pair.Key, "ID", StringComparison.OrdinalIgnoreCase) && pair.Value != null)
-            {
-                Json.Set(record, pair.Key, pair.Value.DeepClone());
-            }
-        }
+        ApiHandler.Merge(record, chart, "ID");
         Json.Set(record, "Diagnosis", Json.Get(proxy, "Diagnosis")?.DeepClone() ?? new JsonArray());
         Json.Set(record, "Procedure", Json.Get(proxy, "Procedure")?.DeepClone() ?? new JsonArray());
         Json.Set(record, "ModifiedDate", Json.Now());

@@ -59,7 +59,7 @@ public sealed class DentalChartRoutes : IRouteSet
         }
         else
         {
-            MergeInto(chart, body);
+            ApiHandler.Merge(chart, body, null);
         }
         Json.Set(chart, "ModifiedDate", now);
 
@@ -75,7 +75,7 @@ public sealed class DentalChartRoutes : IRouteSet
         if (Json.Get(body, "NotesDetail") is JsonObject detail)
         {
             detail.Remove(Json.Name(detail, "ID") ?? "ID");
-            MergeInto(note, detail);
+            ApiHandler.Merge(note, detail, null);
         }
         foreach (var field in new[] { "PatientID", "ClientID", "VetID", "Date" })
         {
@@ -88,18 +88,6 @@ public sealed class DentalChartRoutes : IRouteSet
         answer["ID"] = Json.GetText(chart, "ID");
         answer["NoteID"] = Json.GetText(note, "ID");
         return answer;
-    }
-
-    /// <summary>Sets the sent values on the kept record; a null or an empty Guid (an id the client left unset) keeps the kept value.</summary>
-    private static void MergeInto(JsonObject target, JsonObject source)
-    {
-        foreach (var pair in source)
-        {
-            if (pair.Value != null && Json.Text(pair.Value) != Guid.Empty.ToString())
-            {
-                Json.Set(target, pair.Key, pair.Value.DeepClone());
-            }
-        }
     }
 
     /// <summary>
