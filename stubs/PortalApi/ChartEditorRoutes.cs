@@ -91,7 +91,7 @@ public sealed class ChartEditorRoutes : IRouteSet
             return null;
         }
         var chart = (JsonObject)record.DeepClone();
-        var times = Records(store, AnestheticChart + "time").LastOrDefault(t => Json.Same(Json.GetText(t, "ChartID"), id)) ?? record;
+        var times = TimesOf(store, record, id);
         foreach (var name in new[] { "CRI1ID", "CRI2ID" }.Where(n => Json.Get(times, n) != null))
         {
             Json.Set(chart, name, Json.Get(times, name)?.DeepClone());
@@ -99,6 +99,11 @@ public sealed class ChartEditorRoutes : IRouteSet
         Json.Set(chart, "ChartTimeDetails", Json.Get(times, "ChartTimeDetailsList")?.DeepClone() ?? new JsonArray());
         return chart;
     }
+
+    /// <summary>What SaveAnestheticChartTimeDetails kept of the chart: a time-details record of its own
+    /// (the last one for ChartID), else the chart itself (the generic save merged them into it).</summary>
+    internal static JsonObject TimesOf(DataStore store, JsonObject chart, string id) =>
+        Records(store, AnestheticChart + "time").LastOrDefault(t => Json.Same(Json.GetText(t, "ChartID"), id)) ?? chart;
 
     /// <summary>
     /// The charts of the client, patient and practice vet sent, and of the patients of the

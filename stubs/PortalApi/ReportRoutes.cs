@@ -6,9 +6,8 @@
 // and its patient's details are read by patient, the annotated client education report by its note.
 // A chart's report PDF (made here for GenerateDentalChartReport, or uploaded by the client's exports
 // through UploadPatientReport) is kept by the record it is for, and DownloadSignPdfReport sends the
-// newest one zipped, as CommonResource.DownloadSignPdfReport reads it.
+// newest one (zipped by ApiHandler), as CommonResource.DownloadSignPdfReport reads it.
 using System.Globalization;
-using System.IO.Compression;
 using System.Text;
 using System.Text.Json.Nodes;
 using static PortalApi.Kept;
@@ -20,7 +19,6 @@ public sealed class ReportRoutes : IRouteSet
     private const string DentalCharts = "Charts/DentalChart/dentalchart";
     private const string BoneSoftTissueCharts = "Charts/BoneSoftTissueChart/bonesofttissuechart";
     private const string AnestheticCharts = "Charts/AnestheticChart/anestheticchart";
-    private const string AnestheticTimes = "Charts/AnestheticChart/anestheticcharttime";
     private const string AuditLogs = "AuditLog/Auditlog/auditlog";
     private const string Notes = "Notes/Notes/note";
     private const string Reports = "Common/ContentDownload/signpdfreport";
@@ -177,11 +175,10 @@ public sealed class ReportRoutes : IRouteSet
             return null;
         }
         var row = Joined(store, chart);
-        var settings = Records(store, "Common/Settings/practicesetting").FirstOrDefault() ?? new JsonObject();
+        var settings = PracticeSetting(store);
         Set(row, "PracticeUOM", Json.Get(row, "PracticeUOM")?.DeepClone() ?? Json.Get(settings, "WeightUOM")?.DeepClone() ?? Json.Get(settings, "WeightUOMID")?.DeepClone());
-        // SaveAnestheticChartTimeDetails posts the chart's CRI drugs, temperature unit and rows (ChartTimeDetailsList) with
-        // its ChartID: the generic save merges them into the chart that ID names; a time-details record of its own is read first.
-        var times = Records(store, AnestheticTimes).LastOrDefault(t => Json.Same(Json.GetText(t, "ChartID"), id)) ?? chart;
+        // SaveAnestheticChartTimeDetails posts the chart's CRI drugs, temperature unit and rows (ChartTimeDetailsList).
+        var times = ChartEditorRoutes.TimesOf(store, chart, id);
         Set(row, "Temperature_UOM_ID", Json.Get(times, "TemperatureUOMID")?.DeepClone() ?? Json.Get(settings, "TemperatureUOMID")?.DeepClone());
         foreach (var cri in new[] { "CRI1", "CRI2" })
         {
@@ -193,7 +190,7 @@ public sealed class ReportRoutes : IRouteSet
         var first = DateTime.MaxValue;
         foreach (var time in rows.OfType<JsonObject>())
         {
-            if (DateTime.TryParse(Json.GetText(time, "Time"), CultureInfo.InvariantCulture, DateTimeStyles.None, out var at))
+            if (Date(Json.GetText(time, "Time")) is DateTime at)
             {
                 Json.Set(time, "Time", at.ToString("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture));
                 first = at < first ? at : first;
@@ -265,7 +262,7 @@ public sealed class ReportRoutes : IRouteSet
 
     /// <summary>
     /// Common/ContentDownload/DownloadSignPdfReport (DownloadFileProxy: RecordID, PatientID, RecordType):
-    /// the newest report kept for RecordID, in a zip; null for any other download.
+    /// the newest report kept for RecordID (ApiHandler sends it in a zip); null for any other download.
     /// </summary>
     public static (string Path, string FileName, string ContentType)? SignedReport(ApiRequest request, DataStore store, FileStore files)
     {
@@ -286,19 +283,10 @@ public sealed class ReportRoutes : IRouteSet
             byId.Params["id"] = Json.GetText(report, "FileID");
             path = files.Find(byId, store)?.Path;
         }
-        if (path == null || !File.Exists(path))
-        {
-            return null;
-        }
-        var zip = NewReportFile(".zip");
-        using (var archive = ZipFile.Open(zip, ZipArchiveMode.Create))
-        {
-            archive.CreateEntryFromFile(path, Json.GetText(report, "FileName") ?? "Report.pdf");
-        }
-        return (zip, "Download.zip", "application/zip");
+        return path == null || !File.Exists(path) ? null : (path, Json.GetText(report, "FileName") ?? "Report.pdf", "application/pdf");
     }
 
-    /// <summary>A new file's path in the folder the report PDFs and their zips are written to.</summary>
+    /// <summary>A new file's path in the folder the report PDFs are written to.</summary>
     private static string NewReportFile(string extension)
     {
         var folder = Path.Combine(Path.GetTempPath(), "PortalApi-reports");
