@@ -50,7 +50,7 @@ public sealed class ApiHandler
                 await Write(context, _signIn.AuthenticateSubDomain(request));
                 return;
             case "user/user/forgotpassword":
-                await Write(context, JsonValue.Create(_signIn.ForgotPassword(request)));
+                await Write(context, JsonValue.Create(_signIn.SendPasswordMail(request, "Password reset", newPassword: true)));
                 return;
             case "user/user/resetpassword":
                 await Write(context, JsonValue.Create(_signIn.SendPasswordMail(request, "Your password has been reset")));

@@ -85,9 +85,10 @@ public sealed class SignIn
         }, changes: false);
     }
 
-    /// <summary>ResetPassword: true when the address is a user's; the mail goes to the outbox
-    /// (a new password sent with it is kept).</summary>
-    public bool SendPasswordMail(ApiRequest request, string subject)
+    /// <summary>ResetPassword and ForgotPassword (LogonProxy: Email): true when the address is a user's;
+    /// the mail goes to the outbox. ResetPassword keeps a new password sent with it; ForgotPassword
+    /// (newPassword) gives the user a new password, whose hash replaces the old one and which the mail carries.</summary>
+    public bool SendPasswordMail(ApiRequest request, string subject, bool newPassword = false)
     {
         var email = request.Param("Email", "email");
         return _store.Use(store =>
@@ -98,50 +99,27 @@ public sealed class SignIn
                 return false;
             }
             // My Account's Set Password sends the new password as text: it is kept as its hash.
-            if (request.Param("PlaneTextPassword") is string text)
+            var password = newPassword ? Convert.ToHexString(RandomNumberGenerator.GetBytes(5)).ToLowerInvariant() : request.Param("PlaneTextPassword");
+            if (password != null)
             {
-                Json.Set(user, "Password", Hash(text));
+                Json.Set(user, "Password", Hash(password));
             }
-            AddMail(store, user, request, subject, null);
-            return true;
-        }, changes: true);
-    }
-
-    /// <summary>User/User/ForgotPassword: LogonProxy (Email) in; the user gets a new password, whose
-    /// hash replaces the old one and which the mail in the outbox carries; false for an unknown address.</summary>
-    public bool ForgotPassword(ApiRequest request)
-    {
-        var email = request.Param("Email", "email");
-        return _store.Use(store =>
-        {
-            var user = FindUser(store, email, null);
-            if (user == null)
+            var mail = new JsonObject
             {
-                return false;
-            }
-            var password = Convert.ToHexString(RandomNumberGenerator.GetBytes(5)).ToLowerInvariant();
-            Json.Set(user, "Password", Hash(password));
-            AddMail(store, user, request, "Password reset", $"Your EVVETIA password has been reset. Your new password is {password}");
+                ["To"] = Json.GetText(user, "Email"),
+                ["Subject"] = subject,
+                ["Body"] = newPassword ? $"Your EVVETIA password has been reset. Your new password is {password}" : null,
+                ["Route"] = request.Route,
+                ["CreatedDate"] = Json.Now(),
+            };
+            DataStore.AssignKey(mail, "emailer", store.Collection(Outbox, true));
+            store.Collection(Outbox, true).Add(mail);
             return true;
         }, changes: true);
     }
 
     /// <summary>A password as the client sends it: MD5 of the text, as hex.</summary>
     private static string Hash(string text) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(text))).ToLowerInvariant();
-
-    private static void AddMail(DataStore store, JsonObject user, ApiRequest request, string subject, string body)
-    {
-        var mail = new JsonObject
-        {
-            ["To"] = Json.GetText(user, "Email"),
-            ["Subject"] = subject,
-            ["Body"] = body,
-            ["Route"] = request.Route,
-            ["CreatedDate"] = Json.Now(),
-        };
-        DataStore.AssignKey(mail, "emailer", store.Collection(Outbox, true));
-        store.Collection(Outbox, true).Add(mail);
-    }
 
     /// <summary>User/User/ChangePassword: LogonProxy (UserID or Email, hashed Password) in, true/false out.</summary>
     public bool ChangePassword(ApiRequest request)
