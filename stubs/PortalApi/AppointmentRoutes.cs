@@ -27,8 +27,8 @@ public sealed class AppointmentRoutes : IRouteSet
             .Select(a =>
             {
                 var copy = (JsonObject)a.Record.DeepClone();
-                Json.Set(copy, "PatientName", PatientName(ById(store, "Patient/Patient/patient", Json.GetText(a.Record, "PatientID"))));
-                if (ById(store, "Client/Client/client", Json.GetText(a.Record, "ClientID")) is JsonObject owner)
+                Json.Set(copy, "PatientName", PatientName(ById(store, Patients, Json.GetText(a.Record, "PatientID"))));
+                if (ById(store, Clients, Json.GetText(a.Record, "ClientID")) is JsonObject owner)
                 {
                     Json.Set(copy, "ClientName", PersonName(owner) ?? "");
                 }

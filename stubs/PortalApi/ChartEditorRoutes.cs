@@ -116,7 +116,7 @@ public sealed class ChartEditorRoutes : IRouteSet
         var refVet = request.Param("refVatId", "refVetId");
         var charts = Records(store, BoneSoftTissue)
             .Where(r => filters.All(f => Json.IsEmpty(request.Param(f.Item1)) || Json.Same(Json.GetText(r, f.Item2), request.Param(f.Item1))))
-            .Where(r => Json.IsEmpty(refVet) || ById(store, "Patient/Patient/patient", Json.GetText(r, "PatientID")) is JsonObject p
+            .Where(r => Json.IsEmpty(refVet) || ById(store, Patients, Json.GetText(r, "PatientID")) is JsonObject p
                 && Json.Same(Json.GetText(p, "ReferringVet") ?? Json.GetText(p, "ReferringVetID"), refVet))
             .Select(r => WithNames(store, r))
             .Where(c => string.IsNullOrWhiteSpace(text) || new[] { "PatientName", "ClientName", "VetName", "Note" }
@@ -128,18 +128,10 @@ public sealed class ChartEditorRoutes : IRouteSet
     private static JsonObject WithNames(DataStore store, JsonObject record)
     {
         var chart = (JsonObject)record.DeepClone();
-        SetName(chart, "PatientName", PatientName(ById(store, "Patient/Patient/patient", Json.GetText(record, "PatientID"))));
-        SetName(chart, "ClientName", PersonName(ById(store, "Client/Client/client", Json.GetText(record, "ClientID"))));
-        SetName(chart, "VetName", PersonName(ById(store, "Doctor/Doctor/vet", Json.GetText(record, "VetID")), true));
+        Set(chart, "PatientName", PatientName(ById(store, Patients, Json.GetText(record, "PatientID"))));
+        Set(chart, "ClientName", PersonName(ById(store, Clients, Json.GetText(record, "ClientID"))));
+        Set(chart, "VetName", PersonName(ById(store, Vets, Json.GetText(record, "VetID")), true));
         return chart;
-    }
-
-    private static void SetName(JsonObject chart, string name, string value)
-    {
-        if (!string.IsNullOrWhiteSpace(value))
-        {
-            Json.Set(chart, name, value);
-        }
     }
 
     /// <summary>

@@ -124,10 +124,10 @@ public sealed class DentalChartRoutes : IRouteSet
 
     private static JsonObject Tile(DataStore store, JsonObject chart, int recent)
     {
-        var patient = Record(store, "Patient/Patient/patient", Json.GetText(chart, "PatientID"));
+        var patient = Record(store, Kept.Patients, Json.GetText(chart, "PatientID"));
         var clientId = Json.GetText(chart, "ClientID") ?? Json.GetText(patient, "ClientID");
-        var client = Record(store, "Client/Client/client", clientId);
-        var vet = Record(store, "Doctor/Doctor/vet", Json.GetText(chart, "VetID"));
+        var client = Record(store, Kept.Clients, clientId);
+        var vet = Record(store, Kept.Vets, Json.GetText(chart, "VetID"));
         var tile = new JsonObject();
         foreach (var field in new[] { "ID", "PracticeID", "PatientID", "VetID", "Date", "ModifiedDate", "NoteID", "IsAutoSave", "SpeciesID", "Workstation", "IsDTCbyR", "LockDate", "PatientCode" })
         {
@@ -207,7 +207,7 @@ public sealed class DentalChartRoutes : IRouteSet
         var found = new JsonArray();
         foreach (var chart in Stored(store))
         {
-            var patient = Record(store, "Patient/Patient/patient", Json.GetText(chart, "PatientID"));
+            var patient = Record(store, Kept.Patients, Json.GetText(chart, "PatientID"));
             var date = Kept.Date(Json.GetText(chart, "Date")) ?? DateTime.MinValue;
             var dob = Kept.Date(Json.GetText(patient, "DOB"));
             int age = dob == null ? 0 : (date.Year - dob.Value.Year) * 12 + date.Month - dob.Value.Month - (date.Day < dob.Value.Day ? 1 : 0);

@@ -15,9 +15,6 @@ namespace PortalApi;
 
 public sealed class ImportRoutes : IRouteSet
 {
-    public const string Clients = "Client/Client/client";
-    public const string Patients = "Patient/Patient/patient";
-
     // The columns of each template, as the screen's error grids name them (_ImportClientPatient.xaml):
     // client first name, client last name, patient name, phone, e-mail, address, city, state, postal code.
     private static readonly Dictionary<string, string[]> Templates = new(StringComparer.OrdinalIgnoreCase)
@@ -130,8 +127,8 @@ public sealed class ImportRoutes : IRouteSet
             return "Email Address is not valid.";
         }
 
-        var clients = store.Collection(Clients, true);
-        var patients = store.Collection(Patients, true);
+        var clients = store.Collection(Kept.Clients, true);
+        var patients = store.Collection(Kept.Patients, true);
         var client = clients.FirstOrDefault(c => Equal(Json.GetText(c, "FirstName"), first) && Equal(Json.GetText(c, "LastName"), last)
                                                  && Equal(Json.Get(c, "Contact") is JsonObject contact ? Json.GetText(contact, "Email") : null, email));
         var now = Json.Now();

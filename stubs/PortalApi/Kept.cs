@@ -9,6 +9,11 @@ namespace PortalApi;
 
 public static class Kept
 {
+    // Where the client's saves keep the owners, patients and vets (SaveClient, SavePatient, SaveVet).
+    public const string Clients = "Client/Client/client";
+    public const string Patients = "Patient/Patient/patient";
+    public const string Vets = "Doctor/Doctor/vet";
+
     /// <summary>The records of the collection named; of every collection whose name ends so when the name
     /// begins with "/" ("/patient"), or begins so when it ends with "/" ("Charts/").</summary>
     public static List<JsonObject> Records(DataStore store, string collection)
@@ -36,6 +41,15 @@ public static class Kept
     {
         var name = person == null ? "" : $"{(title ? Json.GetText(person, "Title") : null)} {Json.GetText(person, "FirstName")} {Json.GetText(person, "LastName")}".Trim();
         return name.Length > 0 ? name : null;
+    }
+
+    /// <summary>Sets a joined value on the record when there is one (not null, blank, zero or the empty Guid).</summary>
+    public static void Set(JsonObject record, string name, JsonNode value)
+    {
+        if (value != null && !Json.IsEmpty(Json.Text(value)))
+        {
+            Json.Set(record, name, value);
+        }
     }
 
     /// <summary>One of the record's texts holds the text (any case).</summary>

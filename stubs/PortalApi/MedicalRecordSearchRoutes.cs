@@ -24,7 +24,7 @@ public sealed class MedicalRecordSearchRoutes : IRouteSet
         bool needsRecord = recordType != 0 || diagnoses.Count > 0 || procedures.Count > 0;
         var records = Kept.Records(store, kind);
 
-        var found = (store.Collection("Patient/Patient/patient", false) ?? new List<JsonObject>()).Where(p =>
+        var found = Kept.Records(store, Kept.Patients).Where(p =>
         {
             DateTime? born = Date(p, "DOB");
             return (species == 0 || Number(p, "SpeciesID") == species)

@@ -10,7 +10,7 @@ public sealed class OwnerRoutes : IRouteSet
     {
         routes["Client/Client/GetLastModifiedRecord"] = (request, store, files) => store.Use(s =>
         {
-            var owners = s.Collection("Client/Client/client", false) ?? new List<JsonObject>();
+            var owners = Kept.Records(s, Kept.Clients);
             // A later record of the same second counts as the later change.
             var latest = owners.Select((owner, index) => (Owner: owner, Index: index))
                 .OrderByDescending(o => Json.GetText(o.Owner, "ModifiedDate") ?? Json.GetText(o.Owner, "CreatedDate") ?? "")

@@ -16,12 +16,12 @@ public sealed class PatientListRoutes : IRouteSet
     private static JsonArray List(DataStore store, ApiRequest request)
     {
         string text = request.Param("searchText");
-        var found = Kept.Records(store, "Patient/Patient/patient")
+        var found = Kept.Records(store, Kept.Patients)
             .Where(p => text == null || Kept.Holds(p, text))
             .Select(p =>
             {
                 var copy = (JsonObject)p.DeepClone();
-                var owner = Kept.ById(store, "Client/Client/client", Json.GetText(p, "ClientID"));
+                var owner = Kept.ById(store, Kept.Clients, Json.GetText(p, "ClientID"));
                 if (owner != null)
                 {
                     Json.Set(copy, "ClientName", Json.GetText(owner, "FirstName"));

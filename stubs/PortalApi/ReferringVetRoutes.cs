@@ -9,8 +9,6 @@ namespace PortalApi;
 
 public sealed class ReferringVetRoutes : IRouteSet
 {
-    private const string Vets = "Doctor/Doctor/vet";
-
     public void Register(Dictionary<string, RouteAnswer> routes)
     {
         routes["Doctor/Doctor/GetAllVet"] = (request, store, files) => store.Use(s => List(s, request, r => r.DeepClone()), changes: false);
@@ -25,7 +23,7 @@ public sealed class ReferringVetRoutes : IRouteSet
         bool activeOnly = bool.TryParse(request.Param("isActive"), out var active) && active;
         bool? inactive = bool.TryParse(request.Param("isInActive"), out var shown) ? shown : null;
         string text = request.Param("searchText", "nameFilter");
-        var found = Kept.Records(store, Vets)
+        var found = Kept.Records(store, Kept.Vets)
             .Where(r => (Json.Get(r, "IsReferring")?.GetValue<bool>() ?? false) == referring)
             .Where(r => !activeOnly || (Json.Get(r, "IsActive")?.GetValue<bool>() ?? false))
             .Where(r => inactive == null || (Json.Get(r, "IsActive")?.GetValue<bool>() ?? false) != inactive)

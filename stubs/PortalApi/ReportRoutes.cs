@@ -36,7 +36,7 @@ public sealed class ReportRoutes : IRouteSet
             .Where(a => Json.Same(Json.GetText(a, "PatientID"), request.Param("pPatientID", "patientId")))
             .OrderByDescending(a => Json.GetText(a, "CreatedDate"), StringComparer.Ordinal)
             .Select(a => (JsonNode)Joined(s, a)).ToArray()), changes: false);
-        routes["Patient/Patient/GetPatientDetails"] = (request, store, files) => store.Use(s => new JsonArray(Records(s, "Patient/Patient/patient")
+        routes["Patient/Patient/GetPatientDetails"] = (request, store, files) => store.Use(s => new JsonArray(Records(s, Patients)
             .Where(p => Json.Same(Json.GetText(p, "ID"), request.Param("patientId", "id")))
             .Select(p => Joined(s, p))
             .Select(p => { Set(p, "ClientSurName", Json.GetText(p, "ClientLastName")); return (JsonNode)p; }).ToArray()), changes: false);
@@ -50,11 +50,11 @@ public sealed class ReportRoutes : IRouteSet
     private static JsonObject Joined(DataStore store, JsonObject record)
     {
         var copy = (JsonObject)record.DeepClone();
-        var patient = ById(store, "Patient/Patient/patient", Json.GetText(record, "PatientID"));
+        var patient = ById(store, Patients, Json.GetText(record, "PatientID"));
         var clientId = Json.IsEmpty(Json.GetText(record, "ClientID")) && patient != null ? Json.GetText(patient, "ClientID") : Json.GetText(record, "ClientID");
-        var client = ById(store, "Client/Client/client", clientId);
+        var client = ById(store, Clients, clientId);
         var vetId = Json.GetText(record, "VetID") ?? Json.GetText(record, "EVVETIAUserID");
-        var vet = ById(store, "Doctor/Doctor/vet", vetId) ?? ById(store, SignIn.Users, vetId);
+        var vet = ById(store, Vets, vetId) ?? ById(store, SignIn.Users, vetId);
         var user = ById(store, SignIn.Users, Json.GetText(record, "EVVETIAUserID") ?? Json.GetText(record, "CreatedBy"));
         var practice = ById(store, SignIn.Practices, Json.GetText(record, "PracticeID"));
 
@@ -68,14 +68,6 @@ public sealed class ReportRoutes : IRouteSet
         Set(copy, "UserName", PersonName(user, true));
         Set(copy, "PracticeName", practice == null ? null : Json.GetText(practice, "Name"));
         return copy;
-    }
-
-    private static void Set(JsonObject record, string name, JsonNode value)
-    {
-        if (value != null && !Json.IsEmpty(Json.Text(value)))
-        {
-            Json.Set(record, name, value);
-        }
     }
 
     /// <summary>DentalChartProxy (or, without the tooth grids, OcclusalDentalChartProxy) of the dental chart kept under that id.</summary>
