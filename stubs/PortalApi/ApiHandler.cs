@@ -404,7 +404,7 @@ public sealed class ApiHandler
     }
 
     /// <summary>A drop-down item (CommonModel / CommonIdModel): ID, Name, FirstName, LastName, OrderbyName.</summary>
-    private static JsonObject DropDownItem(JsonObject record, string noun)
+    internal static JsonObject DropDownItem(JsonObject record, string noun)
     {
         var first = Json.GetText(record, "FirstName");
         var last = Json.GetText(record, "LastName");

@@ -31,17 +31,12 @@ public sealed class ReferringVetRoutes : IRouteSet
         return new JsonArray(found.Select(shape).ToArray());
     }
 
-    /// <summary>A drop-down item (CommonModel): ID, Name ("Title First Last"), FirstName, LastName, PracticeName.</summary>
+    /// <summary>A drop-down item (CommonModel) as every list's (ID, Name "Title First Last", FirstName, LastName,
+    /// OrderbyName), with the vet's PracticeName.</summary>
     private static JsonNode DropDownItem(JsonObject vet)
     {
-        return new JsonObject
-        {
-            ["ID"] = Json.Get(vet, "ID")?.DeepClone(),
-            ["Name"] = Kept.PersonName(vet, title: true) ?? "",
-            ["FirstName"] = Json.GetText(vet, "FirstName"),
-            ["LastName"] = Json.GetText(vet, "LastName"),
-            ["OrderbyName"] = Json.GetText(vet, "LastName"),
-            ["PracticeName"] = Json.GetText(vet, "ReferringVetPracticeName") ?? Json.GetText(vet, "PracticeName"),
-        };
+        var item = ApiHandler.DropDownItem(vet, "vet");
+        item["PracticeName"] = Json.GetText(vet, "ReferringVetPracticeName") ?? Json.GetText(vet, "PracticeName");
+        return item;
     }
 }
