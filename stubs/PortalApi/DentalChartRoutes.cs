@@ -1,7 +1,7 @@
 // Stand-in for the practice's web API: the dental chart routes whose answers the generic rules can't
 // give. A save answers SaveDentalChartProxy {ID, NoteID} (with the envelope) and updates the chart it
 // names; the list and search answer DentalChartTiles with the patient's, client's and vet's names
-// joined and the practice's number of records; a lock sets the chart's lock date; the diagnoses and
+// joined and the practice's number of records (MedicalRecordRoutes locks a chart); the diagnoses and
 // procedures come with their colours, and their categories; data analysis answers the tooth findings
 // of the stored charts that match the search sent.
 using System.Globalization;
@@ -31,7 +31,6 @@ public sealed class DentalChartRoutes : IRouteSet
         routes["Charts/DentalChart/SaveDentalChart"] = (request, store, files) => store.Use(s => Save(s, request), changes: true);
         routes["Charts/DentalChart/GetAllDentalChart"] = (request, store, files) => store.Use(s => Tiles(s, request, null), changes: false);
         routes["Charts/DentalChart/SearchDentalChart"] = (request, store, files) => store.Use(s => Tiles(s, request, request.Param("searchText") ?? ""), changes: false);
-        routes["Charts/DentalChart/LockDentalChart"] = (request, store, files) => store.Use(s => Lock(s, request), changes: true);
         routes["Common/DiagnosisProcedure/GetCommanDiagnosisProcedureColorDetails"] = (request, store, files) => store.Use(s => DiagProcs(s, null), changes: false);
         routes["Common/DiagnosisProcedure/GetDiagnosisProcedureColorDetails"] = (request, store, files) => store.Use(s => DiagProcs(s, request.Param("diagnosisProcedureType")), changes: false);
         routes["Common/DiagnosisProcedure/GetByChartTypeCategory"] = (request, store, files) => store.Use(s => Categories(s, request), changes: false);
@@ -154,20 +153,6 @@ public sealed class DentalChartRoutes : IRouteSet
     private static string Name(JsonObject person) => Kept.PersonName(person) ?? Json.GetText(person, "Name");
 
     private static double Number(string text) => double.TryParse(text, NumberStyles.Any, CultureInfo.InvariantCulture, out var n) ? n : 0;
-
-    /// <summary>Sets the lock date (the one sent, else now) of the chart dentalChartId names.</summary>
-    private static JsonNode Lock(DataStore store, ApiRequest request)
-    {
-        var chart = Kept.ById(store, Charts, request.Param("dentalChartId"));
-        if (chart == null)
-        {
-            return Answers.Failed(404);
-        }
-        Json.Set(chart, "LockDate", request.Param("lockDate") ?? Json.Now());
-        Json.Set(chart, "ModifiedBy", request.Param("modifiedById"));
-        Json.Set(chart, "ModifiedDate", Json.Now());
-        return Answers.Ok(Json.GetText(chart, "ID"));
-    }
 
     /// <summary>The practice's diagnoses and procedures with their colours; of one type (0 diagnosis, 1 procedure) when given.</summary>
     private static JsonArray DiagProcs(DataStore store, string type)

@@ -3,7 +3,7 @@
 // body weights and files kept for the patient; the medical record lists read notes of one type
 // (Notes/Notes/GetAllNoteTiles, SearchNoteTiles, as DentalChartTiles) and body weights
 // (Patient/BodyWeight/GetAllBodyWeight, SearchBodyWeight, as BodyWeightModel), newest first, with
-// the patient's, client's and vet's names joined; LockNote and LockBodyWeight set a record's lock date;
+// the patient's, client's and vet's names joined; LockNote, LockBodyWeight and LockDentalChart set a record's lock date;
 // a note read by id (GetNoteById) names its files by the IDs of the files kept.
 using System.Text.Json.Nodes;
 using static PortalApi.Kept;
@@ -48,6 +48,7 @@ public sealed class MedicalRecordRoutes : IRouteSet
         routes["Notes/Notes/GetNoteById"] = (request, store, files) => store.Use(s => NoteWithFileIds(s, request.Param("noteId", "id")), changes: false);
         routes["Notes/Notes/LockNote"] = (request, store, files) => store.Use(s => Lock(s, Notes, request), changes: true);
         routes["Patient/BodyWeight/LockBodyWeight"] = (request, store, files) => store.Use(s => Lock(s, BodyWeights, request), changes: true);
+        routes["Charts/DentalChart/LockDentalChart"] = (request, store, files) => store.Use(s => Lock(s, "Charts/DentalChart/dentalchart", request), changes: true);
         routes["Common/DiagnosisProcedure/SearchDiagnosisProcedureGetByChartType"] = (request, store, files) => store.Use(s => DiagnosisProcedures(s, request), changes: false);
     }
 
@@ -206,10 +207,11 @@ public sealed class MedicalRecordRoutes : IRouteSet
         return note;
     }
 
-    /// <summary>Sets the lock date (lockDate, today when none is sent) of the record the id names.</summary>
+    /// <summary>Sets the lock date (lockDate, now when none is sent) of the record the id names, and who locked it
+    /// when the call says (modifiedById).</summary>
     private static JsonObject Lock(DataStore store, string collection, ApiRequest request)
     {
-        var record = ById(store, collection, request.Param("id", "noteId", "bodyWeightId"));
+        var record = ById(store, collection, request.Param("id", "noteId", "bodyWeightId", "dentalChartId"));
         if (record == null)
         {
             return Answers.Failed(404);
@@ -217,6 +219,10 @@ public sealed class MedicalRecordRoutes : IRouteSet
         var date = DateTime.TryParse(request.Param("lockDate"), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal, out var d) ? d : DateTime.UtcNow;
         Json.Set(record, "LockDate", date.ToString("yyyy-MM-ddTHH:mm:ssZ"));
         Json.Set(record, "IsLocked", IsLocked(record));
+        if (request.Param("modifiedById") is string lockedBy)
+        {
+            Json.Set(record, "ModifiedBy", lockedBy);
+        }
         Json.Set(record, "ModifiedDate", Json.Now());
         return Answers.Ok(Json.GetText(record, "ID"), record.DeepClone());
     }
