@@ -26,7 +26,7 @@ public sealed class ChartEditorRoutes : IRouteSet
         routes["Charts/BoneSoftTissueChart/SaveBoneSoftTissueChart"] = (request, store, files) => store.Use(s => SaveBoneSoftTissue(s, request), changes: true);
         routes["Charts/BoneSoftTissueChart/GetBoneSoftTissueChartById"] = (request, store, files) => store.Use(s => ReadBoneSoftTissue(s, request), changes: false);
         routes["Charts/BoneSoftTissueChart/AllBoneSoftTissueChart"] = (request, store, files) => store.Use(s => ListBoneSoftTissue(s, request), changes: false);
-        routes["Charts/BoneSoftTissueChart/SearchBoneSoftTissueChart"] = (request, store, files) => store.Use(s => ListBoneSoftTissue(s, request), changes: false);
+        routes["Charts/BoneSoftTissueChart/SearchBoneSoftTissueChart"] = routes["Charts/BoneSoftTissueChart/AllBoneSoftTissueChart"];
         routes["Charts/BoneSoftTissueChart/GetBoneSoftDiagnosisProcedure"] = (request, store, files) => store.Use(s => new JsonArray(
             Records(s, MasterDiagnosisProcedure).Where(r => Json.Same(Json.GetText(r, "ChartTypeID"), BoneSoftTissueChartType))
                 .OrderBy(r => Json.GetText(r, "Type")).ThenBy(r => Json.GetText(r, "Abbreviation"))
@@ -115,7 +115,7 @@ public sealed class ChartEditorRoutes : IRouteSet
         var text = request.Param("searchText");
         var refVet = request.Param("refVatId", "refVetId");
         var charts = Records(store, BoneSoftTissue)
-            .Where(r => filters.All(f => Json.IsEmpty(request.Param(f.Item1)) || Json.Same(Json.GetText(r, f.Item2), request.Param(f.Item1))))
+            .Where(r => filters.All(f => Matches(request.Param(f.Item1), Json.GetText(r, f.Item2))))
             .Where(r => Json.IsEmpty(refVet) || ById(store, Patients, Json.GetText(r, "PatientID")) is JsonObject p
                 && Json.Same(Json.GetText(p, "ReferringVet") ?? Json.GetText(p, "ReferringVetID"), refVet))
             .Select(r => WithNames(store, r))

@@ -98,9 +98,9 @@ public sealed class DentalChartRoutes : IRouteSet
     {
         int recent = (int)Number(Json.GetText(Kept.PracticeSetting(store), "NumberOFCount"));
         var tiles = Stored(store).Reverse()
-            .Where(c => Matches(request.Param("clientId"), Json.GetText(c, "ClientID"))
-                        && Matches(request.Param("refVetId"), Json.GetText(c, "ReferringVet"))
-                        && Matches(request.Param("pracVetId"), Json.GetText(c, "VetID")))
+            .Where(c => Kept.Matches(request.Param("clientId"), Json.GetText(c, "ClientID"))
+                        && Kept.Matches(request.Param("refVetId"), Json.GetText(c, "ReferringVet"))
+                        && Kept.Matches(request.Param("pracVetId"), Json.GetText(c, "VetID")))
             .Select(c => Tile(store, c, recent))
             .Where(t => searchText == null || new[] { "PatientName", "ClientName", "VetName", "PatientCode" }
                 .Any(f => (Json.GetText(t, f) ?? "").Contains(searchText.Trim(), StringComparison.OrdinalIgnoreCase)))
@@ -112,8 +112,6 @@ public sealed class DentalChartRoutes : IRouteSet
         }
         return new JsonArray(tiles.Select(t => (JsonNode)t).ToArray());
     }
-
-    private static bool Matches(string filter, string value) => Json.IsEmpty(filter) || Json.Same(filter, value);
 
     private static IEnumerable<JsonObject> Stored(DataStore store)
     {

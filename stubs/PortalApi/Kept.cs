@@ -52,6 +52,9 @@ public static class Kept
         }
     }
 
+    /// <summary>A list's filter: none sent (empty), or the same as the record's value.</summary>
+    public static bool Matches(string filter, string value) => Json.IsEmpty(filter) || Json.Same(filter, value);
+
     /// <summary>One of the record's texts holds the text (any case).</summary>
     public static bool Holds(JsonObject record, string text) =>
         record.Any(p => p.Value is JsonValue v && v.TryGetValue<string>(out var s) && s.Contains(text, StringComparison.OrdinalIgnoreCase));
