@@ -1,7 +1,8 @@
 // Stand-in for the practice's web API: the reads of the records kept that the route sets share: a
 // collection's records (or those of every collection whose name ends or begins so), a record by its
 // ID, the practice's settings, the names joined from them (a patient's name, a person's "First
-// Last", or "Title First Last"), a search of a record's texts and a date as the stand-in reads one.
+// Last", or "Title First Last") and set where known, a list's id filter, a search of a record's
+// texts and a date as the stand-in reads one.
 using System.Globalization;
 using System.Text.Json.Nodes;
 
