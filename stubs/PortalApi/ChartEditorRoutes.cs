@@ -12,11 +12,6 @@ namespace PortalApi;
 
 public sealed class ChartEditorRoutes : IRouteSet
 {
-    private const string BoneSoftTissue = "Charts/BoneSoftTissueChart/bonesofttissuechart";
-    private const string MasterDiagnosisProcedure = "Common/DiagnosisProcedure/diagnosisprocedure";
-    private const string Notes = "Notes/Notes/note";
-    private const string DentalChart = "Charts/DentalChart/dentalchart";
-    private const string AnestheticChart = "Charts/AnestheticChart/anestheticchart";
     private const string OcclusalFileName = "Occlusal.Jpeg";
     // EVVETIA.Objects.Constants.ChartType.BoneSoftTissueChart
     private const string BoneSoftTissueChartType = "1";
@@ -28,7 +23,7 @@ public sealed class ChartEditorRoutes : IRouteSet
         routes["Charts/BoneSoftTissueChart/AllBoneSoftTissueChart"] = (request, store, files) => store.Use(s => ListBoneSoftTissue(s, request), changes: false);
         routes["Charts/BoneSoftTissueChart/SearchBoneSoftTissueChart"] = routes["Charts/BoneSoftTissueChart/AllBoneSoftTissueChart"];
         routes["Charts/BoneSoftTissueChart/GetBoneSoftDiagnosisProcedure"] = (request, store, files) => store.Use(s => new JsonArray(
-            Records(s, MasterDiagnosisProcedure).Where(r => Json.Same(Json.GetText(r, "ChartTypeID"), BoneSoftTissueChartType))
+            Records(s, DiagnosisProcedures).Where(r => Json.Same(Json.GetText(r, "ChartTypeID"), BoneSoftTissueChartType))
                 .OrderBy(r => Json.GetText(r, "Type")).ThenBy(r => Json.GetText(r, "Abbreviation"))
                 .Select(r => r.DeepClone()).ToArray()), changes: false);
         routes["Charts/DentalChart/SaveOcclusalFile"] = SaveOcclusalFile;
@@ -46,11 +41,11 @@ public sealed class ChartEditorRoutes : IRouteSet
         {
             return Answers.Failed(400, "InvalidInput");
         }
-        var record = ById(store, BoneSoftTissue, Json.GetText(chart, "ID"));
+        var record = ById(store, BoneSoftTissueCharts, Json.GetText(chart, "ID"));
         if (record == null)
         {
             record = new JsonObject { ["ID"] = Guid.NewGuid().ToString(), ["CreatedDate"] = Json.Now() };
-            store.Collection(BoneSoftTissue, true).Add(record);
+            store.Collection(BoneSoftTissueCharts, true).Add(record);
         }
         ApiHandler.Merge(record, chart, "ID");
         Json.Set(record, "Diagnosis", Json.Get(proxy, "Diagnosis")?.DeepClone() ?? new JsonArray());
@@ -62,7 +57,7 @@ public sealed class ChartEditorRoutes : IRouteSet
     private static JsonNode ReadBoneSoftTissue(DataStore store, ApiRequest request)
     {
         var id = request.Param("id", "chartId", "boneSoftTissueId");
-        var record = ById(store, BoneSoftTissue, id);
+        var record = ById(store, BoneSoftTissueCharts, id);
         if (record == null)
         {
             return null;
@@ -86,7 +81,7 @@ public sealed class ChartEditorRoutes : IRouteSet
     private static JsonNode ReadAnesthetic(DataStore store, ApiRequest request)
     {
         var id = request.Param("ChartId", "id");
-        if (ById(store, AnestheticChart, id) is not JsonObject record)
+        if (ById(store, AnestheticCharts, id) is not JsonObject record)
         {
             return null;
         }
@@ -103,7 +98,7 @@ public sealed class ChartEditorRoutes : IRouteSet
     /// <summary>What SaveAnestheticChartTimeDetails kept of the chart: a time-details record of its own
     /// (the last one for ChartID), else the chart itself (the generic save merged them into it).</summary>
     internal static JsonObject TimesOf(DataStore store, JsonObject chart, string id) =>
-        Records(store, AnestheticChart + "time").LastOrDefault(t => Json.Same(Json.GetText(t, "ChartID"), id)) ?? chart;
+        Records(store, AnestheticCharts + "time").LastOrDefault(t => Json.Same(Json.GetText(t, "ChartID"), id)) ?? chart;
 
     /// <summary>
     /// The charts of the client, patient and practice vet sent, and of the patients of the
@@ -114,7 +109,7 @@ public sealed class ChartEditorRoutes : IRouteSet
         var filters = new[] { ("clientId", "ClientID"), ("patientId", "PatientID"), ("pracVetId", "VetID") };
         var text = request.Param("searchText");
         var refVet = request.Param("refVatId", "refVetId");
-        var charts = Records(store, BoneSoftTissue)
+        var charts = Records(store, BoneSoftTissueCharts)
             .Where(r => filters.All(f => Matches(request.Param(f.Item1), Json.GetText(r, f.Item2))))
             .Where(r => Json.IsEmpty(refVet) || ById(store, Patients, Json.GetText(r, "PatientID")) is JsonObject p
                 && Json.Same(Json.GetText(p, "ReferringVet") ?? Json.GetText(p, "ReferringVetID"), refVet))
@@ -145,7 +140,7 @@ public sealed class ChartEditorRoutes : IRouteSet
         var kept = files.SaveAsync(request, store).GetAwaiter().GetResult();
         return store.Use(s =>
         {
-            var chart = ById(s, DentalChart, chartId);
+            var chart = ById(s, DentalCharts, chartId);
             var stored = Records(s, FileStore.CollectionName);
             foreach (var file in kept.OfType<JsonObject>())
             {

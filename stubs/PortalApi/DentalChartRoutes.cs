@@ -11,9 +11,6 @@ namespace PortalApi;
 
 public sealed class DentalChartRoutes : IRouteSet
 {
-    private const string Charts = "Charts/DentalChart/dentalchart";
-    private const string Notes = "Notes/Notes/note";
-    private const string DiagnosisProcedures = "Common/DiagnosisProcedure/diagnosisprocedure";
     private const int DentalChartNote = 9; // EVVETIA.Objects.Constants.NoteType.DentalChart
 
     // EVVETIA.Objects.Constants.Sex, which data analysis sends, of a patient's Sex as the forms and the
@@ -45,7 +42,7 @@ public sealed class DentalChartRoutes : IRouteSet
             return Answers.Failed(400, "InvalidInput");
         }
         body = (JsonObject)body.DeepClone();
-        var charts = store.Collection(Charts, true);
+        var charts = store.Collection(Kept.DentalCharts, true);
         var id = Json.GetText(body, "ID");
         var chart = Json.IsEmpty(id) ? null : charts.FirstOrDefault(c => Json.Same(Json.GetText(c, "ID"), id));
         var now = Json.Now();
@@ -62,7 +59,7 @@ public sealed class DentalChartRoutes : IRouteSet
         }
         Json.Set(chart, "ModifiedDate", now);
 
-        var notes = store.Collection(Notes, true);
+        var notes = store.Collection(Kept.Notes, true);
         var noteId = Json.GetText(chart, "NoteID");
         var note = Json.IsEmpty(noteId) ? null : notes.FirstOrDefault(n => Json.Same(Json.GetText(n, "ID"), noteId));
         if (note == null)
@@ -115,7 +112,7 @@ public sealed class DentalChartRoutes : IRouteSet
 
     private static IEnumerable<JsonObject> Stored(DataStore store)
     {
-        return store.Collection(Charts, true)
+        return store.Collection(Kept.DentalCharts, true)
             .Where(c => Json.GetText(c, "IsAutoSave") != "true" && Json.GetText(c, "IsDeleted") != "true");
     }
 
@@ -155,7 +152,7 @@ public sealed class DentalChartRoutes : IRouteSet
     /// <summary>The practice's diagnoses and procedures with their colours; of one type (0 diagnosis, 1 procedure) when given.</summary>
     private static JsonArray DiagProcs(DataStore store, string type)
     {
-        var list = store.Collection(DiagnosisProcedures, true)
+        var list = store.Collection(Kept.DiagnosisProcedures, true)
             .Where(d => type == null || Json.Same(Json.GetText(d, "TypeId"), type))
             .Select(d => d.DeepClone());
         return new JsonArray(list.ToArray());
@@ -164,7 +161,7 @@ public sealed class DentalChartRoutes : IRouteSet
     /// <summary>The categories (CategoryID, CategoryName) of the chart type's diagnoses or procedures (chartTypeId, diagnosisProcedureType), each once.</summary>
     private static JsonArray Categories(DataStore store, ApiRequest request)
     {
-        var list = store.Collection(DiagnosisProcedures, true)
+        var list = store.Collection(Kept.DiagnosisProcedures, true)
             .Where(d => Json.Same(Json.GetText(d, "ChartTypeID"), request.Param("chartTypeId")) && Json.Same(Json.GetText(d, "TypeId"), request.Param("diagnosisProcedureType")))
             .Where(d => Json.GetText(d, "CategoryID") != null)
             .GroupBy(d => Json.GetText(d, "CategoryID"))
@@ -179,7 +176,7 @@ public sealed class DentalChartRoutes : IRouteSet
     /// </summary>
     private static JsonArray Findings(DataStore store, ApiRequest request)
     {
-        var catalogue = store.Collection(DiagnosisProcedures, true);
+        var catalogue = store.Collection(Kept.DiagnosisProcedures, true);
         var abbreviations = new[] { request.Param("diagnosis"), request.Param("procedure") }.Where(a => !string.IsNullOrWhiteSpace(a)).ToList();
         var species = List(request.Param("species"));
         var sexes = List(request.Param("sex"));

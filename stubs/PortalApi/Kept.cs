@@ -10,10 +10,16 @@ namespace PortalApi;
 
 public static class Kept
 {
-    // Where the client's saves keep the owners, patients and vets (SaveClient, SavePatient, SaveVet).
+    // Where the client's saves keep the records the route sets read (SaveClient, SavePatient, SaveVet, SaveNotes,
+    // SaveDentalChart, SaveBoneSoftTissueChart, SaveAnestheticChart), and the practice's diagnoses and procedures.
     public const string Clients = "Client/Client/client";
     public const string Patients = "Patient/Patient/patient";
     public const string Vets = "Doctor/Doctor/vet";
+    public const string Notes = "Notes/Notes/note";
+    public const string DentalCharts = "Charts/DentalChart/dentalchart";
+    public const string BoneSoftTissueCharts = "Charts/BoneSoftTissueChart/bonesofttissuechart";
+    public const string AnestheticCharts = "Charts/AnestheticChart/anestheticchart";
+    public const string DiagnosisProcedures = "Common/DiagnosisProcedure/diagnosisprocedure";
 
     /// <summary>The records of the collection named; of every collection whose name ends so when the name
     /// begins with "/" ("/patient"), or begins so when it ends with "/" ("Charts/").</summary>

@@ -12,8 +12,7 @@ namespace PortalApi;
 
 public sealed class MedicalRecordRoutes : IRouteSet
 {
-    // Where the client's saves keep them: SaveNotes, SaveBodyWeight, SaveDentalChart, SaveBoneSoftTissueChart, SaveAnestheticChart.
-    private const string Notes = "Notes/Notes/note";
+    // Where SaveBodyWeight keeps the body weights (the notes and charts: Kept).
     private const string BodyWeights = "Patient/BodyWeight/bodyweight";
 
     // The charts, kept by entity name under their controller (Charts/DentalChart/dentalchart ...).
@@ -48,7 +47,7 @@ public sealed class MedicalRecordRoutes : IRouteSet
         routes["Notes/Notes/GetNoteById"] = (request, store, files) => store.Use(s => NoteWithFileIds(s, request.Param("noteId", "id")), changes: false);
         routes["Notes/Notes/LockNote"] = (request, store, files) => store.Use(s => Lock(s, Notes, request), changes: true);
         routes["Patient/BodyWeight/LockBodyWeight"] = (request, store, files) => store.Use(s => Lock(s, BodyWeights, request), changes: true);
-        routes["Charts/DentalChart/LockDentalChart"] = (request, store, files) => store.Use(s => Lock(s, "Charts/DentalChart/dentalchart", request), changes: true);
+        routes["Charts/DentalChart/LockDentalChart"] = (request, store, files) => store.Use(s => Lock(s, DentalCharts, request), changes: true);
         routes["Common/DiagnosisProcedure/SearchDiagnosisProcedureGetByChartType"] = (request, store, files) => store.Use(s => DiagnosisProcedures(s, request), changes: false);
     }
 

@@ -16,11 +16,7 @@ namespace PortalApi;
 
 public sealed class ReportRoutes : IRouteSet
 {
-    private const string DentalCharts = "Charts/DentalChart/dentalchart";
-    private const string BoneSoftTissueCharts = "Charts/BoneSoftTissueChart/bonesofttissuechart";
-    private const string AnestheticCharts = "Charts/AnestheticChart/anestheticchart";
     private const string AuditLogs = "AuditLog/Auditlog/auditlog";
-    private const string Notes = "Notes/Notes/note";
     private const string Reports = "Common/ContentDownload/signpdfreport";
 
     public void Register(Dictionary<string, RouteAnswer> routes)
