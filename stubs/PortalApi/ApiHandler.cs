@@ -89,7 +89,7 @@ public sealed class ApiHandler
             || string.Equals(request.Controller, "Images", StringComparison.OrdinalIgnoreCase)
             || string.Equals(request.Route, "Common/Generic/Image", StringComparison.OrdinalIgnoreCase))
         {
-            var file = ReportRoutes.SignedReport(request, _store, _files) ?? _files.Find(request, _store);
+            var file = ReportRoutes.SignedReport(request, _store) ?? _files.Find(request, _store);
             Console.WriteLine($"PortalApi:   -> {(file == null ? "no such file" : file.Value.FileName)}");
             if (file == null)
             {

@@ -213,8 +213,7 @@ public sealed class ReportRoutes : IRouteSet
 
         var path = NewReportFile(".pdf");
         File.WriteAllBytes(path, PlainPdf("Dental Chart", lines));
-        var kept = Keep(store, chartId, Json.GetText(row, "PatientID"), "DentalChart", "DentalChart.pdf");
-        Json.Set(kept, "Path", path);
+        var kept = Keep(store, chartId, Json.GetText(row, "PatientID"), "DentalChart", "DentalChart.pdf", path);
         return Answers.Ok(Json.GetText(kept, "ID"));
     }
 
@@ -226,14 +225,14 @@ public sealed class ReportRoutes : IRouteSet
         {
             foreach (var result in results.OfType<JsonObject>())
             {
-                var kept = Keep(s, request.Param("ChartID"), request.Param("PatientID"), request.Param("Type"), Json.GetText(result, "FileName"));
-                Json.Set(kept, "FileID", Json.GetText(result, "ID"));
+                Keep(s, request.Param("ChartID"), request.Param("PatientID"), request.Param("Type"), Json.GetText(result, "FileName"), files.PathOf(Json.GetText(result, "Name")));
             }
             return results;
         }, changes: true);
     }
 
-    private static JsonObject Keep(DataStore store, string recordId, string patientId, string type, string fileName)
+    /// <summary>Keeps the report file (at path) as the report of the record.</summary>
+    private static JsonObject Keep(DataStore store, string recordId, string patientId, string type, string fileName, string path)
     {
         var report = new JsonObject
         {
@@ -241,6 +240,7 @@ public sealed class ReportRoutes : IRouteSet
             ["PatientID"] = patientId,
             ["RecordType"] = type,
             ["FileName"] = fileName,
+            ["Path"] = path,
             ["CreatedDate"] = DateTime.Now.ToString("o"),
         };
         DataStore.AssignKey(report, "signpdfreport", store.Collection(Reports, true));
@@ -252,7 +252,7 @@ public sealed class ReportRoutes : IRouteSet
     /// Common/ContentDownload/DownloadSignPdfReport (DownloadFileProxy: RecordID, PatientID, RecordType):
     /// the newest report kept for RecordID (ApiHandler sends it in a zip); null for any other download.
     /// </summary>
-    public static (string Path, string FileName, string ContentType)? SignedReport(ApiRequest request, DataStore store, FileStore files)
+    public static (string Path, string FileName, string ContentType)? SignedReport(ApiRequest request, DataStore store)
     {
         if (!string.Equals(request.Action, "DownloadSignPdfReport", StringComparison.OrdinalIgnoreCase))
         {
@@ -260,17 +260,7 @@ public sealed class ReportRoutes : IRouteSet
         }
         var report = store.Use(s => Records(s, Reports).Where(r => Json.Same(Json.GetText(r, "RecordID"), request.Param("RecordID")))
             .OrderBy(r => Json.GetText(r, "CreatedDate"), StringComparer.Ordinal).LastOrDefault()?.DeepClone() as JsonObject, changes: false);
-        if (report == null)
-        {
-            return null;
-        }
-        var path = Json.GetText(report, "Path");
-        if (path == null)
-        {
-            var byId = new ApiRequest();
-            byId.Params["id"] = Json.GetText(report, "FileID");
-            path = files.Find(byId, store)?.Path;
-        }
+        var path = report == null ? null : Json.GetText(report, "Path");
         return path == null || !File.Exists(path) ? null : (path, Json.GetText(report, "FileName") ?? "Report.pdf", "application/pdf");
     }
 
