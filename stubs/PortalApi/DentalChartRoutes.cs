@@ -93,7 +93,7 @@ public sealed class DentalChartRoutes : IRouteSet
     /// </summary>
     private static JsonArray Tiles(DataStore store, ApiRequest request, string searchText)
     {
-        int recent = (int)Number(Json.GetText(Kept.PracticeSetting(store), "NumberOFCount"));
+        int recent = Kept.RecentCount(store);
         var tiles = Stored(store).Reverse()
             .Where(c => Kept.Matches(request.Param("clientId"), Json.GetText(c, "ClientID"))
                         && Kept.Matches(request.Param("refVetId"), Json.GetText(c, "ReferringVet"))

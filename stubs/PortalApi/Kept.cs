@@ -41,6 +41,9 @@ public static class Kept
     /// <summary>The practice's settings (Common/Settings/practicesetting); an empty record when there are none.</summary>
     public static JsonObject PracticeSetting(DataStore store) => Records(store, "Common/Settings/practicesetting").FirstOrDefault() ?? new JsonObject();
 
+    /// <summary>How many of the newest records a full tile list shows (the practice's NumberOFCount; 0: all).</summary>
+    public static int RecentCount(DataStore store) => int.TryParse(Json.GetText(PracticeSetting(store), "NumberOFCount"), out var n) ? n : 0;
+
     public static string PatientName(JsonObject patient) => patient == null ? null : Json.GetText(patient, "PatientName") ?? Json.GetText(patient, "Name");
 
     /// <summary>The person's "First Last" ("Title First Last" with the title); null when there is none.</summary>

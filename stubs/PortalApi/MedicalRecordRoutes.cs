@@ -143,7 +143,7 @@ public sealed class MedicalRecordRoutes : IRouteSet
     /// <summary>Tiles newest first: a full list keeps the practice's number of recent records (NumberOFCount), a search every match.</summary>
     private static JsonArray Tiles(DataStore store, IEnumerable<JsonObject> records, string search, Action<JsonObject, JsonObject> fill)
     {
-        var recent = int.TryParse(Json.GetText(PracticeSetting(store), "NumberOFCount"), out var n) ? n : 0;
+        var recent = RecentCount(store);
         var tiles = new List<JsonObject>();
         foreach (var record in records)
         {
