@@ -50,7 +50,7 @@ public sealed class ApiHandler
                 await Write(context, _signIn.AuthenticateSubDomain(request));
                 return;
             case "user/user/forgotpassword":
-                await Write(context, JsonValue.Create(_signIn.ForgotPassword(request)));
+                await Write(context, JsonValue.Create(_signIn.SendPasswordMail(request, "Password reset", newPassword: true)));
                 return;
             case "user/user/resetpassword":
                 await Write(context, JsonValue.Create(_signIn.SendPasswordMail(request, "Your password has been reset")));
@@ -89,16 +89,18 @@ public sealed class ApiHandler
             || string.Equals(request.Controller, "Images", StringComparison.OrdinalIgnoreCase)
             || string.Equals(request.Route, "Common/Generic/Image", StringComparison.OrdinalIgnoreCase))
         {
-            var file = ReportRoutes.SignedReport(request, _store, _files) ?? _files.Find(request, _store);
+            var file = ReportRoutes.SignedReport(request, _store) ?? _files.Find(request, _store);
             Console.WriteLine($"PortalApi:   -> {(file == null ? "no such file" : file.Value.FileName)}");
             if (file == null)
             {
                 await Write(context, Answers.Failed(404, "Fail"), 404);
                 return;
             }
-            // DownloadFiles answers a zip of the file, as the service does (a kept zip is sent as it is).
+            // DownloadFiles answers a zip of the file, as the service does (a kept zip is sent as it is);
+            // DownloadSignPdfReport a zip of the report.
             if (string.Equals(request.Action, "DownloadFiles", StringComparison.OrdinalIgnoreCase)
-                && !file.Value.FileName.EndsWith(".zip", StringComparison.OrdinalIgnoreCase))
+                && !file.Value.FileName.EndsWith(".zip", StringComparison.OrdinalIgnoreCase)
+                || string.Equals(request.Action, "DownloadSignPdfReport", StringComparison.OrdinalIgnoreCase))
             {
                 using var zipped = new MemoryStream();
                 using (var zip = new System.IO.Compression.ZipArchive(zipped, System.IO.Compression.ZipArchiveMode.Create, true))
@@ -379,8 +381,7 @@ public sealed class ApiHandler
                 }
                 if (TextSearch.Contains(name))
                 {
-                    keep = record.Any(p => p.Value is JsonValue v && v.TryGetValue<string>(out var text)
-                                           && text.Contains(value, StringComparison.OrdinalIgnoreCase));
+                    keep = Kept.Holds(record, value);
                 }
                 else if (string.Equals(name, "id", StringComparison.OrdinalIgnoreCase) && Json.Name(record, "ID") == null)
                 {
@@ -403,13 +404,12 @@ public sealed class ApiHandler
     }
 
     /// <summary>A drop-down item (CommonModel / CommonIdModel): ID, Name, FirstName, LastName, OrderbyName.</summary>
-    private static JsonObject DropDownItem(JsonObject record, string noun)
+    internal static JsonObject DropDownItem(JsonObject record, string noun)
     {
         var first = Json.GetText(record, "FirstName");
         var last = Json.GetText(record, "LastName");
-        var person = $"{Json.GetText(record, "Title")} {first} {last}".Trim();
         var name = Json.GetText(record, "Name")
-                   ?? (string.IsNullOrWhiteSpace(person) ? null : person)
+                   ?? Kept.PersonName(record, title: true)
                    ?? Json.GetText(record, "Description")
                    ?? Json.GetText(record, "Code");
         var keyName = DataStore.KeyName(record, noun);

@@ -12,11 +12,6 @@ namespace PortalApi;
 
 public sealed class ChartEditorRoutes : IRouteSet
 {
-    private const string BoneSoftTissue = "Charts/BoneSoftTissueChart/bonesofttissuechart";
-    private const string MasterDiagnosisProcedure = "Common/DiagnosisProcedure/diagnosisprocedure";
-    private const string Notes = "Notes/Notes/note";
-    private const string DentalChart = "Charts/DentalChart/dentalchart";
-    private const string AnestheticChart = "Charts/AnestheticChart/anestheticchart";
     private const string OcclusalFileName = "Occlusal.Jpeg";
     // EVVETIA.Objects.Constants.ChartType.BoneSoftTissueChart
     private const string BoneSoftTissueChartType = "1";
@@ -26,9 +21,9 @@ public sealed class ChartEditorRoutes : IRouteSet
         routes["Charts/BoneSoftTissueChart/SaveBoneSoftTissueChart"] = (request, store, files) => store.Use(s => SaveBoneSoftTissue(s, request), changes: true);
         routes["Charts/BoneSoftTissueChart/GetBoneSoftTissueChartById"] = (request, store, files) => store.Use(s => ReadBoneSoftTissue(s, request), changes: false);
         routes["Charts/BoneSoftTissueChart/AllBoneSoftTissueChart"] = (request, store, files) => store.Use(s => ListBoneSoftTissue(s, request), changes: false);
-        routes["Charts/BoneSoftTissueChart/SearchBoneSoftTissueChart"] = (request, store, files) => store.Use(s => ListBoneSoftTissue(s, request), changes: false);
+        routes["Charts/BoneSoftTissueChart/SearchBoneSoftTissueChart"] = routes["Charts/BoneSoftTissueChart/AllBoneSoftTissueChart"];
         routes["Charts/BoneSoftTissueChart/GetBoneSoftDiagnosisProcedure"] = (request, store, files) => store.Use(s => new JsonArray(
-            Records(s, MasterDiagnosisProcedure).Where(r => Json.Same(Json.GetText(r, "ChartTypeID"), BoneSoftTissueChartType))
+            Records(s, DiagnosisProcedures).Where(r => Json.Same(Json.GetText(r, "ChartTypeID"), BoneSoftTissueChartType))
                 .OrderBy(r => Json.GetText(r, "Type")).ThenBy(r => Json.GetText(r, "Abbreviation"))
                 .Select(r => r.DeepClone()).ToArray()), changes: false);
         routes["Charts/DentalChart/SaveOcclusalFile"] = SaveOcclusalFile;
@@ -46,20 +41,13 @@ public sealed class ChartEditorRoutes : IRouteSet
         {
             return Answers.Failed(400, "InvalidInput");
         }
-        var charts = store.Collection(BoneSoftTissue, true);
-        var record = charts.FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), Json.GetText(chart, "ID")));
+        var record = ById(store, BoneSoftTissueCharts, Json.GetText(chart, "ID"));
         if (record == null)
         {
             record = new JsonObject { ["ID"] = Guid.NewGuid().ToString(), ["CreatedDate"] = Json.Now() };
-            charts.Add(record);
+            store.Collection(BoneSoftTissueCharts, true).Add(record);
         }
-        foreach (var pair in chart)
-        {
-            if (!string.Equals(pair.Key, "ID", StringComparison.OrdinalIgnoreCase) && pair.Value != null)
-            {
-                Json.Set(record, pair.Key, pair.Value.DeepClone());
-            }
-        }
+        ApiHandler.Merge(record, chart, "ID");
         Json.Set(record, "Diagnosis", Json.Get(proxy, "Diagnosis")?.DeepClone() ?? new JsonArray());
         Json.Set(record, "Procedure", Json.Get(proxy, "Procedure")?.DeepClone() ?? new JsonArray());
         Json.Set(record, "ModifiedDate", Json.Now());
@@ -69,7 +57,7 @@ public sealed class ChartEditorRoutes : IRouteSet
     private static JsonNode ReadBoneSoftTissue(DataStore store, ApiRequest request)
     {
         var id = request.Param("id", "chartId", "boneSoftTissueId");
-        var record = ById(store, BoneSoftTissue, id);
+        var record = ById(store, BoneSoftTissueCharts, id);
         if (record == null)
         {
             return null;
@@ -93,12 +81,12 @@ public sealed class ChartEditorRoutes : IRouteSet
     private static JsonNode ReadAnesthetic(DataStore store, ApiRequest request)
     {
         var id = request.Param("ChartId", "id");
-        if (ById(store, AnestheticChart, id) is not JsonObject record)
+        if (ById(store, AnestheticCharts, id) is not JsonObject record)
         {
             return null;
         }
         var chart = (JsonObject)record.DeepClone();
-        var times = Records(store, AnestheticChart + "time").LastOrDefault(t => Json.Same(Json.GetText(t, "ChartID"), id)) ?? record;
+        var times = TimesOf(store, record, id);
         foreach (var name in new[] { "CRI1ID", "CRI2ID" }.Where(n => Json.Get(times, n) != null))
         {
             Json.Set(chart, name, Json.Get(times, name)?.DeepClone());
@@ -106,6 +94,11 @@ public sealed class ChartEditorRoutes : IRouteSet
         Json.Set(chart, "ChartTimeDetails", Json.Get(times, "ChartTimeDetailsList")?.DeepClone() ?? new JsonArray());
         return chart;
     }
+
+    /// <summary>What SaveAnestheticChartTimeDetails kept of the chart: a time-details record of its own
+    /// (the last one for ChartID), else the chart itself (the generic save merged them into it).</summary>
+    internal static JsonObject TimesOf(DataStore store, JsonObject chart, string id) =>
+        Records(store, AnestheticCharts + "time").LastOrDefault(t => Json.Same(Json.GetText(t, "ChartID"), id)) ?? chart;
 
     /// <summary>
     /// The charts of the client, patient and practice vet sent, and of the patients of the
@@ -116,10 +109,10 @@ public sealed class ChartEditorRoutes : IRouteSet
         var filters = new[] { ("clientId", "ClientID"), ("patientId", "PatientID"), ("pracVetId", "VetID") };
         var text = request.Param("searchText");
         var refVet = request.Param("refVatId", "refVetId");
-        var charts = Records(store, BoneSoftTissue)
-            .Where(r => filters.All(f => Json.IsEmpty(request.Param(f.Item1)) || Json.Same(Json.GetText(r, f.Item2), request.Param(f.Item1))))
-            .Where(r => Json.IsEmpty(refVet) || Records(store, "Patient/Patient/patient").Any(p => Json.Same(Json.GetText(p, "ID"), Json.GetText(r, "PatientID"))
-                && Json.Same(Json.GetText(p, "ReferringVet") ?? Json.GetText(p, "ReferringVetID"), refVet)))
+        var charts = Records(store, BoneSoftTissueCharts)
+            .Where(r => filters.All(f => Matches(request.Param(f.Item1), Json.GetText(r, f.Item2))))
+            .Where(r => Json.IsEmpty(refVet) || ById(store, Patients, Json.GetText(r, "PatientID")) is JsonObject p
+                && Json.Same(Json.GetText(p, "ReferringVet") ?? Json.GetText(p, "ReferringVetID"), refVet))
             .Select(r => WithNames(store, r))
             .Where(c => string.IsNullOrWhiteSpace(text) || new[] { "PatientName", "ClientName", "VetName", "Note" }
                 .Any(n => Json.GetText(c, n)?.Contains(text, StringComparison.OrdinalIgnoreCase) == true));
@@ -130,18 +123,10 @@ public sealed class ChartEditorRoutes : IRouteSet
     private static JsonObject WithNames(DataStore store, JsonObject record)
     {
         var chart = (JsonObject)record.DeepClone();
-        SetName(chart, "PatientName", PatientName(ById(store, "Patient/Patient/patient", Json.GetText(record, "PatientID"))));
-        SetName(chart, "ClientName", PersonName(ById(store, "Client/Client/client", Json.GetText(record, "ClientID"))));
-        SetName(chart, "VetName", PersonName(ById(store, "Doctor/Doctor/vet", Json.GetText(record, "VetID")), true));
+        Set(chart, "PatientName", PatientName(ById(store, Patients, Json.GetText(record, "PatientID"))));
+        Set(chart, "ClientName", PersonName(ById(store, Clients, Json.GetText(record, "ClientID"))));
+        Set(chart, "VetName", PersonName(ById(store, Vets, Json.GetText(record, "VetID")), true));
         return chart;
-    }
-
-    private static void SetName(JsonObject chart, string name, string value)
-    {
-        if (!string.IsNullOrWhiteSpace(value))
-        {
-            Json.Set(chart, name, value);
-        }
     }
 
     /// <summary>
@@ -155,7 +140,7 @@ public sealed class ChartEditorRoutes : IRouteSet
         var kept = files.SaveAsync(request, store).GetAwaiter().GetResult();
         return store.Use(s =>
         {
-            var chart = ById(s, DentalChart, chartId);
+            var chart = ById(s, DentalCharts, chartId);
             var stored = Records(s, FileStore.CollectionName);
             foreach (var file in kept.OfType<JsonObject>())
             {

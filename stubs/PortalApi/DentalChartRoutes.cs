@@ -1,7 +1,7 @@
 // Stand-in for the practice's web API: the dental chart routes whose answers the generic rules can't
 // give. A save answers SaveDentalChartProxy {ID, NoteID} (with the envelope) and updates the chart it
 // names; the list and search answer DentalChartTiles with the patient's, client's and vet's names
-// joined and the practice's number of records; a lock sets the chart's lock date; the diagnoses and
+// joined and the practice's number of records (MedicalRecordRoutes locks a chart); the diagnoses and
 // procedures come with their colours, and their categories; data analysis answers the tooth findings
 // of the stored charts that match the search sent.
 using System.Globalization;
@@ -11,9 +11,6 @@ namespace PortalApi;
 
 public sealed class DentalChartRoutes : IRouteSet
 {
-    private const string Charts = "Charts/DentalChart/dentalchart";
-    private const string Notes = "Notes/Notes/note";
-    private const string DiagnosisProcedures = "Common/DiagnosisProcedure/diagnosisprocedure";
     private const int DentalChartNote = 9; // EVVETIA.Objects.Constants.NoteType.DentalChart
 
     // EVVETIA.Objects.Constants.Sex, which data analysis sends, of a patient's Sex as the forms and the
@@ -31,7 +28,6 @@ public sealed class DentalChartRoutes : IRouteSet
         routes["Charts/DentalChart/SaveDentalChart"] = (request, store, files) => store.Use(s => Save(s, request), changes: true);
         routes["Charts/DentalChart/GetAllDentalChart"] = (request, store, files) => store.Use(s => Tiles(s, request, null), changes: false);
         routes["Charts/DentalChart/SearchDentalChart"] = (request, store, files) => store.Use(s => Tiles(s, request, request.Param("searchText") ?? ""), changes: false);
-        routes["Charts/DentalChart/LockDentalChart"] = (request, store, files) => store.Use(s => Lock(s, request), changes: true);
         routes["Common/DiagnosisProcedure/GetCommanDiagnosisProcedureColorDetails"] = (request, store, files) => store.Use(s => DiagProcs(s, null), changes: false);
         routes["Common/DiagnosisProcedure/GetDiagnosisProcedureColorDetails"] = (request, store, files) => store.Use(s => DiagProcs(s, request.Param("diagnosisProcedureType")), changes: false);
         routes["Common/DiagnosisProcedure/GetByChartTypeCategory"] = (request, store, files) => store.Use(s => Categories(s, request), changes: false);
@@ -46,7 +42,7 @@ public sealed class DentalChartRoutes : IRouteSet
             return Answers.Failed(400, "InvalidInput");
         }
         body = (JsonObject)body.DeepClone();
-        var charts = store.Collection(Charts, true);
+        var charts = store.Collection(Kept.DentalCharts, true);
         var id = Json.GetText(body, "ID");
         var chart = Json.IsEmpty(id) ? null : charts.FirstOrDefault(c => Json.Same(Json.GetText(c, "ID"), id));
         var now = Json.Now();
@@ -59,11 +55,11 @@ public sealed class DentalChartRoutes : IRouteSet
         }
         else
         {
-            MergeInto(chart, body);
+            ApiHandler.Merge(chart, body, null);
         }
         Json.Set(chart, "ModifiedDate", now);
 
-        var notes = store.Collection(Notes, true);
+        var notes = store.Collection(Kept.Notes, true);
         var noteId = Json.GetText(chart, "NoteID");
         var note = Json.IsEmpty(noteId) ? null : notes.FirstOrDefault(n => Json.Same(Json.GetText(n, "ID"), noteId));
         if (note == null)
@@ -75,7 +71,7 @@ public sealed class DentalChartRoutes : IRouteSet
         if (Json.Get(body, "NotesDetail") is JsonObject detail)
         {
             detail.Remove(Json.Name(detail, "ID") ?? "ID");
-            MergeInto(note, detail);
+            ApiHandler.Merge(note, detail, null);
         }
         foreach (var field in new[] { "PatientID", "ClientID", "VetID", "Date" })
         {
@@ -90,18 +86,6 @@ public sealed class DentalChartRoutes : IRouteSet
         return answer;
     }
 
-    /// <summary>Sets the sent values on the kept record; a null or an empty Guid (an id the client left unset) keeps the kept value.</summary>
-    private static void MergeInto(JsonObject target, JsonObject source)
-    {
-        foreach (var pair in source)
-        {
-            if (pair.Value != null && Json.Text(pair.Value) != Guid.Empty.ToString())
-            {
-                Json.Set(target, pair.Key, pair.Value.DeepClone());
-            }
-        }
-    }
-
     /// <summary>
     /// The saved charts (no autosaves) the role filters allow, as tiles with the names joined; the
     /// full list holds the practice's number of recent records (newest first, the last saved first
@@ -109,11 +93,11 @@ public sealed class DentalChartRoutes : IRouteSet
     /// </summary>
     private static JsonArray Tiles(DataStore store, ApiRequest request, string searchText)
     {
-        int recent = (int)Number(Json.GetText(store.Collection("Common/Settings/practicesetting", false)?.FirstOrDefault() ?? new JsonObject(), "NumberOFCount"));
+        int recent = Kept.RecentCount(store);
         var tiles = Stored(store).Reverse()
-            .Where(c => Matches(request.Param("clientId"), Json.GetText(c, "ClientID"))
-                        && Matches(request.Param("refVetId"), Json.GetText(c, "ReferringVet"))
-                        && Matches(request.Param("pracVetId"), Json.GetText(c, "VetID")))
+            .Where(c => Kept.Matches(request.Param("clientId"), Json.GetText(c, "ClientID"))
+                        && Kept.Matches(request.Param("refVetId"), Json.GetText(c, "ReferringVet"))
+                        && Kept.Matches(request.Param("pracVetId"), Json.GetText(c, "VetID")))
             .Select(c => Tile(store, c, recent))
             .Where(t => searchText == null || new[] { "PatientName", "ClientName", "VetName", "PatientCode" }
                 .Any(f => (Json.GetText(t, f) ?? "").Contains(searchText.Trim(), StringComparison.OrdinalIgnoreCase)))
@@ -126,26 +110,24 @@ public sealed class DentalChartRoutes : IRouteSet
         return new JsonArray(tiles.Select(t => (JsonNode)t).ToArray());
     }
 
-    private static bool Matches(string filter, string value) => Json.IsEmpty(filter) || Json.Same(filter, value);
-
     private static IEnumerable<JsonObject> Stored(DataStore store)
     {
-        return store.Collection(Charts, true)
+        return store.Collection(Kept.DentalCharts, true)
             .Where(c => Json.GetText(c, "IsAutoSave") != "true" && Json.GetText(c, "IsDeleted") != "true");
     }
 
     private static JsonObject Tile(DataStore store, JsonObject chart, int recent)
     {
-        var patient = Record(store, "patient", Json.GetText(chart, "PatientID"));
+        var patient = Record(store, Kept.Patients, Json.GetText(chart, "PatientID"));
         var clientId = Json.GetText(chart, "ClientID") ?? Json.GetText(patient, "ClientID");
-        var client = Record(store, "client", clientId);
-        var vet = Record(store, "vet", Json.GetText(chart, "VetID"));
+        var client = Record(store, Kept.Clients, clientId);
+        var vet = Record(store, Kept.Vets, Json.GetText(chart, "VetID"));
         var tile = new JsonObject();
         foreach (var field in new[] { "ID", "PracticeID", "PatientID", "VetID", "Date", "ModifiedDate", "NoteID", "IsAutoSave", "SpeciesID", "Workstation", "IsDTCbyR", "LockDate", "PatientCode" })
         {
             tile[field] = Json.Get(chart, field)?.DeepClone();
         }
-        tile["PatientName"] = Json.GetText(patient, "PatientName") ?? Name(patient) ?? Json.GetText(chart, "PatientName");
+        tile["PatientName"] = Kept.PatientName(patient) ?? Json.GetText(chart, "PatientName");
         tile["PatientCode"] = Json.GetText(patient, "PatientCode") ?? Json.GetText(chart, "PatientCode");
         tile["Alert"] = Json.GetText(patient, "Alert");
         tile["IsDisplayAlert"] = Json.GetText(patient, "IsDisplayAlert") == "true";
@@ -160,46 +142,17 @@ public sealed class DentalChartRoutes : IRouteSet
         return tile;
     }
 
-    /// <summary>The record of that key among the collections named "…/{noun}"; an empty object when there is none.</summary>
-    private static JsonObject Record(DataStore store, string noun, string id)
-    {
-        if (Json.IsEmpty(id))
-        {
-            return new JsonObject();
-        }
-        foreach (var name in new[] { "Patient/Patient/", "Client/Client/", "Doctor/Doctor/" }.Select(p => p + noun))
-        {
-            var found = store.Collection(name, false)?.FirstOrDefault(r => Json.Same(DataStore.KeyOf(r, noun), id));
-            if (found != null)
-            {
-                return found;
-            }
-        }
-        return new JsonObject();
-    }
+    /// <summary>The record of that ID in the collection; an empty object when there is none.</summary>
+    private static JsonObject Record(DataStore store, string collection, string id) => Kept.ById(store, collection, id) ?? new JsonObject();
 
     private static string Name(JsonObject person) => Kept.PersonName(person) ?? Json.GetText(person, "Name");
 
     private static double Number(string text) => double.TryParse(text, NumberStyles.Any, CultureInfo.InvariantCulture, out var n) ? n : 0;
 
-    /// <summary>Sets the lock date (the one sent, else now) of the chart dentalChartId names.</summary>
-    private static JsonNode Lock(DataStore store, ApiRequest request)
-    {
-        var chart = store.Collection(Charts, true).FirstOrDefault(c => Json.Same(Json.GetText(c, "ID"), request.Param("dentalChartId")));
-        if (chart == null)
-        {
-            return Answers.Failed(404);
-        }
-        Json.Set(chart, "LockDate", request.Param("lockDate") ?? Json.Now());
-        Json.Set(chart, "ModifiedBy", request.Param("modifiedById"));
-        Json.Set(chart, "ModifiedDate", Json.Now());
-        return Answers.Ok(Json.GetText(chart, "ID"));
-    }
-
     /// <summary>The practice's diagnoses and procedures with their colours; of one type (0 diagnosis, 1 procedure) when given.</summary>
     private static JsonArray DiagProcs(DataStore store, string type)
     {
-        var list = store.Collection(DiagnosisProcedures, true)
+        var list = store.Collection(Kept.DiagnosisProcedures, true)
             .Where(d => type == null || Json.Same(Json.GetText(d, "TypeId"), type))
             .Select(d => d.DeepClone());
         return new JsonArray(list.ToArray());
@@ -208,7 +161,7 @@ public sealed class DentalChartRoutes : IRouteSet
     /// <summary>The categories (CategoryID, CategoryName) of the chart type's diagnoses or procedures (chartTypeId, diagnosisProcedureType), each once.</summary>
     private static JsonArray Categories(DataStore store, ApiRequest request)
     {
-        var list = store.Collection(DiagnosisProcedures, true)
+        var list = store.Collection(Kept.DiagnosisProcedures, true)
             .Where(d => Json.Same(Json.GetText(d, "ChartTypeID"), request.Param("chartTypeId")) && Json.Same(Json.GetText(d, "TypeId"), request.Param("diagnosisProcedureType")))
             .Where(d => Json.GetText(d, "CategoryID") != null)
             .GroupBy(d => Json.GetText(d, "CategoryID"))
@@ -223,20 +176,20 @@ public sealed class DentalChartRoutes : IRouteSet
     /// </summary>
     private static JsonArray Findings(DataStore store, ApiRequest request)
     {
-        var catalogue = store.Collection(DiagnosisProcedures, true);
+        var catalogue = store.Collection(Kept.DiagnosisProcedures, true);
         var abbreviations = new[] { request.Param("diagnosis"), request.Param("procedure") }.Where(a => !string.IsNullOrWhiteSpace(a)).ToList();
         var species = List(request.Param("species"));
         var sexes = List(request.Param("sex"));
         var breed = request.Param("breed");
         double ageFrom = Number(request.Param("ageFrom")), ageTo = Number(request.Param("ageTo"));
-        DateTime? start = Date(request.Param("startDate")), end = Date(request.Param("endDate"));
+        DateTime? start = Kept.Date(request.Param("startDate")), end = Kept.Date(request.Param("endDate"));
 
         var found = new JsonArray();
         foreach (var chart in Stored(store))
         {
-            var patient = Record(store, "patient", Json.GetText(chart, "PatientID"));
-            var date = Date(Json.GetText(chart, "Date")) ?? DateTime.MinValue;
-            var dob = Date(Json.GetText(patient, "DOB"));
+            var patient = Record(store, Kept.Patients, Json.GetText(chart, "PatientID"));
+            var date = Kept.Date(Json.GetText(chart, "Date")) ?? DateTime.MinValue;
+            var dob = Kept.Date(Json.GetText(patient, "DOB"));
             int age = dob == null ? 0 : (date.Year - dob.Value.Year) * 12 + date.Month - dob.Value.Month - (date.Day < dob.Value.Day ? 1 : 0);
             var speciesId = Json.IsEmpty(Json.GetText(chart, "SpeciesID")) ? Json.GetText(patient, "SpeciesID") : Json.GetText(chart, "SpeciesID");
             if (species.Count > 0 && !species.Contains(speciesId)
@@ -278,6 +231,4 @@ public sealed class DentalChartRoutes : IRouteSet
     }
 
     private static List<string> List(string text) => (text ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).ToList();
-
-    private static DateTime? Date(string text) => DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var d) ? d : null;
 }

@@ -3,7 +3,7 @@
 // body weights and files kept for the patient; the medical record lists read notes of one type
 // (Notes/Notes/GetAllNoteTiles, SearchNoteTiles, as DentalChartTiles) and body weights
 // (Patient/BodyWeight/GetAllBodyWeight, SearchBodyWeight, as BodyWeightModel), newest first, with
-// the patient's, client's and vet's names joined; LockNote and LockBodyWeight set a record's lock date;
+// the patient's, client's and vet's names joined; LockNote, LockBodyWeight and LockDentalChart set a record's lock date;
 // a note read by id (GetNoteById) names its files by the IDs of the files kept.
 using System.Text.Json.Nodes;
 using static PortalApi.Kept;
@@ -12,8 +12,7 @@ namespace PortalApi;
 
 public sealed class MedicalRecordRoutes : IRouteSet
 {
-    // Where the client's saves keep them: SaveNotes, SaveBodyWeight, SaveDentalChart, SaveBoneSoftTissueChart, SaveAnestheticChart.
-    private const string Notes = "Notes/Notes/note";
+    // Where SaveBodyWeight keeps the body weights (the notes and charts: Kept).
     private const string BodyWeights = "Patient/BodyWeight/bodyweight";
 
     // The charts, kept by entity name under their controller (Charts/DentalChart/dentalchart ...).
@@ -48,6 +47,7 @@ public sealed class MedicalRecordRoutes : IRouteSet
         routes["Notes/Notes/GetNoteById"] = (request, store, files) => store.Use(s => NoteWithFileIds(s, request.Param("noteId", "id")), changes: false);
         routes["Notes/Notes/LockNote"] = (request, store, files) => store.Use(s => Lock(s, Notes, request), changes: true);
         routes["Patient/BodyWeight/LockBodyWeight"] = (request, store, files) => store.Use(s => Lock(s, BodyWeights, request), changes: true);
+        routes["Charts/DentalChart/LockDentalChart"] = (request, store, files) => store.Use(s => Lock(s, DentalCharts, request), changes: true);
         routes["Common/DiagnosisProcedure/SearchDiagnosisProcedureGetByChartType"] = (request, store, files) => store.Use(s => DiagnosisProcedures(s, request), changes: false);
     }
 
@@ -55,7 +55,7 @@ public sealed class MedicalRecordRoutes : IRouteSet
     private static JsonArray History(DataStore store, string patientId)
     {
         var rows = new List<JsonObject>();
-        var patient = ByKey(store, "/patient", patientId);
+        var patient = ById(store, "/patient", patientId);
         foreach (var note in Of(store, Notes, patientId))
         {
             int type = int.TryParse(Json.GetText(note, "NoteType"), out var t) ? t : 0;
@@ -93,9 +93,9 @@ public sealed class MedicalRecordRoutes : IRouteSet
             ["ID"] = Json.GetText(record, "PatientID"),
             ["ClientID"] = Json.IsEmpty(clientId) ? null : clientId,
             ["PatientName"] = PatientName(patient) ?? Json.GetText(record, "PatientName"),
-            ["ClientName"] = PersonName(ByKey(store, "/client", clientId)) ?? Json.GetText(record, "ClientName"),
+            ["ClientName"] = PersonName(ById(store, "/client", clientId)) ?? Json.GetText(record, "ClientName"),
             ["VetID"] = Json.IsEmpty(Json.GetText(record, "VetID")) ? null : Json.GetText(record, "VetID"),
-            ["VetName"] = PersonName(ByKey(store, "/vet", Json.GetText(record, "VetID"))),
+            ["VetName"] = PersonName(ById(store, "/vet", Json.GetText(record, "VetID"))),
             ["RecordID"] = Json.GetText(record, "ID"),
             ["NoteID"] = Json.IsEmpty(noteId) ? null : noteId,
             ["NoteType"] = noteType,
@@ -143,14 +143,13 @@ public sealed class MedicalRecordRoutes : IRouteSet
     /// <summary>Tiles newest first: a full list keeps the practice's number of recent records (NumberOFCount), a search every match.</summary>
     private static JsonArray Tiles(DataStore store, IEnumerable<JsonObject> records, string search, Action<JsonObject, JsonObject> fill)
     {
-        var recent = store.Collection("Common/Settings/practicesetting", false)?.FirstOrDefault() is JsonObject setting
-                     && int.TryParse(Json.GetText(setting, "NumberOFCount"), out var n) ? n : 0;
+        var recent = RecentCount(store);
         var tiles = new List<JsonObject>();
         foreach (var record in records)
         {
-            var patient = ByKey(store, "/patient", Json.GetText(record, "PatientID"));
+            var patient = ById(store, "/patient", Json.GetText(record, "PatientID"));
             var clientId = Json.GetText(record, "ClientID") ?? (patient == null ? null : Json.GetText(patient, "ClientID"));
-            var client = ByKey(store, "/client", clientId);
+            var client = ById(store, "/client", clientId);
             var tile = new JsonObject
             {
                 ["ID"] = Json.GetText(record, "ID"),
@@ -163,14 +162,14 @@ public sealed class MedicalRecordRoutes : IRouteSet
                 ["ClientID"] = clientId,
                 ["ClientName"] = PersonName(client) ?? Json.GetText(record, "ClientName"),
                 ["ClientLastName"] = client == null ? null : Json.GetText(client, "LastName"),
-                ["VetName"] = PersonName(ByKey(store, "/vet", Json.GetText(record, "VetID"))),
+                ["VetName"] = PersonName(ById(store, "/vet", Json.GetText(record, "VetID"))),
                 ["Title"] = Json.GetText(record, "Title"),
                 ["LockDate"] = Json.GetText(record, "LockDate"),
                 ["PracticeNoOfRecords"] = recent,
             };
             fill(tile, record);
             NoNulls(tile);
-            if (search == null || tile.Any(p => p.Value is JsonValue v && v.TryGetValue<string>(out var text) && text.Contains(search.Trim(), StringComparison.OrdinalIgnoreCase))
+            if (search == null || Holds(tile, search.Trim())
                 || (Json.GetText(record, "Notes") ?? "").Contains(search.Trim(), StringComparison.OrdinalIgnoreCase))
             {
                 tiles.Add(tile);
@@ -184,12 +183,10 @@ public sealed class MedicalRecordRoutes : IRouteSet
     private static JsonArray DiagnosisProcedures(DataStore store, ApiRequest request)
     {
         var text = request.Param("searchText") ?? "";
-        var found = store.CollectionNames().Select(c => c[..c.LastIndexOf(" (", StringComparison.Ordinal)])
-            .Where(c => c.StartsWith("Common/DiagnosisProcedure/", StringComparison.OrdinalIgnoreCase))
-            .SelectMany(c => store.Collection(c, false))
+        var found = Records(store, "Common/DiagnosisProcedure/")
             .Where(r => Json.Same(Json.GetText(r, "ChartTypeID"), request.Param("chartTypeId"))
                         && Json.Same(Json.GetText(r, "TypeId") ?? Json.GetText(r, "Type"), request.Param("diagnosisProcedureType"))
-                        && r.Any(p => p.Value is JsonValue v && v.TryGetValue<string>(out var t) && t.Contains(text, StringComparison.OrdinalIgnoreCase)))
+                        && Holds(r, text))
             .OrderBy(r => Json.GetText(r, "CategoryName")).ThenByDescending(r => int.TryParse(Json.GetText(r, "Priority"), out var p) ? p : 0).ThenBy(r => Json.GetText(r, "Abbreviation"));
         return new JsonArray(found.Select(r => r.DeepClone()).ToArray());
     }
@@ -197,7 +194,7 @@ public sealed class MedicalRecordRoutes : IRouteSet
     /// <summary>The note, each of its files (FileDetails, saved by the stored name the upload gave, FilePath) with the ID of the file kept, as the service keeps a note's files.</summary>
     internal static JsonObject NoteWithFileIds(DataStore store, string noteId)
     {
-        var note = ByKey(store, Notes, noteId)?.DeepClone() as JsonObject;
+        var note = ById(store, Notes, noteId)?.DeepClone() as JsonObject;
         foreach (var file in (note == null ? null : Json.Get(note, "FileDetails") as JsonArray)?.OfType<JsonObject>() ?? [])
         {
             var kept = Records(store, FileStore.CollectionName).FirstOrDefault(f => Json.Same(Json.GetText(f, "Name"), Json.GetText(file, "FilePath")));
@@ -209,10 +206,11 @@ public sealed class MedicalRecordRoutes : IRouteSet
         return note;
     }
 
-    /// <summary>Sets the lock date (lockDate, today when none is sent) of the record the id names.</summary>
+    /// <summary>Sets the lock date (lockDate, now when none is sent) of the record the id names, and who locked it
+    /// when the call says (modifiedById).</summary>
     private static JsonObject Lock(DataStore store, string collection, ApiRequest request)
     {
-        var record = ByKey(store, collection, request.Param("id", "noteId", "bodyWeightId"));
+        var record = ById(store, collection, request.Param("id", "noteId", "bodyWeightId", "dentalChartId"));
         if (record == null)
         {
             return Answers.Failed(404);
@@ -220,6 +218,10 @@ public sealed class MedicalRecordRoutes : IRouteSet
         var date = DateTime.TryParse(request.Param("lockDate"), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal, out var d) ? d : DateTime.UtcNow;
         Json.Set(record, "LockDate", date.ToString("yyyy-MM-ddTHH:mm:ssZ"));
         Json.Set(record, "IsLocked", IsLocked(record));
+        if (request.Param("modifiedById") is string lockedBy)
+        {
+            Json.Set(record, "ModifiedBy", lockedBy);
+        }
         Json.Set(record, "ModifiedDate", Json.Now());
         return Answers.Ok(Json.GetText(record, "ID"), record.DeepClone());
     }
@@ -235,20 +237,5 @@ public sealed class MedicalRecordRoutes : IRouteSet
     private static IEnumerable<JsonObject> Of(DataStore store, string collection, string patientId)
     {
         return Records(store, collection).Where(r => patientId != null && Json.Same(Json.GetText(r, "PatientID"), patientId));
-    }
-
-    /// <summary>The records of the collection named, or of every one whose name ends so ("/patient").</summary>
-    private static IEnumerable<JsonObject> Records(DataStore store, string collection)
-    {
-        var names = collection.StartsWith('/')
-            ? store.CollectionNames().Select(c => c[..c.LastIndexOf(" (", StringComparison.Ordinal)]).Where(c => c.EndsWith(collection, StringComparison.OrdinalIgnoreCase)).ToList()
-            : [collection];
-        return names.SelectMany(c => store.Collection(c, false) ?? new List<JsonObject>());
-    }
-
-    /// <summary>The record with the key, in the collection named or in any whose name ends so.</summary>
-    private static JsonObject ByKey(DataStore store, string collection, string key)
-    {
-        return Json.IsEmpty(key) ? null : Records(store, collection).FirstOrDefault(r => Json.Same(Json.GetText(r, "ID"), key));
     }
 }

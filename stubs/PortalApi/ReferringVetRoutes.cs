@@ -9,8 +9,6 @@ namespace PortalApi;
 
 public sealed class ReferringVetRoutes : IRouteSet
 {
-    private const string Vets = "Doctor/Doctor/vet";
-
     public void Register(Dictionary<string, RouteAnswer> routes)
     {
         routes["Doctor/Doctor/GetAllVet"] = (request, store, files) => store.Use(s => List(s, request, r => r.DeepClone()), changes: false);
@@ -25,26 +23,20 @@ public sealed class ReferringVetRoutes : IRouteSet
         bool activeOnly = bool.TryParse(request.Param("isActive"), out var active) && active;
         bool? inactive = bool.TryParse(request.Param("isInActive"), out var shown) ? shown : null;
         string text = request.Param("searchText", "nameFilter");
-        var found = (store.Collection(Vets, false) ?? new List<JsonObject>())
+        var found = Kept.Records(store, Kept.Vets)
             .Where(r => (Json.Get(r, "IsReferring")?.GetValue<bool>() ?? false) == referring)
             .Where(r => !activeOnly || (Json.Get(r, "IsActive")?.GetValue<bool>() ?? false))
             .Where(r => inactive == null || (Json.Get(r, "IsActive")?.GetValue<bool>() ?? false) != inactive)
-            .Where(r => text == null || r.Any(p => p.Value is JsonValue v && v.TryGetValue<string>(out var s)
-                                                   && s.Contains(text, StringComparison.OrdinalIgnoreCase)));
+            .Where(r => text == null || Kept.Holds(r, text));
         return new JsonArray(found.Select(shape).ToArray());
     }
 
-    /// <summary>A drop-down item (CommonModel): ID, Name ("Title First Last"), FirstName, LastName, PracticeName.</summary>
+    /// <summary>A drop-down item (CommonModel) as every list's (ID, Name "Title First Last", FirstName, LastName,
+    /// OrderbyName), with the vet's PracticeName.</summary>
     private static JsonNode DropDownItem(JsonObject vet)
     {
-        return new JsonObject
-        {
-            ["ID"] = Json.Get(vet, "ID")?.DeepClone(),
-            ["Name"] = $"{Json.GetText(vet, "Title")} {Json.GetText(vet, "FirstName")} {Json.GetText(vet, "LastName")}".Trim(),
-            ["FirstName"] = Json.GetText(vet, "FirstName"),
-            ["LastName"] = Json.GetText(vet, "LastName"),
-            ["OrderbyName"] = Json.GetText(vet, "LastName"),
-            ["PracticeName"] = Json.GetText(vet, "ReferringVetPracticeName") ?? Json.GetText(vet, "PracticeName"),
-        };
+        var item = ApiHandler.DropDownItem(vet, "vet");
+        item["PracticeName"] = Json.GetText(vet, "ReferringVetPracticeName") ?? Json.GetText(vet, "PracticeName");
+        return item;
     }
 }

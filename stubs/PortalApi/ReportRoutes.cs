@@ -6,9 +6,8 @@
 // and its patient's details are read by patient, the annotated client education report by its note.
 // A chart's report PDF (made here for GenerateDentalChartReport, or uploaded by the client's exports
 // through UploadPatientReport) is kept by the record it is for, and DownloadSignPdfReport sends the
-// newest one zipped, as CommonResource.DownloadSignPdfReport reads it.
+// newest one (zipped by ApiHandler), as CommonResource.DownloadSignPdfReport reads it.
 using System.Globalization;
-using System.IO.Compression;
 using System.Text;
 using System.Text.Json.Nodes;
 using static PortalApi.Kept;
@@ -17,12 +16,7 @@ namespace PortalApi;
 
 public sealed class ReportRoutes : IRouteSet
 {
-    private const string DentalCharts = "Charts/DentalChart/dentalchart";
-    private const string BoneSoftTissueCharts = "Charts/BoneSoftTissueChart/bonesofttissuechart";
-    private const string AnestheticCharts = "Charts/AnestheticChart/anestheticchart";
-    private const string AnestheticTimes = "Charts/AnestheticChart/anestheticcharttime";
     private const string AuditLogs = "AuditLog/Auditlog/auditlog";
-    private const string Notes = "Notes/Notes/note";
     private const string Reports = "Common/ContentDownload/signpdfreport";
 
     public void Register(Dictionary<string, RouteAnswer> routes)
@@ -38,7 +32,7 @@ public sealed class ReportRoutes : IRouteSet
             .Where(a => Json.Same(Json.GetText(a, "PatientID"), request.Param("pPatientID", "patientId")))
             .OrderByDescending(a => Json.GetText(a, "CreatedDate"), StringComparer.Ordinal)
             .Select(a => (JsonNode)Joined(s, a)).ToArray()), changes: false);
-        routes["Patient/Patient/GetPatientDetails"] = (request, store, files) => store.Use(s => new JsonArray(Records(s, "Patient/Patient/patient")
+        routes["Patient/Patient/GetPatientDetails"] = (request, store, files) => store.Use(s => new JsonArray(Records(s, Patients)
             .Where(p => Json.Same(Json.GetText(p, "ID"), request.Param("patientId", "id")))
             .Select(p => Joined(s, p))
             .Select(p => { Set(p, "ClientSurName", Json.GetText(p, "ClientLastName")); return (JsonNode)p; }).ToArray()), changes: false);
@@ -52,11 +46,11 @@ public sealed class ReportRoutes : IRouteSet
     private static JsonObject Joined(DataStore store, JsonObject record)
     {
         var copy = (JsonObject)record.DeepClone();
-        var patient = ById(store, "Patient/Patient/patient", Json.GetText(record, "PatientID"));
+        var patient = ById(store, Patients, Json.GetText(record, "PatientID"));
         var clientId = Json.IsEmpty(Json.GetText(record, "ClientID")) && patient != null ? Json.GetText(patient, "ClientID") : Json.GetText(record, "ClientID");
-        var client = ById(store, "Client/Client/client", clientId);
+        var client = ById(store, Clients, clientId);
         var vetId = Json.GetText(record, "VetID") ?? Json.GetText(record, "EVVETIAUserID");
-        var vet = ById(store, "Doctor/Doctor/vet", vetId) ?? ById(store, SignIn.Users, vetId);
+        var vet = ById(store, Vets, vetId) ?? ById(store, SignIn.Users, vetId);
         var user = ById(store, SignIn.Users, Json.GetText(record, "EVVETIAUserID") ?? Json.GetText(record, "CreatedBy"));
         var practice = ById(store, SignIn.Practices, Json.GetText(record, "PracticeID"));
 
@@ -70,14 +64,6 @@ public sealed class ReportRoutes : IRouteSet
         Set(copy, "UserName", PersonName(user, true));
         Set(copy, "PracticeName", practice == null ? null : Json.GetText(practice, "Name"));
         return copy;
-    }
-
-    private static void Set(JsonObject record, string name, JsonNode value)
-    {
-        if (value != null && !Json.IsEmpty(Json.Text(value)))
-        {
-            Json.Set(record, name, value);
-        }
     }
 
     /// <summary>DentalChartProxy (or, without the tooth grids, OcclusalDentalChartProxy) of the dental chart kept under that id.</summary>
@@ -177,11 +163,10 @@ public sealed class ReportRoutes : IRouteSet
             return null;
         }
         var row = Joined(store, chart);
-        var settings = Records(store, "Common/Settings/practicesetting").FirstOrDefault() ?? new JsonObject();
+        var settings = PracticeSetting(store);
         Set(row, "PracticeUOM", Json.Get(row, "PracticeUOM")?.DeepClone() ?? Json.Get(settings, "WeightUOM")?.DeepClone() ?? Json.Get(settings, "WeightUOMID")?.DeepClone());
-        // SaveAnestheticChartTimeDetails posts the chart's CRI drugs, temperature unit and rows (ChartTimeDetailsList) with
-        // its ChartID: the generic save merges them into the chart that ID names; a time-details record of its own is read first.
-        var times = Records(store, AnestheticTimes).LastOrDefault(t => Json.Same(Json.GetText(t, "ChartID"), id)) ?? chart;
+        // SaveAnestheticChartTimeDetails posts the chart's CRI drugs, temperature unit and rows (ChartTimeDetailsList).
+        var times = ChartEditorRoutes.TimesOf(store, chart, id);
         Set(row, "Temperature_UOM_ID", Json.Get(times, "TemperatureUOMID")?.DeepClone() ?? Json.Get(settings, "TemperatureUOMID")?.DeepClone());
         foreach (var cri in new[] { "CRI1", "CRI2" })
         {
@@ -193,7 +178,7 @@ public sealed class ReportRoutes : IRouteSet
         var first = DateTime.MaxValue;
         foreach (var time in rows.OfType<JsonObject>())
         {
-            if (DateTime.TryParse(Json.GetText(time, "Time"), CultureInfo.InvariantCulture, DateTimeStyles.None, out var at))
+            if (Date(Json.GetText(time, "Time")) is DateTime at)
             {
                 Json.Set(time, "Time", at.ToString("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture));
                 first = at < first ? at : first;
@@ -228,8 +213,7 @@ public sealed class ReportRoutes : IRouteSet
 
         var path = NewReportFile(".pdf");
         File.WriteAllBytes(path, PlainPdf("Dental Chart", lines));
-        var kept = Keep(store, chartId, Json.GetText(row, "PatientID"), "DentalChart", "DentalChart.pdf");
-        Json.Set(kept, "Path", path);
+        var kept = Keep(store, chartId, Json.GetText(row, "PatientID"), "DentalChart", "DentalChart.pdf", path);
         return Answers.Ok(Json.GetText(kept, "ID"));
     }
 
@@ -241,14 +225,14 @@ public sealed class ReportRoutes : IRouteSet
         {
             foreach (var result in results.OfType<JsonObject>())
             {
-                var kept = Keep(s, request.Param("ChartID"), request.Param("PatientID"), request.Param("Type"), Json.GetText(result, "FileName"));
-                Json.Set(kept, "FileID", Json.GetText(result, "ID"));
+                Keep(s, request.Param("ChartID"), request.Param("PatientID"), request.Param("Type"), Json.GetText(result, "FileName"), files.PathOf(Json.GetText(result, "Name")));
             }
             return results;
         }, changes: true);
     }
 
-    private static JsonObject Keep(DataStore store, string recordId, string patientId, string type, string fileName)
+    /// <summary>Keeps the report file (at path) as the report of the record.</summary>
+    private static JsonObject Keep(DataStore store, string recordId, string patientId, string type, string fileName, string path)
     {
         var report = new JsonObject
         {
@@ -256,6 +240,7 @@ public sealed class ReportRoutes : IRouteSet
             ["PatientID"] = patientId,
             ["RecordType"] = type,
             ["FileName"] = fileName,
+            ["Path"] = path,
             ["CreatedDate"] = DateTime.Now.ToString("o"),
         };
         DataStore.AssignKey(report, "signpdfreport", store.Collection(Reports, true));
@@ -265,9 +250,9 @@ public sealed class ReportRoutes : IRouteSet
 
     /// <summary>
     /// Common/ContentDownload/DownloadSignPdfReport (DownloadFileProxy: RecordID, PatientID, RecordType):
-    /// the newest report kept for RecordID, in a zip; null for any other download.
+    /// the newest report kept for RecordID (ApiHandler sends it in a zip); null for any other download.
     /// </summary>
-    public static (string Path, string FileName, string ContentType)? SignedReport(ApiRequest request, DataStore store, FileStore files)
+    public static (string Path, string FileName, string ContentType)? SignedReport(ApiRequest request, DataStore store)
     {
         if (!string.Equals(request.Action, "DownloadSignPdfReport", StringComparison.OrdinalIgnoreCase))
         {
@@ -275,30 +260,11 @@ public sealed class ReportRoutes : IRouteSet
         }
         var report = store.Use(s => Records(s, Reports).Where(r => Json.Same(Json.GetText(r, "RecordID"), request.Param("RecordID")))
             .OrderBy(r => Json.GetText(r, "CreatedDate"), StringComparer.Ordinal).LastOrDefault()?.DeepClone() as JsonObject, changes: false);
-        if (report == null)
-        {
-            return null;
-        }
-        var path = Json.GetText(report, "Path");
-        if (path == null)
-        {
-            var byId = new ApiRequest();
-            byId.Params["id"] = Json.GetText(report, "FileID");
-            path = files.Find(byId, store)?.Path;
-        }
-        if (path == null || !File.Exists(path))
-        {
-            return null;
-        }
-        var zip = NewReportFile(".zip");
-        using (var archive = ZipFile.Open(zip, ZipArchiveMode.Create))
-        {
-            archive.CreateEntryFromFile(path, Json.GetText(report, "FileName") ?? "Report.pdf");
-        }
-        return (zip, "Download.zip", "application/zip");
+        var path = report == null ? null : Json.GetText(report, "Path");
+        return path == null || !File.Exists(path) ? null : (path, Json.GetText(report, "FileName") ?? "Report.pdf", "application/pdf");
     }
 
-    /// <summary>A new file's path in the folder the report PDFs and their zips are written to.</summary>
+    /// <summary>A new file's path in the folder the report PDFs are written to.</summary>
     private static string NewReportFile(string extension)
     {
         var folder = Path.Combine(Path.GetTempPath(), "PortalApi-reports");
