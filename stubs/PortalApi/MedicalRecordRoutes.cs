@@ -3,7 +3,7 @@
 // body weights and files kept for the patient; the medical record lists read notes of one type
 // (Notes/Notes/GetAllNoteTiles, SearchNoteTiles, as DentalChartTiles) and body weights
 // (Patient/BodyWeight/GetAllBodyWeight, SearchBodyWeight, as BodyWeightModel), newest first, with
-// the patient's, client's and vet's names joined; LockNote, LockBodyWeight and LockDentalChart set a record's lock date;
+// the patient's, client's and vet's names joined; LockNote, LockBodyWeight and the charts' locks set a record's lock date;
 // a note read by id (GetNoteById) names its files by the IDs of the files kept.
 using System.Text.Json.Nodes;
 using static PortalApi.Kept;
@@ -48,6 +48,8 @@ public sealed class MedicalRecordRoutes : IRouteSet
         routes["Notes/Notes/LockNote"] = (request, store, files) => store.Use(s => Lock(s, Notes, request), changes: true);
         routes["Patient/BodyWeight/LockBodyWeight"] = (request, store, files) => store.Use(s => Lock(s, BodyWeights, request), changes: true);
         routes["Charts/DentalChart/LockDentalChart"] = (request, store, files) => store.Use(s => Lock(s, DentalCharts, request), changes: true);
+        routes["Charts/BoneSoftTissueChart/LockBoneSoftTissue"] = (request, store, files) => store.Use(s => Lock(s, BoneSoftTissueCharts, request), changes: true);
+        routes["Charts/AnestheticChart/LockAnestheticChart"] = (request, store, files) => store.Use(s => Lock(s, AnestheticCharts, request), changes: true);
         routes["Common/DiagnosisProcedure/SearchDiagnosisProcedureGetByChartType"] = (request, store, files) => store.Use(s => DiagnosisProcedures(s, request), changes: false);
     }
 
@@ -210,7 +212,7 @@ public sealed class MedicalRecordRoutes : IRouteSet
     /// when the call says (modifiedById).</summary>
     private static JsonObject Lock(DataStore store, string collection, ApiRequest request)
     {
-        var record = ById(store, collection, request.Param("id", "noteId", "bodyWeightId", "dentalChartId"));
+        var record = ById(store, collection, request.Param("id", "noteId", "bodyWeightId", "dentalChartId", "boneSoftTissueId", "AnestheticChartId"));
         if (record == null)
         {
             return Answers.Failed(404);
