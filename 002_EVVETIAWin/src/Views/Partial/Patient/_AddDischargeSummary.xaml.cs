@@ -1,6 +1,4 @@
 using System.Windows;
-using EVVETIA.Objects.Models.Patient;
-using EVVETIA.Win.Models;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Base.Interface;
 using EVVETIA.Win.ViewModels.Patient;
@@ -29,18 +27,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
         /// </summary>
         public void Display(object context)
         {
-            if (SummaryFormViewModel.ShowNote(context as NotesModel, txtID, rcbClient, rcbPatient, rcbVet, txtDate, txtTitle, txtNotes))
-            {
-                return;
-            }
-            var record = context as Animal;
-            if (record == null)
-            {
-                return;
-            }
-            txtID.Text = record.ID.ToString();
-            txtDate.SelectedDate = record.Date;
-            txtNotes.SetRTF(record.Notes);
+            SummaryFormViewModel.Show(context, txtID, rcbClient, rcbPatient, rcbVet, txtDate, txtTitle, txtNotes);
         }
 
         public void ShowMessage(string message)
