@@ -14,8 +14,8 @@ namespace EVVETIA.Win.ViewModels
         private GenericFormViewModel _currentForm;
 
         /// <summary>
-        /// Raised when the view model asks its window to close; the window that shows it
-        /// subscribes (Login.ShowMainView).
+        /// Asks the window that shows the view model to close; that window subscribes
+        /// (Login.ShowMainView), and nothing in the program raises it.
         /// </summary>
         public event EventHandler RequestClose;
 
@@ -42,14 +42,6 @@ namespace EVVETIA.Win.ViewModels
             CurrentForm = new GenericViewModel();
             AppHelper.LoadView(CurrentForm);
             AppHelper.SetPageHeader(string.Empty);
-        }
-
-        /// <summary>
-        /// Asks the window that shows this view model to close.
-        /// </summary>
-        protected void OnRequestClose()
-        {
-            RequestClose?.Invoke(this, EventArgs.Empty);
         }
     }
 }

@@ -26,7 +26,7 @@ using System.Windows.Navigation;
 namespace EVVETIA.Win.Views
 {
     /// <summary>
-    /// The handlers of Main's elements that Main.6.xaml.cs wires and the other pieces call but
+    /// The handlers of Main's elements that Main.xaml wires and the other pieces call but
     /// none of them writes: the header, the help menu, the subscription popups, the quick view
     /// and the window's layout on resizing.
     /// </summary>

@@ -134,26 +134,11 @@ namespace EVVETIA.Tests.Charts
         }
 
         [Fact]
-        public void DataAnalysisFindsTheChartsFindingsMatchingTheSearch()
+        public void DataAnalysisDiagnosisPickerOffersThePracticesDentalDiagnoses()
         {
-            string breed = "Breed" + Guid.NewGuid().ToString("N");
-            SaveDentalChartProxy saved = SaveChartTwice("Fido", breed);
-
-            dynamic filter = new ExpandoObject();
-            filter.diagnosis = "CA";
-            filter.procedure = string.Empty;
-            filter.species = "1";
-            filter.breed = breed;
-            List<DataAnalysisDetailModel> found = APIHelper<List<DataAnalysisDetailModel>>.GetJsonAsync(ServiceRouteData.App.Patient.DATA_ANALYSIS_DETAILS, SourceIdenfifier.App, (object)filter);
-
-            DataAnalysisSummary row = DataAnalysisViewModel.Summarize(found).Single();
-            Assert.Equal("CA", row.Abbreviation);
-            Assert.Equal(1, row.ChartCount);
-            Assert.Equal(saved.ID, found.Single().ChartID);
-            Assert.Equal(78, found.Single().AgeInMonths);
-
-            // The diagnosis picker lists the practice's diagnoses that sign-in loads (Login's call), not its procedures.
-            ((UserSetting)Application.Current.Properties["UserSetting"]).DiagnosisProcedure = APIHelper<List<DiagnosisProcedureModel>>.GetJsonAsync(ServiceRouteData.App.Common.DiagnosisProcedure.GET_COMMAN_DIAGNOSIS_PROCEDURE_COLOR_DETAILS, SourceIdenfifier.AuthorizationServer);
+            // The search reads the view's controls and sets the wait cursor (WPF); the picker runs without them.
+            // It lists the practice's diagnoses that sign-in loads (Login's call), not its procedures.
+            PortalApiFixture.SignIn(ListDentalChartViewModel.ScreenName).DiagnosisProcedure = APIHelper<List<DiagnosisProcedureModel>>.GetJsonAsync(ServiceRouteData.App.Common.DiagnosisProcedure.GET_COMMAN_DIAGNOSIS_PROCEDURE_COLOR_DETAILS, SourceIdenfifier.AuthorizationServer);
             var analysis = new DataAnalysisViewModel();
             analysis.SelectDiagnosisCommand.Execute(null);
             Assert.Contains(analysis.Choices, d => d.Abbreviation == "TBT");

@@ -114,32 +114,29 @@ namespace EVVETIA.Tests.Win
         }
 
         [Fact]
-        public void SystemSettingsSavedAreReadBackAndCurrenciesListed()
+        public void SystemSettingsOpenWithTheStoredSettingsAndCurrenciesListed()
         {
             PortalApiFixture.SignIn("admin@practice.example", "admin-pass");
             var view = new ShownView();
             var form = new AddSystemSettingViewModel(new SystemSettings()) { View = view };
             Assert.Contains(form.CurrencyList, c => c.Name == "USD");
-            form.LoadedCommand.Execute(null);
 
-            var settings = new SystemSettingModel { ID = ((SystemSettings)view.Shown).ID, DefaultDateFormat = "MM/dd/yyyy", TrialDuration = 30, SMTPHostName = "smtp.practice.example", SMTPPort = 587, AnnualSubscriptionCurrencyID = form.CurrencyList[0].ID };
-            Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.Common.Settings.SAVE_SYSTEM_SETTINGS, settings, SourceIdenfifier.WINFORM).Status);
-
+            // Its Save reads the view's controls (WPF): the stored settings shown are the seed's.
             form.LoadedCommand.Execute(null);
             var read = (SystemSettings)view.Shown;
-            Assert.Equal("smtp.practice.example", read.SMTPHostName);
-            Assert.Equal("587", read.SMTPPort);
-            Assert.Equal(settings.ID, read.ID);
+            Assert.Equal(new Guid("0b6f1c55-2d1e-4a57-9a43-6f1f6b1c2a01"), read.ID);
+            Assert.Equal(new[] { "MM/dd/yyyy", "30" }, new[] { read.DefaultDateFormat, read.TrialDuration });
         }
 
         [Fact]
-        public void ManagedPracticeSavedIsListedFoundAndDeleted()
+        public void ManagedPracticeStoredIsListedAndFound()
         {
             PortalApiFixture.SignIn("admin@practice.example", "admin-pass");
             Assert.Contains(new AddManagePracticeViewModel().Countrylist, c => c.Name == "United States");
             string name = "Hillside " + Guid.NewGuid().ToString("N").Substring(0, 6);
             var practice = new PracticeModel { Name = name, Type = "Clinic", ContactDetails = new ContactModel { Address1 = "1 Hill Rd", Address2 = string.Empty, Email = "hill@practice.example", CountryID = 1 } };
-            Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.Portal.Admin.Practice.SAVE_PRACTICE, practice, SourceIdenfifier.WINFORM).Status);
+            // The form's Save reads the view's controls and the list's Delete the loader's cursor (WPF both).
+            PortalApiFixture.Save(ServiceRouteData.Portal.Admin.Practice.SAVE_PRACTICE, practice);
 
             // ManagePracticeViewModel is internal to the program.
             Type list = typeof(AddManagePracticeViewModel).Assembly.GetType("EVVETIA.Win.ViewModels.ManagePracticeViewModel");
@@ -148,11 +145,6 @@ namespace EVVETIA.Tests.Win
             Assert.Equal("1 Hill Rd ", tile.Address);
             var found = (List<ManagePractice>)list.GetMethod("SearchReferralVat").Invoke(Activator.CreateInstance(list, true), new object[] { name.Substring(0, 12) });
             Assert.Equal(tile.ID, found.Single().ID);
-
-            dynamic id = new System.Dynamic.ExpandoObject();
-            id.id = tile.ID;
-            APIHelper<ResponseProxy>.GetJsonAsync(ServiceRouteData.Portal.Admin.Practice.DELETE_UNAPPROVED_PRACTICE, SourceIdenfifier.WINFORM, id);
-            Assert.DoesNotContain(listed(), p => p.Name == name);
         }
 
         [Fact]

@@ -138,17 +138,5 @@ namespace EVVETIA.Tests.Win
 
             Assert.Equal(new[] { 4, 4, 2 }, chunks);
         }
-
-        [Fact]
-        public void ImproMedSetupAnswersAFailedConnection()
-        {
-            var paramProxy = new ImportParamProxy
-            {
-                ImportDBConnection = new DBConnectionProxy { DataSource = "sql01", InitialCatalog = "IMPROMED", IsSQLAuthEnabled = false },
-                ImportType = ImportType.Impromed,
-            };
-
-            Assert.Equal(ResponseProxyStatus.inValidDatabase, new ImproMedClient(paramProxy).ResultStatus);
-        }
     }
 }

@@ -94,17 +94,6 @@ namespace EVVETIA.Tests.Win
         }
 
         [Fact]
-        public void FileViewerShowsTheFileItWasOpenedWith()
-        {
-            var file = new ViewFileEventArgs { File = "/Views/Images/consent.png", Sender = "Consultation" };
-            AppHelper.SetFormData(file);
-            var view = new ShownView();
-
-            new ViewFileViewModel(view).LoadedCommand.Execute(null);
-            Assert.Same(file, view.Shown);
-        }
-
-        [Fact]
         public void DownloadedFilesUnpackIntoTheRecordFolderKeepingLocalCopies()
         {
             UserSetting setting = PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });

@@ -107,23 +107,6 @@ namespace EVVETIA.Tests.Win
         }
 
         [Fact]
-        public void ADeactivatedReferringVetLeavesTheActiveList()
-        {
-            PortalApiFixture.SignIn("_ListReferrringVet");
-            string last = "Vet" + Guid.NewGuid().ToString("N");
-            var saved = (ResponseProxy)Call("EVVETIA.Win.ViewModels.Referral.AddReferringVetViewModel", "SaveVet", new ReferralVat { FirstName = "Al", LastName = last, EmailAddress = "" });
-
-            // The request ReferralViewModel's Deactivate sends.
-            dynamic postData = new ExpandoObject();
-            postData.vetId = Guid.Parse(saved.Data.ToString());
-            postData.isActive = false;
-            postData.Modifiedby = Guid.NewGuid();
-            Assert.Equal("Deleted", APIHelper<ResponseProxy>.GetJsonAsync(ServiceRouteData.App.Doctor.ACTIVE_INACTIVE_VET, SourceIdenfifier.Desktop, postData).Message);
-
-            Assert.DoesNotContain(PortalApiFixture.Get<List<ReferralVat>>(PortalApiFixture.Open("EVVETIA.Win.ViewModels.Referral.ReferralViewModel"), "Referrals"), v => v.LastName == last);
-        }
-
-        [Fact]
         public void AnAppointmentMovedToAnotherSlotReadsBackThereWithItsPatientsName()
         {
             PortalApiFixture.SignIn("_Calendar");

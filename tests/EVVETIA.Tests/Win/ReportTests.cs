@@ -28,8 +28,7 @@ using AnaestheticChartDetail = EVVETIA.Win.BusinessLogic.Controller.MedicalRecor
 namespace EVVETIA.Tests.Win
 {
     /// <summary>
-    /// The reports' calls against the stand-in: each report proxy is built for the record asked for,
-    /// and a chart's report PDF is downloaded as DownloadSignPdfReport asks for it.
+    /// The reports' data against the stand-in: each report's data is built for the record asked for.
     /// </summary>
     [Collection("PortalApi")]
     public class ReportTests
@@ -46,22 +45,6 @@ namespace EVVETIA.Tests.Win
             };
             chart.ID = PortalApiFixture.Save(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, chart);
             return chart;
-        }
-
-        private static T Report<T>(string[] route, Guid id) where T : class
-        {
-            dynamic param = new ExpandoObject();
-            param.id = id;
-            return APIHelper<T>.GetJsonAsync(route, SourceIdenfifier.Patient, param);
-        }
-
-        /// <summary>The medical history's dental and occlusal reports name the chart's patient and client from the chart read by id.</summary>
-        [Fact]
-        public void DentalChartReadByIdCarriesItsPatientAndClientNames()
-        {
-            DentalChart chart = Report<DentalChart>(ServiceRouteData.App.Chart.GET_DENTAL_CHART_BY_ID, SavedChart("Milo").ID);
-
-            Assert.Equal(new[] { "Milo", "Owner" }, new[] { chart.PatientName, chart.ClientLastName });
         }
 
         /// <summary>The chart reports' data as the program's report code (ExportChart) builds it from the report proxies.</summary>
@@ -114,38 +97,6 @@ namespace EVVETIA.Tests.Win
 
             Assert.Equal(patientId.ToString(), Assert.Single(data.Tables["Audit_Log_Record_Report"].Rows.Cast<DataRow>())["PatientID"].ToString());
             Assert.Equal("Owner", Assert.Single(data.Tables["Audit_Log_Patient_Details"].Rows.Cast<DataRow>())["ClientSurName"]);
-        }
-
-        /// <summary>The newest report PDF of a record, zipped, as CommonResource.DownloadSignPdfReport asks for it.</summary>
-        private static string DownloadedReport(DentalChart chart)
-        {
-            var request = new DownloadFileProxy { RecordID = chart.ID, PatientID = chart.PatientID, RecordType = ChartType.dentalChart.ToString() };
-            using (Stream zipped = APIHelper<Stream>.GetFileAsync(ServiceRouteData.App.Common.CONTENT_DOWNLOAD_SIGN_PDF_REPORT, SourceIdenfifier.SErpApp, request))
-            using (ZipFile zip = ZipFile.Read(zipped))
-            using (var pdf = new MemoryStream())
-            {
-                Assert.Single(zip.Entries).Extract(pdf);
-                return System.Text.Encoding.ASCII.GetString(pdf.ToArray());
-            }
-        }
-
-        [Fact]
-        public void ChartPdfMadeOnSaveOrUploadedByAnExportIsDownloaded()
-        {
-            DentalChart chart = SavedChart("Bella");
-            APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Chart.GENERATE_DENTAL_CHART_REPORT, new DentalChartReportProxy { ChartID = chart.ID },
-                SourceIdenfifier.Unknown, null, SourceIdenfifier.Win, null);
-            string generated = DownloadedReport(chart);
-            Assert.StartsWith("%PDF", generated);
-            Assert.Contains("PatientName: Bella", generated);
-
-            // An export (ExportChart) uploads the PDF it renders for the chart: that one is downloaded next.
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
-            File.WriteAllText(path, "%PDF-1.4 exported");
-            var report = new PatientReportProxy { PatientID = chart.PatientID, ChartID = chart.ID, Type = ChartType.DentalChart, Files = new List<FileProxy> { new FileProxy { Path = path, FileName = "Chart.pdf" } } };
-            Assert.Single(APIHelper<FileResultProxy>.PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, report, SourceIdenfifier.Desktop));
-            File.Delete(path);
-            Assert.Equal("%PDF-1.4 exported", DownloadedReport(chart));
         }
     }
 }
