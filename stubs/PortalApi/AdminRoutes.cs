@@ -1,7 +1,7 @@
 // Stand-in for the practice's web API: the administration screens' routes whose answers the
 // generic rules can't give: My Account's name save, the practice users (roles with their bit,
-// a unique e-mail, active/inactive lists), the role permission rows, the practice list and the
-// users holding a record's lock.
+// a unique e-mail, active/inactive lists), the role permission rows, the practice list, the
+// practice's settings read by its ID and the users holding a record's lock.
 using System.Text.Json.Nodes;
 
 namespace PortalApi;
@@ -23,6 +23,9 @@ public sealed class AdminRoutes : IRouteSet
         routes["ScreenRolePermission/ScreenRolePermission/SaveScreenRolePermissionList"] = (request, store, files) => store.Use(s => SavePermissions(s, request), changes: true);
         routes["ScreenRolePermission/ScreenRolePermission/DeleteRolePermission"] = (request, store, files) => store.Use(s => DeletePermission(s, request), changes: true);
         routes["Admin/Practice/GetPracticeList"] = (request, store, files) => store.Use(s => Practices(s, request.Param("searchText")), changes: false);
+        // The client sends the practice's ID as clientUserId.
+        routes["Common/Settings/GetPracticeSettings"] = (request, store, files) => store.Use(s => Kept.PracticeSetting(s) is var setting
+            && Json.Same(Json.GetText(setting, "PracticeID"), request.Param("clientUserId", "practiceId")) ? setting.DeepClone() : null, changes: false);
         routes["Common/RecordModified_UserDetail/GetUserDetailByUserIDandRecordID"] = (request, store, files) => store.Use(s => LockHolders(s, request), changes: false);
     }
 

@@ -97,10 +97,11 @@ public sealed class ApiHandler
                 return;
             }
             // DownloadFiles answers a zip of the file, as the service does (a kept zip is sent as it is);
-            // DownloadSignPdfReport a zip of the report.
+            // DownloadSignPdfReport and GetAuditlogFile a zip of the report.
             if (string.Equals(request.Action, "DownloadFiles", StringComparison.OrdinalIgnoreCase)
                 && !file.Value.FileName.EndsWith(".zip", StringComparison.OrdinalIgnoreCase)
-                || string.Equals(request.Action, "DownloadSignPdfReport", StringComparison.OrdinalIgnoreCase))
+                || string.Equals(request.Action, "DownloadSignPdfReport", StringComparison.OrdinalIgnoreCase)
+                || string.Equals(request.Action, "GetAuditlogFile", StringComparison.OrdinalIgnoreCase))
             {
                 using var zipped = new MemoryStream();
                 using (var zip = new System.IO.Compression.ZipArchive(zipped, System.IO.Compression.ZipArchiveMode.Create, true))

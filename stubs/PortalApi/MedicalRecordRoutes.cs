@@ -4,7 +4,8 @@
 // (Notes/Notes/GetAllNoteTiles, SearchNoteTiles, as DentalChartTiles) and body weights
 // (Patient/BodyWeight/GetAllBodyWeight, SearchBodyWeight, as BodyWeightModel), newest first, with
 // the patient's, client's and vet's names joined; LockNote, LockBodyWeight and the charts' locks set a record's lock date;
-// a note read by id (GetNoteById) names its files by the IDs of the files kept.
+// a note read by id (GetNoteById) names its files by the IDs of the files kept, and its patient and owner (PatientName,
+// ClientLastName) as the medical records report shows them.
 using System.Text.Json.Nodes;
 using static PortalApi.Kept;
 
@@ -44,7 +45,8 @@ public sealed class MedicalRecordRoutes : IRouteSet
         routes["Notes/Notes/SearchNoteTiles"] = (request, store, files) => store.Use(s => NoteTiles(s, request, request.Param("searchText") ?? ""), changes: false);
         routes["Patient/BodyWeight/GetAllBodyWeight"] = (request, store, files) => store.Use(s => BodyWeightTiles(s, request, null), changes: false);
         routes["Patient/BodyWeight/SearchBodyWeight"] = (request, store, files) => store.Use(s => BodyWeightTiles(s, request, request.Param("searchText") ?? ""), changes: false);
-        routes["Notes/Notes/GetNoteById"] = (request, store, files) => store.Use(s => NoteWithFileIds(s, request.Param("noteId", "id")), changes: false);
+        routes["Notes/Notes/GetNoteById"] = (request, store, files) => store.Use(s =>
+            NoteWithFileIds(s, request.Param("noteId", "id")) is JsonObject note ? ReportRoutes.Joined(s, note) : null, changes: false);
         routes["Notes/Notes/LockNote"] = (request, store, files) => store.Use(s => Lock(s, Notes, request), changes: true);
         routes["Patient/BodyWeight/LockBodyWeight"] = (request, store, files) => store.Use(s => Lock(s, BodyWeights, request), changes: true);
         routes["Charts/DentalChart/LockDentalChart"] = (request, store, files) => store.Use(s => Lock(s, DentalCharts, request), changes: true);

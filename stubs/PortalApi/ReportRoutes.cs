@@ -6,7 +6,9 @@
 // and its patient's details are read by patient, the annotated client education report by its note.
 // A chart's report PDF (made here for GenerateDentalChartReport, or uploaded by the client's exports
 // through UploadPatientReport) is kept by the record it is for, and DownloadSignPdfReport sends the
-// newest one (zipped by ApiHandler), as CommonResource.DownloadSignPdfReport reads it.
+// newest one (zipped by ApiHandler), as CommonResource.DownloadSignPdfReport reads it; GetAuditlogFile sends
+// the newest one kept for the patient (the medical history uploads its audit log PDF so), as
+// CommonResource.DownloadAuditlogFile reads it.
 using System.Globalization;
 using System.Text;
 using System.Text.Json.Nodes;
@@ -43,7 +45,7 @@ public sealed class ReportRoutes : IRouteSet
     }
 
     /// <summary>A copy of the record with its patient's, client's, vet's and practice's names, as the reports read them.</summary>
-    private static JsonObject Joined(DataStore store, JsonObject record)
+    internal static JsonObject Joined(DataStore store, JsonObject record)
     {
         var copy = (JsonObject)record.DeepClone();
         var patient = ById(store, Patients, Json.GetText(record, "PatientID"));
@@ -250,15 +252,18 @@ public sealed class ReportRoutes : IRouteSet
 
     /// <summary>
     /// Common/ContentDownload/DownloadSignPdfReport (DownloadFileProxy: RecordID, PatientID, RecordType):
-    /// the newest report kept for RecordID (ApiHandler sends it in a zip); null for any other download.
+    /// the newest report kept for RecordID; GetAuditlogFile?id=&lt;patient&gt;: the newest report kept for the
+    /// patient (ApiHandler sends either in a zip); null for any other download.
     /// </summary>
     public static (string Path, string FileName, string ContentType)? SignedReport(ApiRequest request, DataStore store)
     {
-        if (!string.Equals(request.Action, "DownloadSignPdfReport", StringComparison.OrdinalIgnoreCase))
+        var key = string.Equals(request.Action, "DownloadSignPdfReport", StringComparison.OrdinalIgnoreCase) ? "RecordID"
+            : string.Equals(request.Action, "GetAuditlogFile", StringComparison.OrdinalIgnoreCase) ? "PatientID" : null;
+        if (key == null)
         {
             return null;
         }
-        var report = store.Use(s => Records(s, Reports).Where(r => Json.Same(Json.GetText(r, "RecordID"), request.Param("RecordID")))
+        var report = store.Use(s => Records(s, Reports).Where(r => Json.Same(Json.GetText(r, key), request.Param(key, "id")))
             .OrderBy(r => Json.GetText(r, "CreatedDate"), StringComparer.Ordinal).LastOrDefault()?.DeepClone() as JsonObject, changes: false);
         var path = report == null ? null : Json.GetText(report, "Path");
         return path == null || !File.Exists(path) ? null : (path, Json.GetText(report, "FileName") ?? "Report.pdf", "application/pdf");

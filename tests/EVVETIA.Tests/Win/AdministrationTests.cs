@@ -133,6 +133,18 @@ namespace EVVETIA.Tests.Win
         }
 
         [Fact]
+        public void PracticeSettingsAndTemplatesSavedAreReadForThePractice()
+        {
+            LogonModel admin = PortalApiFixture.SignIn("admin@practice.example", "admin-pass");
+            PracticeSettingModel setting = CommonResource.GetPracticeSettingsById(admin.PracticeID);
+            Assert.Equal(admin.PracticeID, setting.PracticeID);
+
+            setting.ConsultationTemplate = "Weight, temperature " + Guid.NewGuid().ToString("N");
+            Assert.True(APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Common.Settings.SAVE_PRACTICE_CONFIGURATION, setting, SourceIdenfifier.Angular).Status);
+            Assert.Equal(setting.ConsultationTemplate, CommonResource.GetPracticeSettingsById(admin.PracticeID).ConsultationTemplate);
+        }
+
+        [Fact]
         public void ManagedPracticeSavedIsListedFoundAndDeleted()
         {
             PortalApiFixture.SignIn("admin@practice.example", "admin-pass");

@@ -19,7 +19,10 @@ using EVVETIA.Objects.Proxies.Common;
 using EVVETIA.Objects.Proxies.Common.Files;
 using EVVETIA.Tests.Api;
 using EVVETIA.Win.Classes;
+using EVVETIA.Win.Models;
+using EVVETIA.Win.ViewModels.Common;
 using EVVETIA.Win.ViewModels.Patient;
+using EVVETIA.Win.ViewModels.Reports;
 using Ionic.Zip;
 using Xunit;
 using AnaestheticAdd = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.AnestheticMonitoringChart.Add;
@@ -101,6 +104,13 @@ namespace EVVETIA.Tests.Win
             Assert.Equal("Coco", data.Tables[table].Rows[0]["PatientName"]);
         }
 
+        /// <summary>The patient's audit log report data, as the medical history's Audit Log button builds it.</summary>
+        private static DataSet AuditLogReportData(Guid patientId)
+        {
+            object history = FormatterServices.GetUninitializedObject(typeof(MedicalHistoryViewModel));
+            return (DataSet)typeof(MedicalHistoryViewModel).GetMethod("AuditlogRecordsReportData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(history, new object[] { patientId, null });
+        }
+
         [Fact]
         public void AuditLogOfAPatientHoldsOnlyItsEntriesAndDetails()
         {
@@ -108,12 +118,44 @@ namespace EVVETIA.Tests.Win
             PortalApiFixture.Save(ServiceRouteData.App.AuditLog.SAVE_AUDIT_LOG, new AuditlogModel { PatientID = patientId, RecordID = Guid.NewGuid() });
             PortalApiFixture.Save(ServiceRouteData.App.AuditLog.SAVE_AUDIT_LOG, new AuditlogModel { PatientID = Guid.NewGuid(), RecordID = Guid.NewGuid() });
 
-            // The medical history's Audit Log button builds its report data so.
-            object history = FormatterServices.GetUninitializedObject(typeof(MedicalHistoryViewModel));
-            var data = (DataSet)typeof(MedicalHistoryViewModel).GetMethod("AuditlogRecordsReportData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(history, new object[] { patientId, null });
+            DataSet data = AuditLogReportData(patientId);
 
             Assert.Equal(patientId.ToString(), Assert.Single(data.Tables["Audit_Log_Record_Report"].Rows.Cast<DataRow>())["PatientID"].ToString());
             Assert.Equal("Owner", Assert.Single(data.Tables["Audit_Log_Patient_Details"].Rows.Cast<DataRow>())["ClientSurName"]);
+        }
+
+        /// <summary>The medical history's Audit Log button uploads the PDF of the patient's audit log and opens the copy CommonResource.DownloadAuditlogFile unpacks.</summary>
+        [Fact]
+        public void AuditLogPdfUploadedForAPatientIsDownloadedWithItsEntries()
+        {
+            Guid patientId = SavedChart("Nala").PatientID;
+            PortalApiFixture.Save(ServiceRouteData.App.AuditLog.SAVE_AUDIT_LOG, new AuditlogModel { PatientID = patientId, RecordID = Guid.NewGuid() });
+            PortalApiFixture.Save(ServiceRouteData.App.AuditLog.SAVE_AUDIT_LOG, new AuditlogModel { PatientID = patientId, RecordID = Guid.NewGuid() });
+            string[] entries = AuditLogReportData(patientId).Tables["Audit_Log_Record_Report"].Rows.Cast<DataRow>().Select(r => r["RecordID"].ToString()).ToArray();
+
+            // As PdfAuditedPatientHistoryReport uploads the PDF made from those rows.
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            string name = "Audited Patient Medical History for Nala " + Guid.NewGuid().ToString("N") + ".pdf";
+            Directory.CreateDirectory(folder);
+            File.WriteAllLines(Path.Combine(folder, name), entries);
+            var report = new PatientReportProxy { PatientID = patientId, ChartID = Guid.NewGuid(), Type = ChartType.ChartHistory, Files = new List<FileProxy> { new FileProxy { Path = folder, FileName = name } } };
+            Assert.Single(APIHelper<FileResultProxy>.PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, report, SourceIdenfifier.Desktop, null));
+            Directory.Delete(folder, true);
+
+            string downloaded = Path.Combine(CommonResource.DownloadAuditlogFile(patientId), name);
+            Assert.Equal(2, File.ReadAllLines(downloaded).Intersect(entries).Count());
+            File.Delete(downloaded);
+        }
+
+        /// <summary>The medical records report shows the note that its view model reads, with the note's patient and owner.</summary>
+        [Fact]
+        public void NoteReportNamesItsPatientAndOwner()
+        {
+            Guid noteId = PortalApiFixture.Save(ServiceRouteData.App.Notes.SAVE_NOTES, new NotesModel { PatientID = SavedChart("Pip").PatientID, Date = DateTime.Today });
+
+            NotesModel note = new MedicalRecordsReportViewModel(new Animal { ID = noteId }).GetNote();
+
+            Assert.Equal(new[] { "Pip", "Owner" }, new[] { note.PatientName, note.ClientLastName });
         }
 
         /// <summary>The newest report PDF of a record, zipped, as CommonResource.DownloadSignPdfReport asks for it.</summary>

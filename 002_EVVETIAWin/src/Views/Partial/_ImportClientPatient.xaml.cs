@@ -45,6 +45,7 @@ namespace EVVETIA.Win.Views.Partial
             var model = new Import();
             DataContext = new ImportViewModel(model);
             (DataContext as ImportViewModel).View = this;
+            Loaded += (s, e) => (DataContext as ImportViewModel).LoadedCommand.Execute(null);
 
             pRow2.Height = new GridLength(0);
             pRow3.Height = new GridLength(0);
