@@ -129,6 +129,13 @@ namespace EVVETIA.Tests.Win
         }
 
         [Fact]
+        public void PracticeSettingsAreReadForThePracticeTheSignedInUserBelongsTo()
+        {
+            LogonModel admin = PortalApiFixture.SignIn("admin@practice.example", "admin-pass");
+            Assert.Equal(admin.PracticeID, CommonResource.GetPracticeSettingsById(admin.PracticeID).PracticeID);
+        }
+
+        [Fact]
         public void ManagedPracticeStoredIsListedAndFound()
         {
             PortalApiFixture.SignIn("admin@practice.example", "admin-pass");
