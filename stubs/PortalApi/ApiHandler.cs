@@ -1,7 +1,7 @@
 // Stand-in for the practice's web API: answers every route. Sign-in, passwords, settings and files
 // have their own handling; licence, trial, subscription, coupon and billing calls are refused; every
 // other route is answered from the store by the naming rules of RouteRules: a save keeps what is
-// posted (merged into the record it updates), a read by id or a list returns what was kept, a delete removes it. A success answers
+// posted (merged into the record it updates) but the practice's trial fields, a read by id or a list returns what was kept, a delete removes it. A success answers
 // "Success", or the name its callers look for (SuccessNames).
 using System.Text.Json.Nodes;
 
@@ -14,6 +14,9 @@ public sealed class ApiHandler
     {
         "searchText", "nameFilter", "searchTerm", "search", "filter", "keyword", "SearchString",
     };
+
+    // The practice's free trial (SignIn reads it): no save starts or lengthens it.
+    private static readonly HashSet<string> TrialFields = new(StringComparer.OrdinalIgnoreCase) { "TrialStartDate", "FreeTrialLength" };
 
     private const string SystemSettings = "Common/Settings/systemsetting";
     private const string PracticeSettings = "Common/Settings/practicesetting";
@@ -244,6 +247,10 @@ public sealed class ApiHandler
 
         // A password is kept only as the hash the client sends, never as plain text.
         body.Remove(Json.Name(body, "PlaneTextPassword") ?? "PlaneTextPassword");
+        foreach (var field in TrialFields)
+        {
+            body.Remove(Json.Name(body, field) ?? field);
+        }
         var now = Json.Now();
         created = existing == null;
         if (existing != null)
@@ -275,7 +282,7 @@ public sealed class ApiHandler
         foreach (var pair in request.Params)
         {
             var name = Json.Name(record, pair.Key);
-            if (name != null && !string.Equals(name, keyName, StringComparison.OrdinalIgnoreCase))
+            if (name != null && !string.Equals(name, keyName, StringComparison.OrdinalIgnoreCase) && !TrialFields.Contains(name))
             {
                 record[name] = Json.FromText(pair.Value);
             }

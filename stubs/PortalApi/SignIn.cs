@@ -4,8 +4,8 @@
 // way; hashes are compared without regard to case. The practice a user belongs to (collection
 // "Admin/Practice/practice") supplies the subscription fields of the logon answer: it is not paid
 // for (Active_Subscriber false, Term 0), and its free-trial window runs from its TrialStartDate
-// for FreeTrialLength days; the seed's trial is over, and a practice without a TrialStartDate has
-// no trial: sign-in never starts one.
+// for FreeTrialLength days; the seed's trial is over, and a practice without a TrialStartDate (or a
+// practice no longer kept) has no trial: sign-in never starts one, and no save sets those fields.
 using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
@@ -50,10 +50,8 @@ public sealed class SignIn
 
             var practice = PracticeOf(store, user);
             var model = (JsonObject)user.DeepClone();
-            if (practice != null)
-            {
-                AddPractice(model, practice);
-            }
+            // A user whose practice is no longer kept (deleted) signs in as one of a practice without a trial: expired.
+            AddPractice(model, practice ?? new JsonObject { ["ID"] = Json.Get(user, "PracticeID")?.DeepClone() });
             Json.Set(model, "Permissions", PermissionsOf(store, user));
             Json.Set(model, "FullName", $"{Json.GetText(user, "FirstName")} {Json.GetText(user, "LastName")}".Trim());
             return Logon(Answers.Response(Code("Success", 0), 200, message: "Success", status: true), model);
@@ -201,11 +199,13 @@ public sealed class SignIn
         Json.Set(model, "PracticeID", practice["ID"]?.DeepClone());
         // The practice's Guid is PracticeID; its number in the subscription records is SubscriptionPracticeID.
         Json.Set(model, "SubscriptionPracticeID", Json.Get(practice, "MasterPracticeID")?.DeepClone() ?? 0);
+        // A practice of no type is of type 0: sign-in reads the type as a number.
+        Json.Set(model, "PracticeTypeID", Json.Get(practice, "PracticeTypeID")?.DeepClone() ?? 0);
         Json.Set(model, "PracticeName", Json.GetText(practice, "Name"));
         Json.Set(model, "PracticeSubDomain", Json.GetText(practice, "SubDomain"));
         foreach (var field in new[]
                  {
-                     "PracticeTypeID", "MonthlyRate", "QuarterlyRate", "AnnualRate", "AnnualRateDiscountFirstYear",
+                     "MonthlyRate", "QuarterlyRate", "AnnualRate", "AnnualRateDiscountFirstYear",
                      "Annual_Support_Fee", "Annual_Support_Fee_DiscountFirstYear", "Device_Hourly_Support_Fee",
                      "IsAnnualDiscountFirstYearApply", "AnnualRateRemoteLicenses", "MonthlyRateRemoteLicenses",
                      "FreeTrialLength", "IsSuspended", "Is_Revoked", "Subscription_Cancelled", "IsResearch", "WeightUOMID",

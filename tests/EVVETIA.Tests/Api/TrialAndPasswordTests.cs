@@ -1,8 +1,12 @@
+using System;
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Linq;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
+using EVVETIA.Objects.Models.Admin;
+using EVVETIA.Objects.Models.User;
+using EVVETIA.Objects.Proxies;
 using EVVETIA.Objects.Proxies.User;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -30,6 +34,32 @@ namespace EVVETIA.Tests.Api
             // Login.xaml.cs: an expired trial (Term 0) of a practice with rates stops at the subscribe popup.
             Assert.True(user.IsExpired && user.Term == 0 && user.PracticeTypeID == 1 && user.MonthlyRate > 0);
             Assert.False(user.Active_Subscriber);
+        }
+
+        [Fact]
+        public void NoPracticeSaveOrDeleteRestartsTheTrial()
+        {
+            // Manage Practices' save (AddManagePracticeViewModel's PracticeModel), here carrying the trial's fields.
+            JObject practice = JObject.FromObject(new PracticeModel { Name = "Trial " + Guid.NewGuid().ToString("N"), Type = "Clinic" });
+            practice["TrialStartDate"] = DateTime.Today;
+            practice["FreeTrialLength"] = 30;
+            Guid practiceId = PortalApiFixture.Save(ServiceRouteData.Portal.Admin.Practice.SAVE_PRACTICE, practice);
+            string email = practiceId.ToString("N") + "@practice.example";
+            PortalApiFixture.Save(ServiceRouteData.App.User.SAVE_USER, new LogonModel { FirstName = "Tia", Email = email, Password = EVVETIAHelper.GetMD5HashData("tia-pass"), PracticeID = practiceId, IsActive = true, RoleBitValue = 2 });
+
+            // Login.xaml.cs: an expired trial (Term 0) of a practice of a type other than 1 stops at once.
+            Action signsInExpired = () =>
+            {
+                LogonModel user = SignIn(email, "tia-pass").User;
+                Assert.True(user.IsExpired && user.Term == 0 && user.PracticeTypeID == 0 && !user.Active_Subscriber);
+            };
+            signsInExpired();
+
+            // As ManagePracticeViewModel's delete sends it.
+            dynamic id = new ExpandoObject();
+            id.id = practiceId;
+            APIHelper<ResponseProxy>.GetJsonAsync(ServiceRouteData.Portal.Admin.Practice.DELETE_UNAPPROVED_PRACTICE, SourceIdenfifier.WINFORM, id);
+            signsInExpired();
         }
 
         [Fact]
