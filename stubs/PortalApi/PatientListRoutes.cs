@@ -1,5 +1,6 @@
-// Stand-in for the practice's web API: the patient list (GetAllPatient) and its search (SearchPatient), each
-// patient with its owner's current names and e-mail joined from the owner's record (Client/Client/client).
+// Stand-in for the practice's web API: the patient list (GetAllPatient), its search (SearchPatient) and one
+// patient read by id (GetPatientById), each patient with its owner's current names, e-mail and phones joined
+// from the owner's record (Client/Client/client).
 using System.Text.Json.Nodes;
 
 namespace PortalApi;
@@ -10,6 +11,14 @@ public sealed class PatientListRoutes : IRouteSet
     {
         routes["Patient/Patient/GetAllPatient"] = (request, store, files) => store.Use(s => List(s, request), changes: false);
         routes["Patient/Patient/SearchPatient"] = routes["Patient/Patient/GetAllPatient"];
+        routes["Patient/Patient/GetPatientById"] = (request, store, files) => store.Use(s => Patient(s, request), changes: false);
+    }
+
+    /// <summary>The patient of the id sent, with its owner's names and phones (the admission and consent form).</summary>
+    private static JsonNode Patient(DataStore store, ApiRequest request)
+    {
+        var patient = Kept.ById(store, Kept.Patients, request.Param("patientId", "id"));
+        return patient == null ? null : WithOwner(store, patient);
     }
 
     /// <summary>The patients whose texts hold the search text, if any, with their owners' names.</summary>
@@ -18,18 +27,24 @@ public sealed class PatientListRoutes : IRouteSet
         string text = request.Param("searchText");
         var found = Kept.Records(store, Kept.Patients)
             .Where(p => text == null || Kept.Holds(p, text))
-            .Select(p =>
-            {
-                var copy = (JsonObject)p.DeepClone();
-                var owner = Kept.ById(store, Kept.Clients, Json.GetText(p, "ClientID"));
-                if (owner != null)
-                {
-                    Json.Set(copy, "ClientName", Json.GetText(owner, "FirstName"));
-                    Json.Set(copy, "ClientLastName", Json.GetText(owner, "LastName"));
-                    Json.Set(copy, "ClientEmail", (Json.Get(owner, "Contact") as JsonObject) is JsonObject contact ? Json.GetText(contact, "Email") : null);
-                }
-                return (JsonNode)copy;
-            });
+            .Select(p => (JsonNode)WithOwner(store, p));
         return new JsonArray(found.ToArray());
+    }
+
+    /// <summary>A copy of the patient with its owner's names, e-mail and phones (from the owner's contact).</summary>
+    private static JsonObject WithOwner(DataStore store, JsonObject patient)
+    {
+        var copy = (JsonObject)patient.DeepClone();
+        var owner = Kept.ById(store, Kept.Clients, Json.GetText(patient, "ClientID"));
+        if (owner != null)
+        {
+            var contact = Json.Get(owner, "Contact") as JsonObject;
+            Json.Set(copy, "ClientName", Json.GetText(owner, "FirstName"));
+            Json.Set(copy, "ClientLastName", Json.GetText(owner, "LastName"));
+            Json.Set(copy, "ClientEmail", contact == null ? null : Json.GetText(contact, "Email"));
+            Json.Set(copy, "PhoneNumber", contact == null ? null : Json.GetText(contact, "PrimaryPhone"));
+            Json.Set(copy, "AlternatePhone", contact == null ? null : Json.GetText(contact, "AlternatePhone"));
+        }
+        return copy;
     }
 }

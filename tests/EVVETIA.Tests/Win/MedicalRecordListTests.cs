@@ -6,6 +6,7 @@ using System.Linq;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
+using EVVETIA.Objects.Models.Client;
 using EVVETIA.Objects.Models.Master;
 using EVVETIA.Objects.Models.Patient;
 using EVVETIA.Objects.Models.User;
@@ -49,9 +50,14 @@ namespace EVVETIA.Tests.Win
             Assert.Equal(id, row.RecordID);
             Assert.False(row.IsLocked);
 
+            // Another user locks it: the record names who locked it.
+            var locker = new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() };
+            PortalApiFixture.SignIn(locker);
+            list = new ConsultationViewModel(null);
             Assert.True(list.Lock(id, DateTime.Today).Status);
             Assert.False(list.Tiles.Single(t => t.ID == id).LockDateVisible);
             Assert.True(History(note.PatientID)[0].IsLocked);
+            Assert.Equal(locker.ID, CommonResource.GetNoteById(id).ModifiedBy);
         }
 
         [Fact]
@@ -82,6 +88,23 @@ namespace EVVETIA.Tests.Win
             Assert.DoesNotContain(abbreviations.Procedures, d => d.Abbreviation == "FX-T");
             abbreviations.Load(ChartType.DentalChart);
             Assert.DoesNotContain(abbreviations.Diagnoses, d => d.Abbreviation == "FX-T");
+        }
+
+        [Fact]
+        public void AdmissionAndConsentFormShowsThePatientsOwner()
+        {
+            PortalApiFixture.SignIn(new LogonModel { ID = Guid.NewGuid(), PracticeID = Guid.NewGuid() });
+            Guid ownerId = PortalApiFixture.Save(ServiceRouteData.App.Client.SAVE_CLIENT, new ClientModel
+            {
+                FirstName = "Jo", LastName = "Owner", Contact = new ContactModel { PrimaryPhone = "0113 496 0000", AlternatePhone = "0113 496 0001" },
+            });
+            var patient = new PatientModel { ID = Guid.NewGuid(), PatientName = "Rex", ClientID = ownerId };
+            PortalApiFixture.Save(ServiceRouteData.App.Patient.SAVE_PATIENT, patient);
+
+            var form = new AddAdmissionAndConsentViewModel(new Animal());
+            form.Load(patient.ID);
+            Assert.Equal(new[] { "Jo", "Owner", "0113 496 0000", "0113 496 0001" },
+                new[] { form.Model.ClientName, form.Model.ClientLastName, form.Model.ClientPhone, form.Model.ClientAltPhone });
         }
 
         [Fact]

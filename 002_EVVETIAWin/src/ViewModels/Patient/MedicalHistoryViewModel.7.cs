@@ -596,18 +596,6 @@ namespace EVVETIA.Win.ViewModels.Patient
                             windowAnnotedClientEducationReportView.Show();
                         }
                     }
-                    if (type == "BodyWeight")
-                    {
-                        var bodyWeight = new BodyWeight { ID = context.RecordID };
-                        var viewModelS = new BodyWeightReportViewModel(bodyWeight);
-                        AppHelper.SetFormData(bodyWeight);
-                        Window WindowReportView = new Window
-                        {
-                            Title = "Body Weight",
-                            Content = new _BodyWeightReport(),
-                        };
-                        WindowReportView.Show();
-                    }
                     if (type == "BoneSoftTissueChart")
                     {
                         var viewModelS = new BoneandSoftTissueChartReportViewModel(null);

@@ -102,7 +102,7 @@ namespace EVVETIA.Win.ViewModels.Patient
             dynamic parameters = new ExpandoObject();
             parameters.id = new Guid(recordId.ToString());
             parameters.lockDate = lockDate ?? DateTime.Now.Date;
-            parameters.modifiedBy = currentUser.CurrentUser.ID;
+            parameters.modifiedById = currentUser.CurrentUser.ID;
             ResponseProxy response = APIHelper<ResponseProxy>.GetJsonAsync(_lockRoute, SourceIdenfifier.App, parameters);
             ShowCharts(string.Empty);
             return response;

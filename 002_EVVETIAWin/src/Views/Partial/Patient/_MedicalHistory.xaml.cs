@@ -75,6 +75,17 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         public void Display(object context)
         {
+            // Back from a record form: the client and patient kept in "searchdetail" are chosen
+            // again; their SelectionChanged handlers load the patients and the patient's history.
+            var kept = Application.Current.Properties["searchdetail"] as MedicalHistoryClient;
+            Guid clientID, patientID;
+            if (kept == null || !Guid.TryParse(kept.ClientId, out clientID) || !Guid.TryParse(kept.PatientId, out patientID))
+            {
+                return;
+            }
+            rcbClient.ItemsSource = new List<CommonModel> { new CommonModel { ID = clientID, Name = kept.ClientName } };
+            rcbClient.SelectedIndex = 0;
+            rcbPatient.SelectedValue = patientID;
         }
 
         public void ShowMessage(string message)
