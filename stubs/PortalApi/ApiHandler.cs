@@ -89,23 +89,29 @@ public sealed class ApiHandler
             || string.Equals(request.Controller, "Images", StringComparison.OrdinalIgnoreCase)
             || string.Equals(request.Route, "Common/Generic/Image", StringComparison.OrdinalIgnoreCase))
         {
-            var file = ReportRoutes.SignedReport(request, _store) ?? _files.Find(request, _store);
-            Console.WriteLine($"PortalApi:   -> {(file == null ? "no such file" : file.Value.FileName)}");
-            if (file == null)
+            // The program's System folder is sent zipped, as the program unpacks it.
+            var system = _files.SystemFiles(request);
+            var file = system != null ? null : ReportRoutes.SignedReport(request, _store) ?? _files.Find(request, _store);
+            Console.WriteLine($"PortalApi:   -> {(system != null ? $"{system.Count} system file(s)" : file?.FileName ?? "no such file")}");
+            if (system == null ? file == null : system.Count == 0)
             {
                 await Write(context, Answers.Failed(404, "Fail"), 404);
                 return;
             }
             // DownloadFiles answers a zip of the file, as the service does (a kept zip is sent as it is);
             // DownloadSignPdfReport a zip of the report.
-            if (string.Equals(request.Action, "DownloadFiles", StringComparison.OrdinalIgnoreCase)
+            if (system != null
+                || string.Equals(request.Action, "DownloadFiles", StringComparison.OrdinalIgnoreCase)
                 && !file.Value.FileName.EndsWith(".zip", StringComparison.OrdinalIgnoreCase)
                 || string.Equals(request.Action, "DownloadSignPdfReport", StringComparison.OrdinalIgnoreCase))
             {
                 using var zipped = new MemoryStream();
                 using (var zip = new System.IO.Compression.ZipArchive(zipped, System.IO.Compression.ZipArchiveMode.Create, true))
                 {
-                    System.IO.Compression.ZipFileExtensions.CreateEntryFromFile(zip, file.Value.Path, file.Value.FileName);
+                    foreach (var (path, name) in system ?? new() { (file.Value.Path, file.Value.FileName) })
+                    {
+                        System.IO.Compression.ZipFileExtensions.CreateEntryFromFile(zip, path, name);
+                    }
                 }
                 context.Response.ContentType = "application/zip";
                 await context.Response.Body.WriteAsync(zipped.ToArray());

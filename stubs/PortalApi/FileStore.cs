@@ -1,6 +1,7 @@
 // Stand-in for the practice's web API: uploaded files (multipart posts) are kept in a folder and
 // listed in the store; the content-download calls send back a kept file named by any of the call's
-// values (its id, stored name, file name, server path or download link).
+// values (its id, stored name, file name, server path or download link); the system content downloads
+// send the program's System folder, whole or the one file they name.
 using System.Text.Json.Nodes;
 
 namespace PortalApi;
@@ -10,10 +11,12 @@ public sealed class FileStore
     public const string CollectionName = "Common/FileUpload/file";
 
     private readonly string _folder;
+    private readonly string _system;
 
-    public FileStore(string folder)
+    public FileStore(string folder, string system)
     {
         _folder = folder;
+        _system = system;
     }
 
     /// <summary>Keeps each posted file; answers one FileResultProxy per file.</summary>
@@ -102,6 +105,28 @@ public sealed class FileStore
             }
             return null;
         }, changes: false);
+    }
+
+    /// <summary>
+    /// The files of the program's System folder that a system content download sends, each with its
+    /// name in the folder: all of them (GetSystemFolder), or the one that filepath (System\...) and
+    /// filename name (GetSystemFile; none when it is not there); null for any other call.
+    /// </summary>
+    public List<(string Path, string Name)> SystemFiles(ApiRequest request)
+    {
+        if (string.Equals(request.Action, "GetSystemFolder", StringComparison.OrdinalIgnoreCase))
+        {
+            return Directory.EnumerateFiles(_system, "*", SearchOption.AllDirectories)
+                .Select(f => (f, Path.GetRelativePath(_system, f).Replace('\\', '/'))).ToList();
+        }
+        if (!string.Equals(request.Action, "GetSystemFile", StringComparison.OrdinalIgnoreCase))
+        {
+            return null;
+        }
+        var root = Path.GetFullPath(_system) + Path.DirectorySeparatorChar;
+        var folder = Path.GetRelativePath("System", (request.Param("filepath") ?? "").Replace('\\', '/'));
+        var path = Path.GetFullPath(Path.Combine(root, folder, Path.GetFileName(request.Param("filename") ?? "")));
+        return path.StartsWith(root, StringComparison.Ordinal) && File.Exists(path) ? new() { (path, Path.GetFileName(path)) } : new();
     }
 
     private static List<JsonObject> Descriptions(JsonNode body)

@@ -8,7 +8,9 @@
 //   dotnet stubs/PortalApi/bin/Debug/net10.0/PortalApi.dll --urls http://127.0.0.1:5080
 // Options: --seed FILE (default: seed.json beside the program), --data FILE (keep the data in FILE
 // across runs; without it the data lives only as long as the process), --files DIR (where uploaded
-// files are kept; default: a PortalApi folder under the system temp folder).
+// files are kept; default: a PortalApi folder under the system temp folder), --system DIR (the
+// program's System folder, which the system content downloads send; default: the copy of
+// 002_EVVETIAWin/System that the build puts beside the program).
 using PortalApi;
 
 var builder = WebApplication.CreateBuilder(args);
@@ -19,9 +21,10 @@ var seedPath = builder.Configuration["seed"] ?? Path.Combine(AppContext.BaseDire
 var dataPath = builder.Configuration["data"];
 var filesPath = builder.Configuration["files"]
     ?? Path.Combine(Path.GetTempPath(), "PortalApi", "files");
+var systemPath = builder.Configuration["system"] ?? Path.Combine(AppContext.BaseDirectory, "System");
 
 var store = DataStore.Load(seedPath, dataPath);
-var files = new FileStore(filesPath);
+var files = new FileStore(filesPath, systemPath);
 var handler = new ApiHandler(store, files, new SignIn(store));
 
 var app = builder.Build();

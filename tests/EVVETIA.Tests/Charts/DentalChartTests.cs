@@ -18,6 +18,7 @@ using EVVETIA.Objects.Proxies.Charts;
 using EVVETIA.Tests.Api;
 using EVVETIA.Win.Models.Chart;
 using EVVETIA.Win.ViewModels.Chart;
+using EVVETIA.Win.ViewModels.Common;
 using Xunit;
 using DentalChartList = EVVETIA.Win.BusinessLogic.Controller.MedicalRecords.DentalChart.List;
 
@@ -99,20 +100,36 @@ namespace EVVETIA.Tests.Charts
         }
 
         [Fact]
-        public void DiagnosisColourFillsThatToothsCrownInTheQuadrantTemplate()
+        public void MainsDownloadBringsTheQuadrantTemplateAndADiagnosisColourFillsThatToothsCrown()
         {
+            // The program's folder (LocalApplicationData\EVVETIA, as sign-in sets BasePath) is a new one:
+            // Mono reads LocalApplicationData from XDG_DATA_HOME.
+            PortalApiFixture.SignIn(ListDentalChartViewModel.ScreenName);
+            string basePath = PortalApiFixture.NewBasePath();
+            string dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.GetDirectoryName(basePath));
+            string templatePath = Path.Combine(basePath, "System", "Image", "DentalChart", "CDMaxR.svg");
+            try
+            {
+                CommonResource.DownloadSystemFiles();
+                Assert.True(File.Exists(templatePath));
+                // A template missing later is fetched alone, as the chart screen does.
+                File.Delete(templatePath);
+                templatePath = Path.Combine(CommonResource.DownloadSystemFolderFile(@"System\Image\DentalChart", "CDMaxR.svg"), "CDMaxR.svg");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+            }
+
             dynamic type = new ExpandoObject();
             type.diagnosisProcedureType = 0;
             List<DiagnosisProcedureColorDetail> colours = APIHelper<List<DiagnosisProcedureColorDetail>>.GetJsonAsync(ServiceRouteData.App.Common.DiagnosisProcedure.GET_DIAGNOSIS_PROCEDURE_COLOR_DETAILS, SourceIdenfifier.Bone_STD, type);
             DiagnosisProcedureColorDetail caries = colours.Single(c => c.ID == Caries);
 
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "EVVETIA.sln")))
-            {
-                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-            }
             var template = new XmlDocument();
-            template.Load(Path.Combine(root, "002_EVVETIAWin", "System", "Image", "DentalChart", "CDMaxR.svg"));
+            template.LoadXml(File.ReadAllText(templatePath));
+            Directory.Delete(Path.GetDirectoryName(basePath), true);
 
             var viewModel = FormatterServices.GetUninitializedObject(typeof(AddDentalChartViewModel));
             object[] arguments = { colours, Caries, "508", template, (int)DentitionType.Permanent, new List<ToothColor>() };

@@ -115,6 +115,23 @@ namespace EVVETIA.Win.ViewModels.Chart
         }
 
         /// <summary>
+        /// Bound by each category check box of the tooth popup, which passes itself.
+        /// </summary>
+        public DelegateCommand<object> ChkShowdataCommand
+        {
+            get { return _ChkShowdataCommand ?? (_ChkShowdataCommand = new DelegateCommand<object>(CategoryShowData, arg => true)); }
+        }
+
+        /// <summary>
+        /// Bound by the tooth popup's Search button: searches by its abbreviation and medical
+        /// description boxes.
+        /// </summary>
+        public DelegateCommand<object> SearchCommand
+        {
+            get { return _SearchCommand ?? (_SearchCommand = new DelegateCommand<object>(arg => SearchAbbreviatio(((_AddDentalChart)View).txtSearchAbbreviation.Text, ((_AddDentalChart)View).txtSearchMedicalDescription.Text), arg => true)); }
+        }
+
+        /// <summary>
         /// Starts autosave: every AutoSaveInterval the open chart is saved by AutoSaveDentalChart,
         /// until IsAutoSaveStop stops the timer and cancels the token.
         /// </summary>
