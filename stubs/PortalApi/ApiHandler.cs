@@ -365,21 +365,26 @@ public sealed class ApiHandler
     /// <summary>
     /// The records that match the call's parameters. A parameter counts when a record has a field of
     /// its name ("clientId" matches ClientID, "type" matches Type) and its value is not empty; "id"
-    /// matches the key; search text must appear in one of the record's texts. Flags (true/false) and
-    /// parameters that no field carries do not filter.
+    /// matches the key; search text must appear in one of the record's texts; isInActive true keeps the
+    /// inactive records (IsActive false), false the active ones (a record without the flag is active).
+    /// Other flags (true/false) and parameters that no field carries do not filter.
     /// </summary>
-    private static IEnumerable<JsonObject> Filter(List<JsonObject> records, ApiRequest request, string noun)
+    internal static IEnumerable<JsonObject> Filter(List<JsonObject> records, ApiRequest request, string noun)
     {
         foreach (var record in records)
         {
             bool keep = true;
             foreach (var (name, value) in request.Params)
             {
-                if (Json.IsEmpty(value) || bool.TryParse(value, out _) || name.StartsWith('p') && name.Length <= 3 && char.IsDigit(name[^1]))
+                if (string.Equals(name, "isInActive", StringComparison.OrdinalIgnoreCase) && bool.TryParse(value, out var inactive))
+                {
+                    keep = Json.GetText(record, "IsActive") == "false" == inactive;
+                }
+                else if (Json.IsEmpty(value) || bool.TryParse(value, out _) || name.StartsWith('p') && name.Length <= 3 && char.IsDigit(name[^1]))
                 {
                     continue;
                 }
-                if (TextSearch.Contains(name))
+                else if (TextSearch.Contains(name))
                 {
                     keep = Kept.Holds(record, value);
                 }

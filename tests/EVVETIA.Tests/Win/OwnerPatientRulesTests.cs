@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
+using System.Windows.Input;
 using EVVETIA.Objects.Constants;
 using EVVETIA.Objects.Helpers;
 using EVVETIA.Objects.Models;
@@ -221,13 +222,36 @@ namespace EVVETIA.Tests.Win
         }
 
         [Fact]
-        public void OnlyOwnersVetsAndPractitionersAreAskedWhetherThePatientIsTheirs()
+        public void OnlyOwnersVetsAndPractitionersAreAskedAndAnOwnerIsRefusedAnotherOwnersPatient()
         {
             PortalApiFixture.SignIn(Screen, 2);
             Assert.True(CommonResource.IsValidPatients(Guid.NewGuid()));
 
-            PortalApiFixture.SignIn(Screen, 32, clientId: Guid.NewGuid());
-            Assert.False(CommonResource.IsValidPatients(Guid.NewGuid()));
+            Guid owner = Guid.NewGuid();
+            Guid mine = PortalApiFixture.Save(ServiceRouteData.App.Patient.SAVE_PATIENT, new PatientModel { PatientName = "Rex", ClientID = owner });
+            Guid theirs = PortalApiFixture.Save(ServiceRouteData.App.Patient.SAVE_PATIENT, new PatientModel { PatientName = "Kit", ClientID = Guid.NewGuid() });
+            PortalApiFixture.SignIn(Screen, 32, clientId: owner);
+            Assert.True(CommonResource.IsValidPatients(mine));
+            Assert.False(CommonResource.IsValidPatients(theirs));
+        }
+
+        [Fact]
+        public void InactiveOwnersAndPatientsAreListedOnlyUnderShowInactive()
+        {
+            PortalApiFixture.SignIn(Screen);
+            string tag = Guid.NewGuid().ToString("N");
+            // The web API's inactive records (IsActive false); the program's models carry no such flag.
+            Guid owner = PortalApiFixture.Save(ServiceRouteData.App.Client.SAVE_CLIENT, new { FirstName = "Ivy", LastName = "Gone" + tag, IsActive = false });
+            Guid patient = PortalApiFixture.Save(ServiceRouteData.App.Patient.SAVE_PATIENT, new { PatientName = "Gone" + tag, ClientID = owner, IsActive = false });
+            object owners = PortalApiFixture.Open("EVVETIA.Win.ViewModels.Client.ListOwnersViewModel");
+            object patients = PortalApiFixture.Open("EVVETIA.Win.ViewModels.Patient.ListPatientsViewModel");
+            Assert.DoesNotContain(PortalApiFixture.Get<List<Owner>>(owners, "Owners"), o => o.ID == owner);
+            Assert.DoesNotContain(PortalApiFixture.Get<List<PatientModel>>(patients, "Patients"), p => p.ID == patient);
+
+            PortalApiFixture.Get<ICommand>(owners, "InActiveCommand").Execute(true);
+            PortalApiFixture.Get<ICommand>(patients, "InActiveCommand").Execute(true);
+            Assert.Contains(PortalApiFixture.Get<List<Owner>>(owners, "Owners"), o => o.ID == owner);
+            Assert.Contains(PortalApiFixture.Get<List<PatientModel>>(patients, "Patients"), p => p.ID == patient);
         }
 
         [Fact]

@@ -164,5 +164,16 @@ namespace EVVETIA.Tests.Win
             AppointmentModel opened = calendar.Find(tile);
             Assert.Equal(new object[] { moved.Date, moved, moved.AddMinutes(30) }, new object[] { opened.Date, opened.StartTime, opened.EndTime });
         }
+
+        [Fact]
+        public void AnOwnerSavedIsFoundByThePatientFormsOwnerSearch()
+        {
+            PortalApiFixture.SignIn("_ListOwners");
+            string last = "Owner" + Guid.NewGuid().ToString("N");
+
+            var saved = (ResponseProxy)Call("EVVETIA.Win.ViewModels.Client.AddClientViewModel", "SaveOwner", new Owner { FirstName = "Ada", LastName = last });
+
+            Assert.Equal(Guid.Parse(saved.Data.ToString()), Assert.Single(CommonResource.GetAllClientsForDDL(last.ToLower(), null)).ID);
+        }
     }
 }

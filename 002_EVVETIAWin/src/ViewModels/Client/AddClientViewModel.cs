@@ -49,7 +49,8 @@ namespace EVVETIA.Win.ViewModels.Client
 
         /// <summary>
         /// Posts the form's owner, with its contact, to the Client service (an empty ID adds a
-        /// client); the answer's Data is the client's id.
+        /// client); the answer's Data is the client's id. A saved owner is reloaded into the owner
+        /// drop-downs' list (UserSetting.ClientListForDDL), which sign-in filled.
         /// </summary>
         public static ResponseProxy SaveOwner(Owner owner)
         {
@@ -65,7 +66,10 @@ namespace EVVETIA.Win.ViewModels.Client
                 IsClientDisplayAlert = owner.IsClientDisplayAlert,
                 Contact = ContactOf(owner.ContactID, owner.Address, owner.City, owner.State, owner.StateID, owner.Country, owner.CountryID, owner.PostalCode, owner.EmailAddress, owner.PrimaryPhoneNumber, owner.AltPhoneNumber)
             };
-            return APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Client.SAVE_CLIENT, client, SourceIdenfifier.WebAPIClient);
+            ResponseProxy result = APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Client.SAVE_CLIENT, client, SourceIdenfifier.WebAPIClient);
+            if (result != null && result.Status)
+                CommonResource.RefreshClientDataForDDL();
+            return result;
         }
 
         /// <summary>

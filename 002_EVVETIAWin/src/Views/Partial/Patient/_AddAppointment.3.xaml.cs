@@ -91,6 +91,13 @@ namespace EVVETIA.Win.Views.Partial.Patient
                 }
             }
         }
+        /// <summary>
+        /// The patient box offers the patients of the owner chosen (none while no owner is).
+        /// </summary>
+        private void rcbClient_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            rcbPatient.ItemsSource = rcbClient.SelectedItem is CommonModel owner ? CommonResource.GetPatientListByClientId(owner.ID) : null;
+        }
         #endregion
 
         #region Set Logo

@@ -144,10 +144,17 @@ namespace EVVETIA.Win.Views.Partial.Patient
 
         /// <summary>
         /// Save: posts the form's patient (NewPatientViewModel.SavePatient) with the owner and
-        /// referring vet chosen, and goes back to the patient list, which shows it.
+        /// referring vet chosen, and goes back to the patient list, which shows it. Without a name
+        /// nothing is saved: the name box is marked red with a tooltip (txtName_GotFocus clears it).
         /// </summary>
         private void btnSave_Click(object sender, RoutedEventArgs e)
         {
+            if (string.IsNullOrEmpty(txtName.Text.Trim()))
+            {
+                txtName.BorderBrush = System.Windows.Media.Brushes.Red;
+                txtName.ToolTip = "Please enter the patient's name.";
+                return;
+            }
             PatientModel patient = shownPatient ?? new PatientModel();
             CommonModel owner = rcbClient.SelectedItem as CommonModel;
             CommonModel referral = rcbReferral.SelectedItem as CommonModel;
