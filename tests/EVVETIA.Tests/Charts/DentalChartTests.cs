@@ -147,7 +147,7 @@ namespace EVVETIA.Tests.Charts
             typeof(AddDentalChartViewModel).GetField("pListType", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(viewModel, "Diagnosis");
             typeof(AddDentalChartViewModel).GetMethod("UpdateAbbreviationByChartTypeID121", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(viewModel, null);
 
-            Assert.Equal(new[] { "ALL", "Dental diagnoses" }, viewModel.DiagnosisCategorylist.Select(c => c.CategoryName));
+            Assert.Equal(new[] { "ALL", "Dental diagnoses", "Tooth status" }, viewModel.DiagnosisCategorylist.Select(c => c.CategoryName));
         }
 
         [Fact]
