@@ -624,8 +624,6 @@ namespace EVVETIA.Objects.Constants
         /// AttachmentLoss
         /// </summary>
         AttachmentLoss = 7,
-        diagnosis = Diagnosis,
-        procedure = Procedure
     }
 
     /// <summary>
@@ -671,9 +669,7 @@ namespace EVVETIA.Objects.Constants
         /// <summary>
         /// Procedure
         /// </summary>
-        Procedure = 1,
-        DIAGNOSIS = Diagnosis,
-        PROCEDURE = Procedure
+        Procedure = 1
     }
 
     /// <summary>

@@ -310,13 +310,13 @@ namespace EVVETIA.Win.Classes
                 string tablename = string.Empty;
                 DataTable dt = null;
 
-                if (dc.FieldType != OtherDetailType.procedure && dc.FieldType != OtherDetailType.diagnosis)
+                if (dc.FieldType != OtherDetailType.Procedure && dc.FieldType != OtherDetailType.Diagnosis)
                 {
                     dt = GetOtherDetailDataTableForType(chartId, sqlFieldCode, toothMaster, masterData);
                 }
                 else
                 {
-                    if (dc.FieldType == OtherDetailType.procedure)
+                    if (dc.FieldType == OtherDetailType.Procedure)
                     {
                         dt = GetDiagProcDetailDataTableForType(chartId, sqlFieldCode, tablename, toothMaster, Procedure);
                     }

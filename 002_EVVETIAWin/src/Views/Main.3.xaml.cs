@@ -36,6 +36,8 @@ namespace EVVETIA.Win.Views
             // System.Timers.Timer repeats by default, so the download recurs for the life of the
             // process. Elapsed fires on a thread-pool thread, not the UI thread.
             aTimer.Start();
+            // The first tick comes only after the interval, so the download also runs once now.
+            System.Threading.Tasks.Task.Run(() => timer_Elapsed(aTimer, null));
             if (DataContext != null)
             {
                 // The view hands itself to the view model so the model can reach this window; any
@@ -47,7 +49,7 @@ namespace EVVETIA.Win.Views
             #endregion
         }
         /// <summary>
-        /// Runs off the UI thread on every interval; every exception is swallowed so a failed
+        /// Runs off the UI thread when Main opens and on every interval; every exception is swallowed so a failed
         /// download never ends the process or stops later ticks.
         /// </summary>
         private void timer_Elapsed(object sender, ElapsedEventArgs e)

@@ -140,6 +140,27 @@ namespace EVVETIA.Tests.Charts
         }
 
         [Fact]
+        public void ChartReadBackForRedrawNamesItsDiagnosisAndProcedureAsCreateImageComparesThem()
+        {
+            PortalApiFixture.SignIn(ListDentalChartViewModel.ScreenName);
+            var tooth = new DentalChartDetail
+            {
+                Tooth = 108,
+                DiagnosisDetails = new List<DentalChartDiagProcDetail> { new DentalChartDiagProcDetail { DiagProcID = Caries, ToothNumber = 108, Type = DiagnosisProcedureType.Diagnosis } },
+                ProcedureDetails = new List<DentalChartDiagProcDetail> { new DentalChartDiagProcDetail { DiagProcID = Guid.NewGuid(), ToothNumber = 108, Type = DiagnosisProcedureType.Procedure } },
+            };
+            var chart = new DentalChart { PatientID = Guid.NewGuid(), SpeciesID = 1, DentalChartDetails = new List<DentalChartDetail> { tooth } };
+            SaveDentalChartProxy saved = APIHelper<SaveDentalChartProxy>.PostJsonAsync(ServiceRouteData.App.Chart.SAVE_DENTAL_CHART, chart);
+
+            // Copy and autosave list each entry by its Type's text; CreateImage colours "Diagnosis" entries from the diagnosis colours.
+            var viewModel = FormatterServices.GetUninitializedObject(typeof(AddDentalChartViewModel));
+            var read = (DentalChart)typeof(AddDentalChartViewModel).GetMethod("listDentalCharts", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(viewModel, new object[] { saved.ID });
+            DentalChartDetail readTooth = read.DentalChartDetails.Single();
+            Assert.Equal("Diagnosis", readTooth.DiagnosisDetails.Single().Type.ToString());
+            Assert.Equal("Procedure", readTooth.ProcedureDetails.Single().Type.ToString());
+        }
+
+        [Fact]
         public void ToothsDiagnosisPopupListsTheCategoriesOfTheDentalDiagnoses()
         {
             PortalApiFixture.SignIn(ListDentalChartViewModel.ScreenName);

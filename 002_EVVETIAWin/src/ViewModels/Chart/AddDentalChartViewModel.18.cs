@@ -167,11 +167,11 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                             if (pListType == "Diagnosis")
                             {
-                                ((DiagnosisProcedureModel)dentalChartDiagProcDetail).Type = DiagnosisProcedureType.DIAGNOSIS;
+                                ((DiagnosisProcedureModel)dentalChartDiagProcDetail).Type = DiagnosisProcedureType.Diagnosis;
                             }
                             else
                             {
-                                ((DiagnosisProcedureModel)dentalChartDiagProcDetail).Type = DiagnosisProcedureType.PROCEDURE;
+                                ((DiagnosisProcedureModel)dentalChartDiagProcDetail).Type = DiagnosisProcedureType.Procedure;
                             }
 
                             list.Add(dentalChartDiagProcDetail);
@@ -187,11 +187,11 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                         if (pListType == "Diagnosis")
                         {
-                            checkedList.Type = DiagnosisProcedureType.DIAGNOSIS;
+                            checkedList.Type = DiagnosisProcedureType.Diagnosis;
                         }
                         else
                         {
-                            checkedList.Type = DiagnosisProcedureType.PROCEDURE;
+                            checkedList.Type = DiagnosisProcedureType.Procedure;
                         }
 
                         CheckedList.Add(checkedList);
@@ -302,13 +302,13 @@ namespace EVVETIA.Win.ViewModels.Chart
                         // The procedure branch is taken when the saved details contain procedures.
                         // It is also taken when this is the active tooth and the working list
                         // holds a procedure.
-                        if ((item.ProcedureDetails != null && item.ProcedureDetails.Count > 0) || (item.Tooth.ToString() == toothid && list.Exists(a => ((DiagnosisProcedureModel)a).Type == DiagnosisProcedureType.PROCEDURE)))
+                        if ((item.ProcedureDetails != null && item.ProcedureDetails.Count > 0) || (item.Tooth.ToString() == toothid && list.Exists(a => ((DiagnosisProcedureModel)a).Type == DiagnosisProcedureType.Procedure)))
                         {
                             if (item.Tooth.ToString() == toothid)
                             {
-                                if (list.Exists(a => ((DiagnosisProcedureModel)a).Type == DiagnosisProcedureType.PROCEDURE))
+                                if (list.Exists(a => ((DiagnosisProcedureModel)a).Type == DiagnosisProcedureType.Procedure))
                                 {
-                                    dp = list.Where(a => ((DiagnosisProcedureModel)a).Type == DiagnosisProcedureType.PROCEDURE).Select(a => a).OrderByDescending(a => a.ModifiedDate).FirstOrDefault();
+                                    dp = list.Where(a => ((DiagnosisProcedureModel)a).Type == DiagnosisProcedureType.Procedure).Select(a => a).OrderByDescending(a => a.ModifiedDate).FirstOrDefault();
                                 }
                                 else
                                 {
@@ -326,9 +326,9 @@ namespace EVVETIA.Win.ViewModels.Chart
                         {
                             if (item.Tooth.ToString() == toothid)
                             {
-                                if (list.Exists(a => ((DiagnosisProcedureModel)a).Type == DiagnosisProcedureType.DIAGNOSIS))
+                                if (list.Exists(a => ((DiagnosisProcedureModel)a).Type == DiagnosisProcedureType.Diagnosis))
                                 {
-                                    dp = list.Where(a => ((DiagnosisProcedureModel)a).Type == DiagnosisProcedureType.DIAGNOSIS).Select(a => a).OrderByDescending(a => a.ModifiedDate).FirstOrDefault();
+                                    dp = list.Where(a => ((DiagnosisProcedureModel)a).Type == DiagnosisProcedureType.Diagnosis).Select(a => a).OrderByDescending(a => a.ModifiedDate).FirstOrDefault();
                                 }
                                 else if (item.DiagnosisDetails != null && item.DiagnosisDetails.Count > 0)
                                 {
@@ -344,7 +344,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                         // A marker that already shows a procedure is only overwritten by another
                         // procedure. A marker that is empty or shows a diagnosis is overwritten by
                         // whatever entry wins.
-                        if (string.IsNullOrEmpty(dprocItem.Type) || (dprocItem.Type != "Procedure") || (dprocItem.Type == "Procedure" && dp != null && ((DiagnosisProcedureModel)dp).Type == DiagnosisProcedureType.PROCEDURE))
+                        if (string.IsNullOrEmpty(dprocItem.Type) || (dprocItem.Type != "Procedure") || (dprocItem.Type == "Procedure" && dp != null && ((DiagnosisProcedureModel)dp).Type == DiagnosisProcedureType.Procedure))
                         {
                             if (dp != null)
                             {
@@ -367,13 +367,13 @@ namespace EVVETIA.Win.ViewModels.Chart
                                     else
                                     {
                                         dprocItem.DiagProcId = dp.DiagProcID;
-                                        dprocItem.Type = ((DiagnosisProcedureModel)dp).Type == DiagnosisProcedureType.PROCEDURE ? "Procedure" : "Diagnosis";
+                                        dprocItem.Type = ((DiagnosisProcedureModel)dp).Type == DiagnosisProcedureType.Procedure ? "Procedure" : "Diagnosis";
                                     }
                                 }
                                 else
                                 {
                                     dprocItem.DiagProcId = dp.DiagProcID;
-                                    dprocItem.Type = ((DiagnosisProcedureModel)dp).Type == DiagnosisProcedureType.PROCEDURE ? "Procedure" : "Diagnosis";
+                                    dprocItem.Type = ((DiagnosisProcedureModel)dp).Type == DiagnosisProcedureType.Procedure ? "Procedure" : "Diagnosis";
                                 }
                             }
                             else
@@ -468,19 +468,19 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                             // A procedure wins over any diagnosis. Only when no procedure exists
                             // is the newest diagnosis used.
-                            if (listDiagProcDetail.Exists(a => ((DiagnosisProcedureModel)a).Type == DiagnosisProcedureType.PROCEDURE))
+                            if (listDiagProcDetail.Exists(a => ((DiagnosisProcedureModel)a).Type == DiagnosisProcedureType.Procedure))
                             {
-                                dp = listDiagProcDetail.Where(a => ((DiagnosisProcedureModel)a).Type == DiagnosisProcedureType.PROCEDURE).Select(a => a).OrderByDescending(a => a.ModifiedDate).FirstOrDefault();
+                                dp = listDiagProcDetail.Where(a => ((DiagnosisProcedureModel)a).Type == DiagnosisProcedureType.Procedure).Select(a => a).OrderByDescending(a => a.ModifiedDate).FirstOrDefault();
                             }
                             else
                             {
-                                dp = listDiagProcDetail.Where(a => ((DiagnosisProcedureModel)a).Type == DiagnosisProcedureType.DIAGNOSIS).Select(a => a).OrderByDescending(a => a.ModifiedDate).FirstOrDefault();
+                                dp = listDiagProcDetail.Where(a => ((DiagnosisProcedureModel)a).Type == DiagnosisProcedureType.Diagnosis).Select(a => a).OrderByDescending(a => a.ModifiedDate).FirstOrDefault();
                             }
 
                             // dp is null when listDiagProcDetail holds entries of neither type,
                             // and these lines then throw.
                             dprocItem.DiagProcId = dp.DiagProcID;
-                            dprocItem.Type = ((DiagnosisProcedureModel)dp).Type == DiagnosisProcedureType.PROCEDURE ? "Procedure" : "Diagnosis";
+                            dprocItem.Type = ((DiagnosisProcedureModel)dp).Type == DiagnosisProcedureType.Procedure ? "Procedure" : "Diagnosis";
                         }
                         else
                         {
