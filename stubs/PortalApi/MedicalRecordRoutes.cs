@@ -16,12 +16,12 @@ public sealed class MedicalRecordRoutes : IRouteSet
     // Where SaveBodyWeight keeps the body weights (the notes and charts: Kept).
     private const string BodyWeights = "Patient/BodyWeight/bodyweight";
 
-    // The charts, kept by entity name under their controller (Charts/DentalChart/dentalchart ...).
-    private static readonly (string Collection, string NoteType, string DisplayName)[] Charts =
+    // The charts, kept by entity name under their controller (Charts/DentalChart/dentalchart ...), with their NoteType number.
+    private static readonly (string Collection, int Number, string NoteType, string DisplayName)[] Charts =
     [
-        ("/dentalchart", "DentalChart", "Dental Chart"),
-        ("/bonesofttissuechart", "BoneSoftTissueChart", "Bone And Soft Tissue Chart"),
-        ("/anestheticchart", "AnestheticMonitoringChart", "Anesthetic Monitoring Chart"),
+        ("/dentalchart", 9, "DentalChart", "Dental Chart"),
+        ("/bonesofttissuechart", 11, "BoneSoftTissueChart", "Bone And Soft Tissue Chart"),
+        ("/anestheticchart", 16, "AnestheticMonitoringChart", "Anesthetic Monitoring Chart"),
     ];
 
     // EVVETIA.Objects.Constants.NoteType of the notes, with the names the history shows.
@@ -55,6 +55,10 @@ public sealed class MedicalRecordRoutes : IRouteSet
         routes["Common/DiagnosisProcedure/SearchDiagnosisProcedureGetByChartType"] = (request, store, files) => store.Use(s => DiagnosisProcedures(s, request), changes: false);
     }
 
+    /// <summary>The name the history shows for a record of that NoteType number (the number itself for another type).</summary>
+    internal static string DisplayName(int noteType) => NoteTypes.TryGetValue(noteType, out var note) ? note.DisplayName
+        : Charts.Where(c => c.Number == noteType).Select(c => c.DisplayName).FirstOrDefault() ?? noteType.ToString();
+
     /// <summary>One PatientModel row for each note, chart, body weight and image (kept without a note) of the patient, newest first.</summary>
     private static JsonArray History(DataStore store, string patientId)
     {
@@ -72,7 +76,7 @@ public sealed class MedicalRecordRoutes : IRouteSet
             row["BodyWeight"] = Json.Get(weight, "Weight")?.DeepClone() ?? 0;
             rows.Add(row);
         }
-        foreach (var (collection, name, display) in Charts)
+        foreach (var (collection, _, name, display) in Charts)
         {
             rows.AddRange(Of(store, collection, patientId).Where(c => Json.GetText(c, "IsAutoSave") != "true")
                 .Select(c => Row(store, patient, c, name, display, Json.GetText(c, "NoteID"))));

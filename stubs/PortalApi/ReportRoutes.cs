@@ -3,7 +3,8 @@
 // practice, and the chart's findings: the dental and occlusal reports (DentalChartProxy,
 // OcclusalDentalChartProxy), bone and soft tissue (BoneSoftTissueChartProxy) and anaesthetic monitoring
 // (AnestheticMonitoringChartProxy); the dental chart read by id carries those names too. The audit log
-// and its patient's details are read by patient, the annotated client education report by its note.
+// (its entries' record types and actions named) and its patient's details are read by patient, the
+// annotated client education report by its note.
 // A chart's report PDF (made here for GenerateDentalChartReport, or uploaded by the client's exports
 // through UploadPatientReport) is kept by the record it is for, and DownloadSignPdfReport sends the
 // newest one (zipped by ApiHandler), as CommonResource.DownloadSignPdfReport reads it; GetAuditlogFile sends
@@ -33,7 +34,7 @@ public sealed class ReportRoutes : IRouteSet
         routes["AuditLog/Auditlog/GetAuditlogByPatientID"] = (request, store, files) => store.Use(s => new JsonArray(Records(s, AuditLogs)
             .Where(a => Json.Same(Json.GetText(a, "PatientID"), request.Param("pPatientID", "patientId")))
             .OrderByDescending(a => Json.GetText(a, "CreatedDate"), StringComparer.Ordinal)
-            .Select(a => (JsonNode)Joined(s, a)).ToArray()), changes: false);
+            .Select(a => (JsonNode)AuditEntry(s, a)).ToArray()), changes: false);
         routes["Patient/Patient/GetPatientDetails"] = (request, store, files) => store.Use(s => new JsonArray(Records(s, Patients)
             .Where(p => Json.Same(Json.GetText(p, "ID"), request.Param("patientId", "id")))
             .Select(p => Joined(s, p))
@@ -66,6 +67,18 @@ public sealed class ReportRoutes : IRouteSet
         Set(copy, "UserName", PersonName(user, true));
         Set(copy, "PracticeName", practice == null ? null : Json.GetText(practice, "Name"));
         return copy;
+    }
+
+    // EVVETIA.Objects.Constants.ActionType of the audit log entries, by number.
+    private static readonly string[] ActionTypes = ["", "Added", "Changed", "Deleted"];
+
+    /// <summary>An audit log entry as the reports read it (Joined), its record type named as the history names it and its action by its ActionType.</summary>
+    private static JsonObject AuditEntry(DataStore store, JsonObject entry)
+    {
+        var row = Joined(store, entry);
+        Set(row, "MedicalRecordType", MedicalRecordRoutes.DisplayName(int.TryParse(Json.GetText(entry, "RecordType"), out var type) ? type : 0));
+        Set(row, "ActionTypeDesc", ActionTypes.ElementAtOrDefault(int.TryParse(Json.GetText(entry, "ActionType"), out var action) ? action : 0));
+        return row;
     }
 
     /// <summary>DentalChartProxy (or, without the tooth grids, OcclusalDentalChartProxy) of the dental chart kept under that id.</summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Dynamic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -105,6 +106,33 @@ namespace EVVETIA.Tests.Win
 
             Assert.Equal(patientId.ToString(), Assert.Single(data.Tables["Audit_Log_Record_Report"].Rows.Cast<DataRow>())["PatientID"].ToString());
             Assert.Equal("Owner", Assert.Single(data.Tables["Audit_Log_Patient_Details"].Rows.Cast<DataRow>())["ClientSurName"]);
+        }
+
+        /// <summary>
+        /// The Audit Log button's rows, on a machine that reads month first: PdfAuditedPatientHistoryReport writes their
+        /// dates back as display text in the practice's format, and each names its entry's record type and action.
+        /// </summary>
+        [Fact]
+        public void AuditLogRowsTakeTheirDatesAsDisplayTextAndNameRecordTypeAndAction()
+        {
+            Guid patientId = SavedChart("Milo").PatientID;
+            var date = new DateTime(2026, 12, 13, 4, 8, 36);
+            PortalApiFixture.Save(ServiceRouteData.App.AuditLog.SAVE_AUDIT_LOG, new AuditlogModel { PatientID = patientId, RecordID = Guid.NewGuid(), RecordType = (int)NoteType.Consultation, ActionType = (int)ActionType.Deleted, MedicalRecordDate = date, CreatedDate = date });
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                DataRow row = Assert.Single(AuditLogReportData(patientId).Tables["Audit_Log_Record_Report"].Rows.Cast<DataRow>());
+                // As PdfAuditedPatientHistoryReport writes them, with the practice's format dd/MM/yyyy.
+                row["MedicalRecordDate"] = CommonResource.ParseRdrDateTime(row["MedicalRecordDate"]).ToString("dd/MM/yyyy");
+                row["CreatedDate"] = Convert.ToDateTime(row["CreatedDate"]).ToString("dd/MM/yyyy hh:mm:ss");
+
+                Assert.Equal(new[] { "13/12/2026", "13/12/2026 04:08:36", "Consultation", "Deleted" }, new[] { "MedicalRecordDate", "CreatedDate", "MedicalRecordType", "ActionTypeDesc" }.Select(c => row[c].ToString()));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         /// <summary>The medical history's Audit Log button uploads the PDF of the patient's audit log and opens the copy CommonResource.DownloadAuditlogFile unpacks.</summary>

@@ -98,6 +98,9 @@ namespace EVVETIA.Win.Views.Partial.Patient
                 }
                 if (apm.PatientID != Guid.Empty)
                 {
+                    // The owner box holds no items here, so its SelectionChanged has not filled
+                    // the patient box: it is given the owner's patients before one is chosen.
+                    this.rcbPatient.ItemsSource = CommonResource.GetPatientListByClientId(apm.ClientID);
                     this.rcbPatient.SelectedValue = apm.PatientID;
                     PatientModel patientModel = new PatientModel();
                     // The patient is fetched again by id to fill in species, breed, sex, age and
