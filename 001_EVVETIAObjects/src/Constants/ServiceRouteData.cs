@@ -597,11 +597,7 @@ namespace EVVETIA.Objects.Constants
             public static class AuditLog
             {
                 public static string[] SAVE_AUDIT_LOG = [ServiceModule.AuditLog.ToString(), "Auditlog", "SaveAuditlog"];
-                /// <summary>
-                /// The module element here is Notes, while the other entries in this class use
-                /// AuditLog. The array holds whatever is written here.
-                /// </summary>
-                public static string[] GET_ALL_AUDIT_LOG = [ServiceModule.Notes.ToString(), "Auditlog", "GetAuditlogList"];
+                public static string[] GET_ALL_AUDIT_LOG = [ServiceModule.AuditLog.ToString(), "Auditlog", "GetAuditlogList"];
                 public static string[] GET_AUDIT_LOG_BY_ID = [ServiceModule.AuditLog.ToString(), "Auditlog", "GetAuditlogByID"];
                 public static string[] GET_AUDIT_LOG_BY_PATIENTID = [ServiceModule.AuditLog.ToString(), "Auditlog", "GetAuditlogByPatientID"];
             }
