@@ -131,6 +131,24 @@ namespace EVVETIA.Objects.Helpers
             return result;
         }
 
+        private static T GetJsonAsync(string subdomain, string[] routeData, SourceIdenfifier source, dynamic urlParams, string timezoneID)
+        {
+            var result = (T)default;
+            TaskHelper.RunTaskSynchronously(Task.Run(async () =>
+            {
+                try
+                {
+                    result = await new RequestHelper<T>(subdomain, timezoneID).GetJsonAsync(routeData, source, urlParams, timezoneID);
+                }
+                catch (Exception ex)
+                {
+                    Logger.LogException(ex);
+                }
+            }), string.IsNullOrWhiteSpace(subdomain));
+
+            return result;
+        }
+
         /// <summary>
         /// baseUrl and sendClientInfo are passed through unchanged, and null or None are the
         /// defaults.
