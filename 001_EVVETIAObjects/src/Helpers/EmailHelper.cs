@@ -184,8 +184,8 @@ using EVVETIA.Objects.Constants;
                 }
                 catch (System.Exception ex)
                 {
-
-                    return emailer;
+                    Logger.LogException(ex);
+                    return null;
                 }
             }
 
