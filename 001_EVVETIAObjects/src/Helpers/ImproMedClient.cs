@@ -137,10 +137,10 @@ namespace EVVETIA.Objects.Helpers
 
                         ImportResults response = APIHelper<ImportResults>.PostJsonAsync(Constants.ServiceRouteData.App.ImportData.GENERIC_IMPORT, requestDataStruct, SourceIdenfifier.App);
 
-                        // The response is used without a null check, so a failed post ends the
-                        // loop with an exception.
-                        status = response.Status;
-                        if (response.ErrorRows != null)
+                        // A failed post returns no response and leaves this chunk's status at Fail.
+                        if (response != null)
+                            status = response.Status;
+                        if (response != null && response.ErrorRows != null)
                         {
                             // The first chunk's rejected rows are kept whole, row 0 included.
                             if (responseErrorRows == null)
@@ -151,8 +151,9 @@ namespace EVVETIA.Objects.Helpers
                             else
                             {
                                 // Later chunks drop their row 0, so it appears once in the merged
-                                // list. A later chunk with no rows at all makes GetRange throw.
-                                responseErrorRows.AddRange(response.ErrorRows.GetRange(1, response.ErrorRows.Count - 1));
+                                // list. A later chunk with no rows at all adds nothing.
+                                if (response.ErrorRows.Count > 1)
+                                    responseErrorRows.AddRange(response.ErrorRows.GetRange(1, response.ErrorRows.Count - 1));
                             } 
                         }
                     }
@@ -163,13 +164,18 @@ namespace EVVETIA.Objects.Helpers
             if (DataSource != null && DataSource.Rows != null && DataSource.Rows.Count > 0)
             {
                 CollectionIterator iterator = new DataTableAggregate(DataSource, ChunkSizeForDataReceive).Instantiate();
-                // Only the last chunk's status is kept; an earlier failure is hidden if the final
-                // chunk succeeds.
+                // The last chunk's status is kept, unless an earlier chunk failed, in which case
+                // the overall status is Fail.
+                bool anyChunkFailed = false;
                 while (iterator.Read())
                 {
                     var obj = iterator.Current();
                     rStatus = CreateChunkForProcess(obj);
+                    if (rStatus == ResponseProxyStatus.Fail)
+                        anyChunkFailed = true;
                 }
+                if (anyChunkFailed)
+                    rStatus = ResponseProxyStatus.Fail;
                 // Replaces the caller's list even when no chunk returned errors, which leaves it
                 // null. The empty-source path keeps the caller's list as passed.
                 errors = responseErrorRows;
