@@ -6,6 +6,8 @@ namespace EVVETIA.Objects.Helpers
 {
     public sealed class Logger
     {
+        private static readonly object exceptionLogLock = new object();
+
         /// <summary>
         /// Formats the same fields as LogException but only returns the text and writes nothing.
         /// </summary>
@@ -127,6 +129,7 @@ namespace EVVETIA.Objects.Helpers
                     // Exception-Trace-05-Mar-2024.log. The month part depends on the current
                     // culture.
                     string fileNameLogName = string.Format("Exception-Trace-{0}.log", DateTime.Now.ToString("dd-MMM-yyyy"));
+                    lock (exceptionLogLock)
                     using (FileStream fs = new FileStream(string.Format("{0}/{1}", fullFolderPath, fileNameLogName), FileMode.OpenOrCreate, FileAccess.ReadWrite))
                     {
                         using (StreamWriter w = new StreamWriter(fs))
