@@ -705,8 +705,9 @@ namespace EVVETIA.Objects.Helpers
                                 File.SetAccessControl(pdfPath, File.GetAccessControl(targetPath));
                                 File.Delete(targetPath);
                             }
-                            catch (Exception)
+                            catch (Exception ex)
                             {
+                                Logger.Log("Could not sign the PDF.\n\n" + ex);
                             }
                         }
                     }
@@ -812,8 +813,9 @@ namespace EVVETIA.Objects.Helpers
                                 File.SetAccessControl(pdfPath, File.GetAccessControl(targetPath));
                                 File.Delete(targetPath);
                             }
-                            catch (Exception)
+                            catch (Exception ex)
                             {
+                                Logger.Log("Could not sign the PDF.\n\n" + ex);
                             }
                         }
                     }
