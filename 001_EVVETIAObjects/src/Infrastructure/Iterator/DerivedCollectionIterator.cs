@@ -76,8 +76,8 @@ namespace EVVETIA.Objects.Infrastructure.Iterator
             {
                 case DerivedCollectionType.ArrayList:
                     ArrayListAggregate arrayListAggregate = _aggregate as ArrayListAggregate;
-                    // True only when the position is at or past Count.
-                    retVal = _current >= arrayListAggregate.Count;
+                    // True while an item remains after the current position.
+                    retVal = _current < arrayListAggregate.Count - 1;
                     break;
                 case DerivedCollectionType.DataTable:
                     // The table branch leaves the result false.
