@@ -123,7 +123,7 @@ namespace EVVETIA.Objects.Proxies.Admin
             {
                 if (!string.IsNullOrEmpty(this.SubDomain))
                 {
-                    return string.Format("http://{0}/", this.SubDomain);
+                    return string.Format("http://{0}{1}/", this.SubDomain, this.SubDomainSuffix);
                 }
                 return null;
             }
