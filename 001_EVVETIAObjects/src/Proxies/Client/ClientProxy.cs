@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 
 using EVVETIA.Objects.Models.User;
 
@@ -28,16 +29,16 @@ namespace EVVETIA.Objects.Proxies.Client
 		public ContactModel Contact { get; set; }
 		/// <summary>
 		/// Email and phone are prefixed with raw "&lt;br&gt;" so each lands on its own line; values
-		/// are not HTML-encoded, so the result must be rendered as markup.
+		/// are HTML-encoded, and the result must be rendered as markup.
 		/// </summary>
 		public string FullNameWithEmailAndPhone
 		{
 			get
 			{
 				return string.Format("{0} {1} {2}",
-					!string.IsNullOrEmpty(FullName) ? FullName.Trim() : string.Empty,
-					Contact != null && !string.IsNullOrEmpty(Contact.Email) ? "<br>" + Contact.Email.Trim() : string.Empty,
-					Contact != null && !string.IsNullOrEmpty(Contact.PrimaryPhone) ? "<br>" + Contact.PrimaryPhone.Trim() : string.Empty).Trim();
+					!string.IsNullOrEmpty(FullName) ? WebUtility.HtmlEncode(FullName.Trim()) : string.Empty,
+					Contact != null && !string.IsNullOrEmpty(Contact.Email) ? "<br>" + WebUtility.HtmlEncode(Contact.Email.Trim()) : string.Empty,
+					Contact != null && !string.IsNullOrEmpty(Contact.PrimaryPhone) ? "<br>" + WebUtility.HtmlEncode(Contact.PrimaryPhone.Trim()) : string.Empty).Trim();
 			}
 		}
 	}
