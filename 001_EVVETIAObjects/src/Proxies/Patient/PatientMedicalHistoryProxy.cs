@@ -96,9 +96,9 @@ namespace EVVETIA.Objects.Proxies.Patient
         {
             string[] routeData = new string[] { id.ToString() };
             var data = APIHelper<EVVETIA.Objects.Proxies.Common.NoteProxy>.GetJsonAsync(ServiceRouteData.Portal.Patient.GET_NOTES_BY_ID, routeData);
-            // The note must have a file whose name contains "Admission". Otherwise FirstOrDefault
-            // yields null and reading Path throws.
-            var retVal = Path.GetFileNameWithoutExtension(data.Files.Where(x => x.FileName.Contains("Admission")).FirstOrDefault().Path);
+            // The note should have a file whose name contains "Admission". Otherwise this
+            // returns null.
+            var retVal = Path.GetFileNameWithoutExtension(data.Files?.Where(x => x.FileName.Contains("Admission")).FirstOrDefault()?.Path);
             return retVal;
         }
         private string GetReportBaseUrl(string[] routeData, SourceIdenfifier source)
