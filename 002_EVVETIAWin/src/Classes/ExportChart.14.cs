@@ -111,7 +111,7 @@ namespace EVVETIA.Win.Classes
             {
                 // Created dates are turned into display strings here, so the report shows them in
                 // the user's date format.
-                dr["CreatedDate"] = Convert.ToDateTime(dr["CreatedDate"]).ToString(printDateTimeFormat + " hh:mm:ss");
+                dr["CreatedDate"] = Convert.ToDateTime(dr["CreatedDate"]).ToString(printDateTimeFormat + " HH:mm:ss");
             }
 
 
