@@ -309,6 +309,7 @@ namespace EVVETIA.Win.Classes
                 if (Table.Value.Contains("<TH"))
                 {
                     HeadersExist = true;
+                    dt.Columns.Add("Recordnumber");
                     MatchCollection Headers = Regex.Matches(Table.Value, HeaderExpression, RegexOptions.Multiline | RegexOptions.Singleline | RegexOptions.IgnoreCase);
                     foreach (Match Header in Headers)
                     {
@@ -359,17 +360,26 @@ namespace EVVETIA.Win.Classes
                                 var sWidth = string.Empty;
                                 sWidth = column.Groups[0].ToString();
 
-                                // Each cell in a table's first row must carry an inline
-                                // "width:…pt;" style. The points are turned into inches, so
-                                // "width:144pt;" gives 144 / 72 = 2, which is added as "2in".
-                                sWidth = sWidth.Substring(sWidth.IndexOf("width:") + 6);
-                                sWidth = sWidth.Substring(0, sWidth.IndexOf("pt;"));
-                                var Width = Convert.ToDouble(sWidth) / 72;
+                                // Each cell in a table's first row may carry an inline
+                                // "width:…pt;" style; a cell without one adds a null entry. The
+                                // points are turned into inches, so "width:144pt;" gives
+                                // 144 / 72 = 2, which is added as "2in".
+                                int iWidthStart = sWidth.IndexOf("width:");
+                                if (iWidthStart >= 0 && sWidth.IndexOf("pt;", iWidthStart) >= 0)
+                                {
+                                    sWidth = sWidth.Substring(iWidthStart + 6);
+                                    sWidth = sWidth.Substring(0, sWidth.IndexOf("pt;"));
+                                    var Width = Convert.ToDouble(sWidth) / 72;
 
-                                // widthParams gets one entry for each first-row cell of every
-                                // table, in document order. ResetTableCilumanWidth applies them in
-                                // that order to the report's columns.
-                                widthParams.Add(Width.ToString() + "in");
+                                    // widthParams gets one entry for each first-row cell of every
+                                    // table, in document order. ResetTableCilumanWidth applies them in
+                                    // that order to the report's columns.
+                                    widthParams.Add(Width.ToString() + "in");
+                                }
+                                else
+                                {
+                                    widthParams.Add(null);
+                                }
                             }
 
                             HTMLMessage = column.Groups[1].ToString();
