@@ -1150,8 +1150,8 @@ namespace EVVETIA.Win.Classes
                 byte[] bytes;
                 try
                 {
-                    // Any failure while rendering or writing is swallowed. In that case
-                    // vetChartName stays empty and the upload below still runs with that name.
+                    // Any failure while rendering or writing releases the viewer and is passed
+                    // on to the caller, so no upload or audit step runs without the PDF.
                     bytes = reportViewer.LocalReport.Render("PDF", deviceInfo, out mimeType, out encoding, out extension, out streams, out warnings);
                     vetChartName = "Dental Chart for " + PatientNameForFile.Replace(".", "") + " " + clientIdForLastName.Replace(".", "") + " " + chartDate.ToString(dateFormat) + ".pdf";
                     using (FileStream fs = new FileStream(currentUser.BasePath + @"\Temp\" + vetChartName, FileMode.Create))
@@ -1161,6 +1161,10 @@ namespace EVVETIA.Win.Classes
                 }
                 catch (Exception)
                 {
+                    reportViewer.LocalReport.ReleaseSandboxAppDomain();
+                    reportViewer.LocalReport.Dispose();
+                    reportViewer.Dispose();
+                    throw;
                 }
 
                 var chartPath = currentUser.BasePath + @"\Temp\" + vetChartName;
