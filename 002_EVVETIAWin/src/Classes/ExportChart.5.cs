@@ -260,8 +260,8 @@ namespace EVVETIA.Win.Classes
                     /************* Creating Audit Log **************/
                     if (IsAuditLogEntry)
                     {
-                        // Any failure while building or posting the audit log is swallowed, so the
-                        // Word upload below still runs, possibly with an empty or earlier audit
+                        // Any failure while building or posting the audit log is passed on to the
+                        // caller, so the Word upload below does not run without a current audit
                         // log id.
                         try
                         {
@@ -300,6 +300,7 @@ namespace EVVETIA.Win.Classes
                         }
                         catch (Exception)
                         {
+                            throw;
                         }
 
                     }
