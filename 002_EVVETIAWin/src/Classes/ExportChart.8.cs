@@ -35,6 +35,10 @@ namespace EVVETIA.Win.Classes
             // This call also sets pAnesDate, which the file names below use, so it must run before
             // they are built.
             dsAnestheticChart = AnestheticChart(ChartId);
+            if (dsAnestheticChart.Tables.Count <= 0)
+            {
+                return;
+            }
             string vetName = string.Empty, lastname = string.Empty, firstName = string.Empty;
             Guid patientId = Guid.Empty;
             string DateFormat = (Application.Current.Properties["UserSetting"] as UserSetting).DateFormat;
