@@ -179,7 +179,7 @@ namespace EVVETIA.Win.Classes
         }
 
         /// <summary>
-        /// Of the fields declared here, only AptId is taken from another Task; a source that is not
+        /// All fields declared here are taken from another Task; a source that is not
         /// a Task copies just the base appointment data.
         /// </summary>
         public override void CopyFrom(IAppointment other)
@@ -189,6 +189,13 @@ namespace EVVETIA.Win.Classes
             if (coppiedAppointment != null)
             {
                 this.AptId = coppiedAppointment.AptId;
+                this.ClientID = coppiedAppointment.ClientID;
+                this.ClientName = coppiedAppointment.ClientName;
+                this.PatientID = coppiedAppointment.PatientID;
+                this.PatientName = coppiedAppointment.PatientName;
+                this.NoteId = coppiedAppointment.NoteId;
+                this.AppointmentType = coppiedAppointment.AppointmentType;
+                this.TimeSlot = coppiedAppointment.TimeSlot;
             }
 
             base.CopyFrom(other);
