@@ -55,7 +55,14 @@ namespace EVVETIA.Win.ViewModels.Base
             // completion delay rather than at once.
             DoGenericWork(() => { }, //empty action as we are not expecting any code to run here in background
                 ()  => {                    
-                    _errorLogController.LogException(ex);
+                    try
+                    {
+                        _errorLogController.LogException(ex);
+                    }
+                    catch (Exception)
+                    {
+                        // a failure while logging is not logged again
+                    }
                 }, null);
         }
 
@@ -97,7 +104,7 @@ namespace EVVETIA.Win.ViewModels.Base
                                     onError();
                                 }
                                 // LogException goes back into DoGenericWork and replaces the
-                                // worker field; if logging itself throws, that path logs again.
+                                // worker field.
                                 LogException(ex);
                             }
                         });
