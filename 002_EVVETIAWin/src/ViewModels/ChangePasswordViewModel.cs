@@ -136,6 +136,7 @@ namespace EVVETIA.Win.ViewModels
                         frmAllertConfirmFor_OK alerMessage = new frmAllertConfirmFor_OK("EVVETIA Notice", "Please enter the New Password.", false){TopMost = false};
                         alerMessage.ShowDialog();
                         Mouse.OverrideCursor = null;
+                        HideChildFormLoader();
                         return;
                     }
 
@@ -163,6 +164,7 @@ namespace EVVETIA.Win.ViewModels
                         frmAllertConfirmFor_OK alerMessage = new frmAllertConfirmFor_OK("EVVETIA Notice", "New password does not match the confirm password.", false){TopMost = false};
                         alerMessage.ShowDialog();
                         Mouse.OverrideCursor = null;
+                        HideChildFormLoader();
                         return;
                     }
 
