@@ -391,11 +391,9 @@ namespace EVVETIA.Win.ViewModels.Chart
                                     {
                                         if (chartDetails.ProcedureDetails != null && chartDetails.ProcedureDetails.Count > 0)
                                         {
-                                            // Only the first detail that has procedures is purged
-                                            // of entries carrying the marker GUID set above;
-                                            // entries marked in later details stay in place.
+                                            // Every detail that has procedures is purged of
+                                            // entries carrying the marker GUID set above.
                                             chartDetails.ProcedureDetails.RemoveAll(x => x.CreatedBy == new Guid("d9999f99-9aa9-999c-a999-a99a9c9e9ecf"));
-                                            break;
                                         }
                                     }
                                 }
@@ -455,7 +453,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                     // keeps its old list.
                                     ListDentalChartDetails.ForEach(list =>
                                     {
-                                        List<DentalChartDiagProcDetail> diagnosis = list.DiagnosisDetails.Where(x => !removeDicandProcTooths.Contains(x.ToothNumber)).ToList();
+                                        List<DentalChartDiagProcDetail> diagnosis = list.DiagnosisDetails?.Where(x => !removeDicandProcTooths.Contains(x.ToothNumber)).ToList();
                                         if (diagnosis != null && diagnosis.Count > 0)
                                         {
                                             list.DiagnosisDetails = diagnosis.ToList();
@@ -464,7 +462,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                                     ListDentalChartDetails.ForEach(list =>
                                     {
-                                        List<DentalChartDiagProcDetail> procedure = list.ProcedureDetails.Where(x => !removeDicandProcTooths.Contains(x.ToothNumber)).ToList();
+                                        List<DentalChartDiagProcDetail> procedure = list.ProcedureDetails?.Where(x => !removeDicandProcTooths.Contains(x.ToothNumber)).ToList();
                                         if (procedure != null && procedure.Count > 0)
                                         {
                                             list.ProcedureDetails = procedure.ToList();
@@ -615,7 +613,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 {
                                     // Contains, not equality, keeps any abbreviation that includes
                                     // T/M as text.
-                                    List<DentalChartDiagProcDetail> diagnosis = list.DiagnosisDetails.Where(x => !removeProcedureTooths.Contains(x.ToothNumber) || x.DiagProcAbbreviation.Contains("T/M")).ToList();
+                                    List<DentalChartDiagProcDetail> diagnosis = list.DiagnosisDetails?.Where(x => !removeProcedureTooths.Contains(x.ToothNumber) || x.DiagProcAbbreviation.Contains("T/M")).ToList();
                                     if (diagnosis != null && diagnosis.Count > 0)
                                     {
                                         list.DiagnosisDetails = diagnosis.ToList();
