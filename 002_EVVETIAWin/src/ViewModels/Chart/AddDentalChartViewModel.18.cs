@@ -215,11 +215,11 @@ namespace EVVETIA.Win.ViewModels.Chart
                                     // list may be this same collection, assigned from obj on an
                                     // earlier line. In that case the entry is already gone and
                                     // this Remove changes nothing.
-                                    obj.DiagnosisDetails.Remove(dentalChartDiagProcDetail1);
+                                    obj.DiagnosisDetails?.Remove(dentalChartDiagProcDetail1);
                                 }
                                 else
                                 {
-                                    obj.ProcedureDetails.Remove(dentalChartDiagProcDetail1);
+                                    obj.ProcedureDetails?.Remove(dentalChartDiagProcDetail1);
                                 }
                             }
 
@@ -439,9 +439,18 @@ namespace EVVETIA.Win.ViewModels.Chart
                             listDiagProcDetail.AddRange(list);
                         }
 
-                        // The marker is looked up by the unmapped tooth id. Under dentition type
-                        // 419 a new marker is created with the mapped id.
-                        DiagnosisProcedure dprocItem = ListDigProc.FirstOrDefault(a => a.BtnId == toothid);
+                        // The marker is looked up by the same id it is created with. Under
+                        // dentition type 419 that is the mapped id.
+                        string markerId = toothid;
+                        if (Convert.ToInt32(dentalChartPartialView.rcbDentitionType.SelectedValue) == 419)
+                        {
+                            markerId = toothid.Substring(0, 1)
+                                .Replace('1', '5')
+                                .Replace('2', '6')
+                                .Replace('3', '7')
+                                .Replace('4', '8') + toothid.Substring(1, 2);
+                        }
+                        DiagnosisProcedure dprocItem = ListDigProc.FirstOrDefault(a => a.BtnId == markerId);
 
                         if (listDiagProcDetail != null && listDiagProcDetail.Count > 0)
                         {
