@@ -176,7 +176,6 @@ namespace EVVETIA.Win.ViewModels.Chart
                                     // Entries tagged above are dropped here. An entry whose real
                                     // creator equals this ID would be dropped as well.
                                     item.ProcedureDetails.RemoveAll(x => x.CreatedBy.ToString() == "d9999f99-9aa9-999c-a999-a99a9c9e9ecf");
-                                    break;
                                 }
                             }
                         }
