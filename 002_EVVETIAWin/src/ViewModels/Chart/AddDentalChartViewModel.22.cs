@@ -58,7 +58,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                                 // An empty colour code or the word "None" leaves the existing fill
                                 // untouched rather than clearing it.
-                                if (crown_code != null && !string.IsNullOrEmpty(crown_code.CrownColorCode) && crown_code.CrownColorCode != "None")
+                                if (fill != null && crown_code != null && !string.IsNullOrEmpty(crown_code.CrownColorCode) && crown_code.CrownColorCode != "None")
                                 {
                                     fill.Value = crown_code.CrownColorCode;
                                 }
@@ -94,7 +94,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 fill = subNodeList.Item(i).Attributes.GetNamedItem("fill");
                                 DiagnosisProcedureColorDetail root_code = lstProcColors.FirstOrDefault(x => x.ID == DiagProcID);
 
-                                if (root_code != null && !string.IsNullOrEmpty(root_code.RootColorCode) && root_code.RootColorCode != "None")
+                                if (fill != null && root_code != null && !string.IsNullOrEmpty(root_code.RootColorCode) && root_code.RootColorCode != "None")
                                 {
                                     fill.Value = root_code.RootColorCode;
                                 }
@@ -261,7 +261,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                     overlayColor = subNodeList.Item(i).Attributes.GetNamedItem("fill");
                                     DiagnosisProcedureColorDetail overlay_code = lstProcColors.FirstOrDefault(x => x.ID == DiagProcID);
 
-                                    if (overlay_code != null && !string.IsNullOrEmpty(overlay_code.CrownColorCode) && overlay_code.CrownColorCode != "None")
+                                    if (overlayColor != null && overlay_code != null && !string.IsNullOrEmpty(overlay_code.CrownColorCode) && overlay_code.CrownColorCode != "None")
                                     {
                                         overlayColor.Value = overlay_code.CrownColorCode;
                                     }
