@@ -47,14 +47,13 @@ namespace EVVETIA.Win.ViewModels.Chart
                 DentalChart _DentalChart = new DentalChart();
                 // This is the first autosave of a copied chart. Clearing ID and NoteID makes the
                 // service treat the chart as new, and ReferenceChartID points it at the chart
-                // being copied, which txtChartID still holds at this point. Setting
-                // IsFirstTimeDuplicateAutoSave sends every later save down the else branch, which
-                // uses the ids that this save returns.
+                // being copied, which txtChartID still holds at this point. Once this save returns
+                // a chart id, IsFirstTimeDuplicateAutoSave is set, which sends every later save
+                // down the else branch, which uses the ids that this save returns.
                 if (_isCopy && !IsFirstTimeDuplicateAutoSave)
                 {
                     _DentalChart.ID = Guid.Empty;
                     _DentalChart.NoteID = Guid.Empty;
-                    IsFirstTimeDuplicateAutoSave = true;
                     _DentalChart.ReferenceChartID = string.IsNullOrEmpty(_page.txtChartID.Text) ? Guid.Empty : new Guid(_page.txtChartID.Text);
                     _DentalChart.IsDuplicate = true;
                 }
@@ -923,6 +922,10 @@ namespace EVVETIA.Win.ViewModels.Chart
                     // Writing the returned id into the hidden box makes the next autosave update
                     // this chart instead of creating another one.
                     _page.txtChartID.Text = pDentalChartID.ToString();
+                    if (_isCopy)
+                    {
+                        IsFirstTimeDuplicateAutoSave = true;
+                    }
 
                     if (noteID != Guid.Empty)
                     {
