@@ -851,6 +851,8 @@ namespace EVVETIA.Win.ViewModels.Chart
                         {
                             // Cancelling ends the whole save: nothing is sent and the view is
                             // re-enabled.
+                            pPageValue.btnSave.IsEnabled = true;
+                            pPageValue.btnApply.IsEnabled = true;
                             HideSaveDentalChartDialogMessage(false);
                             CommonResource.RemoveCursor();
 
@@ -902,14 +904,12 @@ namespace EVVETIA.Win.ViewModels.Chart
                                             // list.
                                             if (!ListDigProc.Any(x => (x.BtnId == btnToothNumberId && x.Type.ToLower().Equals(((DiagnosisProcedureModel)digDetail).Type.ToString().ToLower())) && x.DiagProcId == digDetail.DiagProcID))
                                             {
-                                                // The stored BtnId here is the raw tooth number,
-                                                // while the duplicate check above used the shifted
-                                                // ID, so for dentition 419 the check does not match
-                                                // what is stored.
+                                                // The stored BtnId is the same shifted ID that the
+                                                // duplicate check above uses.
                                                 ListDigProc.Add(new DiagnosisProcedure()
                                                 {
                                                     DiagProcId = digDetail.DiagProcID,
-                                                    BtnId = digDetail.ToothNumber.ToString(),
+                                                    BtnId = btnToothNumberId,
                                                     Type = ((DiagnosisProcedureModel)digDetail).Type.ToString(),
                                                     DiagProcModifiedDate = digDetail.ModifiedDate
                                                 });
