@@ -65,6 +65,7 @@ namespace EVVETIA.Win.ViewModels.Common
                     string targetTempPath = Path.Combine(
                 Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
                 "EVVETIA", "Temp");
+                    Directory.CreateDirectory(targetTempPath);
                     if (Directory.Exists(targetTempPath))
                     {
                          targetDirectory = Path.Combine(targetTempPath, System.Guid.NewGuid().ToString());
