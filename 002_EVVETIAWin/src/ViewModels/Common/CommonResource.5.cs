@@ -187,16 +187,18 @@ namespace EVVETIA.Win.ViewModels.Common
                     // pReferringVetID equals the user's own RefVatId; for any other vet the list
                     // is empty.
                     lstPatient = currentUser.PatientSearchList.Where(p => p.ReferringVet == currentUser.CurrentUser.RefVatId
-                                                            && p.ReferringVet == pReferringVetID).ToList();
+                                                            && p.ReferringVet == pReferringVetID
+                                                            && (pClientId == Guid.Empty || p.ClientID == pClientId)).ToList();
                 }
                 else if (currentUser.CurrentUser.RoleBitValue == 4
                            && IsAllRole((currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == pScreenName))))
                 {
 
-                    // Role 4 sees only patients whose default vet is the signed-in user, and
-                    // pClientId is ignored in this branch.
+                    // Role 4 sees only patients whose default vet is the signed-in user, narrowed
+                    // to pClientId when one is given.
                     lstPatient = currentUser.PatientSearchList.Where(p => p.DefaultVet == currentUser.CurrentUser.RefVatId
-                                                             && p.ReferringVet == pReferringVetID).ToList();
+                                                             && p.ReferringVet == pReferringVetID
+                                                             && (pClientId == Guid.Empty || p.ClientID == pClientId)).ToList();
                 }
                 else if (pClientId != Guid.Empty)
                 {
