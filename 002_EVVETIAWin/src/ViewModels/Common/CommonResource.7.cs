@@ -19,6 +19,10 @@ namespace EVVETIA.Win.ViewModels.Common
             {
                 currentUser = AppHelper.GetCurrentUserSetting();
             }
+            if (currentUser.PatientSearchList == null)
+            {
+                return new List<CommonModel>();
+            }
             // A user with a RefVatId and full rights on this screen gets a narrower filter. Any
             // other user sees every cached patient row with this referring vet.
             if (currentUser.CurrentUser.RefVatId != Guid.Empty && IsAllRole((currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == pScreenName))))
@@ -28,8 +32,8 @@ namespace EVVETIA.Win.ViewModels.Common
                 if (currentUser.CurrentUser.RoleBitValue == 16 && IsAllRole((currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == pScreenName))))
                 {
                     // PatientSearchList must already be filled by
-                    // UpdateClientAndPatientSearchData. If it is null, Where throws here, because
-                    // this method has no try/catch.
+                    // UpdateClientAndPatientSearchData. If it is null, an empty list is returned
+                    // before any filtering.
                     lstClients = currentUser.PatientSearchList.Where(p => p.ReferringVet == currentUser.CurrentUser.RefVatId && p.ReferringVet == pReferringVetID).ToList();
                 }
                 else if (currentUser.CurrentUser.RoleBitValue == 4 && IsAllRole((currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == pScreenName))))
