@@ -214,10 +214,12 @@ namespace EVVETIA.Win.ViewModels
                                   if (string.IsNullOrEmpty(((_ContactUs)(view)).txtNotes.text.Trim()))
                                   {
                                       MessageBox.Show("Notes are required.");
+                                      HideChildFormLoader();
                                       return;
                                   }
                                   if (string.IsNullOrEmpty(((_ContactUs)view).txtTitle.Text.Trim()))
                                   {
+                                      HideChildFormLoader();
                                       return;
                                   }
 
@@ -238,8 +240,9 @@ namespace EVVETIA.Win.ViewModels
                                   _contact.NoteDetail.FileDetails = new List<FileModel>();
                                   
                                   // Each child of wpFiles is treated as a WrapPanel whose second
-                                  // child has Inlines. Any other shape fails at run time through
-                                  // the dynamic binding.
+                                  // child has Inlines; its first inline is the file's link, whose
+                                  // target is the file picked. Any other shape fails at run time
+                                  // through the dynamic binding.
                                   dynamic attachments = ((_ContactUs)view).wpFiles.Children;
                                   var attachmentnames = new List<string>();
                                   foreach (var item in attachments)
@@ -248,6 +251,7 @@ namespace EVVETIA.Win.ViewModels
                                       var file = new FileModel();
                                       dynamic inlineText = (item as WrapPanel).Children;
                                       var firstInline = inlineText[1].Inlines.FirstInline;
+                                      file.FilePath = firstInline.NavigateUri.LocalPath;
                                       _contact.NoteDetail.FileDetails.Add(file);
                                       attachmentnames.Add(file.FilePath);
                                   }
