@@ -224,9 +224,9 @@ namespace EVVETIA.Win.ViewModels
 
 
         /// <summary>
-        /// These counts are set only in SearchUsers, from the unfiltered server result, so
+        /// These counts are set in listUsers and SearchUsers, from the unfiltered server result, so
         /// DeleteUser's last-manager and last-director checks use the counts from the most recent
-        /// search. Before any search they are zero.
+        /// load or search.
         /// </summary>
         int pPracticeManagercount, pPracticeDirectorcount;
         /// <summary>
@@ -244,6 +244,8 @@ namespace EVVETIA.Win.ViewModels
             users = APIHelper<List<LogonModel>>.GetJsonAsync(ServiceRouteData.App.User.GETALL_USER, SourceIdenfifier.DesktopApp, apiparams);
             // Sorted by last name, then first name, so the grid order is stable between reloads.
             users = users.OrderBy(x => x.LastName).ThenBy(x => x.FirstName).ToList();
+            pPracticeManagercount = users.Count(c => c.RoleBitValue == (int)EVVETIARoles.PracticeManager);
+            pPracticeDirectorcount = users.Count(c => c.RoleBitValue == (int)EVVETIARoles.PracticeDirector);
 
             List<LogonModel> objUsers = new List<LogonModel>();
             // The empty-state message and ShowandHide depend on the server count before filtering.
@@ -382,8 +384,8 @@ namespace EVVETIA.Win.ViewModels
                                  return;
                              }
 
-                             // Blocks the delete when RoleBitValue is 128 and the last search
-                             // counted at most one account with the manager role. Value 2 is
+                             // Blocks the delete when RoleBitValue is 128 and the last load or
+                             // search counted at most one account with the manager role. Value 2 is
                              // checked the same way against the director count.
                              if (context.RoleBitValue == 128 && pPracticeManagercount <= 1)
                              {
