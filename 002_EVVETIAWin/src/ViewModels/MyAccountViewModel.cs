@@ -158,6 +158,7 @@ namespace EVVETIA.Win.ViewModels
                             false);
                         alerMessage.ShowDialog();
                         frmMyAccount.btnSave.IsEnabled = true;
+                        HideChildFormLoader();
                         return;
                     }
                     if (string.IsNullOrEmpty(frmMyAccount.txtLastName.Text))
@@ -166,6 +167,7 @@ namespace EVVETIA.Win.ViewModels
                         frmAllertConfirmFor_OK alerMessage = new frmAllertConfirmFor_OK("EVVETIA Notice", "Please enter Last Name.", false);
                         alerMessage.ShowDialog();
                         frmMyAccount.btnSave.IsEnabled = true;
+                        HideChildFormLoader();
                         return;
                     }
                     if (frmMyAccount.btnOther.IsDefault && (frmMyAccount.txtOtherTitle.Visibility == Visibility.Visible && string.IsNullOrEmpty(frmMyAccount.txtOtherTitle.Text)))
@@ -175,6 +177,7 @@ namespace EVVETIA.Win.ViewModels
                         alerMessage.ShowDialog();
                         frmMyAccount.txtOtherTitle.Focus();
                         frmMyAccount.btnSave.IsEnabled = true;
+                        HideChildFormLoader();
                         return;
                     }
                     Guid userId = currentUser.ID;
@@ -406,6 +409,7 @@ namespace EVVETIA.Win.ViewModels
                         alerMessage.ShowDialog();
                         Mouse.OverrideCursor = null;
                         frmMyAccount.txtNewPassword.Focus();
+                        HideChildFormLoader();
                         return;
                     }
 
@@ -415,6 +419,7 @@ namespace EVVETIA.Win.ViewModels
                         alerMessage.ShowDialog();
                         Mouse.OverrideCursor = null;
                         frmMyAccount.txtNewPassword.Focus();
+                        HideChildFormLoader();
                         return;
                     }
 
@@ -424,6 +429,7 @@ namespace EVVETIA.Win.ViewModels
                         alerMessage.ShowDialog();
                         Mouse.OverrideCursor = null;
                         frmMyAccount.txtNewPassword.Focus();
+                        HideChildFormLoader();
                         return;
                     }
                   
@@ -433,6 +439,7 @@ namespace EVVETIA.Win.ViewModels
                         alerMessage.ShowDialog();
                         Mouse.OverrideCursor = null;
                         frmMyAccount.txtConfirmPassword.Focus();
+                        HideChildFormLoader();
                         return;
                     }
                     pPasswordText = frmMyAccount.txtNewPassword.Password;
