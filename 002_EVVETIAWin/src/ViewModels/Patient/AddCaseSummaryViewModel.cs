@@ -66,7 +66,7 @@ namespace EVVETIA.Win.ViewModels.Patient
             }
             _AddCaseSummary form = (_AddCaseSummary)View;
             List<CommonModel> result = new List<CommonModel>();
-            result = CommonResource.GetAllPatientsHasClient(clientID, result, "_CaseSummary", Guid.Empty);
+            result = CommonResource.GetAllPatientsHasClient(clientID, result, "_CaseSummary", Guid.Empty) ?? new List<CommonModel>();
             if (result != null)
             {
                 result = result.OrderBy(p => p.PatientName).ToList();
