@@ -129,10 +129,10 @@ namespace EVVETIA.Win.ViewModels.Patient
                     RowCount = ImagesShownOnReportFileList.Count + 1;
                 }
 
-                if (rowNo > RowCount)
+                if (rowNo > RowCount || rowNo < 1)
                 {
                     string errormsg = string.Empty;
-                    if (((System.Windows.Controls.ContentControl)ADScreen.lblHeadingname).Content == "Enter Row to Delete")
+                    if (((System.Windows.Controls.ContentControl)ADScreen.lblHeadingname).Content == "Enter Row to Delete" || rowNo < 1)
                     {
                         errormsg = "Row number " + rowNo.ToString() + " does not exist.";
                     }
