@@ -62,6 +62,10 @@ namespace EVVETIA.Win.ViewModels.Patient
                     // service returns.
                     lstPatients = lstPatients.OrderBy(p => p.PatientName).ToList();
                 }
+                else
+                {
+                    lstPatients = new List<CommonModel>();
+                }
                 // When only one patient (or none) is returned, index 0 is selected so the single
                 // patient is picked without user action; with several, the text is cleared so the
                 // user must choose.
