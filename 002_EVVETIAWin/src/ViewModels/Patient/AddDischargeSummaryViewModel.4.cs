@@ -172,10 +172,6 @@ namespace EVVETIA.Win.ViewModels.Patient
                         animal.RemoveFiles.Add(item);
                     }
                 }
-                // The pending-removal list is cleared once it has been copied into the request, so
-                // a later save does not send the same removals again. It is cleared even if this
-                // save fails.
-                RemoveFileList = null;
                 //Images Shown On Report
                 animal.ImagesShownOnReportDetails = new List<FileModel>();
                 animal.RemoveImagesShownOnReport = new List<Guid>();
@@ -244,9 +240,6 @@ namespace EVVETIA.Win.ViewModels.Patient
                         animal.RemoveImagesShownOnReport.Add(item);
                     }
                 }
-                // Same as RemoveFileList: removals are sent once and then dropped whether or not
-                // the save succeeds.
-                RemoveImagesShownOnReportFileList = null;
                 // The patient image viewing flag is set only when at least one report image is
                 // sent.
                 if (animal.ImagesShownOnReportDetails != null && animal.ImagesShownOnReportDetails.Count > 0)
@@ -264,17 +257,20 @@ namespace EVVETIA.Win.ViewModels.Patient
                 {
                     animal.CreatedBy = currentUser.CurrentUser.ID;
                     animal.ModifiedBy = currentUser.CurrentUser.ID;
+                    // The pending-removal lists are cleared once they have been copied into the
+                    // request, so a later save does not send the same removals again. They are
+                    // cleared even if this save fails.
+                    RemoveFileList = null;
+                    RemoveImagesShownOnReportFileList = null;
                     ResponseProxy response = APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Notes.SAVE_NOTES, animal, SourceIdenfifier.UnAuth, null, SourceIdenfifier.AppAuth, null);
                     ResponseProxyStatus status = 0;
                     // The response message is parsed into the status enum. If parsing fails,
-                    // status stays 0 and falls into the default case, which does nothing.
+                    // status stays 0 and falls into the default case, which reports a failed save.
                     Enum.TryParse(response.Message, out status);
                     switch (status)
                     {
-                        // Validation errors are dropped without a message, and the wait cursor
-                        // stays set.
+                        // Validation errors are reported as a failed save.
                         case ResponseProxyStatus.ValidationErrors:
-                            break;
                         case ResponseProxyStatus.Failed:
                         case ResponseProxyStatus.NoRecordsFound:
                         case ResponseProxyStatus.ServerError:
@@ -302,6 +298,8 @@ namespace EVVETIA.Win.ViewModels.Patient
                             ExportChart.PdfMedicalRecordsReportbyAuditlog(returnedId, animal.Title, NoteType.DischargeSummary, animal.ID == System.Guid.Empty ? ActionType.Added : ActionType.Changed);
                             break;
                         default:
+                            AlertConfirm("Save failed.", string.Empty, false);
+                            Mouse.OverrideCursor = null;
                             break;
                     }
                 }
