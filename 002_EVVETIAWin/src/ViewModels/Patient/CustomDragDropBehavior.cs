@@ -46,9 +46,8 @@ namespace EVVETIA.Win.ViewModels.Patient
                 {
                     return false;
                 }
-                // This compares the text form of End, so the result depends on the current
-                // culture's date format.
-                if (state.Appointment.End.ToString().StartsWith("00"))
+                // An appointment that ends at midnight (00:00) is refused; a day ends at 23:59.
+                if (state.Appointment.End.Hour == 0 && state.Appointment.End.Minute == 0)
                 {
                     return false;
                 }
@@ -88,11 +87,11 @@ namespace EVVETIA.Win.ViewModels.Patient
             // First() throws if the drop has no destination slot.
             var dC = state.DestinationSlots.First();
 
-            // Only appointments with this exact subject get the end-text check before saving.
+            // Only appointments with this exact subject get the midnight-end check before saving.
             if (((DragDropSlot)dC).Appointment.Subject == "New appointment")
             {
                 var end = ((DragDropSlot)dC).Appointment.End;
-                if (end.ToString().StartsWith("00"))
+                if (end.Hour == 0 && end.Minute == 0)
                 {
                     base.DragDropCanceled(state);
                     frmAllertConfirmFor_OK windowDialog = new frmAllertConfirmFor_OK("EVVETIA Notice", "Save failed.", false);
