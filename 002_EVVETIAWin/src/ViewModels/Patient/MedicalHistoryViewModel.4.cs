@@ -176,9 +176,9 @@ namespace EVVETIA.Win.ViewModels.Patient
                             frmalert.ShowDialog();
                             // remove wait cursor
                             CommonResource.RemoveCursor();
-                            // Returning here skips the HideChildFormLoader call at the end, so the
-                            // loader that ShowChildFormLoader put up is left for the caller or the
-                            // dialog flow to clear.
+                            // The loader is hidden here because returning skips the
+                            // HideChildFormLoader call at the end.
+                            HideChildFormLoader();
                             return;
                         }
                     }
@@ -189,6 +189,7 @@ namespace EVVETIA.Win.ViewModels.Patient
 
                         // remove wait cursor
                         CommonResource.RemoveCursor();
+                        HideChildFormLoader();
                         return;
                     }
 
@@ -611,7 +612,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                     CommonResource.RemoveCursor();
                 }
                 // hide progress laoder
-                HideChildFormLoader();
+                HideChildFormProgressLoader();
             }, OnError);
         }
 
