@@ -254,8 +254,8 @@ namespace EVVETIA.Win.ViewModels.Patient
             var result = APIHelper<FileResultProxy>.PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_PATIENT_REPORT, proxy, SourceIdenfifier.Desktop, null);
 
 
-            // Nothing is opened and no notice is shown when the upload returns no result, and the
-            // progress loader is not hidden in that case.
+            // Nothing is opened and no notice is shown when the upload returns no result; the
+            // progress loader is then hidden.
             if (result != null && result.Count > 0)
             {
                 if (File.Exists(outputFolder + "\\Temp\\" + strfilename))
@@ -305,8 +305,8 @@ namespace EVVETIA.Win.ViewModels.Patient
                             }
                             else
                             {
-                                // Fallback: the newest audited history PDF in the local AuditLog
-                                // folder is used, by last write time. If the folder holds none,
+                                // Fallback: this patient's audited history PDF in the local AuditLog
+                                // folder is used, the newest by last write time. If the folder holds none,
                                 // fileName stays empty and the combined path names the folder, so
                                 // File.Exists is false and nothing is copied.
                                 string localSharePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EVVETIA", "AuditLog").Trim();
@@ -315,7 +315,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                                 string fileName = string.Empty;
                                 var directory = new DirectoryInfo(localSharePath);
                                 var file = (from f in directory.GetFiles()
-                                            where f.Name.StartsWith("Audited Patient Medical History for")
+                                            where f.Name.StartsWith("Audited Patient Medical History for " + patientName.Replace(".", ""))
                                             orderby f.LastWriteTimeUtc descending
                                             select f).Take(1);
 
@@ -350,7 +350,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                                 string fileName = string.Empty;
                                 var directory = new DirectoryInfo(localSharePath);
                                 var file = (from f in directory.GetFiles()
-                                            where f.Name.StartsWith("Audited Patient Medical History for")
+                                            where f.Name.StartsWith("Audited Patient Medical History for " + patientName.Replace(".", ""))
                                             orderby f.LastWriteTimeUtc descending
                                             select f).Take(1);
 
@@ -382,7 +382,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                             string fileName = string.Empty;
                             var directory = new DirectoryInfo(localSharePath);
                             var file = (from f in directory.GetFiles()
-                                        where f.Name.StartsWith("Audited Patient Medical History for")
+                                        where f.Name.StartsWith("Audited Patient Medical History for " + patientName.Replace(".", ""))
                                         orderby f.LastWriteTimeUtc descending
                                         select f).Take(1);
 
@@ -413,7 +413,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                         string fileName = string.Empty;
                         var directory = new DirectoryInfo(localSharePath);
                         var file = (from f in directory.GetFiles()
-                                    where f.Name.StartsWith("Audited Patient Medical History for")
+                                    where f.Name.StartsWith("Audited Patient Medical History for " + patientName.Replace(".", ""))
                                     orderby f.LastWriteTimeUtc descending
                                     select f).Take(1);
 
@@ -451,6 +451,11 @@ namespace EVVETIA.Win.ViewModels.Patient
                 {
                     HideChildFormProgressLoader();
                 }
+            }
+            else
+            {
+                HideChildFormProgressLoader();
+                CommonResource.RemoveCursor();
             }
         }
         #endregion
