@@ -36,8 +36,8 @@ namespace EVVETIA.Win.ViewModels.Patient
             }, () =>
             {
                 // With no network the loader is hidden before the message is shown and nothing
-                // else runs. A null context also skips the cursor and loader reset below, so the
-                // loader stays up in that case.
+                // else runs. A null context skips the export and the cursor reset below, and the
+                // loader is still hidden.
                 if (!AppNetworkListUser.IsInternetAvailable())
                 {
                     HideChildFormLoader();
@@ -65,8 +65,8 @@ namespace EVVETIA.Win.ViewModels.Patient
                     else
                         this.AlertConfirm("An error occurred while processing your request. Please try again.", "", false);
                     CommonResource.RemoveCursor();
-                    HideChildFormLoader();
                 }
+                HideChildFormLoader();
             }, () => { OnError(); });
         }
         /// <summary>
@@ -108,7 +108,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                     EVVETIA.Objects.Constants.ServiceRouteData.App.Chart.GET_DENTAL_CHART_BY_ID, EVVETIA.Objects.Constants.SourceIdenfifier.ADCAPIConsumer, filterDental);
                 // A chart without a note keeps pNotesID empty, and the note lookup below is still
                 // made with the empty ID.
-                if (dResult.NoteID != Guid.Empty)
+                if (dResult != null && dResult.NoteID != Guid.Empty)
                 {
                     pNotesID = dResult.NoteID;
                 }
