@@ -612,9 +612,9 @@ namespace EVVETIA.Win.ViewModels
                 string folderName = currentUser.BasePath + "\\System\\Anesthetic Drug Quick Calculator.xls";
                 Mouse.OverrideCursor = Cursors.Wait;
                 string userName = string.Empty;
-                // The download is keyed on the settings record ID held in txtID. new Guid throws
-                // when that text is empty or not a valid GUID.
-                CommonResource.DownloadAnestheticDrugQuickCalculator("", Guid.Empty, new Guid(view.txtID.Text), userName);
+                // The download is keyed on the settings record ID held in txtID. Empty text maps
+                // to Guid.Empty; other text must be a valid GUID, otherwise new Guid throws.
+                CommonResource.DownloadAnestheticDrugQuickCalculator("", Guid.Empty, string.IsNullOrEmpty(view.txtID.Text) ? Guid.Empty : new Guid(view.txtID.Text), userName);
                 view.lblbuttomNameText.Text = "";
                 CommonResource.RemoveCursor();
             }
@@ -1047,6 +1047,7 @@ namespace EVVETIA.Win.ViewModels
                         AlertConfirm(validationchk, string.Empty, false);
                         CommonResource.RemoveCursor();
                         view.btnSave.IsEnabled = true;
+                        HideChildFormLoader();
                         return;
                     }
 
