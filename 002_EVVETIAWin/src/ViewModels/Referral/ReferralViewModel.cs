@@ -400,7 +400,8 @@ namespace EVVETIA.Win.ViewModels.Referral
                Application.Current.Properties.Add("ReferringPatientID", null);
                // The row is stored as the selected item and as form data before the edit view is
                // created.
-               SelectedRow = context;
+               _selectedItem = context;
+               this.OnPropertyChanged("SelectedRow");
                Helpers.AppHelper.SetFormData(context);
                Helpers.AppHelper.LoadView(new AddReferringVetViewModel(context));
                Common.CommonResource.RemoveCursor();
@@ -654,9 +655,9 @@ namespace EVVETIA.Win.ViewModels.Referral
                     objReferral.FirstName = item.FirstName;
                     objReferral.LastName = item.LastName;
                     objReferral.Address = item.Contact.Address1 + " " + item.Contact.Address2;
-                    // City is converted with ToString, so a null City is not tolerated here,
-                    // unlike State and Country below.
-                    objReferral.City = item.Contact.City.ToString();
+                    // City is converted with ToString only when present, like State and Country
+                    // below.
+                    objReferral.City = (item.Contact.City != null) ? item.Contact.City.ToString() : string.Empty;
                     // A missing State or Country becomes an empty string here, where the full list
                     // uses null.
                     objReferral.State = (item.Contact.State != null) ? item.Contact.State.ToString() : string.Empty;
