@@ -436,12 +436,12 @@ namespace EVVETIA.Win.ViewModels
                     ResponseProxyStatus result = ResponseProxyStatus.BUSINESS_ERROR;
                     Enum.TryParse(Response.Message, out result);
                     // SUCCESSFUL falls through to default: it shows no message, and the code below
-                    // runs for every result, errors included.
+                    // runs only when the result is not one of the error statuses.
                     switch (result)
                     {
                         case ResponseProxyStatus.BUSINESS_ERROR:
-                        case ResponseProxyStatus.NO_RECORD: AlertConfirm("An error occurred while processing your request. Please try again.", "", false); ; view.btnSave.IsEnabled = true; break;
-                        case ResponseProxyStatus.FAILED: AlertConfirm("An error occurred while processing your request. Please try again.", "", false); view.btnSave.IsEnabled = true; break;
+                        case ResponseProxyStatus.NO_RECORD: AlertConfirm("An error occurred while processing your request. Please try again.", "", false); ; view.btnSave.IsEnabled = true; CommonResource.RemoveCursor(); HideChildFormLoader(); return;
+                        case ResponseProxyStatus.FAILED: AlertConfirm("An error occurred while processing your request. Please try again.", "", false); view.btnSave.IsEnabled = true; CommonResource.RemoveCursor(); HideChildFormLoader(); return;
                         default: break;
                     }
                     RolePermission = listRolepermission(RoleID);
