@@ -277,7 +277,7 @@ namespace EVVETIA.Win.Views
                         string version = versionDetails.Version;
                         var isforce = versionDetails.IsForce;
                         var result = System.Windows.Forms.DialogResult.None;
-                        if (isforce == false)
+                        if (isforce == true)
                         {
                             DirectoryInfo NewVersionDownloadFileDirectory = new DirectoryInfo(System.IO.Path.Combine(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EVVETIA"), "System"));
                             if (NewVersionDownloadFileDirectory.Exists)
@@ -835,7 +835,7 @@ namespace EVVETIA.Win.Views
                 Application.Current.Properties.Add("PracticeName", user.PracticeName);
                 Application.Current.Properties.Add("PracticeSubDomain", user.PracticeSubDomain);
                 #region Practice Logo
-                Guid LogoFileID = objAppSettingProxy.PracticeSetting.PracticeDetails.LogoFileID;
+                Guid LogoFileID = (objAppSettingProxy != null && objAppSettingProxy.PracticeSetting != null && objAppSettingProxy.PracticeSetting.PracticeDetails != null) ? objAppSettingProxy.PracticeSetting.PracticeDetails.LogoFileID : Guid.Empty;
                 if (LogoFileID != Guid.Empty)
                 {
 
