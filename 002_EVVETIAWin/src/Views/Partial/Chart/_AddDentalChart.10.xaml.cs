@@ -252,6 +252,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
                         rcbTooth109Fe.Visibility = System.Windows.Visibility.Visible;
                         rcbTooth206Fe.Visibility = System.Windows.Visibility.Visible;
                         rcbTooth209Fe.Visibility = System.Windows.Visibility.Visible;
+                        SetPathBtnWidthVisibility(new RadPathButton[] { view.btn406, view.btn306 }, Visibility.Visible);
                         // This is tested the other way round from the feline branch, with the same
                         // rule: any text other than "Permanent" takes the deciduous layout.
                         if (view.rcbDentitionType.Text != "Permanent")
@@ -306,6 +307,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
                             view.RightmaxillaColuma205.Width = view.RightmaxillaColuma209.Width = view.RightmaxillaColuma210.Width = new GridLength(0, GridUnitType.Pixel);
                             view.rgvLeftMandible.Columns[0].IsVisible = view.rgvLeftMandible.Columns[2].IsVisible = view.rgvLeftMandible.Columns[6].IsVisible = false;
                             view.rgvLeftMandible.Columns[1].IsVisible = false;
+                            view.rgvLeftMandible.Columns[5].IsVisible = true;
                             view.btn408RadPathButton.Content = "808";
                             view.btn407RadPathButton.Content = "807";
                             view.btn406RadPathButton.Content = "806";
