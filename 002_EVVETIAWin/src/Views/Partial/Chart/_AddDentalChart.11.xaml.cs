@@ -195,7 +195,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
         /// <summary>
         /// The permission check runs only when the patient differs from the one seen on the last
         /// call. The first call, or a call after an empty selection, counts as a change. Calling
-        /// again with the same patient returns true without checking.
+        /// again with the same patient after a passing check returns true without checking.
         /// </summary>
         private bool ValidatePatients(_AddDentalChart view)
         {
@@ -217,13 +217,14 @@ namespace EVVETIA.Win.Views.Partial.Chart
                 }
             }
 
-            // The stored id is updated before the check, even when the check then fails.
+            // The stored id is updated before the check and cleared again if the check fails.
             _lastSelectedPatientId = view.rcbPatient.SelectedValue == null ? Guid.Empty : new Guid(view.rcbPatient.SelectedValue.ToString());
             if (isPatientChanged)
             {
                 isValid = CommonResource.IsValidPatients(_lastSelectedPatientId);
                 if (isValid == false)
                 {
+                    _lastSelectedPatientId = Guid.Empty;
                     // Any species other than "Canine" maps to "F", and any dentition other than
                     // "Permanent" maps to "D". Content must not be null. For example, Canine and
                     // Permanent give the prefix "CP".
