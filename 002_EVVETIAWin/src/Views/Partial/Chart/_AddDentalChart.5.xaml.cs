@@ -379,6 +379,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
                         {
                             this.IsthemalocclusionfunctionalpromptRow.Height = new GridLength(0);
                             this.txtOcclusion.Content = "";
+                            malname = "";
                             this.isDefaultUnselect();
                         }
 
