@@ -198,7 +198,8 @@ namespace EVVETIA.Win.Views.Partial.Chart
 
             // LoadPaint is given a fresh copy, so the temp, stored or template file it came from
             // is not passed to it.
-            var tempFile = testFolder + "Edit" + filetype + "_" + Guid.NewGuid().ToString() + ".Jpeg";
+            var tempPrefix = "Edit" + filetype + "_" + PatientID + "_";
+            var tempFile = testFolder + tempPrefix + Guid.NewGuid().ToString() + ".Jpeg";
 
             //used to check the file exist in temp folder.
             var is_exist_file = false;
@@ -214,7 +215,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
 
                 foreach (var ifile in files)
                 {
-                    if (ifile.Name.StartsWith("Edit" + filetype))
+                    if (ifile.Name.StartsWith(tempPrefix))
                     {
                         File.Copy(testFolder + ifile.Name, tempFile);
                         is_exist_file = true;
@@ -483,13 +484,16 @@ namespace EVVETIA.Win.Views.Partial.Chart
 
                 model = APIHelper<PatientModel>.GetJsonAsync(ServiceRouteData.App.Patient.GET_PATIENT_BY_ID, SourceIdenfifier.PatientModel, obj);
 
-                txtSpecies.Content = model.Species;
-                txtPatientDob.SelectedValue = model.DOB;
+                if (model != null)
+                {
+                    txtSpecies.Content = model.Species;
+                    txtPatientDob.SelectedValue = model.DOB;
+                }
 
                 // Referral precedence is the patient's default vet, then the user's default vet,
                 // then the full vet list, which is auto-selected only when it holds a single
                 // entry.
-                if (model.DefaultVet != Guid.Empty)
+                if (model != null && model.DefaultVet != Guid.Empty)
                 {
                     rcbReferral.SelectedValue = model.DefaultVet;
                 }
@@ -510,7 +514,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
 
                 btnshowChart.Visibility = System.Windows.Visibility.Visible;
 
-                AppHelper.SetPageHeader("Dental Chart - " + model.PatientName + " " + model.ClientLastName);
+                AppHelper.SetPageHeader("Dental Chart - " + model?.PatientName + " " + model?.ClientLastName);
                 if (Application.Current.Properties.Contains("IsSaveChanged")) Application.Current.Properties.Remove("IsSaveChanged"); Application.Current.Properties.Add("IsSaveChanged", true);
 
             }
