@@ -85,7 +85,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
                     }
                     else if (lstClient != null && lstClient.Count > 0)
                     {
-                        var lst = lstClient = CommonResource.GetAllClientsHasPatient(itemsControl.Text, lstClient, ListEnums.ListType._ListDentalChart.ToString());
+                        var lst = CommonResource.GetAllClientsHasPatient(itemsControl.Text, new List<CommonModel>(), ListEnums.ListType._ListDentalChart.ToString());
                         if (lst.Count() != lstClient.Count())
                         {
                             lstClient = new List<CommonModel>();
