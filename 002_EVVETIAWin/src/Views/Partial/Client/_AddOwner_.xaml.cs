@@ -560,6 +560,8 @@ namespace EVVETIA.Win.Views.Partial.Client
                         FillState(Convert.ToInt32(rcCountry.SelectedValue));
                         FillStatedropdownAccCountryineditMode();
                         rcState.SelectedValue = clientmodel.Contact.StateID;
+                        txtOtherCountry.Text = clientmodel.Contact.Country;
+                        txtState.Text = clientmodel.Contact.State;
                         // Same exact title matching as edit mode. This copy never resets btnOther,
                         // so a mark left from before can remain beside a fixed title.
                         if (txtTitle.Text == "Mr.")
