@@ -341,7 +341,8 @@ namespace EVVETIA.Win.Views.Partial.Patient
                     PatientModel patientModel = new PatientModel();
                     if (rcbPatient.SelectedValue != null)
                     {
-                        if (patientModel.DefaultVet != Guid.Empty)
+                        patientModel = CommonResource.GetPatientById(new Guid(apm.PatientID.ToString()));
+                        if (patientModel != null && patientModel.DefaultVet != Guid.Empty)
                         {
                             rcbAttendingVet.SelectedValue = patientModel.DefaultVet;
                         }
@@ -705,7 +706,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                     this.lblPhoneDisplay.Visibility = Visibility.Collapsed;
                     this.lblEmailDisplay.Visibility = Visibility.Visible;
                     cm = CommonResource.ClientListById(apm.ClientID);
-                    if (cm.Contact.Email != "" && cm.Contact.Email != null)
+                    if (cm.Contact != null && cm.Contact.Email != "" && cm.Contact.Email != null)
                     {
                         this.lblEmailDisplay.Text = cm.Contact.Email;
                     }
