@@ -448,7 +448,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                     // Attending vet choice, in order: the patient's default vet, then the current
                     // user's default vet. Failing both, the list of active non-referring vets is
                     // loaded, and it is auto-selected only when the list holds exactly one vet.
-                    if (objPatient.DefaultVet != Guid.Empty)
+                    if (objPatient != null && objPatient.DefaultVet != Guid.Empty)
                     {
                         rcbAttendingVet.SelectedValue = objPatient.DefaultVet;
                     }
@@ -470,8 +470,6 @@ namespace EVVETIA.Win.Views.Partial.Patient
                             rcbAttendingVet.SelectedIndex = 0;
                         }
                     }
-                    // This null check comes after objPatient.DefaultVet has already been read
-                    // above.
                     if (objPatient != null)
                     {
 
@@ -827,7 +825,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                 {
                     row5.Height = new GridLength(1, GridUnitType.Star);                    
                     objClient = CommonResource.ClientListById(new Guid(rcbClient.SelectedValue.ToString()));
-                    if (objClient.Contact.Email != "" && objClient.Contact.Email != null)
+                    if (objClient != null && objClient.Contact != null && objClient.Contact.Email != "" && objClient.Contact.Email != null)
                     {
                         lblEmailDisplay.Text = objClient.Contact.Email;                        
                     }
@@ -909,9 +907,8 @@ namespace EVVETIA.Win.Views.Partial.Patient
                     {
                         lblReferringVetPractice.Content = "";
                     }
-                    // Contact is read even on the path where objvet was found to be null just
-                    // above.
-                    if (objvet.Contact!=null)
+                    // Contact is read only when objvet was found just above.
+                    if (objvet != null && objvet.Contact!=null)
                     {
                         if (objvet.Contact.PrimaryPhone != "" && objvet.Contact.PrimaryPhone != null)
                         {
@@ -953,7 +950,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                     {
                         lblReferringVetPractice.Content = "";
                     }
-                    if (objvet.Contact!=null)
+                    if (objvet != null && objvet.Contact!=null)
                     {
                         if (objvet.Contact.Email != "" && objvet.Contact.Email != null)
                         {
