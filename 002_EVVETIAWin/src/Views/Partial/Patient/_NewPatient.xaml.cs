@@ -44,9 +44,10 @@ namespace EVVETIA.Win.Views.Partial.Patient
             txtDate.Culture.DateTimeFormat.ShortDatePattern = format == null ? "MM-dd-yyy" : format;
             txtDate.DisplayDateEnd = DateTime.Now;
 
-            // Find returns null when the user has no entry for this screen name, and reading
-            // AddRecord then throws.
-            AddButton.Visibility = CommonMethod.IsShow(currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_ListOwners").AddRecord);
+            // Find returns null when the user has no entry for this screen name; the button is
+            // then hidden.
+            var ownersPermission = currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_ListOwners");
+            AddButton.Visibility = ownersPermission == null ? Visibility.Collapsed : CommonMethod.IsShow(ownersPermission.AddRecord);
             // Bit 32 of the role value hides the add-owner button even when the owners screen
             // permission would show it, so this check must come after the permission-based
             // assignment.
@@ -54,12 +55,13 @@ namespace EVVETIA.Win.Views.Partial.Patient
             {
                 AddButton.Visibility = Visibility.Collapsed;
             }
-            AddReferral.Visibility = CommonMethod.IsShow(currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_ListReferrringVet").AddRecord);
+            var referralPermission = currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_ListReferrringVet");
+            AddReferral.Visibility = referralPermission == null ? Visibility.Collapsed : CommonMethod.IsShow(referralPermission.AddRecord);
             if ((currentUser.CurrentUser.RoleBitValue & 32) == 32)
             {
                 // A role with bit 32 and an AddRecord value of 2 on the owners screen cannot pick
                 // a client at all.
-                if (currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_ListOwners").AddRecord == 2)
+                if (currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_ListOwners")?.AddRecord == 2)
                 {
                     rcbClient.IsEnabled = false;
                 }
@@ -68,7 +70,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
             // pick a referral.
             if ((currentUser.CurrentUser.RoleBitValue & 16) == 16)
             {
-                if (currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_ListReferrringVet").AddRecord == 2)
+                if (currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_ListReferrringVet")?.AddRecord == 2)
                 {
                     rcbReferral.IsEnabled = false;
                 }
