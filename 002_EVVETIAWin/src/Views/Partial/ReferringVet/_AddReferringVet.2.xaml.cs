@@ -76,9 +76,8 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                     lblPassword.Content = lblPassword.Content.ToString().Replace("sent", "sent\n");
                 }
 
-                // A null EmailAddress throws at ToString before IsNullOrEmpty is reached; only an
-                // empty or whitespace address takes this branch.
-                if (string.IsNullOrEmpty(header.EmailAddress.ToString().Trim()))
+                // A null, empty or whitespace address takes this branch.
+                if (string.IsNullOrWhiteSpace(header.EmailAddress))
                 {
                     // With no address, all e-mail options are turned off, and the label loses its
                     // status text, replacing the wrapped text built above.
@@ -303,7 +302,7 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                     this.rcbPractice.Text = Datas.ReferringVetPracticeName;
                     this.txtCurrentPracticeName.Text = Datas.PracticeName;
 
-                    // Country and State are read through null checks, unlike Email further down.
+                    // Country and State are read through null checks.
                     this.txtOtherCountry.Text = Datas.Contact.Country != null ? Datas.Contact.Country.ToString() : string.Empty;
                     this.txtState.Text = Datas.Contact.State != null ? Datas.Contact.State.ToString() : string.Empty;
                     this.txtTitle.Text = Datas.Title;
@@ -339,9 +338,8 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
 
 
 
-                    // A null Email throws here, so only an empty or whitespace address disables
-                    // the e-mail options.
-                    if (string.IsNullOrEmpty(Datas.Contact.Email.ToString().Trim()))
+                    // A null, empty or whitespace address disables the e-mail options.
+                    if (string.IsNullOrWhiteSpace(Datas.Contact.Email))
                     {
                         chkNoemailaddress.IsChecked = true;
                         txtEmail.Text = string.Empty;
