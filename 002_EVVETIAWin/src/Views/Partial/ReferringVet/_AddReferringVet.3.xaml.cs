@@ -322,8 +322,9 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                     {
                         if (lstCountry != null && lstCountry.Count > 0)
                         {
+                            int previousCount = lstCountry.Count;
                             lstCountry = CommonResource.GetAllCountryForDDL(radComboBox.Text, lstCountry);
-                            if (lstCountry.Count != lstCountry.Count)
+                            if (lstCountry.Count != previousCount)
                             {
                                 lstCountry = new List<CommonIdModel>();
                                 lstCountry = lstCountry = CommonResource.GetAllCountryForDDL(radComboBox.Text, lstCountry);
