@@ -289,7 +289,7 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                         // An empty practice id marks the entry that is not a real practice; it
                         // shows the free-text practice box instead of copying practice details
                         // onto the vet.
-                        if (Guid.Parse(((dynamic)rcbPractice.SelectedItem).ReferringVetPracticeId) != Guid.Empty)
+                        if (rcbPractice.SelectedItem != null && Guid.Parse(Convert.ToString((object)((dynamic)rcbPractice.SelectedItem).ReferringVetPracticeId)) != Guid.Empty)
                         {
                             txtPractice.Visibility = Visibility.Collapsed;
 
@@ -299,15 +299,15 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                             {
                                 ((GenericViewModel<VetModel>)this.DataContext).CurrentModel.Entity.LandingPhone = ((dynamic)rcbPractice.SelectedItem).PracticePhoneNumber;
                                 ((GenericViewModel<VetModel>)this.DataContext).CurrentModel.Entity.LandingEmail = ((dynamic)rcbPractice.SelectedItem).PracticeEmail;
-                                ((GenericViewModel<VetModel>)this.DataContext).CurrentModel.Entity.ReferringVetPracticeId = Guid.Parse(((dynamic)rcbPractice.SelectedItem).ReferringVetPracticeId);
+                                ((GenericViewModel<VetModel>)this.DataContext).CurrentModel.Entity.ReferringVetPracticeId = Guid.Parse(Convert.ToString((object)((dynamic)rcbPractice.SelectedItem).ReferringVetPracticeId));
                                 ((GenericViewModel<VetModel>)this.DataContext).CurrentModel.Entity.PracticeName = ((dynamic)rcbPractice.SelectedItem).PracticeName;
 
                                 // The practice's state collection is copied into a list of dynamic
                                 // items so the state box can bind to it whatever its element type.
                                 dynamic stateId = this.rcbPractice.SelectedItem;
-                                this.rcState.ItemsSource = stateId.ReferringVetsPracticesState.Cast<dynamic>().ToList();
+                                this.rcState.ItemsSource = Enumerable.Cast<dynamic>((IEnumerable)stateId.ReferringVetsPracticesState).ToList();
 
-                                if (rcCountry.Items != null)
+                                if (string.IsNullOrEmpty(((dynamic)rcbPractice.SelectedItem).OtherCountryName))
                                 {
                                     // Finds the practice's country in the shared country list.
                                     // With no match, FirstOrDefault gives the default value, which
@@ -350,10 +350,10 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                 {
                     if (rcbPractice.SelectedValue != null)
                     {
-                        ((GenericViewModel<ReferringVetPracticeModel>)this.DataContext).CurrentModel.Entity = new ReferringVetPracticeModel();
-                        ((GenericViewModel<ReferringVetPracticeModel>)this.DataContext).CurrentModel.Entity.Country = new Objects.Models.Directory.CountryModel();
-                        ((GenericViewModel<ReferringVetPracticeModel>)this.DataContext).CurrentModel.Entity.Country.CountryId = Guid.Parse("54cb900e-432a-e711-9424-00155d3ffa06");
-                        ((GenericViewModel<ReferringVetPracticeModel>)this.DataContext).CurrentModel.Entity.PracticeName = txtPopupPractice.Text;
+                        practiceeModel.CurrentModel.Entity = new ReferringVetPracticeModel();
+                        practiceeModel.CurrentModel.Entity.Country = new Objects.Models.Directory.CountryModel();
+                        practiceeModel.CurrentModel.Entity.Country.CountryId = Guid.Parse("54cb900e-432a-e711-9424-00155d3ffa06");
+                        practiceeModel.CurrentModel.Entity.PracticeName = txtPopupPractice.Text;
                         // The popup address fields start from the vet's own address, city, state
                         // and country.
                         txtPopupAddress.Text = ((GenericViewModel<VetModel>)this.DataContext).CurrentModel.Entity.Address;
@@ -404,6 +404,7 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
             {
                 // The search text lives on a shared view model so it carries over from one key
                 // press to the next.
+                object selectedValue = rc.SelectedValue;
                 string rcbCountrySearchText = ViewModelLocator.AddClinicForPromotionStatic.CountrySearchText;
 
 
@@ -436,14 +437,15 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                 {
                     rcbCountrySearchText = string.Empty;
                     rcCountry.Text = "";
+                    selectedValue = null;
                 }
                 // The search text is saved to the view model, and then the local copy is emptied.
-                // The box's SelectedValue is then set to the saved text, which may no longer match
-                // an item.
+                // The box's SelectedValue is then set back to the value it held when the key came
+                // up, or cleared after Escape.
                 ViewModelLocator.AddClinicForPromotionStatic.CountrySearchText = rcbCountrySearchText;
                 Keyboard.ClearFocus();
                 rcbCountrySearchText = string.Empty;
-                rc.SelectedValue = ViewModelLocator.AddClinicForPromotionStatic.CountrySearchText;
+                rc.SelectedValue = selectedValue;
             }
         }
 
@@ -491,6 +493,7 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
             if (rc.SelectedValue != null) // for preventing prefilled box onLoad to be rearranged based on System.Key press action.
             {
                 // State search uses its own saved text, kept apart from the country search text.
+                object selectedValue = rc.SelectedValue;
                 string stringSearchText = ViewModelLocator.AddReferringVetStatic.StateSearchText;
 
 
@@ -522,13 +525,15 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                 {
                     stringSearchText = string.Empty;
                     rcState.Text = "";
+                    selectedValue = null;
                 }
                 // The search text is saved first and the local copy is emptied afterwards. The
-                // value written back to SelectedValue is the saved text.
+                // value written back to SelectedValue is the one held when the key came up, or none
+                // after Escape.
                 ViewModelLocator.AddReferringVetStatic.StateSearchText = stringSearchText;
                 Keyboard.ClearFocus();
                 stringSearchText = string.Empty;
-                rc.SelectedValue = ViewModelLocator.AddReferringVetStatic.StateSearchText;
+                rc.SelectedValue = selectedValue;
             }
         }
 
@@ -550,7 +555,7 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                             ((GenericViewModel<VetModel>)this.DataContext).CurrentModel.Entity.CountryId = Guid.Parse(((dynamic)rcCountry.SelectedItem).CountryId);
 
                             dynamic stateId = this.rcCountry.SelectedItem;
-                            this.rcState.ItemsSource = stateId.PatientPatientStates.Cast<dynamic>().ToList();
+                            this.rcState.ItemsSource = Enumerable.Cast<dynamic>((IEnumerable)stateId.PatientPatientStates).ToList();
                             if (rcCountry.SelectedItem != null)
                             {
                                 // Only "Other", "United States" and "Canada" change the layout.
@@ -815,7 +820,7 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                                 dynamic stateId = this.rcbPopupCountry.SelectedItem;
                                 // The popup state list is loaded from the selected country's
                                 // states.
-                                this.rcbPopupState.ItemsSource = stateId.PatientPatientStates.Cast<dynamic>().ToList();
+                                this.rcbPopupState.ItemsSource = Enumerable.Cast<dynamic>((IEnumerable)stateId.PatientPatientStates).ToList();
                                 if (rcbPopupCountry.SelectedItem != null)
                                 {
                                     
@@ -922,7 +927,7 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
         /// </summary>
         private void CloseReferringVetPopupEvent(object sender, Telerik.Windows.Controls.WindowClosedEventArgs e)
         {
-            ((GenericViewModel<PatientModel>)this.DataContext).EntityVisibilityControler.SplitScreenName = "P";
+            ((GenericViewModel<VetModel>)this.DataContext).EntityVisibilityControler.SplitScreenName = "P";
             if (this.IsLoaded == true)
             {
                 // Setting ItemsSource to null first forces the box to rebind even when the same
