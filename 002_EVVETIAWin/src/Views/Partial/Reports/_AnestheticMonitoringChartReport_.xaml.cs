@@ -89,6 +89,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
             string exepath = currentUser.BasePath;
             // The subreport handler must be attached before RefreshReport, because subreports
             // request their data only while the report is processing.
+            this.reportViewer.LocalReport.SubreportProcessing -= new SubreportProcessingEventHandler(SetSubDataSource);
             this.reportViewer.LocalReport.SubreportProcessing += new SubreportProcessingEventHandler(SetSubDataSource);
             if (ds.Tables.Count <= 0)
             {
@@ -238,8 +239,10 @@ namespace EVVETIA.Win.Views.Partial.Reports
             if (value == "AnestheticNotes")
             {
                 DataTable dt = ds.Tables["Anesthetic_Chart_Notes_Detail"];
-                dt.Columns.Add("FinalNotesDetails", typeof(string));
-                dt.Columns.Add("PreanestheticNotes", typeof(string));
+                if (!dt.Columns.Contains("FinalNotesDetails"))
+                    dt.Columns.Add("FinalNotesDetails", typeof(string));
+                if (!dt.Columns.Contains("PreanestheticNotes"))
+                    dt.Columns.Add("PreanestheticNotes", typeof(string));
                 foreach (DataRow rw in dt.Rows)
                 {
                     rw["FinalNotesDetails"] = pValue;
@@ -540,6 +543,10 @@ namespace EVVETIA.Win.Views.Partial.Reports
                     for (int pageRowIndex = 0; pageRowIndex < 49; pageRowIndex++)
                     {
                         DataRow drNew;
+                        while (IntRowCount < rows && Convert.ToDateTime(ChartTimeDetails.Rows[IntRowCount]["Time"].ToString()) < startTime)
+                        {
+                            IntRowCount++;
+                        }
                         if (IntRowCount < rows)
                         {
                             var currentRowTime = Convert.ToDateTime(ChartTimeDetails.Rows[IntRowCount]["Time"].ToString());
