@@ -140,9 +140,9 @@ namespace EVVETIA.Win.Views.Partial.Reports
                 CommonResource.DownloadFiles(fileIds, NoteType.AnnotatedClientEducationChart.ToString(), lAnimal.ID.ToString(), lAnimal.NoteId.ToString(), false, false);
 
                 // This mirrors the layout used by DownloadFiles above and takes only the first
-                // attachment, so FileDetail must hold at least one entry here. Every row gets the
+                // attachment; with no attachment the path stays empty. Every row gets the
                 // same image path.
-                var filePath = Path.Combine(currentUser.BasePath, Convert.ToString(currentUser.CurrentUser.PracticeID), lAnimal.ID.ToString(), NoteType.AnnotatedClientEducationChart.ToString() + "\\" + lAnimal.NoteId.ToString() + "\\" + Path.GetFileName(lAnimal.FileDetail[0].FilePath));
+                var filePath = lAnimal.FileDetail != null && lAnimal.FileDetail.Any() ? Path.Combine(currentUser.BasePath, Convert.ToString(currentUser.CurrentUser.PracticeID), lAnimal.ID.ToString(), NoteType.AnnotatedClientEducationChart.ToString() + "\\" + lAnimal.NoteId.ToString() + "\\" + Path.GetFileName(lAnimal.FileDetail[0].FilePath)) : string.Empty;
                 foreach (DataRow drow in dt.Rows)
                 {
                     drow["FilePath"] = filePath;
@@ -344,7 +344,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                 // This must match the folder layout DownloadFiles writes to:
                 // BasePath\PracticeID\record id\note type\note id\file name. It uses the first
                 // attachment only.
-                pHistoryFilePath = Path.Combine(currentUser.BasePath, currentUser.CurrentUser.PracticeID.ToString(), lobj[0].ID.ToString(), NoteType.AnnotatedClientEducationChart.ToString() + "\\" + lobj[0].NoteId.ToString() + "\\" + Path.GetFileName(lobj[0].FileDetails[0].FilePath));
+                pHistoryFilePath = lobj[0].FileDetails != null && lobj[0].FileDetails.Any() ? Path.Combine(currentUser.BasePath, currentUser.CurrentUser.PracticeID.ToString(), lobj[0].ID.ToString(), NoteType.AnnotatedClientEducationChart.ToString() + "\\" + lobj[0].NoteId.ToString() + "\\" + Path.GetFileName(lobj[0].FileDetails[0].FilePath)) : string.Empty;
             }
             // Columns are built from the public properties of NotesModel. An empty list still
             // produces a table with those columns and no rows.
