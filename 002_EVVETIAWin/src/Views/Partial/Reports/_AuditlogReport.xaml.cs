@@ -70,8 +70,12 @@ namespace EVVETIA.Win.Views.Partial.Reports
 
                 }
 
-                // Assumes the patient-details call returned at least one row. An empty result
-                // throws IndexOutOfRangeException here.
+                // The header needs the patient-details row, so nothing is shown when the call
+                // returned no rows.
+                if (Tables.Tables["Audit_Log_Patient_Details"].Rows.Count == 0)
+                {
+                    return;
+                }
                 string clientName = Tables.Tables["Audit_Log_Patient_Details"].Rows[0]["PatientName"].ToString();
                 string clientSirName = Tables.Tables["Audit_Log_Patient_Details"].Rows[0]["ClientSurName"].ToString();
                 string dateFormate = (Application.Current.Properties["UserSetting"] as UserSetting).DateFormat;
@@ -113,9 +117,8 @@ namespace EVVETIA.Win.Views.Partial.Reports
                     // creates every column as a string column.
                     row["MedicalRecordDate"] = Convert.ToDateTime(row["MedicalRecordDate"]).ToString(dateFormate);
                    
-                    // Uses "hh", so times show on a 12-hour clock with no AM/PM marker, and 13:05
-                    // prints as 01:05.
-                    row["CreatedDate"] = Convert.ToDateTime(row["CreatedDate"]).ToString(dateFormate + " hh:mm:ss");
+                    // Uses "HH", so times show on a 24-hour clock, and 13:05 prints as 13:05.
+                    row["CreatedDate"] = Convert.ToDateTime(row["CreatedDate"]).ToString(dateFormate + " HH:mm:ss");
                 }
 
                 // Get reorted paths
