@@ -295,8 +295,9 @@ namespace EVVETIA.Win.Views.Partial.Reports {
                 var datasource1 = new ReportDataSource("Bone_Soft_Tissue_Chart_Diagnosis", dataSet.Tables["Bone_Soft_Tissue_Chart_Diagnosis"]);
                 var datasource2 = new ReportDataSource("Bone_Soft_Tissue_Chart_Procedures", dataSet.Tables["Bone_Soft_Tissue_Chart_Procedures"]);
                 reportViewer.LocalReport.EnableExternalImages = true;
-                // DataSources is added to and never cleared, so calling Display again on the same
-                // control adds a second set of sources with the same names.
+                // DataSources is cleared first, so calling Display again on the same control
+                // replaces the earlier sources instead of adding a second set.
+                reportViewer.LocalReport.DataSources.Clear();
                 reportViewer.LocalReport.DataSources.Add(datasource);
                 reportViewer.LocalReport.DataSources.Add(datasource1);
                 reportViewer.LocalReport.DataSources.Add(datasource2);
@@ -525,6 +526,7 @@ namespace EVVETIA.Win.Views.Partial.Reports {
                     var datasource1 = new ReportDataSource("Bone_Soft_Tissue_Chart_Diagnosis", dsBoneSoftTissueChart.Tables["Bone_Soft_Tissue_Chart_Diagnosis"]);
                     var datasource2 = new ReportDataSource("Bone_Soft_Tissue_Chart_Procedures", dsBoneSoftTissueChart.Tables["Bone_Soft_Tissue_Chart_Procedures"]);
                     reportViewer.LocalReport.EnableExternalImages = true;
+                    reportViewer.LocalReport.DataSources.Clear();
                     reportViewer.LocalReport.DataSources.Add(datasource);
                     reportViewer.LocalReport.DataSources.Add(datasource1);
                     reportViewer.LocalReport.DataSources.Add(datasource2);
