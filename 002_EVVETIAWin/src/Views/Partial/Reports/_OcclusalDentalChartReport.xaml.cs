@@ -434,7 +434,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
             DataTable dtprocedure = new DataTable();
 
             DataTable dtDental = ToDataTable(sourceFiles.Dental);
-            if (sourceFiles.Diagnosis != null)
+            if (sourceFiles.Diagnosis != null || sourceFiles.Procedure != null)
             {
                 // Diagnoses and procedures both go into the single table named
                 // Dental_Chart_Diagnosis_Desc. The table named Dental_Chart_Procedure_Desc is
