@@ -345,7 +345,7 @@ namespace EVVETIA.Win.Views.Partial
             builder["DataBase"] = "master";
             if (pAuthentication == 2)
             {
-                builder["Security"] = "SSPI";
+                builder["Trusted_Connection"] = "Yes";
             }
             else
             {
