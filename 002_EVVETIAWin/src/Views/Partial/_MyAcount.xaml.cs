@@ -279,10 +279,14 @@ namespace EVVETIA.Win.Views.Partial
 
             // Remove before Add, because Add throws when the key is already there. Remove does
             // nothing when the key is absent, so the first save also works.
-            Application.Current.Properties.Remove("Theme");
-            // Stores the combo box text, not its selected item, so the saved value is whatever
-            // text the control shows.
-            Application.Current.Properties.Add("Theme", (sender as Telerik.Windows.Controls.RadComboBox).Text);
+            var themeCombo = sender as Telerik.Windows.Controls.RadComboBox;
+            Dispatcher.BeginInvoke(new System.Action(() =>
+            {
+                Application.Current.Properties.Remove("Theme");
+                // Stores the combo box text, not its selected item, so the saved value is whatever
+                // text the control shows.
+                Application.Current.Properties.Add("Theme", themeCombo.Text);
+            }));
         }
 
         /// <summary>
@@ -439,7 +443,14 @@ namespace EVVETIA.Win.Views.Partial
         {
             System.Diagnostics.Process myProc = new System.Diagnostics.Process();
             myProc.StartInfo = new System.Diagnostics.ProcessStartInfo(@"D:\Project\EVVETIA\Import\Import\bin\Debug\Import.exe");
-            myProc.Start();
+            try
+            {
+                myProc.Start();
+            }
+            catch (System.ComponentModel.Win32Exception ex)
+            {
+                ShowMessage(ex.Message);
+            }
         }
     }
 
