@@ -319,6 +319,7 @@ namespace EVVETIA.Win.Views.Partial
 
                 ListUserModel roleList = (ListBox.DataContext as ViewModels.PracticeUsersViewModel).Rolelist;
                 string binaryValue = Reverse(Convert.ToString(model.RoleBitValue, 2));
+                this.ListBox.SelectedItems.Clear();
                 int lastIndex = 0;
                 while ((lastIndex = binaryValue.IndexOf('1', lastIndex)) != -1)
                 {
@@ -335,6 +336,17 @@ namespace EVVETIA.Win.Views.Partial
             else
             {
                 this.wrpSendWelcomeEmail.Visibility = Visibility.Visible;
+                this.txtPracticeID.Text = string.Empty;
+                this.txtOldPassword.Text = string.Empty;
+                ((Button)btnMr).IsDefault = false;
+                ((Button)btnMrs).IsDefault = false;
+                ((Button)btnMs).IsDefault = false;
+                ((Button)btnMiss).IsDefault = false;
+                ((Button)btnDr).IsDefault = false;
+                ((Button)btnOther).IsDefault = false;
+                ((TextBox)txtOtherTitle).Text = string.Empty;
+                txtOtherTitle.Visibility = Visibility.Hidden;
+                this.ListBox.SelectedItems.Clear();
                 this.txtFirstName.Text = string.Empty;
                 this.txtLastName.Text = string.Empty;
                 this.txtEmail.Text = string.Empty;
