@@ -57,6 +57,15 @@ namespace EVVETIA.Win.Views.Partial
         #region Methods
 
         /// <summary>
+        /// Sets the content panel 30 below the menu area, as the main window does for the screens
+        /// of the patient pane.
+        /// </summary>
+        private static void SetContentPanelHeight(Main obj)
+        {
+            obj.mainContentPanel.Height = obj.MenuBorder.Height - 30f;
+        }
+
+        /// <summary>
         /// Decides whether one screen's permission row grants any access at all.
         /// </summary>
         private bool IsShow(ScreenRolePermissionModel type)
@@ -342,10 +351,9 @@ namespace EVVETIA.Win.Views.Partial
                         // If MainWindow is not a Main, obj is null, and the resulting exception
                         // lands in the catch below, which clears IsDefault and logs it.
                         obj.ReSetMargin();
-                        // Each click takes another 30 off the current height. For example, 600
-                        // becomes 570 and then 540 after a second click, so the reductions add up.
-                        // An Auto height is NaN and stays NaN.
-                        obj.mainContentPanel.Height = obj.mainContentPanel.Height - 30f;
+                        // The height is set 30 below the menu area's, so repeated clicks do not
+                        // add up. An Auto height is NaN and stays NaN.
+                        SetContentPanelHeight(obj);
                         // The timer ticks on the UI dispatcher, so the Tick handler can touch the
                         // button directly. Subscribing after Start still catches the first tick,
                         // because that tick cannot run until this handler returns.
@@ -401,7 +409,7 @@ namespace EVVETIA.Win.Views.Partial
 
                         Main obj = Application.Current.MainWindow as Main;
                         obj.ReSetMargin();
-                        obj.mainContentPanel.Height = obj.mainContentPanel.Height - 30f;
+                        SetContentPanelHeight(obj);
                         DispatcherTimer timer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(2) };
                         timer.Start();
                         timer.Tick += (s, args) =>
@@ -445,7 +453,7 @@ namespace EVVETIA.Win.Views.Partial
 
                         Main obj = Application.Current.MainWindow as Main;
                         obj.ReSetMargin();
-                        obj.mainContentPanel.Height = obj.mainContentPanel.Height - 30f;
+                        SetContentPanelHeight(obj);
                         DispatcherTimer timer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(2) };
                         timer.Start();
                         timer.Tick += (s, args) =>
@@ -486,7 +494,7 @@ namespace EVVETIA.Win.Views.Partial
                         vm.BoneandSoftTissueSummaryChartCommand.Execute(null);
                         Main obj = Application.Current.MainWindow as Main;
                         obj.ReSetMargin();
-                        obj.mainContentPanel.Height = obj.mainContentPanel.Height - 30f;
+                        SetContentPanelHeight(obj);
                         DispatcherTimer timer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(2) };
                         timer.Start();
                         timer.Tick += (s, args) =>
@@ -528,7 +536,7 @@ namespace EVVETIA.Win.Views.Partial
 
                         Main obj = Application.Current.MainWindow as Main;
                         obj.ReSetMargin();
-                        obj.mainContentPanel.Height = obj.mainContentPanel.Height - 30f;
+                        SetContentPanelHeight(obj);
                         DispatcherTimer timer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(2) };
                         timer.Start();
                         timer.Tick += (s, args) =>
@@ -595,7 +603,7 @@ namespace EVVETIA.Win.Views.Partial
 
                         Main obj = Application.Current.MainWindow as Main;
                         obj.ReSetMargin();
-                        obj.mainContentPanel.Height = obj.mainContentPanel.Height - 30f;
+                        SetContentPanelHeight(obj);
                         DispatcherTimer timer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(2) };
                         timer.Start();
                         timer.Tick += (s, args) =>
@@ -646,7 +654,7 @@ namespace EVVETIA.Win.Views.Partial
 
                         Main obj = Application.Current.MainWindow as Main;
                         obj.ReSetMargin();
-                        obj.mainContentPanel.Height = obj.mainContentPanel.Height - 30f;
+                        SetContentPanelHeight(obj);
                         DispatcherTimer timer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(2) };
                         timer.Start();
                         timer.Tick += (s, args) =>
@@ -698,7 +706,7 @@ namespace EVVETIA.Win.Views.Partial
                         vm.ListChartCommand.Execute(null);
 
                         mainWindow.ReSetMargin();
-                        mainWindow.mainContentPanel.Height = mainWindow.mainContentPanel.Height - 30f;
+                        SetContentPanelHeight(mainWindow);
                         DispatcherTimer timer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(2) };
                         timer.Start();
                         timer.Tick += (s, args) =>
@@ -739,7 +747,7 @@ namespace EVVETIA.Win.Views.Partial
 
                         Main obj = Application.Current.MainWindow as Main;
                         obj.ReSetMargin();
-                        obj.mainContentPanel.Height = obj.mainContentPanel.Height - 30f;
+                        SetContentPanelHeight(obj);
                         DispatcherTimer timer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(2) };
                         timer.Start();
                         timer.Tick += (s, args) =>
@@ -779,7 +787,7 @@ namespace EVVETIA.Win.Views.Partial
 
                         Main obj = Application.Current.MainWindow as Main;
                         obj.ReSetMargin();
-                        obj.mainContentPanel.Height = obj.mainContentPanel.Height - 30f;
+                        SetContentPanelHeight(obj);
                         DispatcherTimer timer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(2) };
                         timer.Start();
                         timer.Tick += (s, args) =>
@@ -819,7 +827,7 @@ namespace EVVETIA.Win.Views.Partial
 
                         Main obj = Application.Current.MainWindow as Main;
                         obj.ReSetMargin();
-                        obj.mainContentPanel.Height = obj.mainContentPanel.Height - 30f;
+                        SetContentPanelHeight(obj);
                         DispatcherTimer timer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(2) };
                         timer.Start();
                         timer.Tick += (s, args) =>
@@ -860,7 +868,7 @@ namespace EVVETIA.Win.Views.Partial
 
                         Main obj = Application.Current.MainWindow as Main;
                         obj.ReSetMargin();
-                        obj.mainContentPanel.Height = obj.mainContentPanel.Height - 30f;
+                        SetContentPanelHeight(obj);
                         DispatcherTimer timer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(2) };
                         timer.Start();
                         timer.Tick += (s, args) =>
