@@ -95,7 +95,16 @@ namespace BusinessObjects.Model.Chart
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (Drug == null ? 0 : Drug.GetHashCode());
+                hash = hash * 31 + (Dose == null ? 0 : Dose.GetHashCode());
+                hash = hash * 31 + RouteID;
+                hash = hash * 31 + Type.GetHashCode();
+                hash = hash * 31 + DoseUOMID;
+                return hash;
+            }
         }
 
         /// <summary>
