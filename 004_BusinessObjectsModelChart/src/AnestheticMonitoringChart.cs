@@ -431,7 +431,8 @@ namespace BusinessObjects.Model.Chart
                   && OxygenRate == obj.OxygenRate && TidalVolume == obj.TidalVolume && Rate == obj.Rate
                   && IER == obj.IER && PreMedicationTime == obj.PreMedicationTime
                   && InductionTime == obj.InductionTime && BloodVessel == obj.BloodVessel && BloodVessel2 == obj.BloodVessel2
-                  && Procedure == obj.Procedure;
+                  && Procedure == obj.Procedure
+                  && PreanestheticNotes == obj.PreanestheticNotes && ASACategoryID == obj.ASACategoryID;
         }
         #endregion
     }
