@@ -7,6 +7,7 @@ namespace EVVETIA.Objects.Helpers
     public sealed class Logger
     {
         private static readonly object exceptionLogLock = new object();
+        private static readonly object logLock = new object();
 
         /// <summary>
         /// Formats the same fields as LogException but only returns the text and writes nothing.
@@ -165,6 +166,7 @@ namespace EVVETIA.Objects.Helpers
                     Directory.CreateDirectory(fullFolderPath);
                 }
                 string fileName = string.Format("Log-Trace-{0}.log", DateTime.Now.ToString("dd-MMM-yyyy"));
+                lock (logLock)
                 using (FileStream fs = new FileStream(string.Format("{0}/{1}", fullFolderPath, fileName), FileMode.OpenOrCreate, FileAccess.ReadWrite))
                 {
                     using (StreamWriter w = new StreamWriter(fs))
