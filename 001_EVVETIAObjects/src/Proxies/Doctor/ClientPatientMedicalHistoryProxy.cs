@@ -246,7 +246,7 @@ namespace EVVETIA.Objects.Proxies.Doctor
 
             FileProxy originalFile = currentNote.Files.Where(x => x.FileName.Contains("Admission")).FirstOrDefault();
 
-            return Path.GetFileNameWithoutExtension(originalFile.Path);
+            return Path.GetFileNameWithoutExtension(originalFile?.Path);
         }
 
         private string GetReportBaseUrl(string[] routeData, SourceIdenfifier source)
