@@ -394,7 +394,7 @@ namespace BusinessObjects.Model.Chart
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return PatientID.GetHashCode() ^ Date.GetHashCode();
         }
 
         /// <summary>
