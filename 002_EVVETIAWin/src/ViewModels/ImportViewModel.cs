@@ -640,7 +640,7 @@ namespace EVVETIA.Win.ViewModels
                 }
                 var importResult = APIHelper<ImportResults>.PostJsonAsync(ServiceRouteData.App.ImportData.GENERIC_IMPORT, paramProxy);
 
-                switch (importResult.Status)
+                switch (importResult != null ? importResult.Status : ResponseProxyStatus.Error)
                 {
                     case ResponseProxyStatus.Success:
                         CommonResource.RemoveCursor();
