@@ -155,9 +155,8 @@ namespace EVVETIA.Win.Classes
             AuditlogImagePath = System.IO.Path.Combine(path, "System\\ShowAuditlogButtion.png");
             foreach (System.Data.DataRow r in table3.Rows)
             {
-                // CreatedDate is replaced with formatted text. "hh" is a 12-hour clock with no
-                // AM/PM marker.
-                r["CreatedDate"] = Convert.ToDateTime(r["CreatedDate"]).ToString(DateFormat + " hh:mm:ss");
+                // CreatedDate is replaced with formatted text.
+                r["CreatedDate"] = Convert.ToDateTime(r["CreatedDate"]).ToString(DateFormat + " HH:mm:ss");
                 r["ViewImagePath"] = AuditlogImagePath;
             }
             string ReportName = "";
