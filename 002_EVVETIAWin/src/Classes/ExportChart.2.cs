@@ -1326,13 +1326,13 @@ namespace EVVETIA.Win.Classes
                             rec.RecordID = chartId;
                             var response = APIHelper<Objects.Proxies.ResponseProxy>.PostJsonAsync(Objects.Constants.ServiceRouteData.App.AuditLog.SAVE_AUDIT_LOG, rec);
                             // The id is reset first. If saving or parsing fails, the exception is
-                            // swallowed and the Word upload is sent with whatever id remains.
+                            // passed on to the caller, so the Word upload is not sent without it.
                             pAuditLogID = Guid.Empty;
                             pAuditLogID = new Guid(response.Data.ToString());
                         }
                         catch (Exception)
                         {
-
+                            throw;
                         }
                     }
                     #endregion

@@ -358,12 +358,13 @@ namespace EVVETIA.Win.Classes
 
                             // The audit ID is set before the upload below so the Word file is
                             // linked to this log entry. Any exception in the audit step is
-                            // swallowed, so the upload still happens.
+                            // passed on to the caller, so the upload does not happen without it.
                             pAuditLogID = Guid.Empty;
                             pAuditLogID = new Guid(oResult.Data.ToString());
                         }
                         catch (Exception)
                         {
+                            throw;
                         }
                     }
 
