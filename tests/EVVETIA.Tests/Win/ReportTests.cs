@@ -168,5 +168,30 @@ namespace EVVETIA.Tests.Win
 
             Assert.Equal(new[] { "Pip", "Owner" }, new[] { note.PatientName, note.ClientLastName });
         }
+
+        /// <summary>A note's tables as the medical record export reads them (ExportChart.ConvertHTMLTablesToDataSet).</summary>
+        private static DataSet NoteTables(string html, List<string> widths)
+        {
+            var args = new object[] { html, widths };
+            return (DataSet)typeof(ExportChart).GetMethod("ConvertHTMLTablesToDataSet", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
+        }
+
+        [Fact]
+        public void NoteTableWithHeadersIsReadForTheExport()
+        {
+            DataSet tables = NoteTables("<div><TABLE><TR><TH>Tooth</TH><TH>Finding</TH></TR><TR><TD>104</TD><TD>Fracture</TD></TR></TABLE></div>", new List<string>());
+
+            Assert.Equal(new object[] { "104", "Fracture" }, new[] { tables.Tables[0].Rows[0]["Tooth"], tables.Tables[0].Rows[0]["Finding"] });
+        }
+
+        [Fact]
+        public void NoteTableCellWithoutAWidthIsReadForTheExport()
+        {
+            var widths = new List<string>();
+            DataSet tables = NoteTables("<div><table><tr><td style=\"width:72pt;\">104</td><td>Fracture</td></tr></table></div>", widths);
+
+            Assert.Equal(new object[] { "104", "Fracture" }, new[] { tables.Tables[0].Rows[0]["Notes1"], tables.Tables[0].Rows[0]["Notes2"] });
+            Assert.Equal(new[] { "1in", null }, widths);
+        }
     }
 }
