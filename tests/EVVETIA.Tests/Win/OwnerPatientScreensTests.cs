@@ -149,6 +149,17 @@ namespace EVVETIA.Tests.Win
         }
 
         [Fact]
+        public void AnAppointmentCopiedByTheScheduleKeepsItsOwnerPatientNoteTypeAndSlot()
+        {
+            var tile = new Task { AptId = Guid.NewGuid(), Start = DateTime.Today.AddHours(9), End = DateTime.Today.AddHours(10), Subject = "Rex", ClientID = Guid.NewGuid(), ClientName = "Jo Owner", PatientID = Guid.NewGuid(), PatientName = "Rex", NoteId = Guid.NewGuid(), AppointmentType = 350, TimeSlot = "9:00" };
+
+            var copy = (Task)tile.Copy();
+
+            Assert.Equal(new object[] { tile.AptId, tile.Start, tile.ClientID, "Jo Owner", tile.PatientID, "Rex", tile.NoteId, 350, "9:00" },
+                new object[] { copy.AptId, copy.Start, copy.ClientID, copy.ClientName, copy.PatientID, copy.PatientName, copy.NoteId, copy.AppointmentType, copy.TimeSlot });
+        }
+
+        [Fact]
         public void AnOwnerSavedIsFoundByThePatientFormsOwnerSearch()
         {
             PortalApiFixture.SignIn("_ListOwners");
