@@ -433,13 +433,12 @@ namespace EVVETIA.Win.ViewModels.Chart
                                     {
                                         ListDentalChartDetails.ForEach(list =>
                                         {
-                                            // Both lists are filtered for every detail. This
-                                            // assumes ProcedureDetails and DiagnosisDetails are
-                                            // not null, or Where throws.
-                                            var procedure = list.ProcedureDetails.Where(x => !removeDicandProcTooths.Contains(x.ToothNumber));
-                                            var diagnosis = list.DiagnosisDetails.Where(x => !removeDicandProcTooths.Contains(x.ToothNumber));
-                                            // Where never returns null, so the filtered lists are
-                                            // always assigned, even when they end up empty.
+                                            // Both lists are filtered for every detail.
+                                            var procedure = list.ProcedureDetails?.Where(x => !removeDicandProcTooths.Contains(x.ToothNumber));
+                                            var diagnosis = list.DiagnosisDetails?.Where(x => !removeDicandProcTooths.Contains(x.ToothNumber));
+                                            // A detail missing either list is left as it is;
+                                            // otherwise both filtered lists are assigned, even
+                                            // when they end up empty.
                                             if (procedure != null && diagnosis != null)
                                             {
                                                 list.ProcedureDetails = procedure.ToList();
@@ -599,10 +598,9 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 {
                                     ListDentalChartDetails.ForEach(list =>
                                     {
-                                        // This filter assumes ProcedureDetails is not null in
-                                        // every detail. The loops above skip null lists, but this
-                                        // one does not.
-                                        var procedure = list.ProcedureDetails.Where(x => !removeProcedureTooths.Contains(x.ToothNumber));
+                                        // A detail without procedures is skipped, as in the
+                                        // loops above.
+                                        var procedure = list.ProcedureDetails?.Where(x => !removeProcedureTooths.Contains(x.ToothNumber));
                                         if (procedure != null)
                                         {
                                             list.ProcedureDetails = procedure.ToList();
@@ -661,7 +659,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 {
                                     ListDentalChartDetails.ForEach(list =>
                                     {
-                                        var procedure = list.ProcedureDetails.Where(x => !removedProcedureTooths.Contains(x.ToothNumber));
+                                        var procedure = list.ProcedureDetails?.Where(x => !removedProcedureTooths.Contains(x.ToothNumber));
                                         if (procedure != null)
                                         {
                                             list.ProcedureDetails = procedure.ToList();
@@ -672,7 +670,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                         // A detail whose filtered diagnoses come out empty keeps
                                         // its previous list, because only a non-empty result is
                                         // assigned.
-                                        List<DentalChartDiagProcDetail> diagnosis = list.DiagnosisDetails.Where(x => !removedProcedureTooths.Contains(x.ToothNumber) || x.DiagProcAbbreviation.Contains("TR5")).ToList();
+                                        List<DentalChartDiagProcDetail> diagnosis = list.DiagnosisDetails?.Where(x => !removedProcedureTooths.Contains(x.ToothNumber) || x.DiagProcAbbreviation.Contains("TR5")).ToList();
                                         if (diagnosis != null && diagnosis.Count > 0)
                                         {
                                             list.DiagnosisDetails = diagnosis.ToList();

@@ -219,8 +219,8 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 {
                                     // Teeth listed above lose every procedure and diagnosis in
                                     // every detail.
-                                    var removedprocDataTooth = list.ProcedureDetails.Where(x => !removeDicandProcTooths.Contains(x.ToothNumber));
-                                    var removedDiagDataTooth = list.DiagnosisDetails.Where(x => !removeDicandProcTooths.Contains(x.ToothNumber));
+                                    var removedprocDataTooth = list.ProcedureDetails?.Where(x => !removeDicandProcTooths.Contains(x.ToothNumber));
+                                    var removedDiagDataTooth = list.DiagnosisDetails?.Where(x => !removeDicandProcTooths.Contains(x.ToothNumber));
                                     if (removedprocDataTooth != null && removedDiagDataTooth != null)
                                     {
                                         list.ProcedureDetails = removedprocDataTooth.ToList();
@@ -234,7 +234,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 // The diagnosis list is replaced only when something survives the
                                 // filter. If every diagnosis belongs to a removed tooth, that list
                                 // is left as it was.
-                                List<DentalChartDiagProcDetail> removedDiagDataTooth = list.DiagnosisDetails.Where(x => !removeDicandProcTooths.Contains(x.ToothNumber)).ToList();
+                                List<DentalChartDiagProcDetail> removedDiagDataTooth = list.DiagnosisDetails?.Where(x => !removeDicandProcTooths.Contains(x.ToothNumber)).ToList();
                                 if (removedDiagDataTooth != null && removedDiagDataTooth.Count > 0)
                                 {
                                     list.DiagnosisDetails = removedDiagDataTooth.ToList();
@@ -244,7 +244,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                             {
                                 // This follows the same rule for procedures: an all-removed list
                                 // is left unchanged.
-                                List<DentalChartDiagProcDetail> removedprocDataTooth = list.ProcedureDetails.Where(x => !removeDicandProcTooths.Contains(x.ToothNumber)).ToList();
+                                List<DentalChartDiagProcDetail> removedprocDataTooth = list.ProcedureDetails?.Where(x => !removeDicandProcTooths.Contains(x.ToothNumber)).ToList();
                                 if (removedprocDataTooth != null && removedprocDataTooth.Count > 0)
                                 {
                                     list.ProcedureDetails = removedprocDataTooth.ToList();
@@ -384,7 +384,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                         {
                             this.ListDentalChartDetails.ForEach(list =>
                             {
-                                var removedprocDataTooth = list.ProcedureDetails.Where(x => !removeProcedureTooths.Contains(x.ToothNumber));
+                                var removedprocDataTooth = list.ProcedureDetails?.Where(x => !removeProcedureTooths.Contains(x.ToothNumber));
                                 if (removedprocDataTooth != null)
                                 {
                                     list.ProcedureDetails = removedprocDataTooth.ToList();
@@ -396,7 +396,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                             // This keeps diagnoses of other teeth and any entry whose abbreviation
                             // contains "T/M". Contains also matches longer codes holding that
                             // text. As above, a list left empty is not replaced.
-                            var removedDiagDataTooth = list.DiagnosisDetails.Where(x => !removeProcedureTooths.Contains(x.ToothNumber) || x.DiagProcAbbreviation.Contains("T/M"));
+                            var removedDiagDataTooth = list.DiagnosisDetails?.Where(x => !removeProcedureTooths.Contains(x.ToothNumber) || x.DiagProcAbbreviation.Contains("T/M"));
                             if (removedDiagDataTooth != null && removedDiagDataTooth.Count() > 0)
                             {
                                 list.DiagnosisDetails = removedDiagDataTooth.ToList();
@@ -447,7 +447,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                         {
                             this.ListDentalChartDetails.ForEach(list =>
                             {
-                                var removedprocDataTooth = list.ProcedureDetails.Where(x => !removedProcedureTooths.Contains(x.ToothNumber));
+                                var removedprocDataTooth = list.ProcedureDetails?.Where(x => !removedProcedureTooths.Contains(x.ToothNumber));
                                 if (removedprocDataTooth != null)
                                 {
                                     list.ProcedureDetails = removedprocDataTooth.ToList();
@@ -457,7 +457,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                             {
                                 // Any abbreviation containing "TR5" survives for the crowned
                                 // teeth.
-                                var removedDiagDataTooth = list.DiagnosisDetails.Where(x => !removedProcedureTooths.Contains(x.ToothNumber) || x.DiagProcAbbreviation.Contains("TR5"));
+                                var removedDiagDataTooth = list.DiagnosisDetails?.Where(x => !removedProcedureTooths.Contains(x.ToothNumber) || x.DiagProcAbbreviation.Contains("TR5"));
                                 if (removedDiagDataTooth != null && removedDiagDataTooth.Count() > 0)
                                 {
                                     list.DiagnosisDetails = removedDiagDataTooth.ToList();
