@@ -140,6 +140,20 @@ namespace EVVETIA.Tests.Charts
         }
 
         [Fact]
+        public void CrownDrawnAsPathsIsColouredWhereAPathCarriesAFill()
+        {
+            var colours = new List<DiagnosisProcedureColorDetail> { new DiagnosisProcedureColorDetail { ID = Caries, CrownColorCode = "#FF0000" } };
+            var template = new XmlDocument();
+            template.LoadXml("<svg><g id='508_crown'><path d='M0 0'/><path d='M1 1' fill='#FFFFFF'/></g></svg>");
+
+            var viewModel = FormatterServices.GetUninitializedObject(typeof(AddDentalChartViewModel));
+            object[] arguments = { colours, Caries, "508", template, (int)DentitionType.Permanent, new List<ToothColor>() };
+            typeof(AddDentalChartViewModel).GetMethod("fillToothColor", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(viewModel, arguments);
+
+            Assert.Equal("#FF0000", template.SelectSingleNode("//*[@id='508_crown']/path[2]").Attributes["fill"].Value);
+        }
+
+        [Fact]
         public void ChartReadBackForRedrawNamesItsDiagnosisAndProcedureAsCreateImageComparesThem()
         {
             PortalApiFixture.SignIn(ListDentalChartViewModel.ScreenName);
