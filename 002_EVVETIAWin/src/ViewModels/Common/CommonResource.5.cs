@@ -127,6 +127,10 @@ namespace EVVETIA.Win.ViewModels.Common
             {
                 currentUser = AppHelper.GetCurrentUserSetting();
             }
+            if (currentUser.PatientSearchList == null)
+            {
+                return new List<CommonModel>();
+            }
             // Role-specific filtering applies only when the user is linked to a referring vet and
             // passes IsAllRole for this screen; everyone else gets the client's patients,
             // optionally narrowed by pReferralID.
