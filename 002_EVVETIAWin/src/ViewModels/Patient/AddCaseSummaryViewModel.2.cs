@@ -300,7 +300,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                     var post = APIHelper<ResponseProxy>.PostJsonAsync(ServiceRouteData.App.Notes.SAVE_NOTES, SaveNotes, SourceIdenfifier.APP, null, SourceIdenfifier.DOWNLOAD, null);
                     ResponseProxyStatus status;
                     // If the reply message does not parse, status keeps its default value. In that
-                    // case no alert is shown and nothing is refreshed.
+                    // case the save is reported as failed and nothing is refreshed.
                     Enum.TryParse(post.Message, out status);
 
                     switch (status)
@@ -340,6 +340,8 @@ namespace EVVETIA.Win.ViewModels.Patient
                             break;
 
                         default:
+                            AlertConfirm("Save failed.", string.Empty, false);
+                            Mouse.OverrideCursor = null;
                             break;
                     }
                 }
