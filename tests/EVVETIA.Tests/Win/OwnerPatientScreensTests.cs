@@ -160,6 +160,27 @@ namespace EVVETIA.Tests.Win
         }
 
         [Fact]
+        public void AnAppointmentEndingAtMidnightCannotBeDroppedButOneJustAfterMidnightCan()
+        {
+            PortalApiFixture.SignIn("_Calendar");
+            DateTime day = DateTime.Today.AddDays(500);
+            Func<DateTime, DateTime, bool> canDrop = (start, end) =>
+            {
+                var tile = new Task { Start = start, End = end };
+                return new CustomDragDropBehavior().CanDrop(new Telerik.Windows.Controls.DragDropState
+                {
+                    Appointment = tile,
+                    DraggedAppointments = new[] { tile },
+                    DestinationSlots = new[] { new Telerik.Windows.Controls.ScheduleView.Slot(start, end) },
+                    DestinationAppointmentsSource = new List<Task>(),
+                });
+            };
+
+            Assert.False(canDrop(day.AddHours(23).AddMinutes(30), day.AddDays(1)));
+            Assert.True(canDrop(day.AddMinutes(15), day.AddMinutes(45)));
+        }
+
+        [Fact]
         public void AnOwnerSavedIsFoundByThePatientFormsOwnerSearch()
         {
             PortalApiFixture.SignIn("_ListOwners");
