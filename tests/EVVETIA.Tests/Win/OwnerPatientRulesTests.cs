@@ -210,6 +210,14 @@ namespace EVVETIA.Tests.Win
         }
 
         [Fact]
+        public void OwnerAndPatientLookupsGiveNoRowsBeforeThePatientSearchListIsLoaded()
+        {
+            PortalApiFixture.SignIn(Screen).PatientSearchList = null;
+            Assert.Empty(CommonResource.GetAllClientHasReferringVet(Guid.NewGuid(), null, Screen));
+            Assert.Empty(CommonResource.GetAllPatientsHasClient(Guid.NewGuid(), null, Screen));
+        }
+
+        [Fact]
         public void OwnerFormDropDownsMatchANamePrefixOnceEach()
         {
             UserSetting setting = PortalApiFixture.SignIn(Screen);
