@@ -128,6 +128,24 @@ namespace EVVETIA.Tests.Win
             Assert.Equal("No record was found.", PortalApiFixture.Get<string>(model, "TotalCount"));
         }
 
+        /// <summary>A referring vet saved without a city is found by the search, its city empty.</summary>
+        [Fact]
+        public void ReferringVetSearchFindsAVetWithoutACity()
+        {
+            PortalApiFixture.SignIn("_ListReferrringVet");
+            string tag = Guid.NewGuid().ToString("N");
+            VetModel vet = Vet("Carr" + tag, "Di");
+            vet.Contact.City = null;
+            Guid id = PortalApiFixture.Save(ServiceRouteData.App.Doctor.SAVE_VET, vet);
+
+            object model = PortalApiFixture.Open("EVVETIA.Win.ViewModels.Referral.ReferralViewModel");
+            var found = (List<ReferralVat>)model.GetType().GetMethod("SearchReferralVat").Invoke(model, new object[] { "Carr" + tag, false });
+
+            ReferralVat hit = Assert.Single(found);
+            Assert.Equal(id, hit.VetID);
+            Assert.Equal("", hit.City);
+        }
+
         private static CommonModel Row(string last, string first = "", Guid client = default, Guid refVet = default, Guid defVet = default, string patient = null, string number = null, string practice = "")
         {
             return new CommonModel { ID = client, ClientID = client, LastName = last, FirstName = first, Name = last + " " + first, ReferringVet = refVet, DefaultVet = defVet, PatientName = patient, PatientID = number, PracticeName = practice, Title = "" };
