@@ -314,6 +314,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                             frmalert.ShowDialog();
                             // remove wait cursor
                             CommonResource.RemoveCursor();
+                            HideChildFormLoader();
                             return;
                         }
                     }
@@ -324,6 +325,7 @@ namespace EVVETIA.Win.ViewModels.Patient
 
                         // remove wait cursor
                         CommonResource.RemoveCursor();
+                        HideChildFormLoader();
                         return;
                     }
 
