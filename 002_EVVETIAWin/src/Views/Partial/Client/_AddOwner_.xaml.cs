@@ -1331,11 +1331,10 @@ namespace EVVETIA.Win.Views.Partial.Client
                     }
                     else if (lstCountry != null && lstCountry.Count > 0)
                     {
+                        int previousCount = lstCountry.Count;
                         lstCountry = CommonResource.GetAllCountryForDDL(rcb.Text, lstCountry);
 
-                        // A list is compared with itself, so this branch never runs and the seeded
-                        // search result above is kept.
-                        if (lstCountry.Count != lstCountry.Count)
+                        if (lstCountry.Count != previousCount)
                         {
                             lstCountry = new List<CommonIdModel>();
                             lstCountry = lstCountry = CommonResource.GetAllCountryForDDL(rcb.Text, lstCountry);
