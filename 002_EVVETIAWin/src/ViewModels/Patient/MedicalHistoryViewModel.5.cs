@@ -113,9 +113,9 @@ namespace EVVETIA.Win.ViewModels.Patient
                 }
 
                 // Dates are turned into display strings in the user's format here, so the template
-                // receives text, not date values; hh is the 12-hour clock with no AM/PM marker.
+                // receives text, not date values, times on the 24-hour clock.
                 r["MedicalRecordDate"] = CommonResource.ParseRdrDateTime(r["MedicalRecordDate"]).ToString(dtFormat);
-                r["CreatedDate"] = Convert.ToDateTime(r["CreatedDate"]).ToString(dtFormat + " hh:mm:ss");
+                r["CreatedDate"] = Convert.ToDateTime(r["CreatedDate"]).ToString(dtFormat + " HH:mm:ss");
             }
 
             string strLogoheader = "";
