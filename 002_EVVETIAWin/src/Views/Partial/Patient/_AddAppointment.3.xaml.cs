@@ -226,10 +226,9 @@ namespace EVVETIA.Win.Views.Partial.Patient
                     {
                         if (lstClient != null && lstClient.Count > 0)
                         {
-                            // temp and lstClient both take the new result, so this count check
-                            // compares a list with itself and the inner branch is never reached.
-                            var temp = lstClient = CommonResource.GetAllClientsForDDL(rcbSender.Text, lstClient);
-                            if (temp.Count() != lstClient.Count())
+                            int previousCount = lstClient.Count;
+                            lstClient = CommonResource.GetAllClientsForDDL(rcbSender.Text, lstClient);
+                            if (previousCount != lstClient.Count())
                             {
                                 lstClient = new List<CommonModel>();
                                 lstClient = lstClient = CommonResource.GetAllClientsForDDL(rcbSender.Text, lstClient);

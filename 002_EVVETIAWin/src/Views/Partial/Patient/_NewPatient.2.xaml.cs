@@ -124,11 +124,9 @@ namespace EVVETIA.Win.Views.Partial.Patient
                         // filters again with the current text and the current list.
                         if (lstClient != null && lstClient.Count > 0)
                         {
+                            var previousCount = lstClient.Count;
                             lstClient = CommonResource.GetAllClientsForDDL(client.Text, lstClient);
-                            var newCount = lstClient.Count;
-                            // newCount is read from the same list it is compared with, so this
-                            // branch never runs and ItemsSource is not updated on this path.
-                            if (newCount != lstClient.Count)
+                            if (previousCount != lstClient.Count)
                             {
                                 lstClient = new List<CommonModel>();
                                 lstClient = lstClient = CommonResource.GetAllClientsForDDL(client.Text, lstClient);
