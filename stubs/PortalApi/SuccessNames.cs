@@ -22,7 +22,7 @@ public static class SuccessNames
         ["Common/Settings/GetUnlockRecord"] = ("OK", "OK"),
         ["Common/Settings/MovedExcelFile"] = ("OK", "OK"),
         ["Common/Settings/SavePracticeConfiguration"] = ("OK", "OK"),
-        // MedicalHistoryViewModel.11 and .12: chart deletes.
+        // MedicalHistoryViewModel.DeleteDentalChart and .DeleteBoneAnesthetic: chart deletes.
         ["Charts/BoneSoftTissueChart/DeleteBoneSoftTissue"] = ("OK", "OK"),
         ["Charts/AnestheticChart/DeleteAnestheticChart"] = ("OK", "OK"),
         ["Charts/DentalChart/DeleteDentalChart"] = ("OK", "OK"),
