@@ -10,7 +10,7 @@
 // across runs; without it the data lives only as long as the process), --files DIR (where uploaded
 // files are kept; default: a PortalApi folder under the system temp folder), --system DIR (the
 // program's System folder, which the system content downloads send; default: the copy of
-// 002_EVVETIAWin/System that the build puts beside the program).
+// EVVETIA.Win/System that the build puts beside the program).
 using PortalApi;
 
 var builder = WebApplication.CreateBuilder(args);

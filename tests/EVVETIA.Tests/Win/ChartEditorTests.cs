@@ -24,7 +24,7 @@ namespace EVVETIA.Tests.Win
 {
     /// <summary>
     /// The bone and soft tissue, occlusal and anaesthetic monitoring charts made, saved, read back
-    /// and locked through the screens' view models and 003's controllers, against the web API stand-in.
+    /// and locked through the screens' view models and EVVETIA.Win.BusinessLogic's controllers, against the web API stand-in.
     /// </summary>
     [Collection("PortalApi")]
     public class ChartEditorTests

@@ -7,7 +7,7 @@ using Xunit;
 namespace EVVETIA.Tests.Win
 {
     /// <summary>
-    /// Rules of part 002's shared CommonResource that the screens show and filter by.
+    /// Rules of EVVETIA.Win's shared CommonResource that the screens show and filter by.
     /// </summary>
     [Collection("PortalApi")]
     public class CommonResourceTests

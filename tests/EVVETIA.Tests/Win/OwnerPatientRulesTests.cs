@@ -23,7 +23,7 @@ using Xunit;
 namespace EVVETIA.Tests.Win
 {
     /// <summary>
-    /// Rules of the owner, patient, referring vet and appointment screens (part 002) that run
+    /// Rules of the owner, patient, referring vet and appointment screens (EVVETIA.Win) that run
     /// without WPF: their list view models against the web API stand-in, and CommonResource's
     /// role-limited searches over the signed-in user's cached lists.
     /// </summary>

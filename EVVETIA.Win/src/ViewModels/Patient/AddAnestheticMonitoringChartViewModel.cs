@@ -17,7 +17,7 @@ namespace EVVETIA.Win.ViewModels.Patient
     /// <summary>
     /// View model of the screen that adds or edits a anesthetic monitoring chart record, as the medical history
     /// opens it: the chart's header (its patient, shown with the patient's details, and its date and
-    /// induction time, where the time grid starts), read and saved through 003's
+    /// induction time, where the time grid starts), read and saved through EVVETIA.Win.BusinessLogic's
     /// AnestheticMonitoringChart controllers.
     /// </summary>
     public class AddAnestheticMonitoringChartViewModel : GenericFormViewModel
@@ -122,7 +122,7 @@ namespace EVVETIA.Win.ViewModels.Patient
         }
 
         /// <summary>
-        /// Saves the header for the chosen patient (003 Add.Save); the chart keeps the ID the
+        /// Saves the header for the chosen patient (EVVETIA.Win.BusinessLogic Add.Save); the chart keeps the ID the
         /// service gives a new one. False without a patient or when nothing was saved.
         /// </summary>
         public bool SaveChart()

@@ -19,7 +19,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 {
     /// <summary>
     /// View model of the anaesthetic monitoring chart's detail (_AddAnestheticMonitoringDetailChart):
-    /// the time grid of the chart, its saved rows read through 003's ChartDetail, or for a chart
+    /// the time grid of the chart, its saved rows read through EVVETIA.Win.BusinessLogic's ChartDetail, or for a chart
     /// with none a row every five minutes for three hours from the induction time
     /// (ChartDetail.GetTimeList), rows added after the last one, the temperature unit and its
     /// column header, the CRI lists, and saving the rows through ChartDetail.
@@ -233,7 +233,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 
         /// <summary>
         /// Sends the rows, in time order with their readings, with the CRIs chosen and the
-        /// temperature unit (003 ChartDetail.SaveChartTimeDetails).
+        /// temperature unit (EVVETIA.Win.BusinessLogic ChartDetail.SaveChartTimeDetails).
         /// </summary>
         public ResponseProxy SaveRows(int cri1, int cri2)
         {

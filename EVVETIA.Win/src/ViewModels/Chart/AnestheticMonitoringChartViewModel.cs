@@ -9,7 +9,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 {
     /// <summary>
     /// View model of the anaesthetic monitoring chart list (_AnestheticMonitoringChart): the
-    /// charts the signed-in user may see, read through 003's AnestheticMonitoringChart.List
+    /// charts the signed-in user may see, read through EVVETIA.Win.BusinessLogic's AnestheticMonitoringChart.List
     /// controller (role filters, lock and permission flags), with search and refresh; a tile opens
     /// its chart's window. The screen
     /// itself handles the add, lock and date picker actions. The file viewer also keeps one (made
