@@ -89,7 +89,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
                         if (lst.Count() != lstClient.Count())
                         {
                             lstClient = new List<CommonModel>();
-                            lstClient = lstClient = CommonResource.GetAllClientsHasPatient(itemsControl.Text, lstClient, ListEnums.ListType._ListDentalChart.ToString());
+                            lstClient = CommonResource.GetAllClientsHasPatient(itemsControl.Text, lstClient, ListEnums.ListType._ListDentalChart.ToString());
                             if (lstClient.Count != 0)
                             {
                                 itemsControl.ItemsSource = lstClient;
@@ -101,7 +101,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
                     else
                     {
                         lstClient = new List<CommonModel>();
-                        lstClient = lstClient = CommonResource.GetAllClientsHasPatient(itemsControl.Text, lstClient, ListEnums.ListType._ListDentalChart.ToString());
+                        lstClient = CommonResource.GetAllClientsHasPatient(itemsControl.Text, lstClient, ListEnums.ListType._ListDentalChart.ToString());
                         if (lstClient.Count != 0)
                         {
                             itemsControl.ItemsSource = lstClient;
@@ -113,7 +113,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
                 else if (itemsControl.Text != null && itemsControl.Text.Length > 2 && e.Key != Key.Back && (lstClient == null || lstClient.Count == 0))
                 {
                     lstClient = new List<CommonModel>();
-                    lstClient = lstClient = CommonResource.GetAllClientsHasPatient(itemsControl.Text, lstClient, ListEnums.ListType._ListDentalChart.ToString());
+                    lstClient = CommonResource.GetAllClientsHasPatient(itemsControl.Text, lstClient, ListEnums.ListType._ListDentalChart.ToString());
                     if (lstClient.Count != 0)
                     {
                         itemsControl.ItemsSource = lstClient;
@@ -130,7 +130,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
                     else
                     {
                         lstClient = new List<CommonModel>();
-                        lstClient = lstClient = CommonResource.GetAllClientsHasPatient(itemsControl.Text, lstClient, ListEnums.ListType._ListDentalChart.ToString());
+                        lstClient = CommonResource.GetAllClientsHasPatient(itemsControl.Text, lstClient, ListEnums.ListType._ListDentalChart.ToString());
                         if (lstClient.Count != 0)
                         {
                             itemsControl.ItemsSource = lstClient;
@@ -190,7 +190,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
                         // Paste results go to a local list and not to lstClient. Later Backspace
                         // handling in rcbsearch_KeyUp still works from the list that typing built.
                         var i = new List<CommonModel>();
-                        i = i = CommonResource.GetAllClientsHasPatient(text, i, ListEnums.ListType._ListDentalChart.ToString());
+                        i = CommonResource.GetAllClientsHasPatient(text, i, ListEnums.ListType._ListDentalChart.ToString());
                         if (i.Count != 0)
                         {
                             rcbClient.ItemsSource = i;

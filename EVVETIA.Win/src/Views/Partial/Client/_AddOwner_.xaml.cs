@@ -1337,7 +1337,7 @@ namespace EVVETIA.Win.Views.Partial.Client
                         if (lstCountry.Count != previousCount)
                         {
                             lstCountry = new List<CommonIdModel>();
-                            lstCountry = lstCountry = CommonResource.GetAllCountryForDDL(rcb.Text, lstCountry);
+                            lstCountry = CommonResource.GetAllCountryForDDL(rcb.Text, lstCountry);
                             if (lstCountry.Count != 0)
                             {
                                 rcb.ItemsSource = lstCountry;
@@ -1347,7 +1347,7 @@ namespace EVVETIA.Win.Views.Partial.Client
                     else
                     {
                         lstCountry = new List<CommonIdModel>();
-                        lstCountry = lstCountry = CommonResource.GetAllCountryForDDL(rcb.Text, lstCountry);
+                        lstCountry = CommonResource.GetAllCountryForDDL(rcb.Text, lstCountry);
                         if (lstCountry.Count != 0)
                         {
                             rcb.ItemsSource = lstCountry;
@@ -1359,7 +1359,7 @@ namespace EVVETIA.Win.Views.Partial.Client
                 else if (rcb.Text != null && rcb.Text.Length > 2 && e.Key != Key.Back && (lstCountry == null || lstCountry.Count == 0))
                 {
                     lstCountry = new List<CommonIdModel>();
-                    lstCountry = lstCountry = CommonResource.GetAllCountryForDDL(rcb.Text, lstCountry);
+                    lstCountry = CommonResource.GetAllCountryForDDL(rcb.Text, lstCountry);
                     if (lstCountry.Count != 0)
                     {
                         rcb.ItemsSource = lstCountry;
@@ -1375,7 +1375,7 @@ namespace EVVETIA.Win.Views.Partial.Client
                     else
                     {
                         lstCountry = new List<CommonIdModel>();
-                        lstCountry = lstCountry = CommonResource.GetAllCountryForDDL(rcb.Text, lstCountry);
+                        lstCountry = CommonResource.GetAllCountryForDDL(rcb.Text, lstCountry);
                         if (lstCountry.Count != 0)
                         {
                             rcb.ItemsSource = lstCountry;
@@ -1435,7 +1435,7 @@ namespace EVVETIA.Win.Views.Partial.Client
                 {
                     // A local list is used, so lstCountry is not updated by a paste.
                     List<CommonIdModel> _lstCountry = new List<CommonIdModel>();
-                    _lstCountry = _lstCountry = CommonResource.GetAllCountryForDDL(text, _lstCountry);
+                    _lstCountry = CommonResource.GetAllCountryForDDL(text, _lstCountry);
                     if (_lstCountry.Count != 0)
                     {
                         rcCountry.ItemsSource = _lstCountry;

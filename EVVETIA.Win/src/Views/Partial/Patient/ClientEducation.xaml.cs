@@ -549,7 +549,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                             if (lstBack.Count() != lstClient.Count())
                             {
                                 lstClient = new List<CommonModel>();
-                                lstClient = lstClient = CommonResource.GetAllClientsHasPatient(sendr.Text, lstClient, "_ClientEducation", default(Guid));
+                                lstClient = CommonResource.GetAllClientsHasPatient(sendr.Text, lstClient, "_ClientEducation", default(Guid));
                                 if (lstClient.Count != 0)
                                 {
                                     sendr.ItemsSource = lstClient;
@@ -561,7 +561,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                         else
                         {
                             lstClient = new List<CommonModel>();
-                            lstClient = lstClient = CommonResource.GetAllClientsHasPatient(sendr.Text, lstClient, "_ClientEducation", default(Guid));
+                            lstClient = CommonResource.GetAllClientsHasPatient(sendr.Text, lstClient, "_ClientEducation", default(Guid));
                             if (lstClient.Count != 0)
                             {
                                 sendr.ItemsSource = lstClient;
@@ -575,7 +575,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                 else if (sendr.Text != null && sendr.Text.Length > 2 && e.Key != Key.Back && (lstClient == null || lstClient.Count == 0))
                 {
                     lstClient = new List<CommonModel>();
-                    lstClient = lstClient = CommonResource.GetAllClientsHasPatient(sendr.Text, lstClient, "_ClientEducation", default(Guid));
+                    lstClient = CommonResource.GetAllClientsHasPatient(sendr.Text, lstClient, "_ClientEducation", default(Guid));
                     if (lstClient.Count != 0)
                     {
                         sendr.ItemsSource = lstClient;
@@ -592,7 +592,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                     else
                     {
                         lstClient = new List<CommonModel>();
-                        lstClient = lstClient = CommonResource.GetAllClientsHasPatient(sendr.Text, lstClient, "_ClientEducation", default(Guid));
+                        lstClient = CommonResource.GetAllClientsHasPatient(sendr.Text, lstClient, "_ClientEducation", default(Guid));
                         if (lstClient.Count != 0)
                         {
                             sendr.ItemsSource = lstClient;
@@ -652,7 +652,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                     else
                     {
                         List<CommonModel> lstPaste = new List<CommonModel>();
-                        lstPaste = lstPaste = CommonResource.GetAllClientsHasPatient(text, lstPaste, "_ClientEducation", default(Guid));
+                        lstPaste = CommonResource.GetAllClientsHasPatient(text, lstPaste, "_ClientEducation", default(Guid));
                         if (lstPaste.Count != 0)
                         {
                             rcbClient.ItemsSource = lstPaste;

@@ -231,7 +231,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                             if (previousCount != lstClient.Count())
                             {
                                 lstClient = new List<CommonModel>();
-                                lstClient = lstClient = CommonResource.GetAllClientsForDDL(rcbSender.Text, lstClient);
+                                lstClient = CommonResource.GetAllClientsForDDL(rcbSender.Text, lstClient);
                                 if (lstClient.Count != 0)
                                 {
                                     lblEmailDisplay.Text = null;
@@ -243,7 +243,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                         else
                         {
                             lstClient = new List<CommonModel>();
-                            lstClient = lstClient = CommonResource.GetAllClientsForDDL(rcbSender.Text, lstClient);
+                            lstClient = CommonResource.GetAllClientsForDDL(rcbSender.Text, lstClient);
                             if (lstClient.Count != 0)
                             {
                                 lblEmailDisplay.Text = null;
@@ -261,7 +261,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                     if (rcbSender.Text != null && rcbSender.Text.Length > 2 && e.Key != Key.Back && (lstClient == null || lstClient.Count == 0))
                     {
                         lstClient = new List<CommonModel>();
-                        lstClient = lstClient = CommonResource.GetAllClientsForDDL(rcbSender.Text, lstClient);
+                        lstClient = CommonResource.GetAllClientsForDDL(rcbSender.Text, lstClient);
                         if (lstClient.Count != 0)
                         {
                             lblEmailDisplay.Text = null;
@@ -278,7 +278,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                         else
                         {
                             lstClient = new List<CommonModel>();
-                            lstClient = lstClient = CommonResource.GetAllClientsForDDL(rcbSender.Text, lstClient);
+                            lstClient = CommonResource.GetAllClientsForDDL(rcbSender.Text, lstClient);
                             if (lstClient.Count != 0)
                             {
                                 lblEmailDisplay.Text = null;
@@ -345,7 +345,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                 else
                 {
                     var tempLstPP = new List<CommonModel>();
-                    tempLstPP = tempLstPP = CommonResource.GetAllClientsForDDL(data, tempLstPP);
+                    tempLstPP = CommonResource.GetAllClientsForDDL(data, tempLstPP);
                     if (tempLstPP.Count != 0)
                     {
                         rcbClient.ItemsSource = tempLstPP;

@@ -129,7 +129,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                             if (previousCount != lstClient.Count)
                             {
                                 lstClient = new List<CommonModel>();
-                                lstClient = lstClient = CommonResource.GetAllClientsForDDL(client.Text, lstClient);
+                                lstClient = CommonResource.GetAllClientsForDDL(client.Text, lstClient);
                                 if (lstClient.Count != 0)
                                 {
                                     client.ItemsSource = (lstClient);
@@ -139,7 +139,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                         else
                         {
                             lstClient = new List<CommonModel>();
-                            lstClient = lstClient = CommonResource.GetAllClientsForDDL(client.Text, lstClient);
+                            lstClient = CommonResource.GetAllClientsForDDL(client.Text, lstClient);
                             if (lstClient.Count != 0)
                             {
                                 client.ItemsSource = (lstClient);
@@ -156,7 +156,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                         && (lstClient == null || lstClient.Count == 0))
                     {
                         lstClient = new List<CommonModel>();
-                        lstClient = lstClient = CommonResource.GetAllClientsForDDL(client.Text, lstClient);
+                        lstClient = CommonResource.GetAllClientsForDDL(client.Text, lstClient);
                         if (lstClient.Count != 0)
                         {
                             client.ItemsSource = (lstClient);
@@ -171,7 +171,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                         else
                         {
                             lstClient = new List<CommonModel>();
-                            lstClient = lstClient = CommonResource.GetAllClientsForDDL(client.Text, lstClient);
+                            lstClient = CommonResource.GetAllClientsForDDL(client.Text, lstClient);
                             if (lstClient.Count != 0)
                             {
                                 client.ItemsSource = (lstClient);
@@ -240,7 +240,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
                 else
                 {
                     List<CommonModel> lstCommonModel = new List<CommonModel>();
-                    lstCommonModel = lstCommonModel = CommonResource.GetAllClientsForDDL(clientname, lstCommonModel);
+                    lstCommonModel = CommonResource.GetAllClientsForDDL(clientname, lstCommonModel);
                     if (lstCommonModel.Count != 0)
                     {
                         rcbClient.ItemsSource = (lstCommonModel);

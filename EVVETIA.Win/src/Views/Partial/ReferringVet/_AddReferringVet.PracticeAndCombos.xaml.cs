@@ -327,7 +327,7 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                             if (lstCountry.Count != previousCount)
                             {
                                 lstCountry = new List<CommonIdModel>();
-                                lstCountry = lstCountry = CommonResource.GetAllCountryForDDL(radComboBox.Text, lstCountry);
+                                lstCountry = CommonResource.GetAllCountryForDDL(radComboBox.Text, lstCountry);
                                 if (lstCountry.Count != 0)
                                 {
                                     radComboBox.ItemsSource = lstCountry;
@@ -337,7 +337,7 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                         else
                         {
                             lstCountry = new List<CommonIdModel>();
-                            lstCountry = lstCountry = CommonResource.GetAllCountryForDDL(radComboBox.Text, lstCountry);
+                            lstCountry = CommonResource.GetAllCountryForDDL(radComboBox.Text, lstCountry);
                             if (lstCountry.Count != 0)
                             {
                                 radComboBox.ItemsSource = lstCountry;
@@ -350,7 +350,7 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                 else if (radComboBox.Text != null && radComboBox.Text.Length > 2 && e.Key != Key.Back && (lstCountry == null || lstCountry.Count == 0))
                 {
                     lstCountry = new List<CommonIdModel>();
-                    lstCountry = lstCountry = CommonResource.GetAllCountryForDDL(radComboBox.Text, lstCountry);
+                    lstCountry = CommonResource.GetAllCountryForDDL(radComboBox.Text, lstCountry);
                     if (lstCountry.Count != 0)
                     {
                         radComboBox.ItemsSource = lstCountry;
@@ -365,7 +365,7 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                     else
                     {
                         lstCountry = new List<CommonIdModel>();
-                        lstCountry = lstCountry = CommonResource.GetAllCountryForDDL(radComboBox.Text, lstCountry);
+                        lstCountry = CommonResource.GetAllCountryForDDL(radComboBox.Text, lstCountry);
                         if (lstCountry.Count != 0)
                         {
                             radComboBox.ItemsSource = lstCountry;
@@ -433,7 +433,7 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                     List<CommonIdModel> lst = new List<CommonIdModel>();
                     // The results go into a local list and not lstCountry, so the cache that KeyUp
                     // uses is not refreshed by a paste.
-                    lst = lst = CommonResource.GetAllCountryForDDL(cellvalue, lst);
+                    lst = CommonResource.GetAllCountryForDDL(cellvalue, lst);
                     if (lst.Count != 0)
                     {
                         rcCountry.ItemsSource = lst;
