@@ -1,6 +1,0 @@
-namespace EVVETIA.Win.Classes
-{
-    public static partial class ExportChart
-    {
-    }
-}
