@@ -217,13 +217,13 @@ namespace EVVETIA.Win.Views
             {
                 EVVETIA.Win.Views.Partial.frmAllertConfirmFor_OK confirmation = new Partial.frmAllertConfirmFor_OK("EVVETIA Notice", message,false);
                 confirmation.ShowDialog();
-                EnableLoginButtonÏnAutomatedMode();
+                EnableLoginButtonInAutomatedMode();
             }
             CommonResource.RemoveCursor();
 
         }
 
-        private void EnableLoginButtonÏnAutomatedMode()
+        private void EnableLoginButtonInAutomatedMode()
         {
             if (_isAutomatedLoginEnabled)
             {
@@ -262,13 +262,13 @@ namespace EVVETIA.Win.Views
                 case Objects.Constants.AuthStatus.DoesNotExist:
                     var AuthStatusDoesNotExist = new Partial.frmAllertConfirmFor_OK("EVVETIA Notice", "The E-mail Address or Password you entered do not match.\n Please try again.",false);
                     AuthStatusDoesNotExist.ShowDialog();
-                    EnableLoginButtonÏnAutomatedMode();
+                    EnableLoginButtonInAutomatedMode();
                     CommonResource.RemoveCursor();
                     break;
                 case Objects.Constants.AuthStatus.NotAllowed:
                     EVVETIA.Win.Views.Partial.frmAllertConfirmFor_OK AuthStatusNotAllowed = new Partial.frmAllertConfirmFor_OK("EVVETIA Notice", "You are not authorized to access this application.\n Please contact the Administrator.",false);
                     AuthStatusNotAllowed.ShowDialog();
-                    EnableLoginButtonÏnAutomatedMode();
+                    EnableLoginButtonInAutomatedMode();
                     break;
                 case Objects.Constants.AuthStatus.InvalidAppVersion:
                     {
@@ -332,7 +332,7 @@ namespace EVVETIA.Win.Views
                     else if (logon.User.Active_Subscriber == false && logon.User.IsSuspended == true)
                     {
                         var result1 = new frmAllertConfirmFor_OK("EVVETIA Notice", "The EVVETIA application cannot currently be run.\n Your Practice Director has been notified by e-mail.",false);
-                        EnableLoginButtonÏnAutomatedMode();
+                        EnableLoginButtonInAutomatedMode();
                         result1.ShowDialog();
                         this.Close();
                         return;
@@ -407,7 +407,7 @@ namespace EVVETIA.Win.Views
                     {
 
                         frmAllertConfirmFor_OK confirmation = new Partial.frmAllertConfirmFor_OK("EVVETIA Notice", "You do not have access for application.\n Please contact support@vendor.example",false);
-                        EnableLoginButtonÏnAutomatedMode();
+                        EnableLoginButtonInAutomatedMode();
                         status = (EVVETIA.Objects.Constants.AuthStatus)confirmation.ShowDialog();
                         return;
                     }
@@ -474,7 +474,7 @@ namespace EVVETIA.Win.Views
                             {
                                 var result5 = new frmAllertConfirmFor_OK("EVVETIA Notice", "The EVVETIA application cannot currently be run.\n Your Practice Director has been notified by e-mail.",false);
                                 result5.ShowDialog();
-                                EnableLoginButtonÏnAutomatedMode();
+                                EnableLoginButtonInAutomatedMode();
                                 this.Close();
                                 return;
                             }
@@ -636,7 +636,7 @@ namespace EVVETIA.Win.Views
                         }
 
                         frmAllertConfirmFor_OK confirmation = new Partial.frmAllertConfirmFor_OK("EVVETIA Notice", "The EVVETIA application cannot currently be run.\n Your Practice Director has been notified by e-mail.",false);
-                        EnableLoginButtonÏnAutomatedMode();
+                        EnableLoginButtonInAutomatedMode();
                         var resultSuspend = confirmation.ShowDialog();
                         this.Close();
                     }
@@ -649,7 +649,7 @@ namespace EVVETIA.Win.Views
 
                         OpenpopupWithsubscriptionDetails(objSubscribeDetails);
                         popup.IsOpen = true;
-                        EnableLoginButtonÏnAutomatedMode();
+                        EnableLoginButtonInAutomatedMode();
                         return;
                     }
                     else
