@@ -449,7 +449,7 @@ namespace EVVETIA.Win.Classes
                 }
                 else if (SpeciesID == 1)
                 {
-                    if (DentitionID == 418)
+                    if (DentitionID == (int)DentitionType.Permanent)
                     {
                         if (File.Exists(DestinationBonAndSoftTissueGraph))
                         {
@@ -474,7 +474,7 @@ namespace EVVETIA.Win.Classes
                 }
                 else
                 {
-                    if (DentitionID == 418)
+                    if (DentitionID == (int)DentitionType.Permanent)
                     {
                         if (File.Exists(DestinationBonAndSoftTissueGraph))
                         {
@@ -515,7 +515,7 @@ namespace EVVETIA.Win.Classes
             // name.
             if (SpeciesID == 1)
             {
-                if (DentitionID == 418)
+                if (DentitionID == (int)DentitionType.Permanent)
                 {
                     reportCollection[1] = new ReportParameter("chartName", "Canine Bone and Soft Tissue Chart");
                 }
@@ -526,7 +526,7 @@ namespace EVVETIA.Win.Classes
             }
             else
             {
-                if (DentitionID == 418)
+                if (DentitionID == (int)DentitionType.Permanent)
                 {
                     reportCollection[1] = new ReportParameter("chartName", "Feline Bone and Soft Tissue Chart");
                 }
@@ -674,7 +674,7 @@ namespace EVVETIA.Win.Classes
             // Same title rule as the main chart, with "Summary" added.
             if (SpeciesID == 1)
             {
-                if (DentitionID == 418)
+                if (DentitionID == (int)DentitionType.Permanent)
                 {
                     reportCollection[1] = new ReportParameter("chartName", "Canine Bone and Soft Tissue Summary Chart");
                 }
@@ -685,7 +685,7 @@ namespace EVVETIA.Win.Classes
             }
             else
             {
-                if (DentitionID == 418)
+                if (DentitionID == (int)DentitionType.Permanent)
                 {
                     reportCollection[1] = new ReportParameter("chartName", "Feline Bone and Soft Tissue Summary Chart");
                 }

@@ -248,7 +248,7 @@ namespace EVVETIA.Win.Classes
                 // value selects the deciduous ones.
                 if (speciesId == 1)
                 {
-                    if (obj.DentitionID == 418)
+                    if (obj.DentitionID == (int)DentitionType.Permanent)
                     {
                         #region Upper Right Canine Chart
                         var originalImage1 = EVVETIA.Win.ViewModels.Common.CommonResource.ImagePathForDentalChart(obj.PatientID.ToString(), dentalChartId, "CPMaxR");
@@ -675,7 +675,7 @@ namespace EVVETIA.Win.Classes
                 }
                 else
                 {
-                    if (obj.DentitionID == 418)
+                    if (obj.DentitionID == (int)DentitionType.Permanent)
                     {
                         #region "PermanentTeethForFelineOccIndexschart"
                         #region Upper Right Final chart
@@ -1239,7 +1239,7 @@ namespace EVVETIA.Win.Classes
                 // same name.
                 if (speciesId == 1)
                 {
-                    if (obj.DentitionID == 418)
+                    if (obj.DentitionID == (int)DentitionType.Permanent)
                     {
                         parms1[0] = new ReportParameter("chartName", "Canine Dental Summary Chart");
                     }
@@ -1248,7 +1248,7 @@ namespace EVVETIA.Win.Classes
                         parms1[0] = new ReportParameter("chartName", "Canine Dental Summary Chart");
                     }
                 }
-                else if (obj.DentitionID == 418)
+                else if (obj.DentitionID == (int)DentitionType.Permanent)
                 {
                     parms1[0] = new ReportParameter("chartName", "Feline Dental Summary Chart");
                 }

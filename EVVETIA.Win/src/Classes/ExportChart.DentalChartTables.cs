@@ -75,7 +75,7 @@ namespace EVVETIA.Win.Classes
                         // teeth in lstIsBabyToothDiapro get their 3-digit tooth prefix renumbered
                         // and the suffix removed. Rows for other teeth are written exactly as
                         // given, suffix included.
-                        if (pDentitionID == 418)
+                        if (pDentitionID == (int)DentitionType.Permanent)
                         {
                             string diapro = string.Empty;
                             string diababyTooth = string.Empty;
@@ -450,7 +450,7 @@ namespace EVVETIA.Win.Classes
 
                     // For dentition 418, each baby tooth's "Tooth{n}ValueCode" cell is set to "1",
                     // using the unrenumbered tooth number. Teeth with no such column are skipped.
-                    if (pDentitionID == 418)
+                    if (pDentitionID == (int)DentitionType.Permanent)
                     {
                         dt.ImportRow(row);
                         foreach (int colname in lstIsBabyToothDiapro)

@@ -72,7 +72,7 @@ namespace EVVETIA.Win.Classes
 
                     // For dentition 418, each entry is copied unchanged. Every other dentition has
                     // its quadrant digit remapped.
-                    if (pDentitionID == 418)
+                    if (pDentitionID == (int)DentitionType.Permanent)
                     {
 
                         objDataTable.Rows[i]["Diagnosis"] = objDecList[i].ToString();
@@ -132,7 +132,7 @@ namespace EVVETIA.Win.Classes
 
                     // Dentition 418 keeps entries as given. The rows are added one at a time, so
                     // Rows[i] always refers to the row just added.
-                    if (pDentitionID == 418)
+                    if (pDentitionID == (int)DentitionType.Permanent)
                     {
 
                         objDataTable.Rows[i]["Procedure"] = objProcedureList[i].ToString();

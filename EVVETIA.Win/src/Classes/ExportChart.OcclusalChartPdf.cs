@@ -178,7 +178,7 @@ namespace EVVETIA.Win.Classes
                 // dentition check does not change the title.
                 if (speciesID == 1)
                 {
-                    if (DertionID == 418)
+                    if (DertionID == (int)DentitionType.Permanent)
                     {
                         param[0] = new ReportParameter("chartName", "Canine Occlusal Dental Chart");
                     }
@@ -189,7 +189,7 @@ namespace EVVETIA.Win.Classes
                 }
                 else
                 {
-                    if (DertionID == 418)
+                    if (DertionID == (int)DentitionType.Permanent)
                     {
                         param[0] = new ReportParameter("chartName", "Feline Occlusal Dental Chart");
                     }

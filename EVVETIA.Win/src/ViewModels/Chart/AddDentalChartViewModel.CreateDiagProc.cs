@@ -231,7 +231,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 var diagProc = ListDigProc.FirstOrDefault(a => a.BtnId == tooth && a.DiagProcId == item.ID && a.Type == pListType);
                                 ListDigProc.Remove(diagProc);
                             }
-                            else if (Convert.ToInt32(dentalChartPartialView.rcbDentitionType.SelectedValue) == 419)
+                            else if (Convert.ToInt32(dentalChartPartialView.rcbDentitionType.SelectedValue) == (int)DentitionType.Deciduous)
                             {
                                 string checkTooth = string.Empty;
                                 string restToothID = tooth.ToString().Substring(1, 2);
@@ -283,7 +283,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                             dprocItem = new DiagnosisProcedure();
 
                             //here add for childTooth
-                            if (Convert.ToInt32(dentalChartPartialView.rcbDentitionType.SelectedValue) == 419)
+                            if (Convert.ToInt32(dentalChartPartialView.rcbDentitionType.SelectedValue) == (int)DentitionType.Deciduous)
                             {
                                 string forDeciduous = item.Tooth.ToString().Substring(1, 2);
                                 dprocItem.BtnId = item.Tooth.ToString().Substring(0, 1)
@@ -348,7 +348,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                         {
                             if (dp != null)
                             {
-                                if (Convert.ToInt32(dentalChartPartialView.rcbDentitionType.SelectedValue) == 419)
+                                if (Convert.ToInt32(dentalChartPartialView.rcbDentitionType.SelectedValue) == (int)DentitionType.Deciduous)
                                 {
                                     string pItemTooth = string.Empty;
                                     string restToothID = item.Tooth.ToString().Substring(1, 2);
@@ -442,7 +442,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                         // The marker is looked up by the same id it is created with. Under
                         // dentition type 419 that is the mapped id.
                         string markerId = toothid;
-                        if (Convert.ToInt32(dentalChartPartialView.rcbDentitionType.SelectedValue) == 419)
+                        if (Convert.ToInt32(dentalChartPartialView.rcbDentitionType.SelectedValue) == (int)DentitionType.Deciduous)
                         {
                             markerId = toothid.Substring(0, 1)
                                 .Replace('1', '5')
@@ -459,7 +459,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                             if (dprocItem == null)
                             {
                                 dprocItem = new DiagnosisProcedure();
-                                if (Convert.ToInt32(dentalChartPartialView.rcbDentitionType.SelectedValue) == 419)
+                                if (Convert.ToInt32(dentalChartPartialView.rcbDentitionType.SelectedValue) == (int)DentitionType.Deciduous)
                                 {
                                     string forDeciduous = toothid.Substring(1, 2);
                                     dprocItem.BtnId = toothid.Substring(0, 1)

@@ -33,7 +33,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                 // exception, so in that case the flag is always set to true.
                 var pDentitionCode = GetProperty("DentitionCode") == null ? 0 : (int)GetProperty("DentitionCode");
                 IsFisttime = true;
-                if (DentitionID == 418 && pDentitionCode == 419)
+                if (DentitionID == (int)DentitionType.Permanent && pDentitionCode == (int)DentitionType.Deciduous)
                 {
                     IsFisttime = false;
                 }

@@ -22,6 +22,7 @@ using Telerik.Windows.Controls.ScheduleView;
 using System.Net.Mail;
 using EVVETIA.Win.Views.Partial.Chart;
 using BusinessObjects;
+using EVVETIA.Objects.Constants;
 
 namespace EVVETIA.Win.ViewModels.Chart
 {
@@ -176,7 +177,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                             // Both branches apply the same values here. The 419 test only chooses
                             // between the two layouts that the other quadrants set.
-                            if (dentitionId == 419)
+                            if (dentitionId == (int)DentitionType.Deciduous)
                             {
                                 ((_AddDentalChart)View).wpl101Upper.Margin = new Thickness(3, 10, 0, 10);
                                 ((_AddDentalChart)View).MaxR.Height = 164;
@@ -270,7 +271,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                             // Here dentition 419 gets a left margin of 3 and every other dentition
                             // gets 4. The height is 164 either way.
-                            if (dentitionId == 419)
+                            if (dentitionId == (int)DentitionType.Deciduous)
                             {
                                 ((_AddDentalChart)View).wpnl401Upper.Margin = new Thickness(3, 10, 0, 10);
                                 ((_AddDentalChart)View).ManR.Height = 164;
@@ -360,7 +361,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                             // Dentition 419 uses a left margin of 3, others 4. Height stays 164
                             // for this species.
-                            if (dentitionId == 419)
+                            if (dentitionId == (int)DentitionType.Deciduous)
                             {
                                 ((_AddDentalChart)View).wpnl201Upper.Margin = new Thickness(3, 10, 0, 10);
                                 ((_AddDentalChart)View).MaxL.Height = 164;
@@ -447,7 +448,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                             }
 
                             // Dentition 419 uses a left margin of 3, others 4. Height stays 164.
-                            if (dentitionId == 419)
+                            if (dentitionId == (int)DentitionType.Deciduous)
                             {
                                 ((_AddDentalChart)View).wpnl301Upper.Margin = new Thickness(3, 10, 0, 10);
                                 ((_AddDentalChart)View).ManL.Height = 164;
@@ -548,7 +549,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                             }
 
                             // Both branches set the same margin and the 174-pixel height.
-                            if (dentitionId == 419)
+                            if (dentitionId == (int)DentitionType.Deciduous)
                             {
                                 ((_AddDentalChart)View).wpl101Upper.Margin = new Thickness(3, 10, 0, 10);
                                 ((_AddDentalChart)View).MaxR.Height = 174;
@@ -637,7 +638,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                             // This case sets wpnl201Upper, not wpnl401Upper as the SpeciesID 1
                             // branch does. Both paths apply margin 3 and height 174.
-                            if (dentitionId == 419)
+                            if (dentitionId == (int)DentitionType.Deciduous)
                             {
                                 ((_AddDentalChart)View).wpnl201Upper.Margin = new Thickness(3, 10, 0, 10);
                                 ((_AddDentalChart)View).ManR.Height = 174;
@@ -725,7 +726,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                             // This case sets wpnl401Upper, not wpnl201Upper as the SpeciesID 1
                             // branch does. Margin 3 and height 174 either way.
-                            if (dentitionId == 419)
+                            if (dentitionId == (int)DentitionType.Deciduous)
                             {
                                 ((_AddDentalChart)View).wpnl401Upper.Margin = new Thickness(3, 10, 0, 10);
                                 ((_AddDentalChart)View).MaxL.Height = 174;
@@ -812,7 +813,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                             }
 
                             // Both paths apply margin 3 and height 174 for this species.
-                            if (dentitionId == 419)
+                            if (dentitionId == (int)DentitionType.Deciduous)
                             {
                                 ((_AddDentalChart)View).wpnl301Upper.Margin = new Thickness(3, 10, 0, 10);
                                 ((_AddDentalChart)View).ManL.Height = 174;

@@ -6,6 +6,7 @@ using System.Windows.Media.Imaging;
 using ImageMagick;
 using EVVETIA.Win.ViewModels.Base;
 using EVVETIA.Win.ViewModels.Common;
+using EVVETIA.Objects.Constants;
 
 namespace EVVETIA.Win.ViewModels.Chart
 {
@@ -28,7 +29,7 @@ namespace EVVETIA.Win.ViewModels.Chart
           case 1:
             // Dentition 418 only changes the temp file name prefix, P instead of D. The display
             // steps are the same for both.
-            if (dentitionId == 418)
+            if (dentitionId == (int)DentitionType.Permanent)
             {
               outputpath = psSavePath + System.Guid.NewGuid().ToString() + "_CPMaxR_Final.Jpeg";
               File.Copy(pQuadrantImagePath, outputpath);
@@ -49,7 +50,7 @@ namespace EVVETIA.Win.ViewModels.Chart
             View.MaxR.Height = 164;
             break;
           case 2:
-            if (dentitionId == 418)
+            if (dentitionId == (int)DentitionType.Permanent)
             {
               outputpath = psSavePath + System.Guid.NewGuid().ToString() + "_CPManR_Final.Jpeg";
               File.Copy(pQuadrantImagePath, outputpath);
@@ -68,7 +69,7 @@ namespace EVVETIA.Win.ViewModels.Chart
             View.ManR.Height = 164;
             break;
           case 3:
-            if (dentitionId == 418)
+            if (dentitionId == (int)DentitionType.Permanent)
             {
               outputpath = psSavePath + System.Guid.NewGuid().ToString() + "_CPMaxL_Final.Jpeg";
               File.Copy(pQuadrantImagePath, outputpath);
@@ -87,7 +88,7 @@ namespace EVVETIA.Win.ViewModels.Chart
             View.MaxL.Height = 164;
             break;
           case 4:
-            if (dentitionId == 418)
+            if (dentitionId == (int)DentitionType.Permanent)
             {
               outputpath = psSavePath + System.Guid.NewGuid().ToString() + "_CPManL_Final.Jpeg";
               File.Copy(pQuadrantImagePath, outputpath);
@@ -112,7 +113,7 @@ namespace EVVETIA.Win.ViewModels.Chart
         switch (tabindex)
         {
           case 1:
-            if (dentitionId == 418)
+            if (dentitionId == (int)DentitionType.Permanent)
             {
               outputpath = psSavePath + System.Guid.NewGuid().ToString() + "_FPMaxR_Final.Jpeg";
               File.Copy(pQuadrantImagePath, outputpath);
@@ -131,7 +132,7 @@ namespace EVVETIA.Win.ViewModels.Chart
             View.MaxR.Source = FemaleMaxRLoadImg;
             break;
           case 2:
-            if (dentitionId == 418)
+            if (dentitionId == (int)DentitionType.Permanent)
             {
               outputpath = psSavePath + System.Guid.NewGuid().ToString() + "_FPManR_Final.Jpeg";
               File.Copy(pQuadrantImagePath, outputpath);
@@ -152,7 +153,7 @@ namespace EVVETIA.Win.ViewModels.Chart
             View.ManR.Source = FemaleManRLoadImg;
             break;
           case 3:
-            if (dentitionId == 418)
+            if (dentitionId == (int)DentitionType.Permanent)
             {
               outputpath = psSavePath + System.Guid.NewGuid().ToString() + "_FPMaxL_Final.Jpeg";
               File.Copy(pQuadrantImagePath, outputpath);
@@ -171,7 +172,7 @@ namespace EVVETIA.Win.ViewModels.Chart
             View.MaxL.Height = 174;
             break;
           case 4:
-            if (dentitionId == 418)
+            if (dentitionId == (int)DentitionType.Permanent)
             {
               outputpath = psSavePath + System.Guid.NewGuid().ToString() + "_FPManL_Final.Jpeg";
               File.Copy(pQuadrantImagePath, outputpath);
@@ -209,7 +210,7 @@ namespace EVVETIA.Win.ViewModels.Chart
           View.MaxR.Height = 164;
           // Dentition 419 uses its own left margin for the tooth row, which keeps the row lined up
           // with the quadrant picture.
-          if (dentitionId == 419)
+          if (dentitionId == (int)DentitionType.Deciduous)
           {
             View.wpl101Upper.Margin = new System.Windows.Thickness(18, 10, 0, 10);
           }
@@ -225,7 +226,7 @@ namespace EVVETIA.Win.ViewModels.Chart
         {
           View.ManR.Source = new BitmapImage(new Uri(pQuadrantImagePath, UriKind.Absolute));
           View.ManR.Height = 164;
-          if (dentitionId == 419)
+          if (dentitionId == (int)DentitionType.Deciduous)
           {
             View.wpnl401Upper.Margin = new System.Windows.Thickness(10, 10, 0, 10);
           }
@@ -241,7 +242,7 @@ namespace EVVETIA.Win.ViewModels.Chart
         {
           View.MaxL.Source = new BitmapImage(new Uri(pQuadrantImagePath, UriKind.Absolute));
           View.MaxL.Height = 164;
-          if (dentitionId == 419)
+          if (dentitionId == (int)DentitionType.Deciduous)
           {
             View.wpnl201Upper.Margin = new System.Windows.Thickness(21, 10, 0, 10);
           }
@@ -257,7 +258,7 @@ namespace EVVETIA.Win.ViewModels.Chart
         {
           View.ManL.Source = new BitmapImage(new Uri(pQuadrantImagePath, UriKind.Absolute));
           View.ManL.Height = 164;
-          if (dentitionId == 419)
+          if (dentitionId == (int)DentitionType.Deciduous)
           {
             View.wpnl301Upper.Margin = new System.Windows.Thickness(19, 10, 0, 10);
           }
@@ -274,7 +275,7 @@ namespace EVVETIA.Win.ViewModels.Chart
         {
           View.MaxR.Height = 174;
           View.MaxR.Source = new BitmapImage(new Uri(pQuadrantImagePath, UriKind.Absolute));
-          if (dentitionId == 419)
+          if (dentitionId == (int)DentitionType.Deciduous)
           {
             View.wpl101Upper.Margin = new System.Windows.Thickness(18, 10, 0, 10);
             // Only this species and dentition combination also moves the MaxR grid 48 to the
@@ -293,7 +294,7 @@ namespace EVVETIA.Win.ViewModels.Chart
         {
           View.ManR.Height = 174;
           View.ManR.Source = new BitmapImage(new Uri(pQuadrantImagePath, UriKind.Absolute));
-          if (dentitionId == 419)
+          if (dentitionId == (int)DentitionType.Deciduous)
           {
             View.wpnl401Upper.Margin = new System.Windows.Thickness(18, 10, 0, 10);
           }
@@ -309,7 +310,7 @@ namespace EVVETIA.Win.ViewModels.Chart
         {
           View.MaxL.Source = new BitmapImage(new Uri(pQuadrantImagePath, UriKind.Absolute));
           View.MaxL.Height = 174;
-          if (dentitionId == 419)
+          if (dentitionId == (int)DentitionType.Deciduous)
           {
             View.wpnl201Upper.Margin = new System.Windows.Thickness(28, 10, 0, 10);
           }
@@ -325,7 +326,7 @@ namespace EVVETIA.Win.ViewModels.Chart
         {
           View.ManL.Source = new BitmapImage(new Uri(pQuadrantImagePath, UriKind.Absolute));
           View.ManL.Height = 174;
-          if (dentitionId == 419)
+          if (dentitionId == (int)DentitionType.Deciduous)
           {
             View.wpnl301Upper.Margin = new System.Windows.Thickness(27, 10, 0, 10);
           }

@@ -889,7 +889,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                             // example tooth 104 becomes button 504. The tooth
                                             // number must have at least three digits or Substring
                                             // throws.
-                                            if (Convert.ToInt32(pPageValue.rcbDentitionType.SelectedValue) == 419)
+                                            if (Convert.ToInt32(pPageValue.rcbDentitionType.SelectedValue) == (int)DentitionType.Deciduous)
                                             {
                                                 var myStirng = digDetail.ToothNumber.ToString().Substring(1, 2);
                                                 btnToothNumberId = digDetail.ToothNumber.ToString().Substring(0, 1).Replace('1', '5').Replace('2', '6').Replace('3', '7').Replace('4', '8') + myStirng;
@@ -922,7 +922,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                         foreach (DentalChartDiagProcDetail procedureDetail in lDentalChartDetail.ProcedureDetails)
                                         {
                                             var btnToothNumberId = "";
-                                            if (Convert.ToInt32(pPageValue.rcbDentitionType.SelectedValue) == 419)
+                                            if (Convert.ToInt32(pPageValue.rcbDentitionType.SelectedValue) == (int)DentitionType.Deciduous)
                                             {
                                                 var myStirng = procedureDetail.ToothNumber.ToString().Substring(1, 2);
                                                 btnToothNumberId = procedureDetail.ToothNumber.ToString().Substring(0, 1).Replace('1', '5').Replace('2', '6').Replace('3', '7').Replace('4', '8') + myStirng;

@@ -240,7 +240,7 @@ namespace EVVETIA.Win.ViewModels.Chart
 
                 // For this dentition type only, the crown fill pass is applied a second time to
                 // the same "_crown" elements.
-                if (dentitionType == 418)
+                if (dentitionType == (int)DentitionType.Permanent)
                 {
 
                     #region OVERLAY

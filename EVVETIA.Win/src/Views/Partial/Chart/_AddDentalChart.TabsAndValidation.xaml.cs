@@ -17,6 +17,7 @@ using System.Xml.Linq;
 using Telerik.Windows.Controls;
 using UserControl = System.Windows.Controls.UserControl;
 using Panel = System.Windows.Controls.Panel;
+using EVVETIA.Objects.Constants;
 
 namespace EVVETIA.Win.Views.Partial.Chart
 {
@@ -48,7 +49,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
 
             // Convert.ToInt32 turns a null selection into 0, so having no dentition type selected
             // takes the else branch.
-            if (Convert.ToInt32(view.rcbDentitionType.SelectedValue) == 418)
+            if (Convert.ToInt32(view.rcbDentitionType.SelectedValue) == (int)DentitionType.Permanent)
                 view.AutoSavingMainPanel.Margin = (species == "Canine")
                     ? new Thickness(((-268)), 10, 0, 0)
                     : new Thickness(((-118)), 10, 0, 0);
@@ -64,7 +65,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
             var width = (view.rgvLeftMandible.Width - 410) / 2;
             // The mandible tabs use +9 where the maxilla tabs use +8.
             view.wrpbtnshowChart.Margin = new Thickness((width + 9), 0, 0, 0);
-            if (Convert.ToInt32(view.rcbDentitionType.SelectedValue) == 418)
+            if (Convert.ToInt32(view.rcbDentitionType.SelectedValue) == (int)DentitionType.Permanent)
                 view.AutoSavingMainPanel.Margin = (species == "Canine")
                     ? new Thickness(((-343)), 10, 0, 0)
                     : new Thickness(((-40)), 10, 0, 0);
@@ -79,7 +80,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
             view.wrpsavecancel.Margin = new Thickness(((view.rgvRightMaxilla.Width / 2)) - 182, 8, 10, 8);
             var width = (view.rgvRightMaxilla.Width - 410) / 2;
             view.wrpbtnshowChart.Margin = new Thickness((width + 8), 0, 0, 0);
-            if (Convert.ToInt32(view.rcbDentitionType.SelectedValue) == 418)
+            if (Convert.ToInt32(view.rcbDentitionType.SelectedValue) == (int)DentitionType.Permanent)
                 view.AutoSavingMainPanel.Margin = (species == "Canine")
                     ? new Thickness(((-268)), 10, 0, 0)
                     : new Thickness(((-118)), 10, 0, 0);
@@ -94,7 +95,7 @@ namespace EVVETIA.Win.Views.Partial.Chart
             view.wrpsavecancel.Margin = new Thickness(((view.rgvRightMandible.Width / 2)) - 182, 8, 10, 8);
             var width = (view.rgvRightMandible.Width - 410) / 2;
             view.wrpbtnshowChart.Margin = new Thickness((width + 9), 0, 0, 0);
-            if (Convert.ToInt32(view.rcbDentitionType.SelectedValue) == 418)
+            if (Convert.ToInt32(view.rcbDentitionType.SelectedValue) == (int)DentitionType.Permanent)
                 view.AutoSavingMainPanel.Margin = (species == "Canine")
                     ? new Thickness(((-343)), 10, 0, 0)
                     : new Thickness(((-40)), 10, 0, 0);

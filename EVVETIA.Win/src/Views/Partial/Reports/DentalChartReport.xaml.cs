@@ -82,7 +82,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                     // The row is added before its cells are filled, so dt1.Rows[i] lines up with
                     // lstItems[i].
                     dt1.Rows.Add();
-                    if (pDentitionID == 418)
+                    if (pDentitionID == (int)DentitionType.Permanent)
                     {
                         string str = string.Empty; 
                         string desc = string.Empty;
@@ -218,7 +218,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                 for (int i = 0; i < objDecList.Count; i++)
                 {
                     dt1.Rows.Add();
-                    if (pDentitionID == 418)
+                    if (pDentitionID == (int)DentitionType.Permanent)
                     {
                         dt1.Rows[i]["Diagnosis"] = objDecList[i].ToString();
                     }
@@ -276,7 +276,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                 for (int i = 0; i < objProcedureList.Count; i++)
                 {
                     dt1.Rows.Add();
-                    if (pDentitionID == 418)
+                    if (pDentitionID == (int)DentitionType.Permanent)
                     {
                         dt1.Rows[i]["Procedure"] = objProcedureList[i].ToString();
                     }
@@ -336,7 +336,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
             // When the PAL setting passes, isBrownShow is false and NORMAL rows are kept.
             // Otherwise NORMAL rows are skipped.
             if (currentUser.CurrentUser.IsResearch && isPALshowsetting && currentUser.CurrentUser.ResearchDate <= dental.CreatedDate
-            && dental.DentitionID == 418 && dental.SpeciesID == 1 && tmpuserSettings.IsPALBRSelected)
+            && dental.DentitionID == (int)DentitionType.Permanent && dental.SpeciesID == 1 && tmpuserSettings.IsPALBRSelected)
             {
                 isBrownShow = false;
             }
@@ -345,7 +345,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                 isBrownShow = true;
             }
             if (currentUser.CurrentUser.IsResearch && isPALshowsetting && currentUser.CurrentUser.ResearchDate <= dental.CreatedDate
-                    && dental.DentitionID == 418 && dental.SpeciesID == 1 && tmpuserSettings.IsCHSelected)
+                    && dental.DentitionID == (int)DentitionType.Permanent && dental.SpeciesID == 1 && tmpuserSettings.IsCHSelected)
             {
                IsCrownHeightRow = true ;
             }
@@ -354,7 +354,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                 IsCrownHeightRow = false;
             }
             if (currentUser.CurrentUser.IsResearch && isPALshowsetting && currentUser.CurrentUser.ResearchDate <= dental.CreatedDate
-                    && dental.DentitionID == 418 && dental.SpeciesID == 1 && tmpuserSettings.IsWorstPDScore)
+                    && dental.DentitionID == (int)DentitionType.Permanent && dental.SpeciesID == 1 && tmpuserSettings.IsWorstPDScore)
             {
                 IsWorstPDScoreRow = true;
             }
@@ -363,7 +363,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                 IsWorstPDScoreRow = false;
             }
             if (currentUser.CurrentUser.IsResearch && isPALshowsetting && currentUser.CurrentUser.ResearchDate <= dental.CreatedDate
-                    && dental.DentitionID == 418 && dental.SpeciesID == 1 && tmpuserSettings.IsRADtaken)
+                    && dental.DentitionID == (int)DentitionType.Permanent && dental.SpeciesID == 1 && tmpuserSettings.IsRADtaken)
             {
                 IsRADtakenRow = true;
             }
@@ -612,7 +612,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                         // Row 4 is always the one copied, whichever row the loop is on. The break
                         // at the end means exactly one row is imported.
                         DataRow newrow = detailTable.Rows[4];
-                        if (pDentitionID == 418)
+                        if (pDentitionID == (int)DentitionType.Permanent)
                         {
 
                             newTable.ImportRow(newrow);

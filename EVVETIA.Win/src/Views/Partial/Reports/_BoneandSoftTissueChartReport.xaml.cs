@@ -143,7 +143,7 @@ namespace EVVETIA.Win.Views.Partial.Reports {
                     {
                         if (boneSoftTissueChart.SpeciesID == 1)
                         {
-                            if (boneSoftTissueChart.DentitionID == 418)
+                            if (boneSoftTissueChart.DentitionID == (int)DentitionType.Permanent)
                             {
                                 if (File.Exists(upperFilePath))
                                 {
@@ -168,7 +168,7 @@ namespace EVVETIA.Win.Views.Partial.Reports {
                         }
                         else
                         {
-                            if (boneSoftTissueChart.DentitionID == 418)
+                            if (boneSoftTissueChart.DentitionID == (int)DentitionType.Permanent)
                             {
                                 if (File.Exists(upperFilePath))
                                 {
@@ -220,14 +220,14 @@ namespace EVVETIA.Win.Views.Partial.Reports {
                     param[0] = new ReportParameter("DateFormate", BenSoftChartDate);
                     if (boneSoftTissueChart.SpeciesID == 1)
                     {
-                        if (boneSoftTissueChart.DentitionID == 418)
+                        if (boneSoftTissueChart.DentitionID == (int)DentitionType.Permanent)
                             param[1] = new ReportParameter("chartName", "Canine Bone and Soft Tissue Chart");
                         else
                             param[1] = new ReportParameter("chartName", "Canine Bone and Soft Tissue Chart");
                     }
                     else
                     {
-                        if (boneSoftTissueChart.DentitionID == 418)
+                        if (boneSoftTissueChart.DentitionID == (int)DentitionType.Permanent)
                             param[1] = new ReportParameter("chartName", "Feline Bone and Soft Tissue Chart");
                         else
                             param[1] = new ReportParameter("chartName", "Feline Bone and Soft Tissue Chart");
@@ -253,14 +253,14 @@ namespace EVVETIA.Win.Views.Partial.Reports {
                     param[0] = new ReportParameter("DateFormate", BenSoftChartDate);
                     if (boneSoftTissueChart.SpeciesID == 1)
                     {
-                        if (boneSoftTissueChart.DentitionID == 418)
+                        if (boneSoftTissueChart.DentitionID == (int)DentitionType.Permanent)
                             param[1] = new ReportParameter("chartName", "Canine Bone and Soft Tissue Summary Chart");
                         else
                             param[1] = new ReportParameter("chartName", "Canine Bone and Soft Tissue Summary Chart");
                     }
                     else
                     {
-                        if (boneSoftTissueChart.DentitionID == 418)
+                        if (boneSoftTissueChart.DentitionID == (int)DentitionType.Permanent)
                             param[1] = new ReportParameter("chartName", "Feline Bone and Soft Tissue Summary Chart");
                         else
                             param[1] = new ReportParameter("chartName", "Feline Bone and Soft Tissue Summary Chart");
@@ -391,7 +391,7 @@ namespace EVVETIA.Win.Views.Partial.Reports {
                         {
                             if (speciesid == 1)
                             {
-                                if (dentitionid == 418)
+                                if (dentitionid == (int)DentitionType.Permanent)
                                 {
                                     if (File.Exists(upperFilePath))
                                     {
@@ -416,7 +416,7 @@ namespace EVVETIA.Win.Views.Partial.Reports {
                             }
                             else
                             {
-                                if (dentitionid == 418)
+                                if (dentitionid == (int)DentitionType.Permanent)
                                 {
                                     if (File.Exists(upperFilePath))
                                     {
@@ -459,14 +459,14 @@ namespace EVVETIA.Win.Views.Partial.Reports {
 
                         if (speciesid == 1)
                         {
-                            if (dentitionid == 418)
+                            if (dentitionid == (int)DentitionType.Permanent)
                                 param[1] = new ReportParameter("chartName", "Canine Bone and Soft Tissue Chart");
                             else
                                 param[1] = new ReportParameter("chartName", "Canine Bone and Soft Tissue Chart");
                         }
                         else
                         {
-                            if (dentitionid == 418)
+                            if (dentitionid == (int)DentitionType.Permanent)
                                 param[1] = new ReportParameter("chartName", "Feline Bone and Soft Tissue Chart");
                             else
                                 param[1] = new ReportParameter("chartName", "Feline Bone and Soft Tissue Chart");
@@ -488,14 +488,14 @@ namespace EVVETIA.Win.Views.Partial.Reports {
                         param[0] = new ReportParameter("DateFormate", BenSoftChartDate);
                         if (speciesid == 1)
                         {
-                            if (dentitionid == 418)
+                            if (dentitionid == (int)DentitionType.Permanent)
                                 param[1] = new ReportParameter("chartName", "Canine Bone and Soft Tissue Summary Chart");
                             else
                                 param[1] = new ReportParameter("chartName", "Canine Bone and Soft Tissue Summary Chart");
                         }
                         else
                         {
-                            if (dentitionid == 418)
+                            if (dentitionid == (int)DentitionType.Permanent)
                                 param[1] = new ReportParameter("chartName", "Feline Bone and Soft Tissue Summary Chart");
                             else
                                 param[1] = new ReportParameter("chartName", "Feline Bone and Soft Tissue Summary Chart");

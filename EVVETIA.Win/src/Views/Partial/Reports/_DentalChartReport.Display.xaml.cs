@@ -347,7 +347,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                     // deciduous template.
                     if (SpeciesID == 1)
                     {
-                        if (DentalChart.DentitionID == 418)
+                        if (DentalChart.DentitionID == (int)DentitionType.Permanent)
                         {
                             // For each jaw quadrant, the "Final" image is preferred and the plain
                             // image is the fallback. The chosen one is cropped of white margins
@@ -806,7 +806,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                     }
                     else
                     {
-                        if (DentalChart.DentitionID == 418)
+                        if (DentalChart.DentitionID == (int)DentitionType.Permanent)
                         {
                             // In the feline 418 branch, the FP images are cropped the same way.
                             string FPMaxRUpPath = CommonResource.ImagePathForDentalChart(DentalChart.PatientID.ToString(), ChartID, "FPMaxR");
@@ -1262,7 +1262,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                     // same text, including the double space.
                     if (SpeciesID == 1)
                     {
-                        if (DentalChart.DentitionID == 418)
+                        if (DentalChart.DentitionID == (int)DentitionType.Permanent)
                         {
                             buttonClickChartReportPara[0] = new ReportParameter("chartName", "Canine  Dental Summary Chart");
                         }
@@ -1271,7 +1271,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                             buttonClickChartReportPara[0] = new ReportParameter("chartName", "Canine  Dental Summary Chart");
                         }
                     }
-                    else if (DentalChart.DentitionID == 418)
+                    else if (DentalChart.DentitionID == (int)DentitionType.Permanent)
                     {
                         buttonClickChartReportPara[0] = new ReportParameter("chartName", "Feline  Dental Summary Chart");
                     }
@@ -1576,7 +1576,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                         uploadfilename = "Dental Chart for " + patientname1.Replace(".", "") + " " + clientname1.Replace(".", "") + " " + historyDate.ToString(historyDateFormat) + ".rdlc";
                         if (SpeciesID == 1)
                         {
-                            if (dentalChartDetails.DentitionID == 418)
+                            if (dentalChartDetails.DentitionID == (int)DentitionType.Permanent)
                             {
                                 // The four quadrants are cropped the same way, using the API
                                 // result's PatientID and DentitionID.
@@ -2009,7 +2009,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                         }
                         else
                         {
-                            if (dentalChartDetails.DentitionID == 418)
+                            if (dentalChartDetails.DentitionID == (int)DentitionType.Permanent)
                             {
                                 string FPMaxRUpPath = CommonResource.ImagePathForDentalChart(dentalChartDetails.PatientID.ToString(), ChartID, "FPMaxR");
                                 string FPMaxRSourcePath = CommonResource.ImagePathForDentalChart(dentalChartDetails.PatientID.ToString(), ChartID, "FinalFPMaxR");
@@ -2450,7 +2450,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                         // path uses a double space.
                         if (SpeciesID == 1)
                         {
-                            if (dentalChartDetails.DentitionID == 418)
+                            if (dentalChartDetails.DentitionID == (int)DentitionType.Permanent)
                             {
                                 buttonClickChartReportPara[0] = new ReportParameter("chartName", "Canine Dental Summary Chart");
                             }
@@ -2459,7 +2459,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                                 buttonClickChartReportPara[0] = new ReportParameter("chartName", "Canine Dental Summary Chart");
                             }
                         }
-                        else if (dentalChartDetails.DentitionID == 418)
+                        else if (dentalChartDetails.DentitionID == (int)DentitionType.Permanent)
                         {
                             buttonClickChartReportPara[0] = new ReportParameter("chartName", "Feline Dental Summary Chart");
                         }

@@ -197,7 +197,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
 
                 if (speciesid == 1)
                 {
-                    if (obj.DentitionID == 418)
+                    if (obj.DentitionID == (int)DentitionType.Permanent)
                     {
                         reportParam[0] = new Microsoft.Reporting.WinForms.ReportParameter("chartName", "Canine Occlusal Dental Chart");
                     }
@@ -208,7 +208,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                 }
                 else
                 {
-                    if (obj.DentitionID == 418)
+                    if (obj.DentitionID == (int)DentitionType.Permanent)
                     {
                         reportParam[0] = new Microsoft.Reporting.WinForms.ReportParameter("chartName", "Feline Occlusal Dental Chart");
                     }
@@ -383,7 +383,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
 
                     if (speciesid == 1)
                     {
-                        if (iDentitionID == 418)
+                        if (iDentitionID == (int)DentitionType.Permanent)
                         {
                             reportParam[0] = new Microsoft.Reporting.WinForms.ReportParameter("chartName", "Canine Occlusal Dental Chart");
                         }
@@ -394,7 +394,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                     }
                     else
                     {
-                        if (iDentitionID == 418)
+                        if (iDentitionID == (int)DentitionType.Permanent)
                         {
                             reportParam[0] = new Microsoft.Reporting.WinForms.ReportParameter("chartName", "Feline Occlusal Dental Chart");
                         }
@@ -525,7 +525,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
                 {
                     // Adding an empty row first keeps row i of the table aligned with isDiapro[i].
                     diagnosisProcedureDataTable.Rows.Add();
-                    if (pDentitionID == 418) //Baby Tooth
+                    if (pDentitionID == (int)DentitionType.Permanent) //Baby Tooth
                     {
                         {
                             var diagFinding = string.Empty;
