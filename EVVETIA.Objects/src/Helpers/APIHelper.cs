@@ -112,23 +112,7 @@ namespace EVVETIA.Objects.Helpers
 
         public static T GetJsonAsync(string[] routeData, SourceIdenfifier source, dynamic urlParams, string timezoneID = null)
         {
-            var result = (T)default;
-            var subdomain = EVVETIAHelper.CurrentSubDomain;
-            TaskHelper.RunTaskSynchronously(Task.Run(async () =>
-            {
-                try
-                {
-                    // This path also passes timezoneID to the request itself, not just to the
-                    // RequestHelper constructor.
-                    result = await new RequestHelper<T>(subdomain, timezoneID).GetJsonAsync(routeData, source, urlParams, timezoneID);
-                }
-                catch (Exception ex)
-                {
-                    Logger.LogException(ex);
-                }
-            }), string.IsNullOrWhiteSpace(subdomain));
-
-            return result;
+            return GetJsonAsync(EVVETIAHelper.CurrentSubDomain, routeData, source, (object)urlParams, timezoneID);
         }
 
         private static T GetJsonAsync(string subdomain, string[] routeData, SourceIdenfifier source, dynamic urlParams, string timezoneID)
@@ -138,6 +122,8 @@ namespace EVVETIA.Objects.Helpers
             {
                 try
                 {
+                    // This path also passes timezoneID to the request itself, not just to the
+                    // RequestHelper constructor.
                     result = await new RequestHelper<T>(subdomain, timezoneID).GetJsonAsync(routeData, source, urlParams, timezoneID);
                 }
                 catch (Exception ex)
