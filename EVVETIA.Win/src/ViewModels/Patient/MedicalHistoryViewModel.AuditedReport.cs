@@ -315,7 +315,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                                 string fileName = string.Empty;
                                 var directory = new DirectoryInfo(localSharePath);
                                 var file = (from f in directory.GetFiles()
-                                            where f.Name.StartsWith("Audited Patient Medical History for " + patientName.Replace(".", ""))
+                                            where f.Name.StartsWith(Path.GetFileNameWithoutExtension(strfilename))
                                             orderby f.LastWriteTimeUtc descending
                                             select f).Take(1);
 
@@ -350,7 +350,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                                 string fileName = string.Empty;
                                 var directory = new DirectoryInfo(localSharePath);
                                 var file = (from f in directory.GetFiles()
-                                            where f.Name.StartsWith("Audited Patient Medical History for " + patientName.Replace(".", ""))
+                                            where f.Name.StartsWith(Path.GetFileNameWithoutExtension(strfilename))
                                             orderby f.LastWriteTimeUtc descending
                                             select f).Take(1);
 
@@ -382,7 +382,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                             string fileName = string.Empty;
                             var directory = new DirectoryInfo(localSharePath);
                             var file = (from f in directory.GetFiles()
-                                        where f.Name.StartsWith("Audited Patient Medical History for " + patientName.Replace(".", ""))
+                                        where f.Name.StartsWith(Path.GetFileNameWithoutExtension(strfilename))
                                         orderby f.LastWriteTimeUtc descending
                                         select f).Take(1);
 
@@ -413,7 +413,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                         string fileName = string.Empty;
                         var directory = new DirectoryInfo(localSharePath);
                         var file = (from f in directory.GetFiles()
-                                    where f.Name.StartsWith("Audited Patient Medical History for " + patientName.Replace(".", ""))
+                                    where f.Name.StartsWith(Path.GetFileNameWithoutExtension(strfilename))
                                     orderby f.LastWriteTimeUtc descending
                                     select f).Take(1);
 
