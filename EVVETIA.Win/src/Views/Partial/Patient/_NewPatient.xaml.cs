@@ -61,7 +61,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
             {
                 // A role with bit 32 and an AddRecord value of 2 on the owners screen cannot pick
                 // a client at all.
-                if (currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_ListOwners")?.AddRecord == 2)
+                if (ownersPermission?.AddRecord == 2)
                 {
                     rcbClient.IsEnabled = false;
                 }
@@ -70,7 +70,7 @@ namespace EVVETIA.Win.Views.Partial.Patient
             // pick a referral.
             if ((currentUser.CurrentUser.RoleBitValue & 16) == 16)
             {
-                if (currentUser.CurrentUser.Permissions.Find(x => x.ScreenName == "_ListReferrringVet")?.AddRecord == 2)
+                if (referralPermission?.AddRecord == 2)
                 {
                     rcbReferral.IsEnabled = false;
                 }
