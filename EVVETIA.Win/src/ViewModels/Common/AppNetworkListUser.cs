@@ -47,7 +47,9 @@ namespace EVVETIA.Win.ViewModels.Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool? AskNetworkListManager()
         {
-            Type managerType = Type.GetTypeFromCLSID(NetworkListManagerClsid, false);
+            // Off Windows there is no COM to make the manager with (Mono answers the CLSID with a
+            // type whose creation aborts the runtime), so it is not asked there.
+            Type managerType = Environment.OSVersion.Platform == PlatformID.Win32NT ? Type.GetTypeFromCLSID(NetworkListManagerClsid, false) : null;
             if (managerType == null)
             {
                 return null;
