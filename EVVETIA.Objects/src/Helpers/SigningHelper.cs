@@ -915,9 +915,9 @@ namespace EVVETIA.Objects.Helpers
         {
             var dInfo = new DirectoryInfo(fullPath);
             var dSecurity = dInfo.GetAccessControl();
-            // Everyone gets full control on this folder and on its direct child files and folders.
-            // NoPropagateInherit stops the rule from reaching deeper levels.
-            dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.FullControl, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
+            // The signed-in Windows account gets full control on this folder and on its direct child
+            // files and folders. NoPropagateInherit stops the rule from reaching deeper levels.
+            dSecurity.AddAccessRule(new FileSystemAccessRule(WindowsIdentity.GetCurrent().User, FileSystemRights.FullControl, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
             dInfo.SetAccessControl(dSecurity);
         }
 
