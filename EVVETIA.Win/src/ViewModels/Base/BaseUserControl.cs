@@ -89,13 +89,15 @@ namespace EVVETIA.Win.ViewModels.Base
                 {
                     dowork = (object o, DoWorkEventArgs args) =>
                     {
-                        Dispatcher.Invoke(() =>
+                        // doWork runs on the worker thread; only a failure is reported back on the
+                        // UI thread.
+                        try
                         {
-                            try
-                            {
-                                doWork();
-                            }
-                            catch (Exception ex)
+                            doWork();
+                        }
+                        catch (Exception ex)
+                        {
+                            Dispatcher.Invoke(() =>
                             {
                                 CommonResource.DisplayMessage("Your request could not be processed. Please try again.");
                                 Mouse.OverrideCursor = null;
@@ -106,8 +108,8 @@ namespace EVVETIA.Win.ViewModels.Base
                                 // LogException goes back into DoGenericWork and replaces the
                                 // worker field.
                                 LogException(ex);
-                            }
-                        });
+                            });
+                        }
 
                     };
                 }

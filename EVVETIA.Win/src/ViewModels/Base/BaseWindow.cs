@@ -73,26 +73,26 @@ namespace EVVETIA.Win.ViewModels.Base
             {
                 dowork = (object o, DoWorkEventArgs args) =>
                 {
-                    // doWork is marshalled back to the UI thread, so it runs on the dispatcher and
-                    // blocks the UI while it runs; the worker thread only waits for it.
-                    Dispatcher.Invoke(() =>
+                    // doWork runs on the worker thread, so the UI stays free while it runs; only a
+                    // failure is reported back on the UI thread.
+                    try
                     {
-                        try
+                        doWork();
+                    }
+                    catch
+                    {
+                        // Any exception is swallowed here after the message and cursor reset,
+                        // so the completed handler still runs afterwards.
+                        Dispatcher.Invoke(() =>
                         {
-                            doWork();
-                        }
-                        catch
-                        {
-                            // Any exception is swallowed here after the message and cursor reset,
-                            // so the completed handler still runs afterwards.
                             CommonResource.DisplayMessage("Your request could not be processed. Please try again.");
                             Mouse.OverrideCursor = null;
                             if (onError != null)
                             {
                                 onError();
                             }
-                        }
-                    });
+                        });
+                    }
 
                 };
             }

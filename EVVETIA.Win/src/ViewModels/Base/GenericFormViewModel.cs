@@ -263,10 +263,11 @@ namespace EVVETIA.Win.ViewModels.Base
         #region Background work
 
         /// <summary>
-        /// Runs doWork, then doWorkCompleted at least 200 ms later, both on the UI dispatcher (the
-        /// BaseWindow pattern). An exception in either shows "Your request could not be
-        /// processed", clears the cursor, runs onError and is logged; the completed action still
-        /// runs after a failed doWork. With both actions null nothing runs.
+        /// Runs doWork on the worker thread, then doWorkCompleted at least 200 ms later on the UI
+        /// dispatcher (the BaseWindow pattern). An exception in either shows "Your request could
+        /// not be processed", clears the cursor and runs onError on the UI dispatcher, and is
+        /// logged; the completed action still runs after a failed doWork. With both actions null
+        /// nothing runs.
         /// </summary>
         protected void DoGenericWork(Action doWork, Action doWorkCompleted, Action onError = null)
         {
@@ -279,7 +280,7 @@ namespace EVVETIA.Win.ViewModels.Base
             {
                 if (doWork != null)
                 {
-                    Dispatcher.Invoke(() => Run(doWork, onError));
+                    Run(doWork, onError);
                 }
             };
             worker.RunWorkerCompleted += (o, args) =>
@@ -324,9 +325,12 @@ namespace EVVETIA.Win.ViewModels.Base
             }
             catch (Exception ex)
             {
-                CommonResource.DisplayMessage("Your request could not be processed. Please try again.");
-                Mouse.OverrideCursor = null;
-                onError?.Invoke();
+                Dispatcher.Invoke(() =>
+                {
+                    CommonResource.DisplayMessage("Your request could not be processed. Please try again.");
+                    Mouse.OverrideCursor = null;
+                    onError?.Invoke();
+                });
                 try
                 {
                     CommonResource.LogException(ex);
