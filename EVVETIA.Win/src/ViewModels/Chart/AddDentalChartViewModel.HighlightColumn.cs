@@ -302,9 +302,9 @@ namespace EVVETIA.Win.ViewModels.Chart
                 }
                 else if (button.Name == "btn201RadPathButton")
                 {
-                    // Button 201 marks column 1 of the right grid.
-                    view.rgvRightMaxilla.Columns[1].Background = new SolidColorBrush(Colors.Tomato);
-                    view.rgvRightMaxilla.Columns[0].Background = new SolidColorBrush(Colors.White);
+                    // Button 201 marks column 0 of the right grid, the mirror of 101's column 9.
+                    view.rgvRightMaxilla.Columns[1].Background = new SolidColorBrush(Colors.White);
+                    view.rgvRightMaxilla.Columns[0].Background = new SolidColorBrush(Colors.Tomato);
                     view.rgvRightMaxilla.Columns[2].Background = new SolidColorBrush(Colors.White);
                     view.rgvRightMaxilla.Columns[3].Background = new SolidColorBrush(Colors.White);
                     view.rgvRightMaxilla.Columns[4].Background = new SolidColorBrush(Colors.White);
@@ -316,8 +316,8 @@ namespace EVVETIA.Win.ViewModels.Chart
                 }
                 else if (button.Name == "btn202RadPathButton")
                 {
-                    view.rgvRightMaxilla.Columns[1].Background = new SolidColorBrush(Colors.White);
-                    view.rgvRightMaxilla.Columns[0].Background = new SolidColorBrush(Colors.Tomato);
+                    view.rgvRightMaxilla.Columns[1].Background = new SolidColorBrush(Colors.Tomato);
+                    view.rgvRightMaxilla.Columns[0].Background = new SolidColorBrush(Colors.White);
                     view.rgvRightMaxilla.Columns[2].Background = new SolidColorBrush(Colors.White);
                     view.rgvRightMaxilla.Columns[3].Background = new SolidColorBrush(Colors.White);
                     view.rgvRightMaxilla.Columns[4].Background = new SolidColorBrush(Colors.White);
