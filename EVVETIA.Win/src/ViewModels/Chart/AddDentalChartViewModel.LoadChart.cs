@@ -77,7 +77,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                             bool hassaveddoc = false;
                             // A fresh Guid in the name keeps each load's edit copy distinct, so
                             // File.Copy without overwrite cannot collide with an earlier copy.
-                            string outputPath = path + "\\Edit" + tempimgname + "_" + Guid.NewGuid() + ".Jpeg";
+                            string outputPath = path + "\\Edit" + tempimgname + "_" + PatientID + "_" + Guid.NewGuid() + ".Jpeg";
 
                             // Saved edits are looked for only when autosave is the default.
                             // Otherwise hassaveddoc stays false and only the plain template is
@@ -86,11 +86,11 @@ namespace EVVETIA.Win.ViewModels.Chart
                             {
                                 string Filename = string.Empty;
                                 // Files are sorted newest first, so the first match is the most
-                                // recent autosave for this quadrant. The trailing "_" keeps
-                                // "EditCPMaxR" from matching a different quadrant's name.
+                                // recent autosave for this quadrant and patient. The "_" around the
+                                // patient's id keeps another quadrant's or patient's copy out.
                                 foreach (var file in dir.GetFiles().OrderByDescending(f => f.LastWriteTimeUtc))
                                 {
-                                    if (file.Name.Contains("Edit" + tempimgname + "_"))
+                                    if (file.Name.Contains("Edit" + tempimgname + "_" + PatientID + "_"))
                                     {
                                         Filename = file.Name;
                                         break;
@@ -198,7 +198,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                         {
                             string tempimgname = Species + Dentition + "ManR";
                             bool hassaveddoc = false;
-                            string outputPath = path + "\\Edit" + tempimgname + "_" + Guid.NewGuid() + ".Jpeg";
+                            string outputPath = path + "\\Edit" + tempimgname + "_" + PatientID + "_" + Guid.NewGuid() + ".Jpeg";
 
                             if (IsAutoSaveDefault)
                             {
@@ -207,7 +207,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 // The "_" suffix keeps quadrant names apart.
                                 foreach (var file in dir.GetFiles().OrderByDescending(f => f.LastWriteTimeUtc))
                                 {
-                                    if (file.Name.Contains("Edit" + tempimgname + "_"))
+                                    if (file.Name.Contains("Edit" + tempimgname + "_" + PatientID + "_"))
                                     {
                                         Filename = file.Name;
                                         break;
@@ -291,7 +291,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                         {
                             string tempimgname = Species + Dentition + "MaxL";
                             bool hassaveddoc = false;
-                            string outputPath = path + "\\Edit" + tempimgname + "_" + Guid.NewGuid() + ".Jpeg";
+                            string outputPath = path + "\\Edit" + tempimgname + "_" + PatientID + "_" + Guid.NewGuid() + ".Jpeg";
 
                             if (IsAutoSaveDefault)
                             {
@@ -299,7 +299,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 // The newest matching autosave for "MaxL" is chosen.
                                 foreach (var file in dir.GetFiles().OrderByDescending(f => f.LastWriteTimeUtc))
                                 {
-                                    if (file.Name.Contains("Edit" + tempimgname + "_"))
+                                    if (file.Name.Contains("Edit" + tempimgname + "_" + PatientID + "_"))
                                     {
                                         Filename = file.Name;
                                         break;
@@ -381,7 +381,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                         {
                             string tempimgname = Species + Dentition + "ManL";
                             bool hassaveddoc = false;
-                            string outputPath = path + "\\Edit" + tempimgname + "_" + Guid.NewGuid() + ".Jpeg";
+                            string outputPath = path + "\\Edit" + tempimgname + "_" + PatientID + "_" + Guid.NewGuid() + ".Jpeg";
 
                             if (IsAutoSaveDefault)
                             {
@@ -389,7 +389,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 // The newest matching autosave for "ManL" is chosen.
                                 foreach (var file in dir.GetFiles().OrderByDescending(f => f.LastWriteTimeUtc))
                                 {
-                                    if (file.Name.Contains("Edit" + tempimgname + "_"))
+                                    if (file.Name.Contains("Edit" + tempimgname + "_" + PatientID + "_"))
                                     {
                                         Filename = file.Name;
                                         break;
@@ -478,7 +478,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                         {
                             string tempimgname = Species + Dentition + "MaxR";
                             bool hassaveddoc = false;
-                            string outputPath = path + "\\Edit" + tempimgname + "_" + Guid.NewGuid() + ".Jpeg";
+                            string outputPath = path + "\\Edit" + tempimgname + "_" + PatientID + "_" + Guid.NewGuid() + ".Jpeg";
 
                             if (IsAutoSaveDefault)
                             {
@@ -488,7 +488,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 // wins.
                                 foreach (var file in dir.GetFiles().OrderByDescending(f => f.LastWriteTimeUtc))
                                 {
-                                    if (file.Name.Contains("Edit" + tempimgname + "_"))
+                                    if (file.Name.Contains("Edit" + tempimgname + "_" + PatientID + "_"))
                                     {
                                         Filename = file.Name;
                                         break;
@@ -569,7 +569,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                         {
                             string tempimgname = Species + Dentition + "ManR";
                             bool hassaveddoc = false;
-                            string outputPath = path + "\\Edit" + tempimgname + "_" + Guid.NewGuid() + ".Jpeg";
+                            string outputPath = path + "\\Edit" + tempimgname + "_" + PatientID + "_" + Guid.NewGuid() + ".Jpeg";
 
                             if (IsAutoSaveDefault)
                             {
@@ -577,7 +577,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 // The newest "ManR" autosave is chosen.
                                 foreach (var file in dir.GetFiles().OrderByDescending(f => f.LastWriteTimeUtc))
                                 {
-                                    if (file.Name.Contains("Edit" + tempimgname + "_"))
+                                    if (file.Name.Contains("Edit" + tempimgname + "_" + PatientID + "_"))
                                     {
                                         Filename = file.Name;
                                         break;
@@ -658,7 +658,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                         {
                             string tempimgname = Species + Dentition + "MaxL";
                             bool hassaveddoc = false;
-                            string outputPath = path + "\\Edit" + tempimgname + "_" + Guid.NewGuid() + ".Jpeg";
+                            string outputPath = path + "\\Edit" + tempimgname + "_" + PatientID + "_" + Guid.NewGuid() + ".Jpeg";
 
                             if (IsAutoSaveDefault)
                             {
@@ -666,7 +666,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 // The newest "MaxL" autosave is chosen.
                                 foreach (var file in dir.GetFiles().OrderByDescending(f => f.LastWriteTimeUtc))
                                 {
-                                    if (file.Name.Contains("Edit" + tempimgname + "_"))
+                                    if (file.Name.Contains("Edit" + tempimgname + "_" + PatientID + "_"))
                                     {
                                         Filename = file.Name;
                                         break;
@@ -746,7 +746,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                         {
                             string tempimgname = Species + Dentition + "ManL";
                             bool hassaveddoc = false;
-                            string outputPath = path + "\\Edit" + tempimgname + "_" + Guid.NewGuid() + ".Jpeg";
+                            string outputPath = path + "\\Edit" + tempimgname + "_" + PatientID + "_" + Guid.NewGuid() + ".Jpeg";
 
                             if (IsAutoSaveDefault)
                             {
@@ -754,7 +754,7 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 // The newest "ManL" autosave is chosen.
                                 foreach (var file in dir.GetFiles().OrderByDescending(f => f.LastWriteTimeUtc))
                                 {
-                                    if (file.Name.Contains("Edit" + tempimgname + "_"))
+                                    if (file.Name.Contains("Edit" + tempimgname + "_" + PatientID + "_"))
                                     {
                                         Filename = file.Name;
                                         break;
