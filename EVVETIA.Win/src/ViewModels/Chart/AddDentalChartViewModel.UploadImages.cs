@@ -344,6 +344,11 @@ namespace EVVETIA.Win.ViewModels.Chart
                             {
                                 File.Copy(sourcePath3, path3, true);
                             }
+                            else
+                            {
+                                // With no stored base, the base is rendered from the blank SVG template.
+                                ConvertSvgToPng(currentUser.BasePath + @"\System\Image\DentalChart\" + Name + ".svg", Name, path3);
+                            }
                         }
 
 
@@ -548,6 +553,11 @@ namespace EVVETIA.Win.ViewModels.Chart
                             {
                                 File.Copy(sourcePath3, path3, true);
                             }
+                            else
+                            {
+                                // With no stored base, the base is rendered from the blank SVG template.
+                                ConvertSvgToPng(currentUser.BasePath + @"\System\Image\DentalChart\" + Name + ".svg", Name, path3);
+                            }
                         }
 
 
@@ -739,6 +749,11 @@ namespace EVVETIA.Win.ViewModels.Chart
                             {
                                 File.Copy(sourcePath3, path3, true);
                             }
+                            else
+                            {
+                                // With no stored base, the base is rendered from the blank SVG template.
+                                ConvertSvgToPng(currentUser.BasePath + @"\System\Image\DentalChart\" + Name + ".svg", Name, path3);
+                            }
                         }
 
 
@@ -928,6 +943,11 @@ namespace EVVETIA.Win.ViewModels.Chart
                             if (File.Exists(sourcePath3))
                             {
                                 File.Copy(sourcePath3, path3, true);
+                            }
+                            else
+                            {
+                                // With no stored base, the base is rendered from the blank SVG template.
+                                ConvertSvgToPng(currentUser.BasePath + @"\System\Image\DentalChart\" + Name + ".svg", Name, path3);
                             }
                         }
 
@@ -1121,6 +1141,11 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 {
                                     File.Copy(sourcePath3, path3, true);
                                 }
+                                else
+                                {
+                                    // With no stored base, the base is rendered from the blank SVG template.
+                                    ConvertSvgToPng(currentUser.BasePath + @"\System\Image\DentalChart\" + Name + ".svg", Name, path3);
+                                }
                             }
 
 
@@ -1230,6 +1255,11 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 {
                                     File.Copy(sourcePath3, path3, true);
                                 }
+                                else
+                                {
+                                    // With no stored base, the base is rendered from the blank SVG template.
+                                    ConvertSvgToPng(currentUser.BasePath + @"\System\Image\DentalChart\" + Name + ".svg", Name, path3);
+                                }
                             }
 
 
@@ -1336,6 +1366,11 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 {
                                     File.Copy(sourcePath3, path3, true);
                                 }
+                                else
+                                {
+                                    // With no stored base, the base is rendered from the blank SVG template.
+                                    ConvertSvgToPng(currentUser.BasePath + @"\System\Image\DentalChart\" + Name + ".svg", Name, path3);
+                                }
                             }
 
 
@@ -1441,6 +1476,11 @@ namespace EVVETIA.Win.ViewModels.Chart
                                 if (File.Exists(sourcePath3))
                                 {
                                     File.Copy(sourcePath3, path3, true);
+                                }
+                                else
+                                {
+                                    // With no stored base, the base is rendered from the blank SVG template.
+                                    ConvertSvgToPng(currentUser.BasePath + @"\System\Image\DentalChart\" + Name + ".svg", Name, path3);
                                 }
                             }
 
