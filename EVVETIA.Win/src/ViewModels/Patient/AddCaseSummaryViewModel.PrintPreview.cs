@@ -306,13 +306,15 @@ namespace EVVETIA.Win.ViewModels.Patient
                     switch (status)
                     {
                         case ResponseProxyStatus.UPDATE_SUCCESS:
+                            // The files are refreshed and the report queued as after an insert.
+                            FillFileData(view, SaveNotes.ID);
                             // The saved summary's PDF is made and uploaded for its PDF button.
                             ExportChart.PdfMedicalRecordsReportbyAuditlog(SaveNotes.ID, SaveNotes.Title, NoteType.CaseSummary, ActionType.Changed);
                             break;
 
                         case ResponseProxyStatus.INSERT_SUCCESS:
                             // On an insert, post.Data holds the new record's ID. It is written
-                            // back to txtID only when no patient search context is set, so a later
+                            // back to txtID, with or without a patient search context, so a later
                             // save of the same form takes the "Edited by" path and updates the
                             // record instead of inserting it again.
                             Guid searchId = Application.Current.Properties["SearchPatientID"] == null ? Guid.Empty : new Guid(Application.Current.Properties["SearchPatientID"].ToString());
@@ -325,6 +327,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                             }
                             else
                             {
+                                view.txtID.Text = patientID.ToString();
                                 FillFileData(view, patientID);
                             }
                             ExportChart.PdfMedicalRecordsReportbyAuditlog(patientID, SaveNotes.Title, NoteType.CaseSummary, ActionType.Added);

@@ -282,9 +282,9 @@ namespace EVVETIA.Win.ViewModels.Patient
                             Guid searchPatientId = Application.Current.Properties["SearchPatientID"] == null ? Guid.Empty : new Guid(Application.Current.Properties["SearchPatientID"].ToString());
                             // Data must hold the saved note's Guid, or this throws.
                             Guid returnedId = new Guid(response.Data.ToString());
-                            // With no search patient set, the new ID is written back to the form
-                            // so that a later save edits this note instead of creating another
-                            // one.
+                            // With or without a search patient, the new ID is written back to the
+                            // form so that a later save edits this note instead of creating
+                            // another one.
                             if (searchPatientId == Guid.Empty)
                             {
                                 associatesView.txtID.Text = returnedId.ToString();
@@ -292,6 +292,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                             }
                             else
                             {
+                                associatesView.txtID.Text = returnedId.ToString();
                                 FillFileData(associatesView, returnedId);
                             }
                             // The saved summary's PDF is made and uploaded for its PDF button.
