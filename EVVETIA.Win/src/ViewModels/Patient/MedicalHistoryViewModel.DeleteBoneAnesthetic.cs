@@ -155,8 +155,9 @@ namespace EVVETIA.Win.ViewModels.Patient
                             OnPropertyChanged("listPatientHistory");
                             break;
                     }
-                    CommonResource.RemoveCursor();
                 }
+                // Cleared whether the delete was confirmed or cancelled.
+                CommonResource.RemoveCursor();
             }
         }
     }

@@ -195,6 +195,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                        frmAllertConfirmFor_OK frm = new frmAllertConfirmFor_OK("EVVETIA Notice", "does not have permission to change the " + context.RecordType + " for this Patient.",false);
                        frm.ShowDialog();
                        EVVETIA.Win.ViewModels.Common.CommonResource.RemoveCursor();
+                       HideChildFormLoader();
                        return;
                    }
                    string NoteType = context.NoteType; 
@@ -290,6 +291,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                        frmAllertConfirmFor_OK frm = new frmAllertConfirmFor_OK("EVVETIA Notice", "does not have permission to change the " + context.RecordType + " for this Patient.",false);
                        frm.ShowDialog();
                        EVVETIA.Win.ViewModels.Common.CommonResource.RemoveCursor();
+                       HideChildFormLoader();
                        return;
                    }
                    Guid RecordId = new Guid(((_MedicalHistory)View).rcbClient.SelectedValue.ToString());
@@ -357,6 +359,7 @@ namespace EVVETIA.Win.ViewModels.Patient
                        frmAllertConfirmFor_OK frm = new frmAllertConfirmFor_OK("EVVETIA Notice", "does not have permission to change the " + context.RecordType + " for this Patient.",false);
                        frm.ShowDialog();
                        EVVETIA.Win.ViewModels.Common.CommonResource.RemoveCursor();
+                       HideChildFormLoader();
                        return;
                    }
                    string NoteType = context.NoteType;
