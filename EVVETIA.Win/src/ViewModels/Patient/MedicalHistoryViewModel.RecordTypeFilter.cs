@@ -112,9 +112,7 @@ namespace EVVETIA.Win.ViewModels.Patient
             lstRecordTypeClass.Add(objRTC);
             objRTC = new RecordTypeClass();
             objRTC.NoteType = "Bone And Soft Tissue Summary Chart";
-            // This entry reuses BoneandSoftTissueChart, so it carries the same NoteTypeID as the
-            // entry above; filtering by ID cannot tell the two apart.
-            objRTC.NoteTypeID = (int)Objects.Constants.NoteType.BoneandSoftTissueChart;
+            objRTC.NoteTypeID = (int)Objects.Constants.NoteType.BoneandSoftTissueSummaryChart;
             objRTC.IsSelected = false;
             lstRecordTypeClass.Add(objRTC);
 
