@@ -29,14 +29,13 @@ namespace ColorPicker
 
 
         /// <summary>
-        /// Closing without setting DialogResult makes ShowDialog return false, so Enter reports the
-        /// same as Cancel.
+        /// Enter confirms the dialog as OK does, so ShowDialog returns true.
         /// </summary>
         private void Window_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Return)
             {
-                Close();
+                this.DialogResult = true;
             }
         }
         private void btnOk_Click(object sender, RoutedEventArgs e)
