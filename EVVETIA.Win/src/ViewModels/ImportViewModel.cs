@@ -611,8 +611,7 @@ namespace EVVETIA.Win.ViewModels
             List<FileProxy> fileProxys = new List<FileProxy>();
             fileProxys.Add(new FileProxy() { Path = System.IO.Path.GetDirectoryName(finalPath), FileName = pFileName });
             List<FileResultProxy> results = APIHelper<FileResultProxy>.PostFilesAsync(ServiceRouteData.App.Common.UPLOAD_FILES, fileProxys, SourceIdenfifier.DesktopApplication);
-            // When the upload returns nothing, no alert is shown and the cursor and view stay
-            // disabled.
+            // When the upload returns nothing, the error alert is shown and the view enabled again.
             if (results != null && results.Count > 0)
             {
                 // Only the first uploaded file result is imported. Feline is sent only when canine
@@ -738,12 +737,20 @@ namespace EVVETIA.Win.ViewModels
 
                         }
                         break;
-                    // Unhandled statuses leave the cursor and the view disabled, because this
-                    // method has no common reset afterwards.
+                    // Any other status is reported as an error and the view is enabled again.
                     default:
+                        CommonResource.RemoveCursor();
+                        EnabledView(true, true);
+                        AlertConfirm("An error occurred while processing your request. Please try again.", "", false);
                         break;
 
                 }
+            }
+            else
+            {
+                CommonResource.RemoveCursor();
+                EnabledView(true, true);
+                AlertConfirm("An error occurred while processing your request. Please try again.", "", false);
             }
         }
 
