@@ -814,20 +814,28 @@ namespace EVVETIA.Win.Views.Partial.Patient
                 // cancelling or closing the dialog skips the export.
                 if (saveFileDialog.ShowDialog() == true)
                 {
-                    // The using block disposes the stream even if the export throws. The wait
-                    // cursor reset at the end of the method is not protected in the same way.
-                    using (Stream stream = saveFileDialog.OpenFile())
+                    // The using block disposes the stream even if the export throws. A file that
+                    // cannot be opened, as when another program holds it, is reported and the
+                    // grid and cursor are restored below.
+                    try
                     {
-
-                        rgvDiagnosisExport.ExportToXlsx(stream,
-                        new GridViewDocumentExportOptions
+                        using (Stream stream = saveFileDialog.OpenFile())
                         {
-                            ShowColumnHeaders = true,
-                            ShowColumnFooters = true,
-                            ShowGroupFooters = false,
-                            ExportDefaultStyles = true,
-                            AutoFitColumnsWidth = true
-                        });
+
+                            rgvDiagnosisExport.ExportToXlsx(stream,
+                            new GridViewDocumentExportOptions
+                            {
+                                ShowColumnHeaders = true,
+                                ShowColumnFooters = true,
+                                ShowGroupFooters = false,
+                                ExportDefaultStyles = true,
+                                AutoFitColumnsWidth = true
+                            });
+                        }
+                    }
+                    catch (IOException)
+                    {
+                        CommonResource.DisplayMessage("The file cannot be accessed because it is being used by another process.");
                     }
                 }
                 rgvDiagnosisExport.Visibility = Visibility.Collapsed;
@@ -871,17 +879,24 @@ namespace EVVETIA.Win.Views.Partial.Patient
                 };
                 if (saveFileDialog.ShowDialog() == true)
                 {
-                    using (Stream stream = saveFileDialog.OpenFile())
+                    try
                     {
-                        rgvProcedureExport.ExportToXlsx(stream,
-                        new GridViewDocumentExportOptions
+                        using (Stream stream = saveFileDialog.OpenFile())
                         {
-                            ShowColumnHeaders = true,
-                            ShowColumnFooters = true,
-                            ShowGroupFooters = false,
-                            ExportDefaultStyles = true,
-                            AutoFitColumnsWidth = true
-                        });
+                            rgvProcedureExport.ExportToXlsx(stream,
+                            new GridViewDocumentExportOptions
+                            {
+                                ShowColumnHeaders = true,
+                                ShowColumnFooters = true,
+                                ShowGroupFooters = false,
+                                ExportDefaultStyles = true,
+                                AutoFitColumnsWidth = true
+                            });
+                        }
+                    }
+                    catch (IOException)
+                    {
+                        CommonResource.DisplayMessage("The file cannot be accessed because it is being used by another process.");
                     }
                 }
                 rgvProcedureExport.Visibility = Visibility.Collapsed;
