@@ -146,7 +146,7 @@ namespace EVVETIA.Win.Views.Partial.Reports
             dynamic request = new System.Dynamic.ExpandoObject();
             request.bodyWeightId = pBodyWeightId;
             // A null API result still adds a null item, which ToDataTable then turns into a null
-            // dereference that its catch swallows, leaving a table with columns but no row.
+            // dereference that its catch logs and reports, leaving a table with columns but no row.
             model = APIHelper<BodyWeightModel>.GetJsonAsync(ServiceRouteData.App.Patient.GET_BODYWEIGHT, SourceIdenfifier.AppId, request);
             _bodyWeightList.Add(model);
             DataTable dt = ToDataTable(_bodyWeightList);
@@ -211,15 +211,16 @@ namespace EVVETIA.Win.Views.Partial.Reports
                                 values[i] = item;
                             }
                         }
-                        // Any exception in this block is swallowed, so a failing row drops
-                        // silently and later rows are skipped, while the table built so far is
-                        // still returned.
+                        // An exception in this block ends the rows; it is logged and the user told,
+                        // and the table built so far is still returned.
                         dataTable.Rows.Add(values);
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                EVVETIA.Win.ViewModels.Common.CommonResource.LogException(ex);
+                EVVETIA.Win.ViewModels.Common.CommonResource.DisplayMessage("Your request could not be processed. Please try again.");
             }
             return dataTable;
         }
