@@ -951,8 +951,9 @@ namespace EVVETIA.Win.Views.Partial.Patient
                             this.txtDisplayAlert.Content = txtAlert.text;
                             // With both flags on and both texts present, the patient alert comes
                             // first and the client alert follows on a new line. With both flags on
-                            // but one text empty, only the patient alert text is shown.
-                            if (alert[0].IsDisplayAlert == true && alert[0].IsClientDisplayAlert == true)
+                            // and no patient alert text, only the client alert is shown; with no
+                            // client alert text, only the patient alert.
+                            if (alert[0].IsDisplayAlert == true && alert[0].IsClientDisplayAlert == true && !string.IsNullOrEmpty(alert[0].Alert))
                             {
                                 if (!string.IsNullOrEmpty(alert[0].Alert) && !string.IsNullOrEmpty(alert[0].ClientAlert))
                                 {

@@ -164,10 +164,11 @@ namespace EVVETIA.Win.Views.Partial.Patient
                                         txtDisplayAlert.Content = txtAlert.text;
                                         // If both flags are set and both texts are present, the
                                         // output is the patient alert, then a new line, then the
-                                        // client alert. If only the client flag is set, only the
-                                        // client alert shows. If only the patient flag is set, the
-                                        // text set above stays.
-                                        if (patientModel[0].IsDisplayAlert == true && patientModel[0].IsClientDisplayAlert == true)
+                                        // client alert. If only the client flag is set, or both are
+                                        // set with no patient alert text, only the client alert
+                                        // shows. If only the patient flag is set, the text set
+                                        // above stays.
+                                        if (patientModel[0].IsDisplayAlert == true && patientModel[0].IsClientDisplayAlert == true && !String.IsNullOrEmpty(patientModel[0].Alert))
                                         {
                                             if (!String.IsNullOrEmpty(patientModel[0].Alert) && !String.IsNullOrEmpty(patientModel[0].ClientAlert))
                                             {
