@@ -626,14 +626,15 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                 if (rcCountry != null)
                 {
                     // If closing the drop-down leaves the vet with no country, the country and
-                    // state are reset, the state box is disabled and the country list is unbound.
+                    // state are reset, the state box is disabled and the country list is set
+                    // again, so the next drop-down still offers every country.
                     if (((GenericViewModel<VetModel>)this.DataContext).CurrentModel.Entity.CountryId == Guid.Empty)
                     {
                         rcCountry.ClearSelection();
                         rcState.ClearSelection();
                         txtState.Visibility = Visibility.Collapsed;
                         rcState.IsEnabled = false;
-                        rcCountry.ItemsSource = null;
+                        rcCountry.ItemsSource = ViewModelLocator.AddPatientAppointmentStatic.CountryList;
                     }
                 }
             }
@@ -813,10 +814,10 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
 
                             if (this.rcbPopupCountry.SelectedValue != null)
                             {
-                                ((GenericViewModel<ReferringVetPracticeModel>)this.DataContext).CurrentModel.Entity = new ReferringVetPracticeModel();                               
-                                ((GenericViewModel<ReferringVetPracticeModel>)this.DataContext).CurrentModel.Entity.Country = new Objects.Models.Directory.CountryModel();
-                                ((GenericViewModel<ReferringVetPracticeModel>)this.DataContext).CurrentModel.Entity.Country.CountryId = Guid.Parse((string)rcbPopupCountry.SelectedValue);
-                                ((GenericViewModel<ReferringVetPracticeModel>)this.DataContext).CurrentModel.Entity.PracticeName = txtPopupPractice.Text;
+                                practiceeModel.CurrentModel.Entity = new ReferringVetPracticeModel();                               
+                                practiceeModel.CurrentModel.Entity.Country = new Objects.Models.Directory.CountryModel();
+                                practiceeModel.CurrentModel.Entity.Country.CountryId = Guid.Parse((string)rcbPopupCountry.SelectedValue);
+                                practiceeModel.CurrentModel.Entity.PracticeName = txtPopupPractice.Text;
                                 dynamic stateId = this.rcbPopupCountry.SelectedItem;
                                 // The popup state list is loaded from the selected country's
                                 // states.
@@ -831,8 +832,8 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                                     {
                                         txtPopupOtherCountry.Visibility = Visibility.Visible;
                                         txtPopupOtherCountry.Focus();
-                                        ((GenericViewModel<ReferringVetPracticeModel>)this.DataContext).CurrentModel.Entity.State = null;
-                                        ((GenericViewModel<ReferringVetPracticeModel>)this.DataContext).CurrentModel.Entity.OtherCountryName = null;
+                                        practiceeModel.CurrentModel.Entity.State = null;
+                                        practiceeModel.CurrentModel.Entity.OtherCountryName = null;
                                         rcbPopupState.Visibility = Visibility.Collapsed;
                                         txtPopupState.Visibility = Visibility.Visible;
                                     }
@@ -840,12 +841,12 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                                     {
                                         txtPopupOtherCountry.Visibility = Visibility.Collapsed;
                                         txtPopupOtherCountry.Text = "";
-                                        ((GenericViewModel<ReferringVetPracticeModel>)this.DataContext).CurrentModel.Entity.State = null;
-                                        ((GenericViewModel<ReferringVetPracticeModel>)this.DataContext).CurrentModel.Entity.OtherCountryName = null;
+                                        practiceeModel.CurrentModel.Entity.State = null;
+                                        practiceeModel.CurrentModel.Entity.OtherCountryName = null;
                                         rcbPopupState.Visibility = Visibility.Visible;
                                         // For the United States, the popup state list is rebound
                                         // to the states of the new entity's country.
-                                        rcbPopupState.ItemsSource = ((GenericViewModel<ReferringVetPracticeModel>)this.DataContext).CurrentModel.Entity.Country.PatientPatientStates;
+                                        rcbPopupState.ItemsSource = practiceeModel.CurrentModel.Entity.Country.PatientPatientStates;
                                         txtPopupState.Visibility = Visibility.Collapsed;
                                         txtPopupState.Text = "";
                                     }
@@ -855,10 +856,10 @@ namespace EVVETIA.Win.Views.Partial.ReferringVet
                                         txtPopupOtherCountry.Text = "";
                                         txtPopupState.Visibility = Visibility.Collapsed;
                                         txtPopupState.Text = "";
-                                        ((GenericViewModel<ReferringVetPracticeModel>)this.DataContext).CurrentModel.Entity.State = null;
-                                        ((GenericViewModel<ReferringVetPracticeModel>)this.DataContext).CurrentModel.Entity.OtherCountryName = null;
+                                        practiceeModel.CurrentModel.Entity.State = null;
+                                        practiceeModel.CurrentModel.Entity.OtherCountryName = null;
                                         rcbPopupState.Visibility = Visibility.Visible;
-                                        rcbPopupState.ItemsSource = ((GenericViewModel<ReferringVetPracticeModel>)this.DataContext).CurrentModel.Entity.Country.PatientPatientStates;
+                                        rcbPopupState.ItemsSource = practiceeModel.CurrentModel.Entity.Country.PatientPatientStates;
                                     }
                                 }
                             }
