@@ -225,9 +225,17 @@ namespace EVVETIA.Win.Views.Partial.Chart
             };
             if (saveFileDialog.ShowDialog() == true)
             {
-                using (System.IO.Stream stream = saveFileDialog.OpenFile())
+                // A file that cannot be opened, as when another program holds it, is reported.
+                try
                 {
-                    rgvDataAnalysisSummary.ExportToXlsx(stream, new GridViewDocumentExportOptions { ShowColumnHeaders = true, AutoFitColumnsWidth = true });
+                    using (System.IO.Stream stream = saveFileDialog.OpenFile())
+                    {
+                        rgvDataAnalysisSummary.ExportToXlsx(stream, new GridViewDocumentExportOptions { ShowColumnHeaders = true, AutoFitColumnsWidth = true });
+                    }
+                }
+                catch (System.IO.IOException)
+                {
+                    EVVETIA.Win.ViewModels.Common.CommonResource.DisplayMessage("The file cannot be accessed because it is being used by another process.");
                 }
             }
         }
