@@ -649,6 +649,8 @@ namespace EVVETIA.Win.ViewModels
                     case ResponseProxyStatus.Invalid:
                     case ResponseProxyStatus.NotFound:
                     case ResponseProxyStatus.Error:
+                    // Any other status is reported as an error and the view is enabled again.
+                    default:
                         CommonResource.RemoveCursor();
                         EnabledView(true, true);
                         AlertConfirm("An error occurred while processing your request. Please try again.", "", false);
@@ -736,12 +738,6 @@ namespace EVVETIA.Win.ViewModels
                             ((_ImportClientPatient)View).pRow12.Height = new GridLength(0);
 
                         }
-                        break;
-                    // Any other status is reported as an error and the view is enabled again.
-                    default:
-                        CommonResource.RemoveCursor();
-                        EnabledView(true, true);
-                        AlertConfirm("An error occurred while processing your request. Please try again.", "", false);
                         break;
 
                 }
